@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.XR.ARFoundation;
+using Hydrogen;
+
+public class Animation3DObjectNurBei3D : MonoBehaviour
+{
+    void Awake()
+    {
+        //Disable Animation
+        GetComponent<Animator>().enabled = false;
+    }
+    /// <summary>
+    /// Requires an AR3DManagerHydrogen in the scene; the Animator ends up disabled in either
+    /// branch.
+    /// </summary>
+    void OnEnable()
+    {
+        if (FindAnyObjectByType<AR3DManagerHydrogen>().IstARAktiv())
+        {
+            GetComponent<Animator>().enabled = false;
+        }
+        else //3D Scene
+        {
+            GetComponent<Animator>().enabled = false;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// A click on the wind turbine starts or stops it.
+/// </summary>
+public class K1L1S5CollisonWindrad : MonoBehaviour, IPointerClickHandler
+{
+    public K1L1S5Manager k1L1S5Manager;
+
+
+    public void OnPointerClick(PointerEventData pointerEventData)
+    {
+        k1L1S5Manager.WindradBewegen();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// No overrides, so all behaviour comes from Joystick.
+/// </summary>
+public class RotationJoystick : Joystick
+{
+    
+}

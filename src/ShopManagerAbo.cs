@@ -1,0 +1,370 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using TMPro;
+using UnityEngine.Networking;
+using System;
+using UnityEngine.Localization.Settings;
+using UnityEngine.ResourceManagement.AsyncOperations;
+using UnityEngine.UI;
+
+public class ShopManagerAbo : MonoBehaviour
+{
+    private string abo1Monat = "com.velrenia.kfzmechatronik.aboeinmonat";
+    private string abo6Monat = "com.velrenia.kfzmechatronik.abosechsmonat";
+    private string abo1Jahr = "com.velrenia.kfzmechatronik.aboeinjahr";
+
+    [Header("Abo Popup Main")]
+    public GameObject popupAboMain;
+
+    [Header("Preloader Go")]
+    public GameObject popupPreloader;
+
+    public GameObject buttonWiederherstellenGo;
+
+    [Header("Abo Übersicht Kauf für die Stores")]
+    public GameObject popupAboKauf;
+
+    [Header("Abo Übersicht Kauf für Windows und Mac")]
+    public GameObject popupAboKaufWindUndMac;
+
+    [Header("Abo Übersicht Gekauft")]
+    public GameObject popupAboGekauft;
+
+    [Header("Lizenz ausgelaufen")]
+    public GameObject popupLizenzAusgelaufen;
+
+    [Header("Abo ausgelaufen")]
+    public GameObject popupAboAusgelaufen;
+
+    [Header("Freischaltcode wurde verwendet")]
+    public GameObject popupFreischaltcodeWurdeVerwendet;
+    [Header("Freischaltcode wurde verwendet - CodeText")]
+    public TextMeshProUGUI popupFreischaltcodeWurdeVerwendetTextCode;
+    private string freischaltcodeFuerEmail = "";
+
+    [Header("Input Freischaltcode")]
+    public TMP_InputField inputFreischaltcode;
+
+    [Header("Input Freischaltcode PC/Mac")]
+    public TMP_InputField inputFreischaltcodePCMac;
+
+    [Header("Fehlerausgabe Freischaltcode")]
+    public TextMeshProUGUI errorText;
+
+    [Header("Fehlerausgabe Freischaltcode PC/Mac")]
+    public TextMeshProUGUI errorTextPCMac;
+
+    [Header("Nutzungsbedingungen Apple Container")]
+    public GameObject nutzungsbedingungenAppleContainer;
+
+    [Header("Nutzungsbedingungen Google Container")]
+    public GameObject nutzungsbedingungenGoogleContainer;
+
+    private LicenseData responseLicenseData;
+
+    private void Awake()
+    {
+        popupPreloader.SetActive(false);
+        ButtonWiederherstellenAusblenden();
+        errorText.text = "";
+        inputFreischaltcode.text = "";
+        errorTextPCMac.text = "";
+        inputFreischaltcodePCMac.text = "";
+        nutzungsbedingungenAppleContainer.SetActive(false);
+        nutzungsbedingungenGoogleContainer.SetActive(false);
+
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            nutzungsbedingungenAppleContainer.SetActive(true);
+        }
+        else if (Application.platform == RuntimePlatform.Android)
+        {
+            nutzungsbedingungenGoogleContainer.SetActive(true);
+        }
+    }
+
+    private void Update()
+    {
+        if (PlayerPrefs.GetInt("lizenzGeloscht") > 0)
+        {
+            AnzeigenPopupLizenzAusgelaufen();
+        }
+    }
+
+    public void OnPurchaseComplete(Product product)
+    {
+        Debug.Log("OnPurchaseComplete aufgerufen");
+        if (product.definition.id == abo1Monat)
+        {
+            PlayerPrefs.SetInt("playerAbo", 1);
+        }
+        else if (product.definition.id == abo6Monat)
+        {
+            PlayerPrefs.SetInt("playerAbo", 6);
+        }
+        else if( product.definition.id == abo1Jahr)
+        {
+            PlayerPrefs.SetInt("playerAbo", 12);
+        }
+        AboUebersichtAnzeigen();
+    }
+
+    /// <summary>
+    /// Called when a purchase fails.
+    /// </summary>
+    public void OnPurchaseFailed(Product product, PurchaseFailureDescription reason)
+    {
+        PlayerPrefs.DeleteKey("playerAbo");
+        FindFirstObjectByType<MainCanvasManager>().LoadNewScene("10010010", "10010010", "schaltungen");
+        errorText.text = "Es ist etwas schiefgelaufen. Versuche es erneut.";
+        Debug.Log("Produkt " + product.definition.id + " fehlgeschlagen. Grund: " + reason.message);
+    }
+
+    public void OnTransactionsRestored(bool success, string error) 
+    {
+        Debug.Log(string.Format("TransactionsRestored: {0} {1}", success, error));
+    }
+
+    private void ButtonWiederherstellenAusblenden()
+    {
+        if (Application.platform != RuntimePlatform.IPhonePlayer)
+        {
+            buttonWiederherstellenGo.SetActive(false);
+        }
+    }
+
+    public void AboUebersichtAnzeigen()
+    {
+        if (PlayerPrefs.GetInt("playerAbo") > 0)
+        {
+            PopupAnzeigen(popupAboGekauft);
+        }
+        else
+        {
+            AnzeigenPopupAboKauf();
+        }
+    }
+
+    public void AnzeigenPopupLizenzAusgelaufen()
+    {
+        PopupAnzeigen(popupLizenzAusgelaufen);
+        MainCanvasManager mainCanvasManager = FindFirstObjectByType<MainCanvasManager>();
+        mainCanvasManager.MarkerZumVerlaufHinzufugen("10010010", "10010010", "schaltungen");
+        mainCanvasManager.LoadNewScene("10010010", "10010010", "schaltungen");
+        PlayerPrefs.DeleteKey("lizenzGeloscht");
+    }
+
+    public void AnzeigenPopupAboAusgelaufen()
+    {
+        PopupAnzeigen(popupAboAusgelaufen);
+        MainCanvasManager mainCanvasManager = FindFirstObjectByType<MainCanvasManager>();
+        mainCanvasManager.MarkerZumVerlaufHinzufugen("10010010", "10010010", "schaltungen");
+        mainCanvasManager.LoadNewScene("10010010", "10010010", "schaltungen");
+    }
+
+    public void AnzeigenPopupFreischaltcodeWurdeVerwendet(string freischaltcode)
+    {
+        popupFreischaltcodeWurdeVerwendetTextCode.text = freischaltcode;
+        freischaltcodeFuerEmail = freischaltcode;
+        PopupAnzeigen(popupFreischaltcodeWurdeVerwendet);
+    }
+
+    public void EmailErstellenFuerCodeWurdeVerwendet()
+    {
+        if(freischaltcodeFuerEmail.Length > 0)
+        {
+            string subject = "KFZ Mechatronik - Freischaltcode zurücksetzten - " + freischaltcodeFuerEmail;
+            string body = "Hallo Velrenia-Team,\n\nich möchte den folgenden Freischaltcode zurücksetzten: " + freischaltcodeFuerEmail + "\n\nVielen Dank!\n\nViele Grüße\n\n";
+
+            Application.OpenURL("mailto:lizenzen@support.example?subject=" + MyEscapeURL(subject) + "&body=" + MyEscapeURL(body));
+        }
+    }
+
+    string MyEscapeURL(string url)
+    {
+        return UnityWebRequest.EscapeURL(url).Replace("+","%20");
+    }
+
+    public void AufSzeneSchaltungenSpringen()
+    {
+        MainCanvasManager mainCanvasManager = FindFirstObjectByType<MainCanvasManager>();
+        mainCanvasManager.MarkerZumVerlaufHinzufugen("10010010", "10010010", "schaltungen");
+        mainCanvasManager.LoadNewScene("10010010", "10010010", "schaltungen");
+    }
+
+    public void AnzeigenPopupAboKauf()
+    {
+        errorText.text = "";
+        inputFreischaltcode.text = "";
+        errorTextPCMac.text = "";
+        inputFreischaltcodePCMac.text = "";
+
+        if(PlayerPrefs.GetString("OS") == "ios" || PlayerPrefs.GetString("OS") == "android")
+        {
+            PopupAnzeigen(popupAboKauf);
+        }
+        else
+        {
+            PopupAnzeigen(popupAboKaufWindUndMac);
+        }
+    }
+
+    private void AboLoeschen()
+    {
+        Debug.Log("Abo gelöscht");
+        PlayerPrefs.DeleteKey("playerAbo");
+        FindFirstObjectByType<MainCanvasManager>().LoadNewScene("10010010", "10010010", "schaltungen");        
+    }
+
+    private void PopupAnzeigen(GameObject popupAnzeigen)
+    {
+        popupPreloader.SetActive(false);
+        popupAboKauf.SetActive(false);
+        popupAboKaufWindUndMac.SetActive(false);
+        popupAboGekauft.SetActive(false);
+        popupLizenzAusgelaufen.SetActive(false);
+        popupAboAusgelaufen.SetActive(false);
+        popupFreischaltcodeWurdeVerwendet.SetActive(false);
+        popupAboMain.SetActive(true);
+        popupAnzeigen.SetActive(true);
+    }
+
+    public void FreischaltCodeKontrolle()
+    {
+        string codeInput = "";
+        if(PlayerPrefs.GetString("OS") == "ios" || PlayerPrefs.GetString("OS") == "android")
+        {
+            codeInput = inputFreischaltcode.text;
+        }
+        else
+        {
+            codeInput = inputFreischaltcodePCMac.text;
+        }
+        
+        if(codeInput.Length < 4)
+        {
+            string text = "Bitte einen gültigen Freischaltcode eingeben.";
+                errorText.text = text;
+                errorTextPCMac.text = text;
+        }
+        else
+        {
+            StartCoroutine(License_Kontrolle(codeInput));
+        }
+        
+    }    
+
+    IEnumerator License_Kontrolle(string code)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("code", code);
+        string deviceUniqueId = SystemInfo.deviceUniqueIdentifier.ToString();
+        form.AddField("deviceUniqueIdentifier", deviceUniqueId);
+        // Device Informationen
+        DeviceInfoData deviceInfo = new DeviceInfoData();
+        string deviceJson = JsonUtility.ToJson(deviceInfo);
+        form.AddField("device", deviceJson); // als ganzes JSON senden
+
+        using (UnityWebRequest www = UnityWebRequest.Post(ApiSettings.licenseUnlock, form))
+        {
+            yield return www.SendWebRequest();
+
+            if (www.result == UnityWebRequest.Result.ConnectionError || www.result == UnityWebRequest.Result.ProtocolError)
+            {
+                string text = "Keine Verbindung zum Server.";
+                errorText.text = text;
+                errorTextPCMac.text = text;
+
+            }
+            else
+            {
+                if (www.responseCode == 200)
+                {
+                    string json = www.downloadHandler.text;
+                    responseLicenseData = JsonUtility.FromJson<LicenseData>(json);
+                    if (responseLicenseData.status == "valid")
+                    {
+                        if (responseLicenseData.license_valid_date != null && responseLicenseData.license_valid_date.Length > 0)
+                        {
+                            PlayerPrefs.SetString("license_valid_date", responseLicenseData.license_valid_date);
+                            PlayerPrefs.SetInt("playerAbo", 12);
+                            PlayerPrefs.SetString("code", code);
+                            PopupAnzeigen(popupAboGekauft);
+                        }
+                    }
+                    else if(responseLicenseData.status == "invalid")
+                    {
+                        if(responseLicenseData.error_db)
+                        {
+                            string text = "Bitte einen gültigen Freischaltcode eingeben.";
+                            errorText.text = text;
+                            errorTextPCMac.text = text;
+                        }
+                        else if(responseLicenseData.error_license_expired)
+                        {
+                            string text = "Dein Freischaltcode ist ausgelaufen.";
+                            errorText.text = text;
+                            errorTextPCMac.text = text;
+                        }
+                        else if(responseLicenseData.error_license_actived)
+                        {
+                            string text = "Der Freischaltcode wurde schon aktiviert.";
+                            errorText.text = text;
+                            errorTextPCMac.text = text;
+                        }
+                        else if(responseLicenseData.error_db_save)
+                        {
+                            string text = "Fehler beim Speichern der Daten. Versuche es erneut.";
+                            errorText.text = text;
+                            errorTextPCMac.text = text;
+                        }
+                        else if(responseLicenseData.error_request)
+                        {
+                            string text = "Fehlerhafte Anfrage.";
+                            errorText.text = text;
+                            errorTextPCMac.text = text;
+                        }
+                    }
+                }
+            }
+        }       
+    }
+
+    public void OpenWebsite(string url)
+    {
+        Application.OpenURL(url);
+    }
+}
+
+[Serializable]
+public class Abo1Jahr
+{
+    public string Name;
+    public string Id;
+    public string desc;
+    public float price;
+    public int timeDuration;
+}
+
+
+[Serializable]
+public class Abo6Monate
+{
+    public string Name;
+    public string Id;
+    public string desc;
+    public float price;
+    public int timeDuration;
+}
+
+[Serializable]
+public class Abo1Monat
+{
+    public string Name;
+    public string Id;
+    public string desc;
+    public float price;
+    public int timeDuration;
+}
