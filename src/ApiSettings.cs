@@ -13,7 +13,7 @@ public static class ApiSettings
     public static float appScrollViewSpeed = 200;
 
     // Hostname
-    private static string host = "https://server.lernapp.example";
+    private static string host = Environment.GetEnvironmentVariable("API_HOST") ?? "https://server.lernapp.example";
 
 
     /// <summary>

@@ -1,0 +1,153 @@
+// The start: plays the host's part. It builds the first scene, runs the frame loop and turns typed
+// commands into what a user does on the screen. Tests drive the app through the same calls.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UIElements;
+
+namespace Start
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            Host.Boot(args.Length > 0 ? args[0] : "Intro");
+            string line;
+            while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+            {
+                if (line.Trim() == "quit") break;
+                Host.Execute(line);
+            }
+        }
+    }
+
+    public static class Host
+    {
+        public static TextWriter Out = Console.Out;
+
+        // Starts the app anew at the named scene and runs its first frame.
+        public static void Boot(string firstScene)
+        {
+            PlayerLoop.Reset();
+            SceneManager.buildScenes.Clear();
+            SceneManager.buildScenes.AddRange(Scenes.Names);
+            SceneManager.builder = Scenes.Build;
+            SceneManager.sceneLoaded += (scene, mode) => Out.WriteLine("Scene loaded: " + scene.name);
+            SceneManager.LoadScene(firstScene);
+            SceneManager.LoadPending();
+            PlayerLoop.Frame();
+        }
+
+        // One typed command: call, click, type, tap, wait, print.
+        public static void Execute(string line)
+        {
+            var parts = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return;
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            try
+            {
+                switch (parts[0])
+                {
+                    case "call": Call(arg); break;
+                    case "click": Click(arg); break;
+                    case "type": var t = arg.Split(' ', 2); Type(t[0], t.Length > 1 ? t[1] : ""); break;
+                    case "tap": Tap(arg); break;
+                    case "wait": PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
+                    case "print": Print(arg); return;
+                    default: Out.WriteLine("Unknown command: " + parts[0]); return;
+                }
+            }
+            catch (InvalidOperationException e) { Out.WriteLine(e.Message); return; }
+            PlayerLoop.Frame();
+        }
+
+        static IEnumerable<GameObject> Objects => UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
+
+        // call Component.Method [argument]: an inspector-wired handler of a component in the scene.
+        public static void Call(string arg)
+        {
+            var words = arg.Split(' ', 2);
+            int dot = words[0].LastIndexOf('.');
+            string typeName = words[0].Substring(0, dot), method = words[0].Substring(dot + 1);
+            var target = Objects.SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == typeName)
+                ?? throw new InvalidOperationException("No " + typeName + " in the scene");
+            if (!PlayerLoop.HasMethod(target, method)) throw new InvalidOperationException(typeName + " has no " + method);
+            PlayerLoop.Call(target, method, words.Length > 1 ? new object[] { words[1] } : null);
+        }
+
+        // click Name: a UI Toolkit button of a shown view, else a uGUI button of that name.
+        public static void Click(string name)
+        {
+            var element = Views().Select(v => v.Q(name)).FirstOrDefault(e => e != null && Shown(e));
+            if (element != null)
+            {
+                using (var e = ClickEvent.GetPooled()) { e.target = element; element.SendEvent(e); }
+                return;
+            }
+            var button = Objects.FirstOrDefault(g => g.name == name)?.GetComponent<UnityEngine.UI.Button>()
+                ?? throw new InvalidOperationException("No button " + name);
+            button.onClick.Invoke();
+        }
+
+        // type Name text: into a text field of a view or an input field of the scene.
+        public static void Type(string name, string text)
+        {
+            var field = Views().Select(v => v.Q<TextField>(name)).FirstOrDefault(f => f != null);
+            if (field != null) { field.value = text; return; }
+            var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new InvalidOperationException("No input " + name);
+            var tmp = go.GetComponent<TMPro.TMP_InputField>();
+            if (tmp != null) { tmp.text = text; return; }
+            var input = go.GetComponent<UnityEngine.UI.InputField>() ?? throw new InvalidOperationException("No input " + name);
+            input.text = text;
+        }
+
+        // tap Name: a 3D object that takes pointer clicks.
+        public static void Tap(string name)
+        {
+            var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new InvalidOperationException("No object " + name);
+            var data = new UnityEngine.EventSystems.PointerEventData(null) { pointerPress = go };
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(data);
+        }
+
+        // print Name: the texts that a component's object (or a named object or view element) shows.
+        public static void Print(string name)
+        {
+            foreach (var line in Texts(name)) Out.WriteLine(line);
+        }
+
+        public static List<string> Texts(string name)
+        {
+            var lines = new List<string>();
+            var element = Views().Select(v => name == "" ? v : v.Q(name)).FirstOrDefault(e => e != null && Shown(e));
+            if (element != null) { Collect(element, lines); return lines; }
+            var go = Objects.FirstOrDefault(g => g.name == name || g.GetComponents<Component>().Any(c => c.GetType().Name == name))
+                ?? throw new InvalidOperationException("Nothing named " + name);
+            foreach (var t in go.GetComponentsInChildren<TMPro.TMP_Text>()) lines.Add(t.gameObject.name + ": " + t.text);
+            foreach (var t in go.GetComponentsInChildren<UnityEngine.UI.Text>()) lines.Add(t.gameObject.name + ": " + t.text);
+            foreach (var d in go.GetComponentsInChildren<UIDocument>()) Collect(d.rootVisualElement, lines);
+            return lines;
+        }
+
+        static void Collect(VisualElement e, List<string> lines)
+        {
+            if (e == null || !Shown(e)) return;
+            if (e is TextElement te && !string.IsNullOrEmpty(te.text)) lines.Add((string.IsNullOrEmpty(e.name) ? e.GetType().Name : e.name) + ": " + te.text);
+            foreach (var child in e.Children()) Collect(child, lines);
+        }
+
+        public static IEnumerable<VisualElement> Views() =>
+            UnityEngine.Object.FindObjectsOfType<UIDocument>().Where(d => d.isActiveAndEnabled).Select(d => d.rootVisualElement).Where(r => r != null);
+
+        // Shown: neither it nor a parent is set to display none or hidden.
+        public static bool Shown(VisualElement e)
+        {
+            for (; e != null; e = e.parent)
+                if (e.style.display == DisplayStyle.None) return false;
+            return true;
+        }
+    }
+}

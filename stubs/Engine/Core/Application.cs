@@ -1,0 +1,196 @@
+// Engine stand-in for Unity's Application, Debug, Screen, PlayerPrefs and Resources.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { WindowsPlayer = 2, OSXPlayer = 1, LinuxPlayer = 13, IPhonePlayer = 8, Android = 11, WebGLPlayer = 17, WindowsEditor = 7 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        internal static void RaiseLog(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
+
+        // The data folder: APP_DATA_DIR when set (tests use a temporary one), else a folder in the user's data.
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("APP_DATA_DIR");
+                if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "lernapp");
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+        // Where Resources/, Assets/ and Localization/ lie: beside the program.
+        public static string dataPath => AppContext.BaseDirectory;
+        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
+        public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static string version => "1.1.5";
+        public static string unityVersion => "6000.0";
+        public static string productName => "Lernapp";
+        public static string identifier => "com.example.lernapp";
+        public static bool isEditor => false;
+        public static bool isMobilePlatform => false;
+        public static bool isPlaying => true;
+        public static string systemLanguage => "English";
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool runInBackground { get; set; }
+        // URLs the app asked to open; nothing is opened on this machine.
+        public static readonly List<string> openedUrls = new List<string>();
+        public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("OpenURL " + url); }
+        public static bool quitRequested { get; private set; }
+        public static void Quit() { quitRequested = true; }
+        public static void Quit(int exitCode) { quitRequested = true; }
+        static Application() { PlayerLoop.resets.Add(() => { logMessageReceived = null; openedUrls.Clear(); quitRequested = false; }); }
+    }
+
+    public static class Debug
+    {
+        // Where log lines go: standard error by default; the start may point it elsewhere.
+        public static TextWriter output = Console.Error;
+        public static bool isDebugBuild => true;
+        public static bool developerConsoleVisible { get; set; }
+        static void Write(LogType type, string text, string stack)
+        {
+            output?.WriteLine((type == LogType.Log ? "" : type + ": ") + text);
+            Application.RaiseLog(text, stack ?? "", type);
+        }
+        public static void Log(object message) => Write(LogType.Log, message?.ToString() ?? "Null", Environment.StackTrace);
+        public static void Log(object message, Object context) => Log(message);
+        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+        public static void LogWarning(object message) => Write(LogType.Warning, message?.ToString() ?? "Null", Environment.StackTrace);
+        public static void LogWarning(object message, Object context) => LogWarning(message);
+        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
+        public static void LogError(object message) => Write(LogType.Error, message?.ToString() ?? "Null", Environment.StackTrace);
+        public static void LogError(object message, Object context) => LogError(message);
+        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+        public static void LogException(Exception exception) => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
+        public static void LogException(Exception exception, Object context) => LogException(exception);
+        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", Environment.StackTrace); }
+        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message?.ToString(), Environment.StackTrace); }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void Break() { }
+    }
+
+    public struct Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+        public int refreshRate { get; set; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1920;
+        public static int height { get; set; } = 1080;
+        public static float dpi { get; set; } = 96;
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+        public static bool fullScreen { get; set; }
+        public static int sleepTimeout { get; set; }
+        public static bool autorotateToPortrait { get; set; }
+        public static bool autorotateToLandscapeLeft { get; set; }
+        public static bool autorotateToLandscapeRight { get; set; }
+        public static bool autorotateToPortraitUpsideDown { get; set; }
+        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+        public static Rect safeArea => new Rect(0, 0, width, height);
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+    }
+
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+    // PlayerPrefs kept in a JSON file in the data folder, written on every change.
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, object> values;
+        static string loadedFrom;
+        static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+        static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (values == null || loadedFrom != FilePath)
+                {
+                    loadedFrom = FilePath;
+                    values = File.Exists(loadedFrom)
+                        ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(loadedFrom)) ?? new Dictionary<string, object>()
+                        : new Dictionary<string, object>();
+                }
+                return values;
+            }
+        }
+        static void Set(string key, object value) { Values[key] = value; Save(); }
+        public static void Save() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
+        public static void SetInt(string key, int value) => Set(key, (long)value);
+        public static void SetFloat(string key, float value) => Set(key, (double)value);
+        public static void SetString(string key, string value) => Set(key, value);
+        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is long l ? (int)l : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && (v is double || v is long) ? Convert.ToSingle(v) : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+        static PlayerPrefs() { PlayerLoop.resets.Add(() => values = null); }
+    }
+
+    public class TextAsset : Object
+    {
+        readonly string content;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { content = text; }
+        public string text => content;
+        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(content);
+        public override string ToString() => content;
+    }
+
+    // Resources.Load reads the files under Resources/ beside the program; art that isn't there is a blank placeholder.
+    public static class Resources
+    {
+        // The start can supply objects the folder can't hold as files (prefabs).
+        public static Func<string, Type, Object> loader;
+
+        static string FindFile(string path)
+        {
+            string dir = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path) ?? "");
+            if (!Directory.Exists(dir)) return null;
+            string stem = Path.GetFileName(path);
+            return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == stem);
+        }
+
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static Object Load(string path, Type type)
+        {
+            var supplied = loader?.Invoke(path, type);
+            if (supplied != null) return supplied;
+            string file = FindFile(path);
+            if (type == typeof(TextAsset) || (type == typeof(Object) && file != null && !file.EndsWith(".uxml")))
+                return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+            if (type == typeof(UIElements.VisualTreeAsset))
+                return file == null ? null : UIElements.VisualTreeAsset.FromFile(file);
+            if (typeof(ScriptableObject).IsAssignableFrom(type))
+                return Assets.Load(type, file);
+            return Assets.Placeholder(type, Path.GetFileName(path));
+        }
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            string dir = Path.Combine(Application.dataPath, "Resources", path);
+            if (!Directory.Exists(dir)) return new T[0];
+            return Directory.GetFiles(dir).Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).Where(o => o != null).ToArray();
+        }
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+    }
+}

@@ -1,0 +1,168 @@
+// Engine stand-in for Unity's MonoBehaviour, coroutines, yield instructions and Invoke.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public virtual void Reset() { }
+    }
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => !predicate();
+    }
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => predicate();
+    }
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly float until;
+        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
+        public override bool keepWaiting => Time.realtimeSinceStartup < until;
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public virtual bool isDone { get; internal set; } = true;
+        public virtual float progress => isDone ? 1f : 0f;
+        public bool allowSceneActivation { get; set; } = true;
+        public int priority { get; set; }
+        public event Action<AsyncOperation> completed { add { if (isDone) value(this); else onCompleted += value; } remove { onCompleted -= value; } }
+        Action<AsyncOperation> onCompleted;
+        protected void InvokeCompleted() { var c = onCompleted; onCompleted = null; c?.Invoke(this); }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly MonoBehaviour owner;
+        internal object waitingFor;
+        internal float waitUntil;
+        internal bool done;
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
+
+        bool Ready(bool endOfFrame)
+        {
+            switch (waitingFor)
+            {
+                case null: return !endOfFrame;
+                case WaitForEndOfFrame _: return endOfFrame;
+                case WaitForSeconds _: return !endOfFrame && Time.time >= waitUntil;
+                case Coroutine c: return c.done;
+                case AsyncOperation op: return op.isDone;
+                default: return !endOfFrame;
+            }
+        }
+
+        // Runs the routine until its next yield. Nested enumerators run at once, as in Unity.
+        internal void Step(bool endOfFrame)
+        {
+            if (done || !Ready(endOfFrame)) return;
+            waitingFor = null;
+            while (stack.Count > 0)
+            {
+                var top = stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e, owner); done = true; return; }
+                if (!more) { stack.Pop(); continue; }
+                object y = top.Current;
+                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { stack.Push(nested); continue; }
+                if (y is CustomYieldInstruction cyi) { if (!cyi.keepWaiting) continue; stack.Push(new WaitCustom(cyi)); return; }
+                if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
+                waitingFor = y;
+                if (y is AsyncOperation op && op.isDone) { waitingFor = null; continue; }
+                return;
+            }
+            done = true;
+        }
+
+        sealed class WaitCustom : IEnumerator
+        {
+            readonly CustomYieldInstruction instruction;
+            public WaitCustom(CustomYieldInstruction i) { instruction = i; }
+            public object Current => null;
+            public bool MoveNext() => instruction.keepWaiting;
+            public void Reset() { }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal readonly List<(string method, float at, float repeat)> invokes = new List<(string, float, float)>();
+        public bool useGUILayout { get; set; } = true;
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            if (!gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!"); return null; }
+            var c = new Coroutine(this, routine);
+            coroutines.Add(c);
+            c.Step(false);
+            if (c.done) coroutines.Remove(c);
+            return c;
+        }
+        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+        public Coroutine StartCoroutine(string methodName, object value) =>
+            StartCoroutine((IEnumerator)PlayerLoop.Call(this, methodName, value == null ? null : new[] { value }));
+        public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.done = true; coroutines.Remove(routine); } }
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (var c in coroutines.Where(c => c.stack.Contains(routine)).ToList()) StopCoroutine(c);
+        }
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var c in coroutines.Where(c => c.stack.Last().GetType().Name.Contains("<" + methodName + ">")).ToList()) StopCoroutine(c);
+        }
+        public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
+
+        public void Invoke(string methodName, float time) => invokes.Add((methodName, Time.time + time, -1f));
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add((methodName, Time.time + time, repeatRate));
+        public void CancelInvoke() => invokes.Clear();
+        public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
+        public bool IsInvoking() => invokes.Count > 0;
+        public bool IsInvoking(string methodName) => invokes.Any(i => i.method == methodName);
+
+        public static void print(object message) => Debug.Log(message);
+
+        internal void RunDueInvokes()
+        {
+            for (int i = 0; i < invokes.Count; i++)
+            {
+                var inv = invokes[i];
+                if (inv.at > Time.time) continue;
+                if (inv.repeat > 0) invokes[i] = (inv.method, inv.at + inv.repeat, inv.repeat);
+                else invokes.RemoveAt(i--);
+                PlayerLoop.Call(this, inv.method);
+                if (destroyed) return;
+            }
+        }
+
+        internal void StepCoroutines(bool endOfFrame)
+        {
+            foreach (var c in coroutines.ToArray())
+            {
+                if (destroyed || !gameObject.activeInHierarchy) return;
+                c.Step(endOfFrame);
+                if (c.done) coroutines.Remove(c);
+            }
+        }
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for the app's web API: the store it keeps in memory, seeded from seed.json.
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace StubServer;
+
+public class User
+{
+    public string user_id = "", username = "", password = "", role = "100", token = "", client_id = "", section_id = "",
+        first_name = "", last_name = "", company_name = "", company_street = "", company_zip = "", company_city = "",
+        private_street = "", private_zip = "", private_city = "", zenterix_id = "",
+        pos_now_scene_name = "", pos_now_marker = "", maxPosUserMarker = "", markerVerlauf = "";
+    public List<string> courses = new();
+    public int points, difficulty_level;
+    public double pos_now_scene_timeline_time;
+    public bool allgemeineInformationenDurchgemacht;
+    public JsonArray zweiteDurchgaenge = new();
+}
+
+public class Course
+{
+    public string zenterix_id = "", name = "", code = "", course_id = "", section_id = "", section_name = "",
+        dozent_user_id = "", from = "", to = "", scene = "", marker = "";
+}
+
+public class Device { public string client_id = "", pin = "", deviceUniqueIdentifier = "", deviceName = "", deviceModel = ""; }
+public class News { public string lang = "", devices = "", image = "", title = "", text = "", url = ""; public bool neu; }
+public class Quote { public string section_id = "", text = "", author = ""; }
+public class HelpVideo
+{
+    public string section_id = "", kategorie = "", image = "", video_url = "", video_ueberschrift = "", video_erklaerung = "";
+    public int video_funktion;
+}
+
+public class Store
+{
+    public List<User> users = new();
+    public List<Course> courses = new();
+    public List<Device> devices = new();
+    public Dictionary<string, string> versions = new();
+    public string newsId = "";
+    public List<News> news = new();
+    public List<Quote> quotes = new();
+    public List<HelpVideo> helpVideos = new();
+    public List<Dictionary<string, string>> errors = new();
+
+    public static Store Load(string file) =>
+        JsonSerializer.Deserialize<Store>(File.ReadAllText(file), new JsonSerializerOptions { IncludeFields = true });
+
+    public User ByToken(string token) => string.IsNullOrEmpty(token) ? null : users.Find(u => u.token == token);
+
+    /// <summary>Makes the course the user's current one and puts the user at its start.</summary>
+    public void Join(User u, Course c)
+    {
+        if (!u.courses.Contains(c.zenterix_id)) u.courses.Add(c.zenterix_id);
+        u.zenterix_id = c.zenterix_id;
+        u.pos_now_scene_name = c.scene;
+        u.pos_now_marker = c.marker;
+        if (u.maxPosUserMarker == "") u.maxPosUserMarker = c.marker;
+    }
+}
