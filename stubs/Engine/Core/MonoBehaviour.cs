@@ -55,6 +55,7 @@ namespace UnityEngine
         internal object waitingFor;
         internal float waitUntil;
         internal bool done;
+        int steppedInFrame = -1;
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
         bool Ready(bool endOfFrame)
@@ -73,7 +74,9 @@ namespace UnityEngine
         // Runs the routine until its next yield. Nested enumerators run at once, as in Unity.
         internal void Step(bool endOfFrame)
         {
-            if (done || !Ready(endOfFrame)) return;
+            // A routine goes on at most once a frame: one started in this frame's Update waits for the next.
+            if (done || (steppedInFrame == Time.frameCount && !(waitingFor is WaitForEndOfFrame)) || !Ready(endOfFrame)) return;
+            steppedInFrame = Time.frameCount;
             waitingFor = null;
             while (stack.Count > 0)
             {
