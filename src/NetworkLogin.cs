@@ -114,6 +114,7 @@ public class NetworkLogin : MonoBehaviour
                         // The hierarchy must be stored before GetUserSettings, because GetUserInfo
                         // reads the role from PlayerPrefs, not from its own response.
                         PlayerPrefs.SetString("hierarchy", responseLoginData.hierarchy);
+                        PlayerPrefs.SetInt("hierarchId", short.Parse(responseLoginData.hierarchy));
                         GetUserSettings(ApiSettings.userSettingsUrl, responseLoginData.auth, ApiSettings.area);
                     }
                 }

@@ -58,6 +58,7 @@ namespace Start
             managers.AddComponent<ScreenSizeManager>();
             var network = new GameObject("NetworkManager");
             network.AddComponent<NetworkManager>();
+            network.AddComponent<Network>();
         }
     }
 

@@ -19,8 +19,8 @@ namespace Start
         }
 
         // A component field points at that component in the scene when one exists; a GameObject, Transform or
-        // UI field gets the object of that name (a new child when there is none); a ScriptableObject field gets
-        // the one shared asset of its type; art gets a blank placeholder.
+        // UI field gets the object of that name (a new child when there is none; a UI component is put on it);
+        // a ScriptableObject field gets the one shared asset of its type; art gets a blank placeholder.
         public static void Wire(Component c)
         {
             foreach (var f in SerializedFields.Fields(c.GetType()))
@@ -45,11 +45,14 @@ namespace Start
         static GameObject Named(Component owner, string name, Type component)
         {
             var scene = owner.gameObject.scene;
-            var go = Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject)
-                .FirstOrDefault(g => g.name == name && g.scene == scene && (component == null || g.GetComponent(component) != null));
-            if (go != null) return go;
-            go = new GameObject(name);
-            go.transform.SetParent(owner.transform, false);
+            // The object of that name with the component, else one of that name (the component is put on it), else a new child.
+            var named = Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).Where(g => g.name == name && g.scene == scene).ToList();
+            var go = named.FirstOrDefault(g => component == null || g.GetComponent(component) != null) ?? named.FirstOrDefault();
+            if (go == null)
+            {
+                go = new GameObject(name);
+                go.transform.SetParent(owner.transform, false);
+            }
             if (component != null && go.GetComponent(component) == null) go.AddComponent(component);
             return go;
         }

@@ -17,7 +17,8 @@ namespace UnityEngine
         public static string deviceModel => "PC";
         public static string deviceName => Environment.MachineName;
         public static DeviceType deviceType => DeviceType.Desktop;
-        public static string deviceUniqueIdentifier => Environment.MachineName.GetHashCode().ToString("x8");
+        // The same on every start on this machine (string.GetHashCode differs from one process to the next).
+        public static string deviceUniqueIdentifier => Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
         public static string graphicsDeviceName => "Null Device";
         public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.Null;
         public static string graphicsDeviceVendor => "None";

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class LoginTests : ApiServerRun
+    {
+        static Login Login => UnityEngine.Object.FindObjectOfType<Login>();
+        static PlayerData Player => Assets.Shared<PlayerData>();
+        static string NewName() => "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        // A trainee without a course, made on the server (not through the app).
+        static string UserWithoutCourse()
+        {
+            string name = NewName();
+            var form = new Dictionary<string, string> { ["username"] = name, ["password"] = "Passwort1", ["client_id"] = "1", ["section_id"] = "1" };
+            using (var http = new HttpClient()) http.PostAsync(ApiHost + "/api/user/create_user_simple", new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode();
+            return name;
+        }
+
+        void LogIn(string user, string password) =>
+            Run("type inputUsername " + user, "type inputPassword " + password, "call Login.CheckLogin", "wait 1");
+
+        [Fact]
+        public void TraineeLoginLoadsTheLessonsWithTheServersDataAndALaterStartResumes()
+        {
+            Start("Login");
+            LogIn("schueler", "Schueler1");
+            Assert.Equal("LoadDontDestroyObjects", Scene);
+            Assert.Equal(("token-schueler", 100, "Jonas", "1", 120, "schaltungen"),
+                (Player.authToken, Player.hierarchId, Player.first_name, Player.zenterix_id, Player.punkte, Player.standortSzene));
+
+            Start("Login");
+            Run("wait 1");
+            Assert.Equal("LoadDontDestroyObjects", Scene);
+            Assert.Equal("Jonas", Player.first_name);
+        }
+
+        [Fact]
+        public void InstructorLoginOpensTheDashboard()
+        {
+            Start("Login");
+            LogIn("ausbilder", "Ausbilder1");
+            Assert.Equal("DozentDashboard", Scene);
+            Assert.Equal((200, 3), (Player.hierarchId, Player.schwierigkeitsstufe));
+        }
+
+        [Fact]
+        public void EmptyFieldsOrAWrongPasswordShowTheMessageAndKeepNoToken()
+        {
+            Start("Login");
+            Run("call Login.CheckLogin");
+            Assert.Equal("Benutzername und Passwort eingeben", Login.errorText.text);
+            LogIn("schueler", "falsch");
+            Assert.Equal("Login", Scene);
+            Assert.True(Login.errorTextGo.activeSelf);
+            Assert.Equal("Zugangsdaten fehlerhaft!", Login.errorText.text);
+            Assert.Equal("", PlayerPrefs.GetString("authToken"));
+        }
+
+        [Fact]
+        public void CourseCodeJoinsTheCourse()
+        {
+            Start("Login");
+            LogIn(UserWithoutCourse(), "Passwort1");
+            Assert.True(Login.registerCourseContent.activeSelf);
+            Run("type inputCode FALSCH", "call Login.SetCourse", "wait 1");
+            Assert.Equal("Der Code ist ungültig.", Login.errorTextCode.text);
+            Run("type inputCode KFZ2025", "call Login.SetCourse", "wait 1");
+            Assert.Equal("LoadDontDestroyObjects", Scene);
+            Assert.Equal(("1", "schaltungen"), (Player.zenterix_id, Player.standortSzene));
+        }
+
+        [Fact]
+        public void RegistrationWithCourseCodeThenLoginWorks()
+        {
+            string name = NewName();
+            Start("Login");
+            Run("call Login.DisplayRegisterCourse", "type inputCode LICHT24", "call Login.SetCourse", "wait 1");
+            Assert.True(Login.registerAdressContent.activeSelf);
+            Run("type inputRegisterAdressVorname Lea", "type inputRegisterAdressName Hansen", "type inputRegisterAdressUnternehmenName Autohaus Hansen",
+                "type inputRegisterAdressUnternehmenStrasse Hafenweg 1", "type inputRegisterAdressUnternehmenPlz 24103",
+                "type inputRegisterAdressUnternehmenOrt Kiel", "type inputRegisterAdressPrivatStrasse Ufer 2", "type inputRegisterAdressPrivatPlz 24105",
+                "type inputRegisterAdressPrivatOrt Kiel", "type inputRegisterAdressBenutzername " + name,
+                "type inputRegisterAdressPasswort passwort1", "type inputRegisterAdressPasswortWiederhollen passwort1", "call Login.RegisterUser");
+            Assert.Equal("Beim Passwort min. einen Großbuchstaben und eine Ziffer verwenden.", Login.registerAdressErrorText.text);
+            Run("type inputRegisterAdressPasswort Passwort1", "type inputRegisterAdressPasswortWiederhollen Passwort1", "call Login.RegisterUser", "wait 1");
+            Assert.Equal("Du hast Dich erfolgreich registriert. Bitte logge Dich nun ein.", Login.successText.text);
+            LogIn(name, "Passwort1");
+            Assert.Equal("LoadDontDestroyObjects", Scene);
+            Assert.Equal(("Lea", "Autohaus Hansen", "2", "beleuchtungswand"), (Player.first_name, Player.company_name, Player.zenterix_id, Player.standortSzene));
+        }
+
+        [Fact]
+        public void SimpleRegistrationLogsIn()
+        {
+            string name = NewName();
+            Start("Login");
+            Run("click ButtonRegisterSimple", "type inputRegisterAdressBenutzernameSimple " + name, "type inputRegisterAdressPasswortSimple abcd",
+                "type inputRegisterAdressPasswortWiederhollenSimple abcd", "call Login.RegisterUserSimple", "wait 1");
+            Assert.NotEqual("", PlayerPrefs.GetString("authToken"));
+            Assert.Equal(name, Player.first_name);
+            Assert.True(Login.registerCourseContent.activeSelf);
+        }
+
+        [Fact]
+        public void FourthTapOpensThePinScreenAndThePinRegistersTheDevice()
+        {
+            Start("Login");
+            Run("call Login.DisplayRegisterDeviceButton", "call Login.DisplayRegisterDeviceButton", "call Login.DisplayRegisterDeviceButton");
+            Assert.False(Login.registerDeviceContent.activeSelf);
+            Run("call Login.DisplayRegisterDeviceButton");
+            Assert.True(Login.registerDeviceContent.activeSelf);
+            Run("type inputRegisterDevicePinTan 9999", "call Login.RegisterDevice", "wait 1");
+            Assert.Equal("Die PIN ist ungültig.", Login.errorTextDevicePin.text);
+            Run("type inputRegisterDevicePinTan 4711", "call Login.RegisterDevice", "wait 1");
+            Assert.Equal("Das Gerät wurde erfolreich registriert.", Login.successText.text);
+            Assert.True(Login.loginContent.activeSelf);
+        }
+
+        [Fact]
+        public void LogoutClearsTheSession()
+        {
+            Start("Login");
+            LogIn(UserWithoutCourse(), "Passwort1");
+            Assert.True(Login.buttonCodeLogoutGo.activeSelf);
+            Run("call Login.Logout");
+            Assert.Equal(2, output.ToString().Split("Scene loaded: Login").Length - 1);
+            Assert.Equal(("", ""), (PlayerPrefs.GetString("authToken"), Player.authToken));
+            Assert.True(Login.loginContent.activeSelf);
+        }
+    }
+}
