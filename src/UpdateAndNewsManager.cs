@@ -23,7 +23,7 @@ public class UpdateAndNewsManager : MonoBehaviour
 
     public GameObject uIDocumentGO;
     private VisualElement root;
-    private ProgressBar progressBar;
+    private UnityEngine.UIElements.ProgressBar progressBar;
     private VisualElement container;
     private VisualElement updatePopup;
     private VisualElement newsPopup;
@@ -196,7 +196,7 @@ public class UpdateAndNewsManager : MonoBehaviour
         container = root.Q<VisualElement>("Container");
         updatePopup = root.Q<VisualElement>("UpdatePopup");
         newsPopup = root.Q<VisualElement>("NewsPopup");
-        progressBar = root.Q<ProgressBar>("ProgressBarMarker");
+        progressBar = root.Q<UnityEngine.UIElements.ProgressBar>("ProgressBarMarker");
     }
 
     /// <summary>

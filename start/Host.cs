@@ -122,7 +122,8 @@ namespace Start
         public static List<string> Texts(string name)
         {
             var lines = new List<string>();
-            var element = Views().Select(v => name == "" ? v : v.Q(name)).FirstOrDefault(e => e != null && Shown(e));
+            if (name == "") { foreach (var v in Views()) Collect(v, lines); return lines; }
+            var element = Views().Select(v => v.Q(name)).FirstOrDefault(e => e != null && Shown(e));
             if (element != null) { Collect(element, lines); return lines; }
             var go = Objects.FirstOrDefault(g => g.name == name || g.GetComponents<Component>().Any(c => c.GetType().Name == name))
                 ?? throw new InvalidOperationException("Nothing named " + name);

@@ -45,6 +45,8 @@ namespace Start
             renderer.rendererFeatures.Add(ScriptableObject.CreateInstance<ScriptableRendererFeature>());
             renderer.rendererFeatures.Add(ScriptableObject.CreateInstance<ScriptableRendererFeature>());
             Add<OSManager>("OSManager").renderer = renderer;
+            Add<LanguageManager>("LanguageManager");
+            Add<UpdateAndNewsManager>("UpdateAndNewsManager").uIDocumentGO = View("UIUpdateAndNews", "UpdateAndNews").gameObject;
         }
 
         [Scene]
@@ -56,6 +58,7 @@ namespace Start
             managers.AddComponent<LoadJsonManager>();
             managers.AddComponent<SoundManager>();
             managers.AddComponent<ScreenSizeManager>();
+            managers.AddComponent<ExceptionManager>();
             var network = new GameObject("NetworkManager");
             network.AddComponent<NetworkManager>();
         }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class StartTests : AppRun
+    public class StartTests : ApiServerRun
     {
         [Fact]
         public void FirstStartLoadsTheDataInEnglishAndLaterStartsInTheStoredLanguage()

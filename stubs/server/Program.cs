@@ -160,6 +160,14 @@ public static class ApiServer
             version_mac = s.versions.GetValueOrDefault("mac", "")
         }));
 
+        // For tests: sets the version the store holds for an OS (form os, version).
+        app.MapPost("/api/test/app_version", async (HttpRequest r) =>
+        {
+            var f = await Form(r);
+            lock (s) s.versions[Get(f, "os")] = Get(f, "version");
+            return Results.Ok();
+        });
+
         // UpdateAndNewsManager.News: POST, empty form → NewsApp; the app filters by lang and OS.
         app.MapPost("/api/user/app_news", (HttpRequest r) => Results.Json(new
         {

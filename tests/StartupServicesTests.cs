@@ -1,0 +1,88 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using Start;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+namespace Tests
+{
+    public class StartupServicesTests : ApiServerRun
+    {
+        static readonly HttpClient http = new HttpClient();
+
+        static void ServerVersion(string os, string version) =>
+            http.PostAsync(ApiHost + "/api/test/app_version", new FormUrlEncodedContent(new[] {
+                new System.Collections.Generic.KeyValuePair<string, string>("os", os),
+                new System.Collections.Generic.KeyValuePair<string, string>("version", version) })).Result.EnsureSuccessStatusCode();
+
+        static bool Shows(string name) => Host.Views().Any(v => v.Q(name) is VisualElement e && Host.Shown(e));
+
+        [Fact]
+        public void UpdateLayerShowsForANewerServerVersionUntilItIsNoLongerWanted()
+        {
+            ServerVersion("windows", "1.1.6");
+            try
+            {
+                Start();
+                Run("wait 1.9");
+                Assert.False(Shows("UpdatePopup"));
+                Run("wait 1.1");
+                Assert.Contains("VerfuegbareVersionText: Available version: 1.1.6", Host.Texts("UpdatePopup"));
+                Run("click UpdateNichtMehrZeigenButton");
+                Assert.False(Shows("UpdatePopup"));
+
+                Start();
+                Run("wait 3");
+                Assert.False(Shows("UpdatePopup"));
+            }
+            finally { ServerVersion("windows", "1.1.5"); }
+
+            PlayerPrefs.DeleteKey("updateVersionNichtZeigen");
+            Start();
+            Run("wait 3");
+            Assert.False(Shows("UpdatePopup"));
+        }
+
+        [Fact]
+        public void NewsPagesOfTheStoredLanguageShowUntilNotWantedAnyMore()
+        {
+            PlayerPrefs.SetString("lang", "de");
+            Start();
+            Run("wait 3");
+            var page = Host.Texts("NewsPopup");
+            Assert.Contains("Ueberschrift: <line-height=50px>Neues Lernmodul Beleuchtung", page);
+            Assert.DoesNotContain("FertigButton: Fertig", page);
+            Assert.NotNull(Host.Views().Select(v => v.Q("bild")).First(b => b != null).style.backgroundImage.value.texture);
+
+            Run("click WeiterButton");
+            page = Host.Texts("NewsPopup");
+            Assert.Contains("Ueberschrift: <line-height=50px>Neue Quizfragen", page);
+            Assert.Contains("FertigButton: Fertig", page);
+            Run("click NichtMehrAnzeigenButton");
+            Assert.False(Shows("NewsPopup"));
+
+            Start();
+            Run("wait 3");
+            Assert.False(Shows("NewsPopup"));
+        }
+
+        class Failing : MonoBehaviour
+        {
+            public string message;
+            void Update() { enabled = false; throw new InvalidOperationException(message); }
+        }
+
+        [Fact]
+        public void AnExceptionInAComponentReachesTheServersReports()
+        {
+            string message = "Testfehler " + Guid.NewGuid().ToString("N");
+            Start("LoadDontDestroyObjects");
+            new GameObject("Fehler").AddComponent<Failing>().message = message;
+            Run("wait 0.1");
+            string reports = http.GetStringAsync(ApiHost + "/api/errors/list").Result;
+            Assert.Contains("\"condition_exception\":\"InvalidOperationException: " + message + "\"", reports);
+        }
+    }
+}
