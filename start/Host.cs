@@ -25,6 +25,9 @@ namespace Start
         }
     }
 
+    // A typed command that names nothing in the scene.
+    public sealed class CommandError : Exception { public CommandError(string message) : base(message) { } }
+
     public static class Host
     {
         public static TextWriter Out = Console.Out;
@@ -61,7 +64,9 @@ namespace Start
                     default: Out.WriteLine("Unknown command: " + parts[0]); return;
                 }
             }
-            catch (InvalidOperationException e) { Out.WriteLine(e.Message); return; }
+            catch (CommandError e) { Out.WriteLine(e.Message); return; }
+            // As in Unity, an exception in a UI handler is logged and the app goes on.
+            catch (Exception e) { Debug.LogException(e); }
             PlayerLoop.Frame();
         }
 
@@ -74,8 +79,8 @@ namespace Start
             int dot = words[0].LastIndexOf('.');
             string typeName = words[0].Substring(0, dot), method = words[0].Substring(dot + 1);
             var target = Objects.SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == typeName)
-                ?? throw new InvalidOperationException("No " + typeName + " in the scene");
-            if (!PlayerLoop.HasMethod(target, method)) throw new InvalidOperationException(typeName + " has no " + method);
+                ?? throw new CommandError("No " + typeName + " in the scene");
+            if (!PlayerLoop.HasMethod(target, method)) throw new CommandError(typeName + " has no " + method);
             PlayerLoop.Call(target, method, words.Length > 1 ? new object[] { words[1] } : null);
         }
 
@@ -89,7 +94,7 @@ namespace Start
                 return;
             }
             var button = Objects.FirstOrDefault(g => g.name == name)?.GetComponent<UnityEngine.UI.Button>()
-                ?? throw new InvalidOperationException("No button " + name);
+                ?? throw new CommandError("No button " + name);
             button.onClick.Invoke();
         }
 
@@ -98,17 +103,17 @@ namespace Start
         {
             var field = Views().Select(v => v.Q<TextField>(name)).FirstOrDefault(f => f != null);
             if (field != null) { field.value = text; return; }
-            var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new InvalidOperationException("No input " + name);
+            var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new CommandError("No input " + name);
             var tmp = go.GetComponent<TMPro.TMP_InputField>();
             if (tmp != null) { tmp.text = text; return; }
-            var input = go.GetComponent<UnityEngine.UI.InputField>() ?? throw new InvalidOperationException("No input " + name);
+            var input = go.GetComponent<UnityEngine.UI.InputField>() ?? throw new CommandError("No input " + name);
             input.text = text;
         }
 
         // tap Name: a 3D object that takes pointer clicks.
         public static void Tap(string name)
         {
-            var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new InvalidOperationException("No object " + name);
+            var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new CommandError("No object " + name);
             var data = new UnityEngine.EventSystems.PointerEventData(null) { pointerPress = go };
             foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(data);
         }
@@ -126,7 +131,7 @@ namespace Start
             var element = Views().Select(v => v.Q(name)).FirstOrDefault(e => e != null && Shown(e));
             if (element != null) { Collect(element, lines); return lines; }
             var go = Objects.FirstOrDefault(g => g.name == name || g.GetComponents<Component>().Any(c => c.GetType().Name == name))
-                ?? throw new InvalidOperationException("Nothing named " + name);
+                ?? throw new CommandError("Nothing named " + name);
             foreach (var t in go.GetComponentsInChildren<TMPro.TMP_Text>()) lines.Add(t.gameObject.name + ": " + t.text);
             foreach (var t in go.GetComponentsInChildren<UnityEngine.UI.Text>()) lines.Add(t.gameObject.name + ": " + t.text);
             foreach (var d in go.GetComponentsInChildren<UIDocument>()) Collect(d.rootVisualElement, lines);
