@@ -7,8 +7,6 @@ using System;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine.UI;
-using UnityEngine.Playables;
-using UnityEngine.Localization.Components;
 
 
 /// <summary>

@@ -270,7 +270,7 @@ public class NavigationAllManager : MonoBehaviour
                         var markerLabelQuiz = markerContainer.Q<Label>("quizText");
 
                         // label Punkte: Xx / XXx Punkte erreicht
-                        var markerUserPunkte = markerContainer.Q<ProgressBar>("ProgressBarMarker");
+                        var markerUserPunkte = markerContainer.Q<UnityEngine.UIElements.ProgressBar>("ProgressBarMarker");
 
                         // set Markierungen
                         if (marker.neu)

@@ -84,10 +84,13 @@ namespace Start
             PlayerLoop.Call(target, method, words.Length > 1 ? new object[] { words[1] } : null);
         }
 
-        // click Name: a UI Toolkit button of a shown view, else a uGUI button of that name.
+        // click Name: a UI Toolkit button of a shown view (or the shown element with that text, the click going to
+        // the element that picks it), else a uGUI button of that name.
         public static void Click(string name)
         {
-            var element = Views().Select(v => v.Q(name)).FirstOrDefault(e => e != null && Shown(e));
+            var element = Views().Select(v => v.Q(name)).FirstOrDefault(e => e != null && Shown(e))
+                ?? Views().SelectMany(v => v.Query<TextElement>().ToList()).FirstOrDefault(e => e.text == name && Shown(e));
+            while (element != null && element.pickingMode == PickingMode.Ignore && element.parent != null) element = element.parent;
             if (element != null)
             {
                 using (var e = ClickEvent.GetPooled()) { e.target = element; element.SendEvent(e); }

@@ -62,6 +62,7 @@ namespace Start
             var network = new GameObject("NetworkManager");
             network.AddComponent<NetworkManager>();
             network.AddComponent<Network>();
+            MainScreen();
         }
     }
 

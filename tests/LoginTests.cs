@@ -29,13 +29,13 @@ namespace Tests
         {
             Start("Login");
             LogIn("schueler", "Schueler1");
-            Assert.Equal("LoadDontDestroyObjects", Scene);
+            Assert.Equal("schaltungen", Scene); // LoadDontDestroyObjects opens the saved lesson scene
             Assert.Equal(("token-schueler", 100, "Jonas", "1", 120, "schaltungen"),
                 (Player.authToken, Player.hierarchId, Player.first_name, Player.zenterix_id, Player.punkte, Player.standortSzene));
 
             Start("Login");
             Run("wait 1");
-            Assert.Equal("LoadDontDestroyObjects", Scene);
+            Assert.Equal("schaltungen", Scene); // LoadDontDestroyObjects opens the saved lesson scene
             Assert.Equal("Jonas", Player.first_name);
         }
 
@@ -70,7 +70,7 @@ namespace Tests
             Run("type inputCode FALSCH", "call Login.SetCourse", "wait 1");
             Assert.Equal("Der Code ist ungültig.", Login.errorTextCode.text);
             Run("type inputCode KFZ2025", "call Login.SetCourse", "wait 1");
-            Assert.Equal("LoadDontDestroyObjects", Scene);
+            Assert.Equal("schaltungen", Scene); // LoadDontDestroyObjects opens the saved lesson scene
             Assert.Equal(("1", "schaltungen"), (Player.zenterix_id, Player.standortSzene));
         }
 
@@ -90,7 +90,7 @@ namespace Tests
             Run("type inputRegisterAdressPasswort Passwort1", "type inputRegisterAdressPasswortWiederhollen Passwort1", "call Login.RegisterUser", "wait 1");
             Assert.Equal("Du hast Dich erfolgreich registriert. Bitte logge Dich nun ein.", Login.successText.text);
             LogIn(name, "Passwort1");
-            Assert.Equal("LoadDontDestroyObjects", Scene);
+            Assert.Equal("schaltungen", Scene); // LoadDontDestroyObjects opens the saved lesson scene
             Assert.Equal(("Lea", "Autohaus Hansen", "2", "beleuchtungswand"), (Player.first_name, Player.company_name, Player.zenterix_id, Player.standortSzene));
         }
 

@@ -150,6 +150,25 @@ namespace UnityEngine
         public Vector2 offsetMax { get; set; }
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
         public enum Axis { Horizontal, Vertical }
+        public enum Edge { Left, Right, Top, Bottom }
+        // Anchors the rect to a parent edge, inset from it by the given distance, with the given size.
+        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
+        {
+            bool far = edge == Edge.Right || edge == Edge.Top;
+            float anchor = far ? 1 : 0;
+            if (edge == Edge.Left || edge == Edge.Right)
+            {
+                anchorMin = new Vector2(anchor, anchorMin.y); anchorMax = new Vector2(anchor, anchorMax.y);
+                anchoredPosition = new Vector2(far ? -inset - size * (1 - pivot.x) : inset + size * pivot.x, anchoredPosition.y);
+                sizeDelta = new Vector2(size, sizeDelta.y);
+            }
+            else
+            {
+                anchorMin = new Vector2(anchorMin.x, anchor); anchorMax = new Vector2(anchorMax.x, anchor);
+                anchoredPosition = new Vector2(anchoredPosition.x, far ? -inset - size * (1 - pivot.y) : inset + size * pivot.y);
+                sizeDelta = new Vector2(sizeDelta.x, size);
+            }
+        }
         public void SetSizeWithCurrentAnchors(Axis axis, float size) =>
             sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
         public void GetWorldCorners(Vector3[] corners)

@@ -1,5 +1,6 @@
 // Engine stand-in for Unity's render pipeline assets and the objects that draw: they keep the values set and draw nothing.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Rendering.Universal
 {
@@ -19,6 +20,13 @@ namespace UnityEngine.Rendering.Universal
 
 namespace UnityEngine
 {
+    // Camera.main is the first enabled camera tagged MainCamera.
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+    }
+
     public class AudioClip : Object
     {
         public float length { get; set; }

@@ -5,6 +5,8 @@ using System.Linq;
 
 namespace UnityEngine.UIElements
 {
+    public enum PickingMode { Position, Ignore }
+
     public class VisualElement : IEventHandler
     {
         readonly List<VisualElement> children = new List<VisualElement>();
@@ -14,6 +16,7 @@ namespace UnityEngine.UIElements
 
         public string name { get; set; }
         public object userData { get; set; }
+        public PickingMode pickingMode { get; set; }
         public LanguageDirection languageDirection { get; set; }
         public VisualElement parent { get; private set; }
         public IStyle style { get; } = new InlineStyle();
@@ -86,12 +89,19 @@ namespace UnityEngine.UIElements
             for (int i = 0; i < path.Count && !e.isPropagationStopped; i++) path[i].HandleEvent(e, i == 0, true);
         }
 
+        // An exception in a handler is logged and the event goes on, as in Unity.
         void HandleEvent(EventBase e, bool trickle, bool bubble)
         {
             if (!enabledInHierarchy) return;
-            if (bubble) ExecuteDefaultAction(e);
+            if (bubble) Guarded(() => ExecuteDefaultAction(e));
             foreach (var c in callbacks.ToArray())
-                if (c.type == e.GetType() && (c.phase == TrickleDown.TrickleDown ? trickle : bubble)) c.invoke(e);
+                if (c.type == e.GetType() && (c.phase == TrickleDown.TrickleDown ? trickle : bubble)) Guarded(() => c.invoke(e));
+        }
+
+        static void Guarded(Action action)
+        {
+            try { action(); }
+            catch (Exception ex) { Debug.LogException(ex); }
         }
 
         // What the element itself does with an event that reaches it (a Button fires clicked, a Toggle flips).
