@@ -18,5 +18,8 @@ namespace Tests
         protected static string ApiHost => server.Value.Urls.First();
 
         protected ApiServerRun() { _ = server.Value; }
+
+        // Every test starts it before the app runs: ApiSettings takes API_HOST once, when first used.
+        internal static void Ensure() => _ = server.Value;
     }
 }

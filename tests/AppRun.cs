@@ -16,6 +16,7 @@ namespace Tests
 
         protected AppRun()
         {
+            ApiServerRun.Ensure();
             Environment.SetEnvironmentVariable("APP_DATA_DIR", dataDir);
             Host.Out = output;
             Debug.output = TextWriter.Null;

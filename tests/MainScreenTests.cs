@@ -1,0 +1,105 @@
+using System.Linq;
+using Start;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+namespace Tests
+{
+    public class MainScreenTests : AppRun
+    {
+        static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
+        static T View<T>(string name) where T : VisualElement => Host.Views().Select(v => v.Q<T>(name)).First(e => e != null);
+        static bool Shown(string name) => Host.Shown(View<VisualElement>(name));
+
+        void OpenNavigation() => Run("click AufklappenButton", "click Navigation");
+
+        [Fact]
+        public void FirstStartSeedsThePlayerAndOpensSchaltungenWithItsHeadline()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5");
+            Assert.Equal("schaltungen", Scene);
+            var player = Main.ResultPlayerDB();
+            Assert.Equal(("schaltungen", "10010000", ""), (player.standortSzene, player.standortMarker, player.markerVerlauf));
+            Assert.Equal("Introduction", View<Label>("HeadlineText").text);
+            Assert.Equal("0 / 200 points", View<Label>("PunkteText").text);
+
+            Assert.False(Shown("MainMenuContent"));
+            Run("click AufklappenButton");
+            Assert.True(Shown("MainMenuContent"));
+            Run("click AufklappenButton");
+            Assert.False(Shown("MainMenuContent"));
+        }
+
+        [Fact]
+        public void StationClickLoadsItsSceneAndANewStartReturnsToThePlaceStoredThere()
+        {
+            PlayerPrefs.SetInt("playerAbo", 1);
+            Start("LoadDontDestroyObjects");
+            OpenNavigation();
+            Assert.Contains("TextModul: Chassis", Host.Texts("ScrollViewMain"));
+            Run("click Measuring voltage", "wait 0.5");
+            Assert.Equal("beleuchtungswand", Scene);
+            Assert.Equal(("beleuchtungswand", "10020010"), (Assets.Shared<PlayerData>().springeZuScene, Assets.Shared<PlayerData>().springeZuMarker));
+            Assert.False(Host.Views().Any(v => v.Q("ScrollViewMain") != null));
+
+            // The lesson stores each marker its timeline reaches.
+            Main.MarkerZumVerlaufHinzufugen("10020000", "", "beleuchtungswand");
+            Main.MarkerZumVerlaufHinzufugen("10020010", "", "beleuchtungswand");
+
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5");
+            Assert.Equal("beleuchtungswand", Scene);
+            Assert.Equal("Measuring voltage", View<Label>("HeadlineText").text);
+            Assert.Equal(";10020000;;10020010;", Main.ResultPlayerDB().markerVerlauf);
+            Assert.True(Main.MarkerSchonBesucht("10020000"));
+        }
+
+        [Fact]
+        public void PointsAddUpFromStoredResultsOncePerElement()
+        {
+            Start("LoadDontDestroyObjects");
+            Main.ResultSpeichern(10, false, 0, "frage-1", "Frage 1", marker: "10010010");
+            Main.ResultSpeichern(20, true, 0, "frage-2", "Frage 2", marker: "10010010");
+            Main.ResultSpeichern(30, true, 0, "frage-1", "Frage 1", marker: "10010010");
+            Main.ResultSpeichern(0, true, 1, "plusbox-1", "Plusbox");
+            Main.ResultSpeichern(0, true, 1, "plusbox-1", "Plusbox");
+            Assert.Equal(60, Main.ResultAnzahlPunkte());
+            Assert.Equal("60 / 200 points", View<Label>("PunkteText").text);
+
+            OpenNavigation();
+            Assert.Contains("Label: 50 / 60 points", Host.Texts("ScrollViewMain"));
+        }
+
+        [Fact]
+        public void WithoutSubscriptionTheUnitsAfterTheFirstAreLockedAndTheLockLeadsToTheShop()
+        {
+            Start("LoadDontDestroyObjects");
+            OpenNavigation();
+            Run("click Measuring voltage");
+            Assert.Equal("schaltungen", Scene);
+            Assert.Equal(3, Host.Texts("ScrollViewMain").Count(t => t == "Gesperrt: Gesperrt"));
+
+            Run("click Gesperrt");
+            Assert.True(Main.shopAboPopupGo.activeSelf);
+            Assert.False(Host.Views().Any(v => v.Q("ScrollViewMain") != null));
+
+            Run("click Navigation", "click The circuit", "wait 0.5");
+            Assert.Equal("10010010", Assets.Shared<PlayerData>().springeZuMarker);
+        }
+
+        [Fact]
+        public void LogoutClearsTheLocalDataAndReturnsToIntro()
+        {
+            PlayerPrefs.SetInt("playerAbo", 1);
+            Start("LoadDontDestroyObjects");
+            Run("click AufklappenButton", "click Navigation", "click The circuit", "call MainCanvasManager.Logout", "wait 0.1");
+            Assert.Equal("Intro", Scene);
+            Assert.False(PlayerPrefs.HasKey("playerAbo"));
+            Assert.Equal("", Assets.Shared<PlayerData>().springeZuMarker);
+            Assert.Null(Object.FindObjectOfType<MainCanvasManager>());
+            Assert.Null(Object.FindObjectOfType<NavigationAllManager>());
+        }
+    }
+}
