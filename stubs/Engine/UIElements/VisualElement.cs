@@ -89,19 +89,12 @@ namespace UnityEngine.UIElements
             for (int i = 0; i < path.Count && !e.isPropagationStopped; i++) path[i].HandleEvent(e, i == 0, true);
         }
 
-        // An exception in a handler is logged and the event goes on, as in Unity.
         void HandleEvent(EventBase e, bool trickle, bool bubble)
         {
             if (!enabledInHierarchy) return;
-            if (bubble) Guarded(() => ExecuteDefaultAction(e));
+            if (bubble) ExecuteDefaultAction(e);
             foreach (var c in callbacks.ToArray())
-                if (c.type == e.GetType() && (c.phase == TrickleDown.TrickleDown ? trickle : bubble)) Guarded(() => c.invoke(e));
-        }
-
-        static void Guarded(Action action)
-        {
-            try { action(); }
-            catch (Exception ex) { Debug.LogException(ex); }
+                if (c.type == e.GetType() && (c.phase == TrickleDown.TrickleDown ? trickle : bubble)) c.invoke(e);
         }
 
         // What the element itself does with an event that reaches it (a Button fires clicked, a Toggle flips).
