@@ -16,7 +16,7 @@ public class BeleuchtungswandAufgabenManager : MonoBehaviour
 
     //überblick
     private VisualElement root;
-    private ProgressBar progressBar;
+    private UnityEngine.UIElements.ProgressBar progressBar;
     private List<VisualElement> visualElementsAufgabe1 = new List<VisualElement>();
     private List<VisualElement> visualElementsAufgabe2 = new List<VisualElement>();
     private VisualElement aufgabeContainerAnimation;
@@ -97,7 +97,7 @@ public class BeleuchtungswandAufgabenManager : MonoBehaviour
         aufgabeContainerAnimation = root.Q<VisualElement>("AufgabeContainerAnimation");
         _openCloseButton = root.Q<Button>("ButtonRuH");
         scrollViewAufgaben = root.Q<ScrollView>("ScrollViewAufgaben");
-        progressBar = root.Q<ProgressBar>("ProgressBarMarker");
+        progressBar = root.Q<UnityEngine.UIElements.ProgressBar>("ProgressBarMarker");
         
         #region Aufgabe 1
         

@@ -1,4 +1,3 @@
-using Hydrogen;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,3 @@
-using Hydrogen;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

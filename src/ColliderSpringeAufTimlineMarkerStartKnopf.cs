@@ -1,5 +1,3 @@
-using Hydrogen;
-using Hydrogen.Simulation;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

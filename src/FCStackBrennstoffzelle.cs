@@ -1,4 +1,3 @@
-using Hydrogen;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

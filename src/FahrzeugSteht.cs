@@ -1,5 +1,3 @@
-using Hydrogen;
-using Hydrogen.Simulation;
 using UnityEngine;
 
 /// <summary>

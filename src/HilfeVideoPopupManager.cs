@@ -41,7 +41,7 @@ public class HilfeVideoPopupManager : MonoBehaviour
     private VisualElement videoPlayerContent;
     private Button videoPlayerButton;
     private Button schliessenVideoButton;
-    private ProgressBar progressbarCustom;
+    private UnityEngine.UIElements.ProgressBar progressbarCustom;
     private bool progressAktiv;
     public Color farbeButtonFontAktiv;
     public Color farbeButtonFontDeaktiviert;
@@ -438,7 +438,7 @@ public class HilfeVideoPopupManager : MonoBehaviour
 
         plusTextBoxExtendedNurPlusMitAnimation.gameObject.SetActive(true);
         videoPlayerContent.style.display = DisplayStyle.Flex;
-        progressbarCustom = root.Q<ProgressBar>("ProgressBarPlayer");
+        progressbarCustom = root.Q<UnityEngine.UIElements.ProgressBar>("ProgressBarPlayer");
         // highValue 1 matches the 0 to 1 fraction written in Update.
         progressbarCustom.highValue = 1;
         progressAktiv = true;

@@ -9,11 +9,9 @@ using UnityEngine.UIElements;
 using UnityEngine.Playables;
 using UnityEngine.Localization;
 using Button = UnityEngine.UIElements.Button;
-using Hydrogen;
 using UnityEngine.Localization.Settings;
 using UnityEngine.ResourceManagement.AsyncOperations;
 using UnityEngine.ResourceManagement.ResourceProviders;
-using ProgressBar = UnityEngine.UIElements.ProgressBar;
 
 #endregion
 
@@ -116,7 +114,7 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 	private QuizManager quizManager;
 	private string aktuellerGeoeffneterQuizMarkerId = "";
 
-	private Hydrogen.AR3DManagerHydrogen aR3DManager;
+	private AR3DManager aR3DManager;
 
 	[Header("Alle Elemente des Autos")]
 	[SerializeField] private GameObject[] alleGosAutos;
@@ -157,7 +155,7 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 		mainCanvasManager = FindFirstObjectByType<MainCanvasManager>();
 		quizManager = FindFirstObjectByType<QuizManager>();
 
-		aR3DManager = FindFirstObjectByType<AR3DManagerHydrogen>();
+		aR3DManager = FindFirstObjectByType<AR3DManager>();
 		screenSizeManager = FindFirstObjectByType<ScreenSizeManager>();
 		languageManager = FindFirstObjectByType<LanguageManager>();
 	}
@@ -477,7 +475,7 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 	{
 		KameraPositioneSettingsReset();
 
-		Hydrogen.Camera3DBewegungHydrogen camera3DBewegung = FindAnyObjectByType<Hydrogen.Camera3DBewegungHydrogen>();
+		Camera3DBewegung camera3DBewegung = FindAnyObjectByType<Camera3DBewegung>();
 		if (camera3DBewegung != null)
 		{
 			camera3DBewegung.ZurPositionFahren(aktuelleKameraPositionNeu);
@@ -1333,7 +1331,7 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 	public void PunkteNeuBerechnenUndAnzeigen(VisualElement visualElementNavigation, string markerId)
 	{
 		string progressBarName = "ProgressBar";
-		var progressBar = visualElementNavigation.Q<ProgressBar>(progressBarName);
+		var progressBar = visualElementNavigation.Q<UnityEngine.UIElements.ProgressBar>(progressBarName);
 
 		// Keine progressBar gefunden, dann return.
 		if (progressBar == null) return;

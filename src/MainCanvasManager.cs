@@ -1067,7 +1067,7 @@ public class MainCanvasManager : MonoBehaviour
         }
         else
         {
-            Hydrogen.Camera3DBewegungHydrogen camera3DBewegungHydrogen = FindFirstObjectByType<Hydrogen.Camera3DBewegungHydrogen>();
+            Camera3DBewegung camera3DBewegungHydrogen = FindFirstObjectByType<Camera3DBewegung>();
             if (camera3DBewegungHydrogen)
             {
                 camera3DBewegungHydrogen.KameraInAusgangsposition();

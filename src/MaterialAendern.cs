@@ -1,5 +1,4 @@
 using UnityEngine;
-using Hydrogen;
 
 /// <summary>
 /// Switches a skinned mesh between opaque and transparent material sets; zustandMaterial 0 is
@@ -7,7 +6,7 @@ using Hydrogen;
 /// </summary>
 public class MaterialAendern : MonoBehaviour
 {
-    private AR3DManagerHydrogen aR3DManager;
+    private AR3DManager aR3DManager;
     
    
 
@@ -26,7 +25,7 @@ public class MaterialAendern : MonoBehaviour
     private void Awake()
     {
 
-        aR3DManager = FindAnyObjectByType<AR3DManagerHydrogen>();
+        aR3DManager = FindAnyObjectByType<AR3DManager>();
 
         skinnedMeshRenderer = GetComponent<SkinnedMeshRenderer>();
     }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using TMPro;
-using Hydrogen;
 using UnityEngine.UI;
-using AppAuditor;
 using System;
 using HighlightPlus;
 

@@ -3,7 +3,6 @@ using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine.Video;
 
-using welrivioTools;
 
 /// <summary>
 /// Renders a VideoPlayer into its own RenderTexture shown through a RawImage, so several players

@@ -3,7 +3,6 @@ using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine.Video;
 
-using welrivioTools;
 
 /// <summary>
 /// Same render setup as VideoPlayerHilfe, plus a progress bar and a play/pause toggle.
