@@ -25,6 +25,9 @@ namespace Start
             foreach (var name in new[] { "joystickGoLinks", "joystickGoRechts", "joystickGoZoom" })
                 new GameObject(name, typeof(RectTransform)).transform.SetParent(canvas.transform);
 
+            // The quote of the day on the main screen (uGUI texts, wired by name).
+            new GameObject("MotivationCanvas").AddComponent<Motivation>().transform.SetParent(mainScreen.transform);
+
             var navigation = new GameObject("NavigationAllManager");
             var navigationView = View("UINavigation", "Navigation");
             navigationView.transform.SetParent(navigation.transform);

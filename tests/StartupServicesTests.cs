@@ -84,5 +84,17 @@ namespace Tests
             string reports = http.GetStringAsync(ApiHost + "/api/errors/list").Result;
             Assert.Contains("\"condition_exception\":\"InvalidOperationException: " + message + "\"", reports);
         }
+
+        [Fact]
+        public void TheMainScreenShowsAQuoteFromTheServersStore()
+        {
+            Start("Login");
+            Run("type inputUsername schueler", "type inputPassword Schueler1", "call Login.CheckLogin", "wait 1");
+            var seed = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "seed.json")));
+            var quotes = seed.RootElement.GetProperty("quotes").EnumerateArray()
+                .Select(q => ("textMotivationText: " + q.GetProperty("text").GetString(), "textMotivationAuthor: " + q.GetProperty("author").GetString()));
+            var shown = Host.Texts("MotivationCanvas");
+            Assert.Contains(quotes, q => shown.Contains(q.Item1) && shown.Contains(q.Item2));
+        }
     }
 }

@@ -34,7 +34,12 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { public bool IsActive() => isActiveAndEnabled; }
+    public class UIBehaviour : MonoBehaviour
+    {
+        public bool IsActive() => isActiveAndEnabled;
+        protected virtual void OnEnable() { }
+        protected virtual void OnDisable() { }
+    }
     public class BaseEventData { public BaseEventData(EventSystem eventSystem) { } public GameObject selectedObject { get; set; } }
     public enum InputButton { Left, Right, Middle }
     public class PointerEventData : BaseEventData
