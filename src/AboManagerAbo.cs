@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Localization.Tables;
 using UnityEngine.Networking;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 using UnityEngine.Localization.Settings;
 
 public class AboManagerAbo : MonoBehaviour, IDetailedStoreListener

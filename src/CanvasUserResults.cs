@@ -7,8 +7,6 @@ using UnityEngine;
 using UnityEngine.UIElements;
 using UnityEngine.Networking;
 using UnityEngine.Localization.Settings;
-using Unity.Services.Core.Environments.Internal;
-using static UnityEngine.Rendering.DebugUI.Table;
 using SimpleSQL;
 using UnityEngine.Localization;
 using UnityEngine.ResourceManagement.AsyncOperations;

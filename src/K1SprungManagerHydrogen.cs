@@ -4,14 +4,12 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using HighlightPlus;
-using UnityEngine.Localization.Components;
 using UnityEngine.UIElements;
 using UnityEngine.Playables;
 using UnityEngine.Localization;
 using Button = UnityEngine.UIElements.Button;
 using UnityEngine.Localization.Settings;
 using UnityEngine.ResourceManagement.AsyncOperations;
-using UnityEngine.ResourceManagement.ResourceProviders;
 
 #endregion
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using System;
-using UnityEngine.Purchasing.Extension;
 using UnityEngine.Networking;
 
 
