@@ -21,7 +21,7 @@ namespace UnityEngine.Rendering.Universal
 namespace UnityEngine
 {
     // Camera.main is the first enabled camera tagged MainCamera.
-    public class Camera : Behaviour
+    public partial class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
