@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UIElements;
-using static UnityEngine.Rendering.VirtualTexturing.Debugging;
 
 /// <summary>
 /// This script shows how to manually set the function that maps physical hardware input to a UI Toolkit panel.
