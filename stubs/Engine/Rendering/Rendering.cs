@@ -1,6 +1,5 @@
-// Engine stand-in for Unity's render pipeline assets and the objects that draw: they keep the values set and draw nothing.
+// Engine stand-in for Unity's URP renderer data and for audio: they keep the values set, draw and play nothing.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine.Rendering.Universal
 {
@@ -20,13 +19,6 @@ namespace UnityEngine.Rendering.Universal
 
 namespace UnityEngine
 {
-    // Camera.main is the first enabled camera tagged MainCamera.
-    public class Camera : Behaviour
-    {
-        public float fieldOfView { get; set; } = 60f;
-        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
-    }
-
     public class AudioClip : Object
     {
         public float length { get; set; }

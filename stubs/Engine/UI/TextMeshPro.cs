@@ -30,6 +30,8 @@ namespace TMPro
         public float preferredWidth => current.Length * fontSize * 0.5f;
         public float preferredHeight => fontSize * 1.2f;
         public void ForceMeshUpdate() { }
+        TMP_TextInfo info;
+        public TMP_TextInfo textInfo => info ??= new TMP_TextInfo(this);
     }
     public class TextMeshProUGUI : TMP_Text { }
     public class TextMeshPro : TMP_Text { }

@@ -105,8 +105,10 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        readonly HashSet<string> keywords = new HashSet<string>();
+        Material() { }
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; foreach (var v in source.values) values[v.Key] = v.Value; }
+        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; queue = source.queue; foreach (var v in source.values) values[v.Key] = v.Value; keywords.UnionWith(source.keywords); }
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
@@ -116,8 +118,17 @@ namespace UnityEngine
         public float GetFloat(string n) => values.TryGetValue(n, out var v) ? (float)v : 0f;
         public void SetTexture(string n, Texture t) => values[n] = t;
         public void SetInt(string n, int i) => values[n] = i;
-        public void EnableKeyword(string k) { }
-        public void DisableKeyword(string k) { }
+        public void EnableKeyword(string k) => keywords.Add(k);
+        public void DisableKeyword(string k) => keywords.Remove(k);
+        public bool IsKeywordEnabled(string k) => keywords.Contains(k);
+        // -1 stands for the shader's own queue, the geometry queue.
+        int queue = -1;
+        public int renderQueue { get => queue < 0 ? 2000 : queue; set => queue = value; }
+        public Vector2 GetTextureOffset(string n) => values.TryGetValue(n + "_ST", out var v) ? (Vector2)v : Vector2.zero;
+        public void SetTextureOffset(string n, Vector2 offset) => values[n + "_ST"] = offset;
+        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
+        // Every material here has a main colour and texture; other properties are known once set.
+        public bool HasProperty(string n) => n == "_Color" || n == "_MainTex" || values.ContainsKey(n);
     }
 }
 
