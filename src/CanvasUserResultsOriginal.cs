@@ -1,5 +1,4 @@
 using System.Collections;
-using static UnityEngine.GraphicsBuffer;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;

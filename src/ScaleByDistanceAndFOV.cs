@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Unity.Mathematics;
-using UnityEngine.ProBuilder.Shapes;
 using TMPro;
 
 /// <summary>
