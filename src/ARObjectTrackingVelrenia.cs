@@ -3,6 +3,7 @@ using UnityEngine.UIElements;
 using UnityEngine.XR.ARFoundation;
 using UnityEngine.Localization;
 using UnityEngine.SceneManagement;
+using Hydrogen;
 using UnityEngine.XR.ARFoundation.Samples;
 
 /// <summary>
@@ -37,7 +38,7 @@ public class ARObjectTrackingVelrenia : MonoBehaviour
     private PlayerData playerData;
 
     [SerializeField]
-    private AR3DManager aR3DManager;
+    private AR3DManagerHydrogen aR3DManager;
     [SerializeField]
     private GameObject arFirstChild; // AR CHILD
     [SerializeField]

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.XR.ARFoundation;
+using Hydrogen;
 
 public class Animation3DObjectNurBei3D : MonoBehaviour
 {
@@ -9,12 +10,12 @@ public class Animation3DObjectNurBei3D : MonoBehaviour
         GetComponent<Animator>().enabled = false;
     }
     /// <summary>
-    /// Requires an AR3DManager in the scene; the Animator ends up disabled in either
+    /// Requires an AR3DManagerHydrogen in the scene; the Animator ends up disabled in either
     /// branch.
     /// </summary>
     void OnEnable()
     {
-        if (FindAnyObjectByType<AR3DManager>().IstARAktiv())
+        if (FindAnyObjectByType<AR3DManagerHydrogen>().IstARAktiv())
         {
             GetComponent<Animator>().enabled = false;
         }

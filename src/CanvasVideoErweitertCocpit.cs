@@ -1,3 +1,4 @@
+using Hydrogen;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;

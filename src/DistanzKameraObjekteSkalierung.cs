@@ -20,7 +20,7 @@ public class DistanzKameraObjekteSkalierung : MonoBehaviour
     private Transform anzeigeObject;
 
     private Camera mainCamera;
-    private AR3DManager aR3DManager;
+    private Hydrogen.AR3DManagerHydrogen aR3DManager;
     private float fieldOfViewOrg;
     private Vector3 targetObjectStartPos;
     private Vector3 anzeigeObjectStartPos;
@@ -30,7 +30,7 @@ public class DistanzKameraObjekteSkalierung : MonoBehaviour
 
         targetObject = this.transform;
 
-        aR3DManager = FindFirstObjectByType<AR3DManager>();
+        aR3DManager = FindFirstObjectByType<Hydrogen.AR3DManagerHydrogen>();
         // This needs a MultiLineRenderer on this object or on a child with at least one target
         // point, or Start throws.
         anzeigeObject = GetComponentInChildren<MultiLineRenderer>().targetPoints[0];

@@ -20,7 +20,7 @@ public class DistanzKameraObjekteSkalierungOptimiert : MonoBehaviour
     private Transform anzeigeObject;
 
     private Camera mainCamera;
-    private AR3DManager aR3DManager;
+    private Hydrogen.AR3DManagerHydrogen aR3DManager;
     private float fieldOfViewOrg;
     private Vector3 targetObjectStartPos;
     private Vector3 anzeigeObjectStartPos;
@@ -31,7 +31,7 @@ public class DistanzKameraObjekteSkalierungOptimiert : MonoBehaviour
 
         targetObject = this.transform;
 
-        aR3DManager = FindFirstObjectByType<AR3DManager>();
+        aR3DManager = FindFirstObjectByType<Hydrogen.AR3DManagerHydrogen>();
         // Unlike the other version, the MultiLineRenderer has to be on this same object.
         anzeigeObject = GetComponent<MultiLineRenderer>().targetPoints[0];
         fieldOfViewOrg = mainCamera.fieldOfView;
@@ -42,7 +42,7 @@ public class DistanzKameraObjekteSkalierungOptimiert : MonoBehaviour
 
     void Update()
     {
-        // This needs an AR3DManager in the scene at Start, or every Update throws.
+        // This needs an AR3DManagerHydrogen in the scene at Start, or every Update throws.
         if (aR3DManager.IstARAktiv())
         {
             if (targetObject != null && mainCamera != null)

@@ -1,3 +1,4 @@
+using Hydrogen;
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Hydrogen;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,7 +30,7 @@ public class FreischaltenSchritte : MonoBehaviour
     private bool Wartungssteckergriff_zum_schlossGeklickt;
     
     private K1SprungManagerHydrogen k1SprungManager;
-    private AR3DManager aR3DManager;
+    private AR3DManagerHydrogen aR3DManager;
     
     /// <summary>
     /// Resets all step flags and boxes and puts the animator layers back to their start poses each
@@ -38,7 +39,7 @@ public class FreischaltenSchritte : MonoBehaviour
     void OnEnable()
     {
         k1SprungManager = FindFirstObjectByType<K1SprungManagerHydrogen>();
-        aR3DManager = FindFirstObjectByType<AR3DManager>();
+        aR3DManager = FindFirstObjectByType<AR3DManagerHydrogen>();
         
         dupolGo.SetActive(false);
         schlossGo.SetActive(false);

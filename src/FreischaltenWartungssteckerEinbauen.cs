@@ -1,3 +1,4 @@
+using Hydrogen;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -27,7 +28,7 @@ public class FreischaltenWartungssteckerEinbauen : MonoBehaviour
     private bool KlickWartungssteckergriffWurdeAngeklickt;
     
     private K1SprungManagerHydrogen k1SprungManager;
-    private AR3DManager aR3DManager;
+    private AR3DManagerHydrogen aR3DManager;
     
     /// <summary>
     /// Resets flags and boxes each time the step is entered; the lock is shown because the plug
@@ -36,7 +37,7 @@ public class FreischaltenWartungssteckerEinbauen : MonoBehaviour
     void OnEnable()
     {
         k1SprungManager=  FindFirstObjectByType<K1SprungManagerHydrogen>();
-        aR3DManager = FindFirstObjectByType<AR3DManager>();
+        aR3DManager = FindFirstObjectByType<AR3DManagerHydrogen>();
         
         sicherungsteckerGeklickt = false;
         Wartungssteckergriff_grossGeklickt = false;

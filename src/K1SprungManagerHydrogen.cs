@@ -8,6 +8,7 @@ using UnityEngine.UIElements;
 using UnityEngine.Playables;
 using UnityEngine.Localization;
 using Button = UnityEngine.UIElements.Button;
+using Hydrogen;
 using UnityEngine.Localization.Settings;
 using UnityEngine.ResourceManagement.AsyncOperations;
 
@@ -112,7 +113,7 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 	private QuizManager quizManager;
 	private string aktuellerGeoeffneterQuizMarkerId = "";
 
-	private AR3DManager aR3DManager;
+	private Hydrogen.AR3DManagerHydrogen aR3DManager;
 
 	[Header("Alle Elemente des Autos")]
 	[SerializeField] private GameObject[] alleGosAutos;
@@ -153,7 +154,7 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 		mainCanvasManager = FindFirstObjectByType<MainCanvasManager>();
 		quizManager = FindFirstObjectByType<QuizManager>();
 
-		aR3DManager = FindFirstObjectByType<AR3DManager>();
+		aR3DManager = FindFirstObjectByType<AR3DManagerHydrogen>();
 		screenSizeManager = FindFirstObjectByType<ScreenSizeManager>();
 		languageManager = FindFirstObjectByType<LanguageManager>();
 	}
@@ -473,7 +474,7 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 	{
 		KameraPositioneSettingsReset();
 
-		Camera3DBewegung camera3DBewegung = FindAnyObjectByType<Camera3DBewegung>();
+		Hydrogen.Camera3DBewegungHydrogen camera3DBewegung = FindAnyObjectByType<Hydrogen.Camera3DBewegungHydrogen>();
 		if (camera3DBewegung != null)
 		{
 			camera3DBewegung.ZurPositionFahren(aktuelleKameraPositionNeu);

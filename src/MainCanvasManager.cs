@@ -1067,7 +1067,7 @@ public class MainCanvasManager : MonoBehaviour
         }
         else
         {
-            Camera3DBewegung camera3DBewegungHydrogen = FindFirstObjectByType<Camera3DBewegung>();
+            Hydrogen.Camera3DBewegungHydrogen camera3DBewegungHydrogen = FindFirstObjectByType<Hydrogen.Camera3DBewegungHydrogen>();
             if (camera3DBewegungHydrogen)
             {
                 camera3DBewegungHydrogen.KameraInAusgangsposition();

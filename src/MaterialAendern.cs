@@ -1,4 +1,5 @@
 using UnityEngine;
+using Hydrogen;
 
 /// <summary>
 /// Switches a skinned mesh between opaque and transparent material sets; zustandMaterial 0 is
@@ -6,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class MaterialAendern : MonoBehaviour
 {
-    private AR3DManager aR3DManager;
+    private AR3DManagerHydrogen aR3DManager;
     
    
 
@@ -25,7 +26,7 @@ public class MaterialAendern : MonoBehaviour
     private void Awake()
     {
 
-        aR3DManager = FindAnyObjectByType<AR3DManager>();
+        aR3DManager = FindAnyObjectByType<AR3DManagerHydrogen>();
 
         skinnedMeshRenderer = GetComponent<SkinnedMeshRenderer>();
     }

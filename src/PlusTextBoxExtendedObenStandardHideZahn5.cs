@@ -1,5 +1,6 @@
 using UnityEngine;
 using TMPro;
+using Hydrogen;
 using UnityEngine.UI;
 using System;
 using HighlightPlus;

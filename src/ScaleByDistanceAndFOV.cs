@@ -25,7 +25,7 @@ public class ScaleByDistanceAndFOV : MonoBehaviour
 
 
     private Camera targetCamera;
-    private AR3DManager aR3DManager;
+    private Hydrogen.AR3DManagerHydrogen aR3DManager;
     private GameObject arPlaceholder;
     private GameObject arFirstChild;
     private MultiLineRenderer multiLineRenderer;

@@ -21,7 +21,7 @@ public class SequenzBergauf : MonoBehaviour
 
     [Header("Folgende Elemente in AR aktivieren")]
     public GameObject[] aktivierenGOAR;
-    private AR3DManager aR3DManager;
+    private Hydrogen.AR3DManagerHydrogen aR3DManager;
 
     /// <summary>
     /// CancelInvoke stops a pending child activation from an earlier run, but a pending
@@ -37,7 +37,7 @@ public class SequenzBergauf : MonoBehaviour
     {
         // The child stays hidden while uphill is running and appears 0.8 s after the trigger.
         kindelement.SetActive(false);
-        aR3DManager = FindFirstObjectByType<AR3DManager>();
+        aR3DManager = FindFirstObjectByType<Hydrogen.AR3DManagerHydrogen>();
         k1SprungManager = FindFirstObjectByType<K1SprungManagerHydrogen>();
         if (k1SprungManager.istBergauf)
         {

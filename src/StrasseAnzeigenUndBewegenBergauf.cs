@@ -16,13 +16,13 @@ public class StrasseAnzeigenUndBewegenBergauf : MonoBehaviour
     public float speedH2Layer;
     [Header("Rückwerts")]
     public bool ruechwaerts;
-    private AR3DManager aR3DManager;
+    private Hydrogen.AR3DManagerHydrogen aR3DManager;
     public TexturenBewegenZweiShader texturenBewegenZweiShader;
 
     private void OnEnable()
     {
         k1SprungManager = FindFirstObjectByType<K1SprungManagerHydrogen>();
-        aR3DManager = FindFirstObjectByType<AR3DManager>();
+        aR3DManager = FindFirstObjectByType<Hydrogen.AR3DManagerHydrogen>();
         texturenBewegenZweiShader = FindFirstObjectByType<TexturenBewegenZweiShader>();
         if (texturenBewegenZweiShader)
         {

@@ -30,7 +30,7 @@ public class Tankvorgangstarten : MonoBehaviour
 
 
     private bool wirdGeradeGetankt;
-    private AR3DManager aR3DManager;
+    private Hydrogen.AR3DManagerHydrogen aR3DManager;
 
 
     private void OnEnable()
@@ -39,7 +39,7 @@ public class Tankvorgangstarten : MonoBehaviour
         ElementeEinAusblenden(elementeEinblenden, false);
         ElementeEinAusblenden(elementeEffekteEinblenden, false);
         wirdGeradeGetankt = false;
-        aR3DManager = FindFirstObjectByType<AR3DManager>();
+        aR3DManager = FindFirstObjectByType<Hydrogen.AR3DManagerHydrogen>();
     }
 
 

@@ -1,13 +1,14 @@
+using Hydrogen;
 using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Shows the listed objects only when an AR3DManager exists in the scene; nothing is hidden
+/// Shows the listed objects only when an AR3DManagerHydrogen exists in the scene; nothing is hidden
 /// otherwise.
 /// </summary>
 public class WennARDannDasZeigen : MonoBehaviour
 {
-    private AR3DManager aR3DManager;
+    private AR3DManagerHydrogen aR3DManager;
 
     public GameObject[] gosEinblenden;
 
@@ -15,7 +16,7 @@ public class WennARDannDasZeigen : MonoBehaviour
 
     private void OnEnable()
     {
-        aR3DManager = FindAnyObjectByType<AR3DManager>();
+        aR3DManager = FindAnyObjectByType<AR3DManagerHydrogen>();
 
         if (aR3DManager)
         {

@@ -3,7 +3,6 @@ using UnityEngine;
 namespace MegaFiers
 {
 	using Unity.Burst;
-	using Unity.Collections.LowLevel.Unsafe;
 	using Unity.Jobs;
 	using Unity.Mathematics;
 
