@@ -137,7 +137,7 @@ public static class VelreniaHelpers
     }
 
     // Arabische Zeichen richtig darstellen
-    public static string NummerRichtigAnzeigen(string input)
+    public static string NummerRichtigAnzeigen(this string input)
     {
         // Each whole number match, with an optional decimal part, is reversed on its own, so "Wert
         // 12.5" becomes "Wert 5.21". Text between numbers keeps its order.
@@ -162,7 +162,7 @@ public static class VelreniaHelpers
     }
 
     // Arabischer Zeichen drehen
-    public static string Reverse(string input)
+    public static string Reverse(this string input)
     {
         // Unlike NummerRichtigAnzeigen, this reverses the whole string character by character, so
         // "ab 12" becomes "21 ba". It applies only when "ar" is stored.

@@ -7,6 +7,10 @@ namespace UnityEngine.UIElements
         public float fallbackDpi = 96;
         public float scale = 1;
         public int sortingOrder;
+        public RenderTexture targetTexture;
+        // The function that maps screen points into the panel (for a panel drawn into a texture).
+        public System.Func<Vector2, Vector2> screenToPanelSpace;
+        public void SetScreenToPanelSpaceFunction(System.Func<Vector2, Vector2> screentoPanelSpaceFunction) => screenToPanelSpace = screentoPanelSpaceFunction;
     }
 
     public class UIDocument : MonoBehaviour

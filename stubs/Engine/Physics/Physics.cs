@@ -30,7 +30,7 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider { }
+    public class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
 
     public class Collider2D : Behaviour { }
 

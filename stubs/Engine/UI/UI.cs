@@ -61,6 +61,13 @@ namespace UnityEngine.EventSystems
         public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
         public bool IsPointerOverGameObject() => false;
         public bool IsPointerOverGameObject(int pointerId) => false;
+        // No pointer is over any UI here: a raycast into the UI hits nothing.
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) => raycastResults.Clear();
+    }
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
+        public float distance { get; set; }
     }
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
@@ -79,6 +86,7 @@ namespace UnityEngine
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
+        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
         public RenderMode renderMode { get; set; }
         public int sortingOrder { get; set; }
         public bool overrideSorting { get; set; }
@@ -96,8 +104,16 @@ namespace UnityEngine
     {
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
+        // The image bytes as loaded; nothing decodes them (a blank picture has no pixels to show).
+        internal byte[] encoded;
+        public bool LoadImage(byte[] data) { encoded = data; return data != null && data.Length > 0; }
         public void Apply() { }
+        public Color32[] GetPixels32() => new Color32[width * height];
+        public Color GetPixelBilinear(float u, float v) => new Color(0, 0, 0, 0);
+    }
+    public static class ImageConversion
+    {
+        public static byte[] EncodeToPNG(Texture2D tex) => tex.encoded ?? new byte[0];
     }
     public class Sprite : Object
     {
@@ -260,7 +276,22 @@ namespace UnityEngine.UI
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize { get; set; } public Vector2 spacing { get; set; } }
     public class ContentSizeFitter : UIBehaviour { }
-    public class CanvasScaler : UIBehaviour { public float scaleFactor { get; set; } = 1; public Vector2 referenceResolution { get; set; } public float matchWidthOrHeight { get; set; } }
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+        public float scaleFactor { get; set; } = 1;
+        public Vector2 referenceResolution { get; set; }
+        public float matchWidthOrHeight { get; set; }
+        public ScaleMode uiScaleMode { get; set; }
+        public ScreenMatchMode screenMatchMode { get; set; }
+        public float referencePixelsPerUnit { get; set; } = 100;
+    }
+    public class LayoutElement : UIBehaviour
+    {
+        public float minWidth { get; set; } = -1;
+        public float preferredWidth { get; set; } = -1;
+    }
     public class GraphicRaycaster : UIBehaviour { }
     public static class LayoutRebuilder
     {
