@@ -33,7 +33,7 @@ namespace Start
                 else if (t == typeof(Transform)) value = Named(c, f.Name, null).transform;
                 else if (typeof(Component).IsAssignableFrom(t))
                 {
-                    bool byName = t.Namespace == "UnityEngine.UI" || t.Namespace == "TMPro" || t == typeof(RectTransform);
+                    bool byName = t.Namespace == "UnityEngine.UI" || t.Namespace == "TMPro" || t == typeof(UIDocument) || t == typeof(RectTransform);
                     if (!byName) value = Object.FindObjectsOfType<Component>(true).FirstOrDefault(t.IsInstanceOfType);
                     if (value == null && (byName || t.Assembly != typeof(Wiring).Assembly) && !t.IsAbstract) value = Named(c, f.Name, t).GetComponent(t);
                 }
