@@ -1,9 +1,11 @@
 // The main screen that LoadDontDestroyObjects adds and keeps (local store, menu, navigation), and the lesson
-// scenes that the level data names. The lessons are plain for now: each sets the menu's headline to the
-// current place when it opens; their content comes later.
+// scenes that the level data names. The lessons are plain for now: the headline, and a timeline that stops
+// at each station and stores the place; their content comes later.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
+using UnityEngine.Timeline;
 using UnityEngine.UIElements;
 
 namespace Start
@@ -42,7 +44,31 @@ namespace Start
         [Scene] static void fahrwerk() => Lesson();
         [Scene] static void hydrogen() => Lesson();
 
-        static void Lesson() => Add<UberschriftHauptmenuAendern>("UberschriftHauptmenu");
+        // A lesson: its camera, the headline, and its timeline with a stop at each station of this scene (in the
+        // level data): a VMarker names the station, a VMarkerSpeichernPause just after it stores the place and waits.
+        static void Lesson()
+        {
+            Add<Camera>("Main Camera").tag = "MainCamera";
+            Add<UberschriftHauptmenuAendern>("UberschriftHauptmenu");
+            string scene = SceneManager.loadingScene.Value.name;
+            var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
+            var track = timeline.CreateTrack<MarkerTrack>("Stationen");
+            double time = 1;
+            foreach (var marker in Assets.Shared<LevelData>().module.SelectMany(m => m.lernmodule).Where(l => l.szeneName == scene).SelectMany(l => l.marker))
+            {
+                track.CreateMarker<VMarker>(time).markerName = marker.markerIdent;
+                track.CreateMarker<VMarkerSpeichernPause>(time + 0.1).markerName = marker.markerIdent;
+                time += 2;
+            }
+            var director = Add<PlayableDirector>("Timeline");
+            director.playableAsset = timeline;
+            director.gameObject.AddComponent<TimelineReceiver>();
+            var stations = Add<PlayableDirector>("TimelineStationen");
+            stations.playableAsset = timeline;
+            var manager = Add<GameManagerModuleExtended>("GameManagerModuleExtended");
+            manager.timeline = director;
+            manager.unterTimelines = new[] { stations };
+        }
 
         // An inspector value of a private field.
         static T Set<T>(T component, string field, object value) where T : Component

@@ -21,7 +21,7 @@ namespace Tests
             Run("wait 0.5");
             Assert.Equal("schaltungen", Scene);
             var player = Main.ResultPlayerDB();
-            Assert.Equal(("schaltungen", "10010000", ""), (player.standortSzene, player.standortMarker, player.markerVerlauf));
+            Assert.Equal(("schaltungen", "10010000", ";10010000;"), (player.standortSzene, player.standortMarker, player.markerVerlauf));
             Assert.Equal("Introduction", View<Label>("HeadlineText").text);
             Assert.Equal("0 / 200 points", View<Label>("PunkteText").text);
 
@@ -41,19 +41,16 @@ namespace Tests
             Assert.Contains("TextModul: Chassis", Host.Texts("ScrollViewMain"));
             Run("click Measuring voltage", "wait 0.5");
             Assert.Equal("beleuchtungswand", Scene);
-            Assert.Equal(("beleuchtungswand", "10020010"), (Assets.Shared<PlayerData>().springeZuScene, Assets.Shared<PlayerData>().springeZuMarker));
             Assert.False(Host.Views().Any(v => v.Q("ScrollViewMain") != null));
-
-            // The lesson stores each marker its timeline reaches.
-            Main.MarkerZumVerlaufHinzufugen("10020000", "", "beleuchtungswand");
-            Main.MarkerZumVerlaufHinzufugen("10020010", "", "beleuchtungswand");
+            var player = Main.ResultPlayerDB();
+            Assert.Equal(("beleuchtungswand", "10020010"), (player.standortSzene, player.standortMarker));
 
             Start("LoadDontDestroyObjects");
             Run("wait 0.5");
             Assert.Equal("beleuchtungswand", Scene);
             Assert.Equal("Measuring voltage", View<Label>("HeadlineText").text);
-            Assert.Equal(";10020000;;10020010;", Main.ResultPlayerDB().markerVerlauf);
-            Assert.True(Main.MarkerSchonBesucht("10020000"));
+            Assert.StartsWith(";10020010;", Main.ResultPlayerDB().markerVerlauf);
+            Assert.True(Main.MarkerSchonBesucht("10020010"));
         }
 
         [Fact]
@@ -86,7 +83,7 @@ namespace Tests
             Assert.False(Host.Views().Any(v => v.Q("ScrollViewMain") != null));
 
             Run("click Navigation", "click The circuit", "wait 0.5");
-            Assert.Equal("10010010", Assets.Shared<PlayerData>().springeZuMarker);
+            Assert.Equal("10010010", Main.ResultPlayerDB().standortMarker);
         }
 
         [Fact]
