@@ -60,16 +60,12 @@ namespace TMPro
 
     public class TMP_Dropdown : Selectable
     {
-        public class OptionData { public OptionData() { } public OptionData(string text) { this.text = text; } public string text { get; set; } public Sprite image { get; set; } }
         public class DropdownEvent : UnityEvent<int> { }
-        public List<OptionData> options { get; set; } = new List<OptionData>();
+        public readonly List<string> options = new List<string>();
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
         int current;
         public int value { get => current; set { if (current == value) return; current = value; onValueChanged.Invoke(value); } }
-        public TMP_Text captionText { get; set; }
-        public void AddOptions(List<string> o) { foreach (var s in o) options.Add(new OptionData(s)); }
-        public void AddOptions(List<OptionData> o) => options.AddRange(o);
+        public void AddOptions(List<string> o) => options.AddRange(o);
         public void ClearOptions() { options.Clear(); current = 0; }
-        public void RefreshShownValue() { }
     }
 }

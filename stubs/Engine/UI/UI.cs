@@ -256,20 +256,6 @@ namespace UnityEngine.UI
         public void ActivateInputField() => isFocused = true;
         public void DeactivateInputField() => isFocused = false;
     }
-    public class Dropdown : Selectable
-    {
-        public class OptionData { public OptionData() { } public OptionData(string text) { this.text = text; } public string text { get; set; } public Sprite image { get; set; } }
-        public class DropdownEvent : UnityEvent<int> { }
-        public List<OptionData> options { get; set; } = new List<OptionData>();
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-        int current;
-        public int value { get => current; set { if (current == value) return; current = value; onValueChanged.Invoke(value); } }
-        public Text captionText { get; set; }
-        public void AddOptions(List<string> o) { foreach (var s in o) options.Add(new OptionData(s)); }
-        public void AddOptions(List<OptionData> o) => options.AddRange(o);
-        public void ClearOptions() { options.Clear(); current = 0; }
-        public void RefreshShownValue() { }
-    }
     public abstract class LayoutGroup : UIBehaviour { public RectOffset padding { get; set; } = new RectOffset(); }
     public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } public bool childForceExpandHeight { get; set; } public bool childForceExpandWidth { get; set; } public bool childControlHeight { get; set; } public bool childControlWidth { get; set; } }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
