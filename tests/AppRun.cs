@@ -1,6 +1,10 @@
-// Test helper: starts the app through the start's own Host in a temporary data folder.
+// Test helper: starts the app through the start's own Host in a temporary data folder, with the web API
+// stand-in running on a free loopback port (started once for the test run; ApiSettings takes API_HOST
+// once, when first used, so it is set before any app code runs).
 using System;
 using System.IO;
+using System.Linq;
+using Microsoft.AspNetCore.Builder;
 using Start;
 using UnityEngine;
 using Xunit;
@@ -14,9 +18,18 @@ namespace Tests
         protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "apptest-" + Guid.NewGuid().ToString("N"));
         protected readonly StringWriter output = new StringWriter();
 
+        static readonly Lazy<WebApplication> server = new Lazy<WebApplication>(() =>
+        {
+            var app = StubServer.ApiServer.Start("http://127.0.0.1:0");
+            Environment.SetEnvironmentVariable("API_HOST", app.Urls.First());
+            return app;
+        });
+
+        protected static string ApiHost => server.Value.Urls.First();
+
         protected AppRun()
         {
-            ApiServerRun.Ensure();
+            _ = server.Value;
             Environment.SetEnvironmentVariable("APP_DATA_DIR", dataDir);
             Host.Out = output;
             Debug.output = TextWriter.Null;

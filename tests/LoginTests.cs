@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class LoginTests : ApiServerRun
+    public class LoginTests : AppRun
     {
         static Login Login => UnityEngine.Object.FindObjectOfType<Login>();
         static PlayerData Player => Assets.Shared<PlayerData>();

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class StartTests : ApiServerRun
+    public class StartTests : AppRun
     {
         [Fact]
         public void FirstStartLoadsTheDataInEnglishAndLaterStartsInTheStoredLanguage()

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class StartupServicesTests : ApiServerRun
+    public class StartupServicesTests : AppRun
     {
         static readonly HttpClient http = new HttpClient();
 
