@@ -44,13 +44,12 @@ namespace UnityEngine
         public static string systemLanguage => "English";
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
-        // URLs the app asked to open; nothing is opened on this machine.
-        public static readonly List<string> openedUrls = new List<string>();
-        public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("OpenURL " + url); }
+        // Nothing is opened on this machine; the log tells which URL the app asked for.
+        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
         public static bool quitRequested { get; private set; }
         public static void Quit() { quitRequested = true; }
         public static void Quit(int exitCode) { quitRequested = true; }
-        static Application() { PlayerLoop.resets.Add(() => { logMessageReceived = null; openedUrls.Clear(); quitRequested = false; }); }
+        static Application() { PlayerLoop.resets.Add(() => { logMessageReceived = null; quitRequested = false; }); }
     }
 
     public static class Debug
@@ -159,9 +158,6 @@ namespace UnityEngine
     // Resources.Load reads the files under Resources/ beside the program; art that isn't there is a blank placeholder.
     public static class Resources
     {
-        // The start can supply objects the folder can't hold as files (prefabs).
-        public static Func<string, Type, Object> loader;
-
         static string FindFile(string path)
         {
             string dir = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path) ?? "");
@@ -174,8 +170,6 @@ namespace UnityEngine
         public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
-            var supplied = loader?.Invoke(path, type);
-            if (supplied != null) return supplied;
             string file = FindFile(path);
             if (type == typeof(TextAsset) || (type == typeof(Object) && file != null && !file.EndsWith(".uxml")))
                 return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };

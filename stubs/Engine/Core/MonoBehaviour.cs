@@ -86,23 +86,14 @@ namespace UnityEngine
                 catch (Exception e) { Debug.LogException(e, owner); done = true; return; }
                 if (!more) { stack.Pop(); continue; }
                 object y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { stack.Push(nested); continue; }
-                if (y is CustomYieldInstruction cyi) { if (!cyi.keepWaiting) continue; stack.Push(new WaitCustom(cyi)); return; }
+                // A CustomYieldInstruction is an enumerator too: it goes on while keepWaiting.
+                if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
                 waitingFor = y;
                 if (y is AsyncOperation op && op.isDone) { waitingFor = null; continue; }
                 return;
             }
             done = true;
-        }
-
-        sealed class WaitCustom : IEnumerator
-        {
-            readonly CustomYieldInstruction instruction;
-            public WaitCustom(CustomYieldInstruction i) { instruction = i; }
-            public object Current => null;
-            public bool MoveNext() => instruction.keepWaiting;
-            public void Reset() { }
         }
     }
 

@@ -216,7 +216,7 @@ namespace UnityEngine
     }
 
     // While one is open, new objects and components don't get Awake/OnEnable (as during a scene load).
-    public sealed class SuppressActivation : IDisposable
+    internal sealed class SuppressActivation : IDisposable
     {
         readonly SceneManagement.Scene? before;
         public SuppressActivation()
