@@ -96,9 +96,6 @@ namespace UnityEngine.Purchasing
 
         // Test hook: the next purchase of this product is paid. Nothing in the app calls it.
         public static void GrantNextPurchaseForTests(string productId) => Store.granted = productId;
-
-        // Test hook: forgets a granted purchase and the receipts of earlier ones.
-        public static void ResetForTests() { Store.granted = null; Store.owned.Clear(); }
     }
 
     public class ConfigurationBuilder
