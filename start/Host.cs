@@ -61,6 +61,7 @@ namespace Start
                     case "tap": Tap(arg); break;
                     case "wait": PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
                     case "print": Print(arg); return;
+                    case "show": Out.WriteLine(arg + " = " + Show(arg)); return;
                     default: Out.WriteLine("Unknown command: " + parts[0]); return;
                 }
             }
@@ -139,6 +140,28 @@ namespace Start
             foreach (var t in go.GetComponentsInChildren<UnityEngine.UI.Text>()) lines.Add(t.gameObject.name + ": " + t.text);
             foreach (var d in go.GetComponentsInChildren<UIDocument>()) Collect(d.rootVisualElement, lines);
             return lines;
+        }
+
+        // show Target.member[.member…]: a value of a component (by type name) or object (by name), read as the
+        // inspector or a debugger shows it, e.g. `show PlayableDirector.time`, `show Main Camera.transform.position`.
+        public static object Show(string path)
+        {
+            int dot = path.IndexOf('.');
+            if (dot < 0) throw new CommandError("show Target.member");
+            string head = path.Substring(0, dot);
+            object value = (object)Objects.SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == head)
+                ?? Objects.FirstOrDefault(g => g.name == head) ?? throw new CommandError("Nothing named " + head);
+            foreach (var member in path.Substring(dot + 1).Split('.'))
+            {
+                const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var type = value?.GetType() ?? throw new CommandError(path + ": null before " + member);
+                System.Reflection.FieldInfo field = null;
+                for (var t = type; field == null && t != null; t = t.BaseType) field = t.GetField(member, all);
+                var property = field == null ? type.GetProperty(member, all) : null;
+                if (field == null && property == null) throw new CommandError(type.Name + " has no " + member);
+                value = field != null ? field.GetValue(value) : property.GetValue(value);
+            }
+            return value is System.Collections.IEnumerable list && !(value is string) ? string.Join(", ", list.Cast<object>()) : value;
         }
 
         static void Collect(VisualElement e, List<string> lines)
