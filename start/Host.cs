@@ -143,7 +143,7 @@ namespace Start
         }
 
         // show Target.member[.member…]: a value of a component (by type name) or object (by name), read as the
-        // inspector or a debugger shows it, e.g. `show PlayableDirector.time`, `show Main Camera.transform.position`.
+        // inspector or a debugger shows it (or a method's result), e.g. `show PlayableDirector.time`, `show Main Camera.transform.position`.
         public static object Show(string path)
         {
             int dot = path.IndexOf('.');
@@ -155,6 +155,8 @@ namespace Start
             {
                 const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                 var type = value?.GetType() ?? throw new CommandError(path + ": null before " + member);
+                // Member() calls a method without arguments, e.g. `show MainCanvasManager.ResultPlayerDB().standortMarker`.
+                if (member.EndsWith("()")) { value = PlayerLoop.HasMethod(value, member.TrimEnd('(', ')')) ? PlayerLoop.Call(value, member.TrimEnd('(', ')'), null) : throw new CommandError(type.Name + " has no " + member); continue; }
                 System.Reflection.FieldInfo field = null;
                 for (var t = type; field == null && t != null; t = t.BaseType) field = t.GetField(member, all);
                 var property = field == null ? type.GetProperty(member, all) : null;

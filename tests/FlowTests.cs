@@ -1,0 +1,83 @@
+using System.Linq;
+using Start;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    // The lesson flow in schaltungen, the saved lesson scene that the start opens: stations 10010000 at 1 s,
+    // 10010010 at 3 s, each with its pause and save marker 0.1 s later.
+    public class FlowTests : AppRun
+    {
+        static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
+        static GameManagerModuleExtended Flow => Object.FindObjectOfType<GameManagerModuleExtended>();
+        static GameObject Named(string name) => Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).First(g => g.name == name);
+
+        [Fact]
+        public void PlayStopsAtTheStationsPauseMarkerStoresItAndWeiterPlaysOn()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 1");
+            Assert.Equal("schaltungen", Scene);
+            Assert.InRange(Flow.timeline.time, 1.1, 1.15);
+            Assert.False(Flow.timelineInBewegung);
+            Run("wait 1");
+            Assert.InRange(Flow.timeline.time, 1.1, 1.15);
+
+            Run("click WeiterButton", "wait 3");
+            Assert.InRange(Flow.timeline.time, 3.1, 3.15);
+            var player = Main.ResultPlayerDB();
+            Assert.Equal(("10010010", "schaltungen", ";10010000;;10010010;"), (player.standortMarker, player.standortSzene, player.markerVerlauf));
+        }
+
+        [Fact]
+        public void ASecondStartResumesAtTheSavedMarker()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 1", "click WeiterButton", "wait 3");
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5");
+            Assert.Equal("schaltungen", Scene);
+            Assert.InRange(Flow.timeline.time, 3.1, 3.15);
+            Assert.Equal("10010010", Main.ResultPlayerDB().standortMarker);
+        }
+
+        [Fact]
+        public void APlusBoxShowsItsTextCountsOnceAndShowsDoneTheNextTime()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5", "click Plusbox");
+            Assert.Contains("textGameObject: Circuits", Host.Texts("Plusbox"));
+            Assert.Contains("PunkteText: 10 / 200 points", Host.Texts("PunkteText"));
+            Run("click Plusbox", "click Plusbox");
+            Assert.Equal(10, Main.ResultAnzahlPunkte());
+            Assert.Contains("PunkteText: 10 / 200 points", Host.Texts("PunkteText"));
+
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5");
+            Assert.Equal("grauIcon", Named("Plusbox").GetComponent<PlusTextBoxExtendedObenStandardHide>().imageIcon.sprite.name);
+            Run("click Plusbox");
+            Assert.Equal(10, Main.ResultAnzahlPunkte());
+        }
+
+        [Fact]
+        public void TheHelpLayerStepsThroughItsPagesAndEnds()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5", "click HilfeButton");
+            Assert.True(Named("HilfeSeite1").activeInHierarchy);
+            Run("click HilfeWeiter");
+            Assert.Equal((false, true), (Named("HilfeSeite1").activeSelf, Named("HilfeSeite2").activeInHierarchy));
+            Assert.False(Named("HilfeFertig").activeSelf);
+            Run("click HilfeWeiter");
+            Assert.Equal((true, false, false), (Named("HilfeFertig").activeSelf, Named("HilfeWeiter").activeSelf, Named("HilfeSchliessen").activeSelf));
+            Run("click HilfeFertig");
+            Assert.False(Named("HilfeOverlay").activeSelf);
+
+            Run("click HilfeButton");
+            Assert.True(Named("HilfeSeite1").activeInHierarchy);
+            Assert.False(Named("HilfeSeite3").activeSelf);
+        }
+    }
+}
