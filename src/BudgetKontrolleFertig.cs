@@ -24,7 +24,7 @@ public class BudgetKontrolleFertig : MonoBehaviour
         var anzahlPunkteDasMax = mainCanvasManager.ResultAnzahlPunkteAnDiesenMarker(quizMarkerId);
         var maxPunkte = mainCanvasManager.MarkerMaxPunkte(quizMarkerId);
         // Only a full score counts; any lower score opens the dialog box.
-        if(anzahlPunkteDasMax == maxPunkte)
+        if(anzahlPunkteDasMax >= maxPunkte)
         {
             budgetGo.SetActive(true);
         }

@@ -1,11 +1,12 @@
-// The lesson flow that every lesson scene gets (called from Lesson()): the timeline's receiver and manager
-// joined with the lesson canvas (help layer, an info box), the Weiter view that resumes the timeline, and the
-// info-box and badge builders that the lessons' own content uses.
+// The lesson flow that every lesson scene gets (called from Lesson()): the timeline's manager joined with the
+// lesson canvas (help layer, an info box, the role switch), the Weiter view that resumes the timeline, at each
+// quiz station the quiz button and the badge check; and the info-box and badge builders that lessons use.
 using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
+using UnityEngine.Timeline;
 using UnityEngine.UI;
 
 namespace Start
@@ -20,18 +21,66 @@ namespace Start
             manager.timeline.gameObject.AddComponent<MuteTimelineTracksScript>();
 
             var canvas = Add<Canvas>("ModulCanvas").transform;
-            Add<MessageBoxTimeline>("MessageBoxTimeline").transform.SetParent(canvas);
+            var messageBox = Add<MessageBoxTimeline>("MessageBoxTimeline");
+            messageBox.transform.SetParent(canvas);
             UiButton<HilfeLayerButton>("HilfeButton", canvas);
             manager.hilfeLayer = new[] { HelpLayer(canvas, manager) };
 
-            // The lesson's introduction has an info box with the lesson's name.
             var lesson = Assets.Shared<LevelData>().module.SelectMany(m => m.lernmodule).FirstOrDefault(l => l.szeneName == SceneManager.loadingScene.Value.name);
-            if (lesson != null && lesson.marker.Length > 0)
+            if (lesson == null || lesson.marker.Length == 0) return;
+            // The lesson's introduction has an info box with the lesson's name.
+            var box = PlusBox<PlusTextBoxExtendedObenStandardHide>("Plusbox", canvas, lesson.lernmoduleName, "ShowHideText");
+            box.uuid = lesson.szeneName + "-" + lesson.marker[0].markerIdent;
+            box.namePlusbox = lesson.lernmoduleName;
+            Roles(canvas, messageBox.gameObject, box.gameObject);
+
+            // A quiz station: after its stop the quiz button shows until play goes on, a stop while the quiz is open,
+            // then the badge check at the station's marker and a stop to see it.
+            var timeline = (TimelineAsset)manager.timeline.playableAsset;
+            var flow = timeline.CreateTrack<MarkerTrack>("Ablauf");
+            var stations = timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().ToDictionary(m => m.markerName, m => m.time);
+            foreach (var station in lesson.marker.Where(m => m.quiz && stations.ContainsKey(m.markerIdent)))
             {
-                var box = PlusBox<PlusTextBoxExtendedObenStandardHide>("Plusbox", canvas, lesson.lernmoduleName, "ShowHideText");
-                box.uuid = lesson.szeneName + "-" + lesson.marker[0].markerIdent;
-                box.namePlusbox = lesson.lernmoduleName;
+                double time = stations[station.markerIdent];
+                var quiz = View("UIQuizStarten" + station.markerIdent, "QuizStarten");
+                quiz.gameObject.AddComponent<UIQuizStartenButton>().marker = station.markerIdent;
+                quiz.gameObject.AddComponent<AnimatedQuizButton>().uiDocument = quiz;
+                Show(manager.timeline, quiz.gameObject, time + 0.1, time + 0.5);
+                flow.CreateMarker<VMarkerPause>(time + 0.5);
+
+                var check = new GameObject("Auszeichnung" + station.markerIdent).AddComponent<BudgetKontrolleFertig>();
+                check.quizMarkerId = station.markerIdent;
+                check.budgetGo = Badge("Badge", check.transform, "auszeichnung-" + station.markerIdent, "Auszeichnung_" + station.markerIdent).gameObject;
+                check.dialogboxGo = Child(check.transform, "ZuNiedrig");
+                Show(manager.timeline, check.gameObject, time + 1, time + 2);
+                flow.CreateMarker<VMarkerPause>(time + 1.1);
             }
+        }
+
+        // An object that an activation track of the timeline shows from start to end.
+        static void Show(PlayableDirector director, GameObject go, double start, double end)
+        {
+            var track = ((TimelineAsset)director.playableAsset).CreateTrack<ActivationTrack>(go.name);
+            var clip = track.CreateDefaultClip();
+            clip.start = start;
+            clip.duration = end - start;
+            director.SetGenericBinding(track, go);
+            go.SetActive(false);
+        }
+
+        // The role switch: an instructor gets the play, pause and back buttons and switches for the message and
+        // info boxes; a participant doesn't.
+        static void Roles(Transform canvas, GameObject messageBox, GameObject plusBox)
+        {
+            var roles = Child(canvas, "RollenManager").AddComponent<RollenManager>();
+            var menu = Child(roles.transform, "DozentMenu");
+            foreach (var name in new[] { "playButton", "pauseButton", "zuruckButton" }) UiButton<Button>(name, menu.transform);
+            roles.itemActivateDeactivateDialogboxen = UiButton<ItemActiveDeactive>("switchViewDialogboxenButton", menu.transform);
+            roles.itemActivateDeactivatePlusboxen = UiButton<ItemActiveDeactive>("switchViewPlusboxenButton", menu.transform);
+            roles.teilnehmerObjekteAktivieren = new GameObject[0];
+            roles.dozentObjekteAktivieren = new[] { menu };
+            roles.dozentDialogboxenObjekteAktivieren = new[] { messageBox };
+            roles.dozentPlusboxenObjekteAktivieren = new[] { plusBox };
         }
 
         // The help layer: its first child is the overlay that HilfeStarten shows; it steps through its pages with

@@ -79,5 +79,45 @@ namespace Tests
             Assert.True(Named("HilfeSeite1").activeInHierarchy);
             Assert.False(Named("HilfeSeite3").activeSelf);
         }
+
+        [Fact]
+        public void AStationClickInTheLessonJumpsToItsMarker()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 1", "click AufklappenButton", "click Navigation", "click The circuit", "wait 1");
+            Assert.InRange(Flow.timeline.time, 3.1, 3.15);
+            Assert.Equal("10010010", Main.ResultPlayerDB().standortMarker);
+            Assert.Contains("QuizStartenButton: Quiz starten", Host.Texts("QuizStartenButton"));
+        }
+
+        // The quiz station 10010010 (60 points at most): its quiz button, a stop while the quiz is open, then the badge
+        // check. The quiz's answers are stored as the quiz stores them.
+        [Fact]
+        public void TheBadgeCheckShowsTheBadgeOnceTheMarkersPointsReachItsMaximumAndStoresItOnce()
+        {
+            const string toBadge = "click QuizStartenButton|wait 1|click WeiterButton|wait 1";
+            Start("LoadDontDestroyObjects");
+            Run("wait 1", "click WeiterButton", "wait 2");
+            Run(toBadge.Split('|'));
+            Assert.InRange(Flow.timeline.time, 4.1, 4.15);
+            Assert.Equal((true, false), (Named("ZuNiedrig").activeSelf, Named("Badge").activeSelf));
+
+            Main.ResultSpeichern(30, true, 0, "frage-1", "Frage 1", marker: "10010010");
+            Main.ResultSpeichern(30, true, 0, "frage-2", "Frage 2", marker: "10010010");
+            Run("click Plusbox", "call GameManagerModuleExtended.V_SpringAnMarkerTimeline 10010010", "wait 0.5");
+            Run(toBadge.Split('|'));
+            Assert.Equal(70, Main.ResultAnzahlPunkteAnDiesenMarker("10010010"));
+            Assert.Equal((false, true), (Named("ZuNiedrig").activeSelf, Named("Badge").activeSelf));
+            Assert.Contains("titelText: Badge The circuit", Host.Texts("Badge"));
+            var stored = Main.ResultSuchenByIndividualTypeId("auszeichnung-10010010");
+            Assert.Equal(("Auszeichnungen", "Auszeichnung_10010010"), (stored.type_name, stored.individual_name));
+            Assert.Contains(Host.Texts("Badge"), t => t.StartsWith("datumText: ") && t.Contains(stored.created_at.Substring(6, 4)));
+
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5");
+            Run(toBadge.Split('|'));
+            Assert.True(Named("Badge").activeSelf);
+            Assert.Single(Main.dbManager.Query<ResultsDB>("SELECT * FROM ResultsDB WHERE individual_type_id = ?", "auszeichnung-10010010"));
+        }
     }
 }
