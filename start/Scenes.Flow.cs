@@ -29,7 +29,7 @@ namespace Start
             var lesson = Assets.Shared<LevelData>().module.SelectMany(m => m.lernmodule).FirstOrDefault(l => l.szeneName == SceneManager.loadingScene.Value.name);
             if (lesson == null || lesson.marker.Length == 0) return;
             // The lesson's introduction has an info box with the lesson's name.
-            var box = PlusBox<PlusTextBoxExtendedObenStandardHide>("Plusbox", canvas, lesson.lernmoduleName, "ShowHideText");
+            var box = PlusBox<PlusTextBoxExtendedObenStandardHide>("Plusbox", canvas, lesson.lernmoduleName);
             box.uuid = lesson.szeneName + "-" + lesson.marker[0].markerIdent;
             box.namePlusbox = lesson.lernmoduleName;
             Roles(canvas, messageBox.gameObject, box.gameObject);
@@ -52,6 +52,8 @@ namespace Start
                 check.quizMarkerId = station.markerIdent;
                 check.budgetGo = Badge("Badge", check.transform, "auszeichnung-" + station.markerIdent, "Auszeichnung_" + station.markerIdent).gameObject;
                 check.dialogboxGo = Child(check.transform, "ZuNiedrig");
+                Child(check.dialogboxGo.transform, "Anweisung").SetActive(false);
+                check.dialogboxGo.AddComponent<AnweisungFunktion>();
                 Show(manager.timeline, check.gameObject, time + 1, time + 2);
                 flow.CreateMarker<VMarkerPause>(time + 1.1);
             }
@@ -75,8 +77,8 @@ namespace Start
             var roles = Child(canvas, "RollenManager").AddComponent<RollenManager>();
             var menu = Child(roles.transform, "DozentMenu");
             foreach (var name in new[] { "playButton", "pauseButton", "zuruckButton" }) UiButton<Button>(name, menu.transform);
-            roles.itemActivateDeactivateDialogboxen = UiButton<ItemActiveDeactive>("switchViewDialogboxenButton", menu.transform);
-            roles.itemActivateDeactivatePlusboxen = UiButton<ItemActiveDeactive>("switchViewPlusboxenButton", menu.transform);
+            roles.itemActivateDeactivateDialogboxen = Parts(UiButton<ItemActiveDeactive>("switchViewDialogboxenButton", menu.transform));
+            roles.itemActivateDeactivatePlusboxen = Parts(UiButton<ItemActiveDeactive>("switchViewPlusboxenButton", menu.transform));
             roles.teilnehmerObjekteAktivieren = new GameObject[0];
             roles.dozentObjekteAktivieren = new[] { menu };
             roles.dozentDialogboxenObjekteAktivieren = new[] { messageBox };
@@ -100,20 +102,26 @@ namespace Start
             return layer;
         }
 
-        // An info box ("Plusbox") of a PlusTextBox kind: the box with an Animator for its points, its text, and a
-        // button of the box's name that calls its click handler; the wiring adds the other parts it names.
-        static T PlusBox<T>(string name, Transform parent, string text, string click) where T : MonoBehaviour
+        // An info box ("Plusbox") of a PlusTextBox kind, as its prefab holds it: the box with an Animator for its
+        // points, its parts as its own children, its text, and a button of the box's name that calls its click
+        // handler (a second one, <name>Extra, toggles the extra text where the box has one).
+        static T PlusBox<T>(string name, Transform parent, string text) where T : MonoBehaviour
         {
             var go = new GameObject(name, typeof(RectTransform), typeof(Animator));
             go.transform.SetParent(parent, false);
             var box = go.AddComponent<T>();
-            Child(go.transform, "textGameObject").AddComponent<TextMeshProUGUI>().text = text;
-            Child(go.transform, "textPunkteGameobjectMain").AddComponent<PointManager>();
+            Part(go, "imageIcon").AddComponent<Image>().gameObject.AddComponent<PlusMinusButtonZiel>();
+            Part(go, "textPunkteGameobjectMain").AddComponent<PointManager>();
+            Part(go, typeof(T).GetField("textBezeichnung") != null ? "textBezeichnung" : "textGameObject").AddComponent<TextMeshProUGUI>().text = text;
+            string click = new[] { "ShowHideText", "PlusClick", "ShowHidePlusMinus", "ShowTextMain" }.First(m => PlayerLoop.HasMethod(box, m));
             go.AddComponent<Button>().onClick.AddListener(() => PlayerLoop.Call(box, click));
-            return box;
+            if (PlayerLoop.HasMethod(box, "ShowHideTextExtra"))
+                Part(go, typeof(T) == typeof(PlusTextBox) ? "plusMinusButtonExtra" : name + "Extra").AddComponent<Button>().onClick.AddListener(() => PlayerLoop.Call(box, "ShowHideTextExtra"));
+            return Parts(box);
         }
 
-        // A badge: its title and date (BudgetManager stores it once), with the award sound.
+        // A badge: its title and date (BudgetManager stores it once); its medal shows a second later with the award
+        // sound, and play goes on three seconds after it shows.
         static BudgetManager Badge(string name, Transform parent, string uuid, string title)
         {
             var badge = new GameObject(name).AddComponent<BudgetManager>();
@@ -121,8 +129,25 @@ namespace Start
             badge.uuid = uuid;
             badge.titelAuszeichnung = title;
             Child(badge.transform, "Auszeichnung").AddComponent<ImageAnimation>();
-            return badge;
+            badge.gameObject.AddComponent<WaitToActive>().sec = 1;
+            badge.gameObject.AddComponent<TimelinePlayVerzoegert>().verzoegerungInSekunden = 3;
+            return Parts(badge);
         }
+
+        // The parts that a component of a prefab names (objects, UI and text components) are its own children.
+        static T Parts<T>(T component) where T : Component
+        {
+            foreach (var f in SerializedFields.Fields(component.GetType()).Where(f => f.GetValue(component) == null))
+            {
+                var t = f.FieldType;
+                if (t == typeof(GameObject)) f.SetValue(component, Part(component.gameObject, f.Name));
+                else if (t.Namespace == "UnityEngine.UI" || t.Namespace == "TMPro")
+                    f.SetValue(component, Part(component.gameObject, f.Name).GetComponent(t) ?? Part(component.gameObject, f.Name).AddComponent(t));
+            }
+            return component;
+        }
+
+        static GameObject Part(GameObject owner, string name) => owner.transform.Find(name)?.gameObject ?? Child(owner.transform, name);
 
         static GameObject Child(Transform parent, string name)
         {
