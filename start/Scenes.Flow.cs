@@ -63,10 +63,8 @@ namespace Start
         static void Show(PlayableDirector director, GameObject go, double start, double end)
         {
             var track = ((TimelineAsset)director.playableAsset).CreateTrack<ActivationTrack>(go.name);
-            var clip = track.CreateDefaultClip();
-            clip.start = start;
-            clip.duration = end - start;
-            director.SetGenericBinding(track, go);
+            track.boundObject = go;
+            track.CreateClip(start, end - start);
             go.SetActive(false);
         }
 

@@ -1,6 +1,5 @@
 // Engine stand-in for UnityEngine.Playables: the PlayableDirector that plays a timeline asset with the
-// clock, shows the objects bound to its activation tracks while the time is inside their clips, and hands
-// the markers it passes to the INotificationReceiver components on its GameObject.
+// clock and hands the markers it passes to the INotificationReceiver components on its GameObject.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,7 +46,6 @@ namespace UnityEngine.Playables
         [SerializeField] bool m_PlayOnAwake = true;
         [SerializeField] DirectorWrapMode m_WrapMode = DirectorWrapMode.Hold;
         PlayableGraph.Graph graph = new PlayableGraph.Graph();
-        readonly Dictionary<Object, Object> bindings = new Dictionary<Object, Object>();
         bool fromStart;
 
         static readonly List<PlayableDirector> running = new List<PlayableDirector>();
@@ -81,15 +79,8 @@ namespace UnityEngine.Playables
         }
         // The graph is made anew (root speed 1); the time and the play state stay.
         public void RebuildGraph() { graph = new PlayableGraph.Graph(); }
-        public void SetGenericBinding(Object key, Object value) => bindings[key] = value;
-        // Shows the timeline at its time: the activation tracks' objects; no marker is sent.
-        public void Evaluate()
-        {
-            if (!(m_PlayableAsset is TimelineAsset timeline)) return;
-            foreach (var track in timeline.GetOutputTracks().OfType<ActivationTrack>().Where(t => !t.muted))
-                if (bindings.TryGetValue(track, out var bound) && bound is GameObject go)
-                    go.SetActive(track.GetClips().Any(c => time >= c.start && time < c.end));
-        }
+        // Shows the timeline at its time; this stand-in draws nothing, and no marker is sent.
+        public void Evaluate() { }
 
         void OnEnable() { if (m_PlayOnAwake && m_PlayableAsset) Play(); }
         void OnDisable() { Stop(); running.Remove(this); }
@@ -119,7 +110,6 @@ namespace UnityEngine.Playables
                     if (end > 0) passed.AddRange(Markers(0, time, true));
                 }
             }
-            Evaluate();
             foreach (var marker in passed) Notify(marker);
             // Wrap mode None: play ends at the end, after its markers, unless a receiver moved the time.
             if (to >= end && m_WrapMode == DirectorWrapMode.None && time == end) Stop();
