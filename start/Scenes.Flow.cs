@@ -18,6 +18,7 @@ namespace Start
             var weiter = View("UIWeiter", "Weiter");
             weiter.gameObject.AddComponent<UIWeiterButton>();
             weiter.gameObject.AddComponent<AnimatedWeiterButton>().uiDocument = weiter;
+            weiter.gameObject.AddComponent<NachrichtImFooterAnzeigen>().weiterButtonFooterAnzeigen = true;
             manager.timeline.gameObject.AddComponent<MuteTimelineTracksScript>();
 
             var canvas = Add<Canvas>("ModulCanvas").transform;
