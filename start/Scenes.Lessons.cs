@@ -40,7 +40,7 @@ namespace Start
         }
 
         [Scene] static void schaltungen() => Lesson();
-        [Scene] static void beleuchtungswand() => Lesson();
+        [Scene] static void beleuchtungswand() { Lesson(); Wall(); }
         [Scene] static void fahrwerk() => Lesson();
         [Scene] static void hydrogen() => Lesson();
 
