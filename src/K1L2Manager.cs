@@ -3249,7 +3249,7 @@ public class K1L2Manager : MonoBehaviour
                         {
                             prefabSteckerZumSetzen.GetComponent<SteckerVerbindungIdent>().KabelLangAktivieren();
                         }
-                        string procNeueVerbindung = steckerIdsZumSpeichern + steckerIds;
+                        string procNeueVerbindung = steckerIds;
 
                         // A ";" separator is added when needed, so appending "5-9:2;" to "3-7:1"
                         // gives "3-7:1;5-9:2;" and not a merged entry.
@@ -3300,9 +3300,8 @@ public class K1L2Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes one entry from steckerIdsZumSpeichernGesamt. An id without ";" gets one added before
-    /// matching, so "3-7:1" also removes the separator and does not leave an empty ";" behind.
-    /// Every occurrence of the text is replaced.
+    /// Removes one entry from steckerIdsZumSpeichernGesamt, with or without its ";": the whole entry
+    /// only, so removing "3-7:1" leaves "13-7:1;" as it is.
     /// </summary>
     private void SteckerverbindungLoeschenByVerbindungId(string verbindungId)
     {
@@ -3310,14 +3309,9 @@ public class K1L2Manager : MonoBehaviour
         {
             AlleLichterUndSchalterAusschalten();
         }
-        if (!verbindungId.Contains(";"))
-        {
-            steckerIdsZumSpeichernGesamt = steckerIdsZumSpeichernGesamt.Replace(verbindungId + ";", "");
-        }
-        else
-        {
-            steckerIdsZumSpeichernGesamt = steckerIdsZumSpeichernGesamt.Replace(verbindungId, "");
-        }
+        List<string> eintraege = new List<string>(steckerIdsZumSpeichernGesamt.Split(';'));
+        eintraege.Remove(verbindungId.Replace(";", ""));
+        steckerIdsZumSpeichernGesamt = string.Join(";", eintraege);
     }
     /// <summary>
     /// Returns null when no terminal has this id. Callers then skip the connection.

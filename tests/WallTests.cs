@@ -16,7 +16,6 @@ namespace Tests
         void Oeffnen()
         {
             Start("LoadDontDestroyObjects");
-            Debug.output = new System.IO.StreamWriter("/tmp/wall.log") { AutoFlush = true };
             Run("wait 0.5");
             SceneManager.LoadScene("beleuchtungswand");
             Run("wait 1");
@@ -37,9 +36,162 @@ namespace Tests
             Oeffnen();
             Kabel(Bremslicht);
             Assert.Equal("75-176:0;175-110:0;111-324:0;325-81:0;83-78:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.Equal(5, Object.FindObjectsOfType<SteckerVerbindungIdent>().Length);
             Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
             Assert.True(Leuchtet("Bremslicht links"));
             Assert.False(Leuchtet("Bremslicht rechts"));
+
+            // Delete mode: tap the cable to ground, confirm.
+            Run("click PlusButton", "click LoeschenButton", "click Delete one connection");
+            KabelTippen("325-81:0");
+            Run("call K1L2Manager.DiesesKabelLoeschen redoDialogbox");
+            Assert.Equal("75-176:0;175-110:0;111-324:0;83-78:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Run("click MessageBeendenButton", "tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
+            Assert.False(Leuchtet("Bremslicht links"));
+
+            // Saved: after a new start the circuit is laid again.
+            Oeffnen();
+            Assert.Equal("75-176:0;175-110:0;111-324:0;83-78:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.Equal(4, Object.FindObjectsOfType<SteckerVerbindungIdent>().Length);
+        }
+
+        void KabelTippen(string id)
+        {
+            var kabel = Object.FindObjectsOfType<SteckerVerbindungIdent>().First(k => k.steckerVerbindungIdentId == id);
+            kabel.GetComponentInChildren<KlickAufKabel>().OnPointerClick(null);
+        }
+
+        [Fact]
+        public void EachSwitchChangesWhatLightsAsItsElementSays()
+        {
+            Oeffnen();
+            // Light switch: 30 → 58L standing light; 56 → 56a low beam, or 56b main beam with the lever.
+            Kabel("75-193", "173-120", "125-308", "309-81", "124-123", "129-300", "130-304", "301-82", "305-84", "83-78");
+            Run("tap Hauptschalter", "tap Zuendschloss", "tap LichtschalterRechts");
+            Assert.Equal(new[] { "Standlicht links" }, Wand.verbraucherSOimStromkreiss.Select(e => e.nameElement));
+            Run("tap LichtschalterRechts");
+            Assert.True(Leuchtet("Standlicht links") && Leuchtet("Abblendlicht links") && !Leuchtet("Fernlicht links"));
+            Run("tap FernlichtVor");
+            Assert.True(Leuchtet("Fernlicht links") && !Leuchtet("Abblendlicht links"));
+            Run("tap LichtschalterLinks", "tap LichtschalterLinks");
+            Assert.Empty(Wand.verbraucherSOimStromkreiss);
+
+            // Indicator left, right; hazard lights both.
+            Run("click PlusButton", "click LoeschenButton", "click Delete all connections");
+            Trainer.ResetSteckerVerbindungen();
+            Kabel("75-201", "194-96", "97-85", "235-131", "132-316", "133-318", "317-81", "319-82", "83-78");
+            Run("tap Hauptschalter", "tap Zuendschloss", "tap Blinkerhebel");
+            Assert.True(Leuchtet("Blinker vorne links") && !Leuchtet("Blinker vorne rechts"));
+            Run("tap Blinkerhebel");
+            Assert.True(!Leuchtet("Blinker vorne links") && Leuchtet("Blinker vorne rechts"));
+            Run("tap Warnblinkschalter");
+            Assert.True(Leuchtet("Blinker vorne links") && Leuchtet("Blinker vorne rechts"));
+
+            // Headlight range: the left motor wired to the LWR strip (15a and G) runs, so each step of S8 shows its light
+            // cones and sets the range resistance of the step.
+            Trainer.ResetSteckerVerbindungen();
+            Kabel("75-201", "194-402", "403-407", "408-405", "409-81", "83-78");
+            Run("tap Hauptschalter", "tap Zuendschloss", "tap Hoehenverstellung", "tap Hoehenverstellung");
+            Assert.True(Wand.motorLWRlinksAktiv && !Wand.motorLWRrechtsAktiv);
+            Assert.True(Trainer.lichtkegelBeleuchtungswandGoLinks1.activeSelf && !Trainer.lichtkegelBeleuchtungswandGoRechts1.activeSelf);
+            Assert.Equal(200f, Wand.verbraucherLWRSLinks1.verbrauchers[0].widerstand);
+        }
+
+        [Fact]
+        public void CircuitsAreCreatedListedRenamedLoadedAndDeleted()
+        {
+            Oeffnen();
+            Kabel("75-176");
+            string erste = Trainer.aktuellerSchaltplanId;
+            Run("click PlusButton", "click KontrolleButton", "click NeuButton", "type InputSpeichernNeu Meine Schaltung", "click SpeichernNeuButton", "wait 1");
+            Assert.NotEqual(erste, Trainer.aktuellerSchaltplanId);
+            Assert.Equal("", Trainer.steckerIdsZumSpeichernGesamt);
+
+            Run("click KontrolleButton");
+            var liste = Host.Texts("ScrollViewSpeichern");
+            Assert.Contains("NameText: Start file (empty)", liste);
+            Assert.Contains("NameText: Meine Schaltung", liste);
+            Run("click BearbeitenButton", "type InputSpeichernBearbeiten Blinker", "click SpeichernBearbeitenButton");
+            Assert.Contains("NameText: Blinker", Host.Texts("ScrollViewSpeichern"));
+
+            Run("click Start file (empty)", "click LadenButton", "wait 1");
+            Assert.Equal(erste, Trainer.aktuellerSchaltplanId);
+            Assert.Equal("75-176:0;", Trainer.steckerIdsZumSpeichernGesamt);
+
+            Run("click KontrolleButton", "click Blinker", "click Schaltung löschen", "click LoeschenLoeschenButton", "wait 1");
+            liste = Host.Texts("ScrollViewSpeichern");
+            Assert.DoesNotContain("NameText: Blinker", liste);
+            Assert.Contains("NameText: Start file (empty)", liste);
+        }
+
+        [Fact]
+        public void ATemplateLoadsItsCablesAndFuses()
+        {
+            Oeffnen();
+            Run("click PlusButton", "click KontrolleButton", "click VorlageButton", "click Exercise 1 - Brake light", "click LadenLadenButton", "wait 1");
+            Assert.Equal("75-201:0;194-176:0;175-110:0;111-324:0;111-326:0;325-81:1;327-82:1;83-78:1;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.Equal(8, Object.FindObjectsOfType<SteckerVerbindungIdent>().Length);
+            Assert.Equal("Exercise 1 - Brake light", Trainer.headlineZeichnungText.text);
+            Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
+            Assert.True(Leuchtet("Bremslicht links") && Leuchtet("Bremslicht rechts"));
+        }
+
+        [Fact]
+        public void UndoAndRedoStepThroughCableChanges()
+        {
+            Oeffnen();
+            Kabel("75-176", "175-110");
+            Run("click PlusButton", "click UndoButton");
+            Assert.Equal("75-176:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Run("click UndoButton");
+            Assert.Equal("", Trainer.steckerIdsZumSpeichernGesamt);
+            Run("click RedoButton", "click RedoButton");
+            Assert.Equal("75-176:0;175-110:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.Equal(2, Object.FindObjectsOfType<SteckerVerbindungIdent>().Length);
+
+            // A redo while a plug is half placed keeps the redone cable whole.
+            Run("click UndoButton", "tap Stecker 12");
+            Run("tap Stecker 111", "click RedoButton");
+            Assert.Equal("75-176:0;175-110:0;", Trainer.steckerIdsZumSpeichernGesamt);
+        }
+        [Fact]
+        public void TheSimulationFollowsTheCircuitsRules()
+        {
+            Oeffnen();
+            // Open path: a lamp fed but not led back to minus, or led to plus again, stays dark.
+            Kabel("75-176", "175-324", "325-101");
+            Run("tap Hauptschalter", "tap Zuendschloss");
+            Assert.Empty(Wand.verbraucherSOimStromkreiss);
+            Kabel("325-76");
+            Run("tap Hauptschalter", "tap Zuendschloss");
+            Assert.Empty(Wand.verbraucherSOimStromkreiss);
+
+            // A short circuit burns its fuse; without a fuse, the cable burns through.
+            Trainer.ResetSteckerVerbindungen();
+            Kabel("75-176", "175-81", "83-78");
+            Run("tap Hauptschalter", "tap Zuendschloss");
+            Assert.Equal(new[] { "176-175" }, Wand.verbindungenDurchgebrannt.Select(v => v.verbindungenStecker));
+            Trainer.ResetSteckerVerbindungen();
+            Kabel("75-81", "83-78");
+            Run("tap Hauptschalter", "tap Zuendschloss");
+            Assert.Single(Wand.verbindungenDurchgebrannt);
+            Assert.Contains(Wand.verbindungenDurchgebrannt[0].verbindungenStecker, new[] { "75-81", "83-78" });
+
+            // A relay rests on Oben2 and switches to Oben1 while its coil has current.
+            Trainer.ResetSteckerVerbindungen();
+            Kabel("75-201", "194-105", "106-112", "113-143", "144-81", "107-142", "140-300", "141-302", "301-82", "303-84", "83-78");
+            Run("tap Hauptschalter", "tap Zuendschloss");
+            Assert.Equal(new[] { "Abblendlicht rechts" }, Wand.verbraucherSOimStromkreiss.Select(e => e.nameElement));
+            Run("tap SchalterBeiRelais");
+            Assert.Equal(new[] { "Relais Spule", "Abblendlicht links" }, Wand.verbraucherSOimStromkreiss.Select(e => e.nameElement).OrderBy(n => n.Length));
+
+            // Deleting a cable removes that entry only, not one that ends alike.
+            Trainer.ResetSteckerVerbindungen();
+            Kabel("175-110", "75-110");
+            Run("click PlusButton", "click LoeschenButton", "click Delete one connection");
+            KabelTippen("75-110:0");
+            Run("call K1L2Manager.DiesesKabelLoeschen redoDialogbox");
+            Assert.Equal("175-110:0;", Trainer.steckerIdsZumSpeichernGesamt);
         }
     }
 }
