@@ -133,7 +133,11 @@ namespace Start
             JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(Application.dataPath, "Assets", "Beleuchtungswand", "Aufgaben.json")), aufgaben);
             Add<BeleuchtungswandAufgabe1Starten>("Aufgabe1Starten").gameObject.SetActive(false);
             Add<BeleuchtungswandAufgabe2Starten>("Aufgabe2Starten").gameObject.SetActive(false);
-            Add<PlusTextBoxExtendedNurPlusMitAnimation>("PlusboxAufgabe").gameObject.SetActive(false);
+            var plusbox = Add<PlusTextBoxExtendedNurPlusMitAnimation>("PlusboxAufgabe");
+            plusbox.gameObject.AddComponent<Animator>();
+            plusbox.textPunkteMain = new GameObject("textPunkteMain").AddComponent<TMPro.TextMeshProUGUI>();
+            plusbox.textPunkteMain.transform.SetParent(plusbox.transform);
+            plusbox.gameObject.SetActive(false);
         }
 
         // A cable prefab (kept under an inactive object, as an asset outside the scene): short and long hose (children 0, 1), the two plugs (children 2, 3), tap to delete on the cable.

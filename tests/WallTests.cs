@@ -28,14 +28,14 @@ namespace Tests
         }
 
         // Battery plus → fuse F2 → brake switch → brake lamp left → ground strip → battery minus.
-        static readonly string[] Bremslicht = { "75-176", "175-110", "111-324", "325-81", "83-78" };
+        static readonly string[] Bremslicht = { "75-176", "175-110", "111-324", "325-81", "83-96" };
 
         [Fact]
         public void ARightCircuitLightsItsLampAndBreakingItPutsItOut()
         {
             Oeffnen();
             Kabel(Bremslicht);
-            Assert.Equal("75-176:0;175-110:0;111-324:0;325-81:0;83-78:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.Equal("75-176:0;175-110:0;111-324:0;325-81:0;83-96:0;", Trainer.steckerIdsZumSpeichernGesamt);
             Assert.Equal(5, Object.FindObjectsOfType<SteckerVerbindungIdent>().Length);
             Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
             Assert.True(Leuchtet("Bremslicht links"));
@@ -45,13 +45,13 @@ namespace Tests
             Run("click PlusButton", "click LoeschenButton", "click Delete one connection");
             KabelTippen("325-81:0");
             Run("call K1L2Manager.DiesesKabelLoeschen redoDialogbox");
-            Assert.Equal("75-176:0;175-110:0;111-324:0;83-78:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.Equal("75-176:0;175-110:0;111-324:0;83-96:0;", Trainer.steckerIdsZumSpeichernGesamt);
             Run("click MessageBeendenButton", "tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
             Assert.False(Leuchtet("Bremslicht links"));
 
             // Saved: after a new start the circuit is laid again.
             Oeffnen();
-            Assert.Equal("75-176:0;175-110:0;111-324:0;83-78:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.Equal("75-176:0;175-110:0;111-324:0;83-96:0;", Trainer.steckerIdsZumSpeichernGesamt);
             Assert.Equal(4, Object.FindObjectsOfType<SteckerVerbindungIdent>().Length);
         }
 
@@ -66,7 +66,7 @@ namespace Tests
         {
             Oeffnen();
             // Light switch: 30 → 58L standing light; 56 → 56a low beam, or 56b main beam with the lever.
-            Kabel("75-193", "173-120", "125-308", "309-81", "124-123", "129-300", "130-304", "301-82", "305-84", "83-78");
+            Kabel("75-193", "173-120", "125-308", "309-81", "124-123", "129-300", "130-304", "301-82", "305-84", "83-96");
             Run("tap Hauptschalter", "tap Zuendschloss", "tap LichtschalterRechts");
             Assert.Equal(new[] { "Standlicht links" }, Wand.verbraucherSOimStromkreiss.Select(e => e.nameElement));
             Run("tap LichtschalterRechts");
@@ -79,7 +79,7 @@ namespace Tests
             // Indicator left, right; hazard lights both.
             Run("click PlusButton", "click LoeschenButton", "click Delete all connections");
             Trainer.ResetSteckerVerbindungen();
-            Kabel("75-201", "194-96", "97-85", "235-131", "132-316", "133-318", "317-81", "319-82", "83-78");
+            Kabel("75-201", "194-90", "91-85", "92-131", "132-316", "133-318", "317-81", "319-82", "83-96");
             Run("tap Hauptschalter", "tap Zuendschloss", "tap Blinkerhebel");
             Assert.True(Leuchtet("Blinker vorne links") && !Leuchtet("Blinker vorne rechts"));
             Run("tap Blinkerhebel");
@@ -90,7 +90,7 @@ namespace Tests
             // Headlight range: the left motor wired to the LWR strip (15a and G) runs, so each step of S8 shows its light
             // cones and sets the range resistance of the step.
             Trainer.ResetSteckerVerbindungen();
-            Kabel("75-201", "194-402", "403-407", "408-405", "409-81", "83-78");
+            Kabel("75-201", "194-402", "403-407", "408-405", "409-81", "83-96");
             Run("tap Hauptschalter", "tap Zuendschloss", "tap Hoehenverstellung", "tap Hoehenverstellung");
             Assert.True(Wand.motorLWRlinksAktiv && !Wand.motorLWRrechtsAktiv);
             Assert.True(Trainer.lichtkegelBeleuchtungswandGoLinks1.activeSelf && !Trainer.lichtkegelBeleuchtungswandGoRechts1.activeSelf);
@@ -129,7 +129,7 @@ namespace Tests
         {
             Oeffnen();
             Run("click PlusButton", "click KontrolleButton", "click VorlageButton", "click Exercise 1 - Brake light", "click LadenLadenButton", "wait 1");
-            Assert.Equal("75-201:0;194-176:0;175-110:0;111-324:0;111-326:0;325-81:1;327-82:1;83-78:1;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.Equal("75-201:0;194-176:0;175-110:0;111-324:0;111-326:0;325-81:1;327-82:1;83-96:1;", Trainer.steckerIdsZumSpeichernGesamt);
             Assert.Equal(8, Object.FindObjectsOfType<SteckerVerbindungIdent>().Length);
             Assert.Equal("Exercise 1 - Brake light", Trainer.headlineZeichnungText.text);
             Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
@@ -168,18 +168,18 @@ namespace Tests
 
             // A short circuit burns its fuse; without a fuse, the cable burns through.
             Trainer.ResetSteckerVerbindungen();
-            Kabel("75-176", "175-81", "83-78");
+            Kabel("75-176", "175-81", "83-96");
             Run("tap Hauptschalter", "tap Zuendschloss");
             Assert.Equal(new[] { "176-175" }, Wand.verbindungenDurchgebrannt.Select(v => v.verbindungenStecker));
             Trainer.ResetSteckerVerbindungen();
-            Kabel("75-81", "83-78");
+            Kabel("75-81", "83-96");
             Run("tap Hauptschalter", "tap Zuendschloss");
             Assert.Single(Wand.verbindungenDurchgebrannt);
-            Assert.Contains(Wand.verbindungenDurchgebrannt[0].verbindungenStecker, new[] { "75-81", "83-78" });
+            Assert.Contains(Wand.verbindungenDurchgebrannt[0].verbindungenStecker, new[] { "75-81", "83-96" });
 
             // A relay rests on Oben2 and switches to Oben1 while its coil has current.
             Trainer.ResetSteckerVerbindungen();
-            Kabel("75-201", "194-105", "106-112", "113-143", "144-81", "107-142", "140-300", "141-302", "301-82", "303-84", "83-78");
+            Kabel("75-201", "194-105", "106-112", "113-143", "144-81", "107-142", "140-300", "141-302", "301-82", "303-84", "83-96");
             Run("tap Hauptschalter", "tap Zuendschloss");
             Assert.Equal(new[] { "Abblendlicht rechts" }, Wand.verbraucherSOimStromkreiss.Select(e => e.nameElement));
             Run("tap SchalterBeiRelais");
@@ -192,6 +192,130 @@ namespace Tests
             KabelTippen("75-110:0");
             Run("call K1L2Manager.DiesesKabelLoeschen redoDialogbox");
             Assert.Equal("175-110:0;", Trainer.steckerIdsZumSpeichernGesamt);
+        }
+        static string Fusszeile => Host.Texts("MessagesText").Single().Split(": ", 2)[1];
+
+        [Fact]
+        public void AWeakerFuseBurnsOnItsLoadAndStaysAfterAReload()
+        {
+            Oeffnen();
+            Kabel(Bremslicht);
+            Run("click PlusButton", "click SicherungButton", "tap Sicherung F2 3A", "click SicherungButton");
+            Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
+            Assert.True(Leuchtet("Bremslicht links"));
+            Kabel("111-326", "327-82");
+            Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
+            Assert.Empty(Wand.verbraucherSOimStromkreiss);
+            Assert.Equal("176-175", Wand.verbindungenDurchgebrannt.Single().verbindungenStecker);
+            Assert.Equal("A fuse or a cable has burnt through.", Fusszeile);
+
+            Oeffnen();
+            Assert.Contains("F2:3;", Wand.SicherungenZeichenketteAuslesen());
+            Assert.Contains("F1:10;", Wand.SicherungenZeichenketteAuslesen());
+        }
+
+        [Fact]
+        public void AFaultBreaksItsCircuitAndIsShown()
+        {
+            Oeffnen();
+            Kabel(Bremslicht);
+            Run("click PlusButton", "click FehlerButton", "tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
+            Assert.Empty(Wand.verbraucherSOimStromkreiss);
+            string fehler = Wand.kaputtesElementLineRenderer.fehlerhafteVerbindung;
+            Assert.Contains(fehler + ":0;", Trainer.steckerIdsZumSpeichernGesamt);
+
+            Run("click FehlerButton", "click FehlerAnzeigenButton");
+            var linie = Wand.kaputtesElementLineRenderer.GetComponent<LineRenderer>();
+            Assert.True(linie.enabled);
+            Assert.Equal(Trainer.FindeSteckerColliderById(int.Parse(fehler.Split('-')[0])).transform.position, linie.GetPosition(0));
+
+            Run("click FehlerButton", "click FehlerDeaktivierenButton", "tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
+            Assert.True(Leuchtet("Bremslicht links"));
+        }
+
+        [Fact]
+        public void TheMeterReadsVoltageCurrentAndResistanceFromTheCircuit()
+        {
+            Oeffnen();
+            Kabel("75-176", "175-110", "111-324", "83-96");
+            Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
+            Run("click PlusButton", "click MessenButton", "click Measure current");
+            Kabel("325-81");
+            Assert.Equal("1.75 A", Fusszeile);
+            Assert.True(Leuchtet("Bremslicht links"));
+
+            Run("click MessageBeendenButton");
+            Kabel("325-81");
+            Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
+            Run("click MessenButton", "click Measure voltage");
+            Kabel("324-325");
+            Assert.Equal("12 V", Fusszeile);
+            Run("click ReloadMessenButton");
+            Kabel("324-111");
+            Assert.Equal("0 V", Fusszeile);
+
+            Run("click MessenButton", "click Measure resistance");
+            Kabel("324-325");
+            Assert.Equal("6.86 Ω", Fusszeile);
+        }
+
+        // The exercise's station switches its starter on.
+        void Aufgabe<T>() where T : MonoBehaviour
+        {
+            Oeffnen();
+            Object.FindObjectsOfType<T>(true).Single().gameObject.SetActive(true);
+            Run("wait 1.5");
+        }
+
+        static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
+        static bool Gezeigt(string name) => Host.Views().Select(v => v.Q(name)).Any(e => e != null && Host.Shown(e));
+
+        [Fact]
+        public void ExerciseOneLoadsItsCircuitAndChecksTheCurrentsOnce()
+        {
+            Aufgabe<BeleuchtungswandAufgabe1Starten>();
+            Assert.StartsWith("75-201:0;194-176:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.True(Gezeigt("Aufgabe1_1"));
+            Run("click ButtonAufgabe1_1Weiter", "click ButtonAufgabe1_2Weiter");
+            Assert.True(Gezeigt("Aufgabe1_3"));
+            Assert.False(Host.Views().Select(v => v.Q("ButtonAufgabe1_3Weiter")).First(e => e != null).enabledSelf);
+
+            Run("type Eingabe_1_3_a 2", "click Pruefen_1_3_a");
+            Assert.Equal("Unfortunately the result is not correct. If you need help, click the buttons below.", Host.Texts("Fehler_1_3").Single().Split(": ", 2)[1]);
+            Run("type Eingabe_1_3_a abc", "click Pruefen_1_3_a");
+            Assert.Equal("Fehler_1_3: Please do not enter letters.", Host.Texts("Fehler_1_3").Single());
+            Assert.Null(Main.ResultSuchenByIndividualTypeId("Beleuchtungswand_Aufgabe_1_3_a"));
+
+            Run("type Eingabe_1_3_a 1,75", "click Pruefen_1_3_a");
+            Assert.True(Gezeigt("Ergebnis_1_3_a") && !Gezeigt("Eingabefeld_1_3_a") && !Gezeigt("Fehler_1_3"));
+            Assert.Equal("ErgebnisText_1_3_a: 1.75 A", Host.Texts("Ergebnis_1_3_a").Single());
+            Assert.NotNull(Main.ResultSuchenByIndividualTypeId("Beleuchtungswand_Aufgabe_1_3_a"));
+            Run("type Eingabe_1_3_b 1.75", "click Pruefen_1_3_b", "type Eingabe_1_3_c 3.5", "click Pruefen_1_3_c");
+            Assert.True(Host.Views().Select(v => v.Q("ButtonAufgabe1_3Weiter")).First(e => e != null).enabledSelf);
+            Assert.Equal(3, Main.ResultAnzahlPunkte() / AppSettings.punktePlusboxen);
+
+            // Back on the page the answered tasks show their results; nothing is counted twice.
+            Run("click ButtonAufgabe1_3Zuruck", "click ButtonAufgabe1_2Weiter");
+            Assert.True(Gezeigt("Ergebnis_1_3_c") && !Gezeigt("Eingabefeld_1_3_c"));
+            Assert.Equal(3, Main.ResultAnzahlPunkte() / AppSettings.punktePlusboxen);
+        }
+
+        [Fact]
+        public void ExerciseTwoChecksVoltagesAndResistanceAndPagesOn()
+        {
+            Aufgabe<BeleuchtungswandAufgabe2Starten>();
+            Assert.StartsWith("75-193:0;173-120:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Run("click ButtonAufgabe2_1Weiter");
+            Run("type Eingabe_2_2_b 7", "click Pruefen_2_2_b");
+            Assert.Equal("Fehler_2_2: Unfortunately the result is not correct. If you need help, click the buttons below.", Host.Texts("Fehler_2_2").Single());
+            foreach (var (teil, wert) in new[] { ("a", "12"), ("b", "6"), ("c", "6"), ("d", "0") }) Run("type Eingabe_2_2_" + teil + " " + wert, "click Pruefen_2_2_" + teil);
+            Run("click ButtonAufgabe2_2Weiter", "click ButtonAufgabe2_3Weiter");
+            Run("type Eingabe_2_4_b 12", "click Pruefen_2_4_b");
+            Assert.Equal("Fehler_2_4: Unfortunately the result is not correct.", Host.Texts("Fehler_2_4").Single());
+            foreach (var (teil, wert) in new[] { ("a", "12"), ("b", "0"), ("c", "0"), ("d", "12") }) Run("type Eingabe_2_4_" + teil + " " + wert, "click Pruefen_2_4_" + teil);
+            Run("click ButtonAufgabe2_4Weiter", "click ButtonAufgabe2_5Weiter", "type Eingabe_2_6_a 28.8", "click Pruefen_2_6_a", "click ButtonAufgabe2_6Weiter");
+            Assert.True(Gezeigt("Aufgabe2_7"));
+            Assert.Equal(9, Main.ResultAnzahlPunkte() / AppSettings.punktePlusboxen);
         }
     }
 }
