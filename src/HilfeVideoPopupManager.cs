@@ -124,8 +124,6 @@ public class HilfeVideoPopupManager : MonoBehaviour
         emailSendenButton = root.Q<Button>("EmailSendenButton");
         emailSendenButton.clicked += EmailSendenButtonClicked;
 
-        // These two buttons are never unsubscribed in ClickButtonEventsDeaktivieren, so every
-        // reopen adds another handler for them.
         schliessenVideoButton.clicked += SchliessenVideoPlayerButtonClicked;
         videoPlayerButton.clicked += VideoPlayerButtonClicked;
 
@@ -158,11 +156,12 @@ public class HilfeVideoPopupManager : MonoBehaviour
 
 
     /// <summary>
-    /// Must remove exactly what ClickButtonEvents added; this relies on the buttons having been
-    /// queried at least once.
+    /// Must remove exactly what ClickButtonEvents added; before the first opening nothing was added.
     /// </summary>
     private void ClickButtonEventsDeaktivieren()
     {
+        if (schliessenHilfeButton == null)
+            return;
         schliessenHilfeButton.clicked -= SchliessenHilfeButtonClicked;
 
         allgemeinButton.clicked -= AllgemeinButtonClicked;
@@ -172,6 +171,8 @@ public class HilfeVideoPopupManager : MonoBehaviour
         hydrogenkButton.clicked -= HydrogenkButtonClicked;
         feedbackButton.clicked -= FeedbackButtonClicked;
         emailSendenButton.clicked -= EmailSendenButtonClicked;
+        schliessenVideoButton.clicked -= SchliessenVideoPlayerButtonClicked;
+        videoPlayerButton.clicked -= VideoPlayerButtonClicked;
     }
 
     private void SchliessenHilfeButtonClicked()
@@ -211,12 +212,9 @@ public class HilfeVideoPopupManager : MonoBehaviour
 
     private void VideoPlayerButtonClicked()
     {
-
+        PlayerPausePlay();
     }
 
-    /// <summary>
-    /// The hydrogen button is left out here, so it keeps whatever colour it had before.
-    /// </summary>
     private void FeedbackButtonClicked()
     {
         //eigene Feedback-Seite aktivieren und alle Hilfelayer und dem Inhalt ausblenden
@@ -228,10 +226,12 @@ public class HilfeVideoPopupManager : MonoBehaviour
         grundlagenButton.style.color = farbeButtonFontDeaktiviert;
         beleuchtungswandButton.style.color = farbeButtonFontDeaktiviert;
         fahrwerkButton.style.color = farbeButtonFontDeaktiviert;
+        hydrogenkButton.style.color = farbeButtonFontDeaktiviert;
         allgemeinButton.style.backgroundColor = farbeButtonBGDeaktiviert;
         grundlagenButton.style.backgroundColor = farbeButtonBGDeaktiviert;
         beleuchtungswandButton.style.backgroundColor = farbeButtonBGDeaktiviert;
         fahrwerkButton.style.backgroundColor = farbeButtonBGDeaktiviert;
+        hydrogenkButton.style.backgroundColor = farbeButtonBGDeaktiviert;
     }
 
     private void EmailSendenButtonClicked()

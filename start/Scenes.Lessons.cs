@@ -34,6 +34,7 @@ namespace Start
             var navigationView = View("UINavigation", "Navigation");
             navigationView.transform.SetParent(navigation.transform);
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
+            HelpPopup(canvas);
 
             // Logging out removes what this scene keeps, so that the next login starts it anew.
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
@@ -68,6 +69,7 @@ namespace Start
             var manager = Add<GameManagerModuleExtended>("GameManagerModuleExtended");
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
+            LessonHelp();
         }
 
         // An inspector value of a private field.

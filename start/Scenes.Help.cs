@@ -1,0 +1,103 @@
+// Help: the help video popup of the main screen (in the main canvas's view, its HilfeElement) with the
+// videos it lists; in each lesson the learner's help request popup, an info box whose video pins to the
+// screen, and the two objects that open and close the help popup when the lesson turns them on.
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.UIElements;
+using Button = UnityEngine.UI.Button;
+using UnityEngine.Video;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        // Called from MainScreen with the main canvas: the help popup's manager on it, its video player and the
+        // plus box that counts a watched video.
+        static void HelpPopup(UIDocument canvas)
+        {
+            var plusbox = new GameObject("PlusboxHilfeVideo");
+            plusbox.AddComponent<Animator>();
+            plusbox.AddComponent<PlusTextBoxExtendedNurPlusMitAnimation>();
+            var player = new GameObject("HilfeVideoPlayer").AddComponent<VideoPlayer>();
+            player.playOnAwake = false;
+            player.targetTexture = new RenderTexture(1280, 720, 0, RenderTextureFormat.ARGB32);
+            foreach (var child in new Component[] { plusbox.transform, player }) child.transform.SetParent(canvas.transform);
+
+            var help = Set(canvas.gameObject.AddComponent<HilfeVideoPopupManager>(), "uiHilfeCanvas", canvas);
+            help.videoPlayer = player;
+            help.farbeButtonBGAktiv = new Color(0.2f, 0.4f, 0.8f);
+            help.farbeButtonBGDeaktiviert = Color.white;
+            help.hilfeVideoKlasses = new[]
+            {
+                HelpVideo("hilfe_navigation", "Allgemein", "1", 40),
+                HelpVideo("hilfe_punkte", "Allgemein", "2", 30),
+                HelpVideo("hilfe_schaltplan", "Grundlagen", "1", 60),
+                HelpVideo("hilfe_beleuchtungswand", "Beleuchtungswand", "1", 60),
+                HelpVideo("hilfe_fahrwerk", "Fahrwerk", "1", 45),
+                HelpVideo("hilfe_hydrogen", "Hydrogen", "1", 50),
+            };
+        }
+
+        // A help video entry: its title and text are the localization keys id and id_text; a blank thumbnail.
+        static HilfeVideoKlasse HelpVideo(string id, string kategorie, string nr, double seconds) => new HilfeVideoKlasse
+        {
+            videoID = id, kategorie = kategorie, ueberschriftNr = nr, ueberschrift = id, beschreibung = id + "_text",
+            bild = (Sprite)Assets.Placeholder(typeof(Sprite), id), video = new VideoClip(id, seconds),
+            renderTextureWidth = 1280, renderTextureHeight = 720,
+        };
+
+        // Called from Lesson.
+        static void LessonHelp()
+        {
+            foreach (var name in new[] { "HilfeVideoPopupEinblenden", "HilfeVideoPopupAusblenden" })
+                new GameObject(name, name == "HilfeVideoPopupEinblenden" ? typeof(HilfeVideoPopupEinblenden) : typeof(HilfeVideoPopupAusblenden)).SetActive(false);
+
+            // The help request popup, opened by a button; its priority buttons are its two images.
+            var canvas = Add<Canvas>("CanvasHilfeSchueler");
+            var popup = new GameObject("PopupHilfeSchueler");
+            popup.transform.SetParent(canvas.transform);
+            popup.SetActive(false);
+            var fields = new GameObject("textfeldGo");
+            fields.transform.SetParent(popup.transform);
+            foreach (var (name, type) in new[] { ("textMarkerPosition", typeof(TextMeshProUGUI)), ("textHelpNachricht", typeof(TextMeshProUGUI)), ("textHelpInputField", typeof(TMP_InputField)) })
+                new GameObject(name, type).transform.SetParent(fields.transform);
+            var hilfe = popup.AddComponent<PopupHilfeSchueler>();
+            hilfe.rueckmeldungColorAktiv = Color.white;
+            hilfe.rueckmeldungColorInaktiv = new Color(0.5f, 0.5f, 0.5f);
+            for (int id = 0; id < 2; id++)
+            {
+                int priority = id;
+                var image = new GameObject(id == 0 ? "imageRueckmeldungGelb" : "imageRueckmeldungRot", typeof(Image));
+                image.transform.SetParent(popup.transform);
+                image.AddComponent<Button>().onClick.AddListener(() => hilfe.ClickRueckmeldung(priority));
+            }
+            var sent = new GameObject("TextGesendet").AddComponent<TextMeshProUGUI>();
+            sent.text = "Deine Anfrage wurde gesendet.";
+            sent.transform.SetParent(new GameObject("erfolreichGesendetGo").transform);
+            sent.transform.parent.SetParent(popup.transform);
+            var open = new GameObject("HilfeAnfrageButton").AddComponent<Button>();
+            open.transform.SetParent(canvas.transform);
+            open.onClick.AddListener(() => popup.SetActive(true));
+
+            // An info box in the world with a video; its pin button pins it to the screen and back.
+            var box = new GameObject("InfoBoxVideo", typeof(RectTransform), typeof(CanvasScaler)).AddComponent<Canvas>();
+            box.renderMode = RenderMode.WorldSpace;
+            var content = new GameObject("InfoBoxVideoInhalt", typeof(RectTransform), typeof(ObjectToCamera), typeof(Lean.Common.LeanSelectable));
+            content.transform.SetParent(box.transform);
+            var pin = content.AddComponent<PinVideoFunction>();
+            pin.imagePin = new GameObject("imagePin", typeof(RectTransform)).AddComponent<Image>();
+            pin.imagePin.transform.SetParent(content.transform);
+            pin.imagePin.gameObject.AddComponent<Button>().onClick.AddListener(pin.SwitchPin);
+            var lines = content.AddComponent<MultiLineRenderer>();
+            lines.targetPoints = new[] { new GameObject("Anschluss").transform };
+            lines.linePrefab = new GameObject("Linie", typeof(LineRenderer));
+            lines.linePrefab.SetActive(false);
+            var video = new GameObject("Video", typeof(RawImage), typeof(VideoPlayer));
+            video.transform.SetParent(content.transform);
+            video.GetComponent<VideoPlayer>().clip = new VideoClip("InfoBoxVideo", 20);
+            video.GetComponent<VideoPlayer>().isLooping = true;
+            Set(Set(video.AddComponent<IH8VideoPlayer>(), "rawImage", video.GetComponent<RawImage>()), "videoPlayer", video.GetComponent<VideoPlayer>());
+        }
+    }
+}
