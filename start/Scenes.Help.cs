@@ -1,6 +1,8 @@
 // Help: the help video popup of the main screen (in the main canvas's view, its HilfeElement) with the
 // videos it lists; in each lesson the learner's help request popup, an info box whose video pins to the
-// screen, and the two objects that open and close the help popup when the lesson turns them on.
+// screen, and the two objects that open and close the help popup when the lesson turns them on. And the example
+// of the MegaFiers mesh modifiers.
+using MegaFiers;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -98,6 +100,42 @@ namespace Start
             video.GetComponent<VideoPlayer>().clip = new VideoClip("InfoBoxVideo", 20);
             video.GetComponent<VideoPlayer>().isLooping = true;
             Set(Set(video.AddComponent<IH8VideoPlayer>(), "rawImage", video.GetComponent<RawImage>()), "videoPlayer", video.GetComponent<VideoPlayer>());
+        }
+
+        // The MegaFiers example: a strip 4 long that MegaScroll rolls up with its two bends, and a 1 by 1 grid that
+        // MegaDisplace lifts along its normals by a map that grows brighter from left to right.
+        [Scene]
+        static void MegaFiers()
+        {
+            Grid("Scroll", 9, 4).AddComponent<MegaScroll>();
+            var grid = Grid("Displace", 3, 1);
+            grid.AddComponent<MegaModifyObject>();
+            var displace = grid.AddComponent<MegaDisplace>();
+            displace.amount = 1;
+            displace.map = new Texture2D(4, 4);
+            var pixels = new Color32[16];
+            for (int i = 0; i < 16; i++) pixels[i] = new Color32((byte)(i % 4 * 85), 0, 0, 255);
+            displace.map.SetPixels32(pixels);
+        }
+
+        // A flat mesh on the X-Z plane, facing up: columns by 2 vertices, width long along X, centred.
+        static GameObject Grid(string name, int columns, float width)
+        {
+            var mesh = new Mesh { name = name };
+            var vertices = new Vector3[columns * 2];
+            var uv = new Vector2[columns * 2];
+            var normals = new Vector3[columns * 2];
+            for (int i = 0; i < vertices.Length; i++)
+            {
+                float u = (float)(i % columns) / (columns - 1), v = i / columns;
+                vertices[i] = new Vector3((u - 0.5f) * width, 0, v - 0.5f);
+                uv[i] = new Vector2(u, v);
+                normals[i] = Vector3.up;
+            }
+            (mesh.vertices, mesh.uv, mesh.normals) = (vertices, uv, normals);
+            var filter = new GameObject(name, typeof(MeshRenderer)).AddComponent<MeshFilter>();
+            filter.sharedMesh = mesh;
+            return filter.gameObject;
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the MegaFiers package core: the modifier base class, the object that runs the modifiers on its
-// mesh each frame, and the modifiers src/ names (bend, soft 2D, hose), which keep their settings and leave the
-// vertices as they are.
+// mesh each frame, and the modifiers src/ names: a bend that curls the mesh, a soft 2D body and a hose, which
+// keep their settings and leave the vertices as they are.
 using System;
 using System.Collections.Generic;
 using Unity.Collections;
@@ -117,6 +117,9 @@ namespace MegaFiers
         }
     }
 
+    // Bends the mesh by angle degrees along its axis, curling it towards the next axis (X into Y, Y into Z, Z into
+    // X) about the bend's centre, which sits at Offset in the gizmo's space. With doRegion only the part between
+    // from and to is curved and the rest goes on straight from its ends; else the whole length of the mesh is.
     public class MegaBend : MegaModifier
     {
         public float angle;
@@ -124,7 +127,34 @@ namespace MegaFiers
         public float to;
         public bool doRegion;
         public MegaAxis axis = MegaAxis.X;
+        float lo, hi;
         public override string ModName() => "Bend";
+
+        public override void Modify(MegaModifyObject mc)
+        {
+            lo = from; hi = to;
+            if (!doRegion)
+            {
+                lo = float.MaxValue; hi = float.MinValue;
+                foreach (var v in jverts) { float x = Along(tm.MultiplyPoint3x4(v) - Offset).x; lo = Mathf.Min(lo, x); hi = Mathf.Max(hi, x); }
+            }
+            base.Modify(mc);
+        }
+
+        public override Vector3 Map(int i, Vector3 p)
+        {
+            if (angle == 0 || hi <= lo) return p;
+            Vector3 q = Along(tm.MultiplyPoint3x4(p) - Offset);
+            float r = (hi - lo) / (angle * Mathf.Deg2Rad);
+            float along = Mathf.Clamp(q.x, lo, hi), rest = q.x - along;
+            float sin = (float)Math.Sin(along / r), cos = (float)Math.Cos(along / r);
+            q = new Vector3((r - q.y) * sin + rest * cos, r - (r - q.y) * cos + rest * sin, q.z);
+            return invtm.MultiplyPoint3x4(Back(q) + Offset);
+        }
+
+        // The point with the bend's axis first and the axis it curls into second, and back.
+        Vector3 Along(Vector3 p) => axis == MegaAxis.X ? p : axis == MegaAxis.Y ? new Vector3(p.y, p.z, p.x) : new Vector3(p.z, p.x, p.y);
+        Vector3 Back(Vector3 q) => axis == MegaAxis.X ? q : axis == MegaAxis.Y ? new Vector3(q.z, q.x, q.y) : new Vector3(q.y, q.z, q.x);
     }
 
     // A point mass of a soft 2D body.

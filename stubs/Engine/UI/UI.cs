@@ -108,8 +108,21 @@ namespace UnityEngine
         internal byte[] encoded;
         public bool LoadImage(byte[] data) { encoded = data; return data != null && data.Length > 0; }
         public void Apply() { }
-        public Color32[] GetPixels32() => new Color32[width * height];
-        public Color GetPixelBilinear(float u, float v) => new Color(0, 0, 0, 0);
+        // The pixels, row by row from the bottom, as set (a texture asset's content); blank until then.
+        Color32[] pixels;
+        public void SetPixels32(Color32[] colors) => pixels = (Color32[])colors.Clone();
+        public Color32[] GetPixels32() => pixels != null ? (Color32[])pixels.Clone() : new Color32[width * height];
+        // Between the four pixels around (u, v), the texture repeating.
+        public Color GetPixelBilinear(float u, float v)
+        {
+            if (pixels == null) return new Color(0, 0, 0, 0);
+            float x = u * width - 0.5f, y = v * height - 0.5f;
+            int x0 = (int)Math.Floor(x), y0 = (int)Math.Floor(y);
+            Color At(int px, int py) => pixels[((px % width) + width) % width + ((py % height) + height) % height * width];
+            Color Mix(Color a, Color b, float t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+            Color Row(int py) => Mix(At(x0, py), At(x0 + 1, py), x - x0);
+            return Mix(Row(y0), Row(y0 + 1), y - y0);
+        }
     }
     public static class ImageConversion
     {
