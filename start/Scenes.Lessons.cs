@@ -69,6 +69,7 @@ namespace Start
             var manager = Add<GameManagerModuleExtended>("GameManagerModuleExtended");
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
+            LessonFlow(manager);
             LessonHelp();
         }
 
