@@ -52,54 +52,44 @@ namespace Start
         // Called from Lesson.
         static void LessonHelp()
         {
-            foreach (var name in new[] { "HilfeVideoPopupEinblenden", "HilfeVideoPopupAusblenden" })
-                new GameObject(name, name == "HilfeVideoPopupEinblenden" ? typeof(HilfeVideoPopupEinblenden) : typeof(HilfeVideoPopupAusblenden)).SetActive(false);
+            new GameObject("HilfeVideoPopupEinblenden", typeof(HilfeVideoPopupEinblenden)).SetActive(false);
+            new GameObject("HilfeVideoPopupAusblenden", typeof(HilfeVideoPopupAusblenden)).SetActive(false);
 
-            // The help request popup, opened by a button; its priority buttons are its two images.
-            var canvas = Add<Canvas>("CanvasHilfeSchueler");
-            var popup = new GameObject("PopupHilfeSchueler");
-            popup.transform.SetParent(canvas.transform);
+            // The help request popup, opened by a button: its text field part, its confirmation, and its two priority
+            // buttons, which are its two images.
+            var canvas = Add<Canvas>("CanvasHilfeSchueler").transform;
+            var popup = Child(canvas, "PopupHilfeSchueler");
             popup.SetActive(false);
-            var fields = new GameObject("textfeldGo");
-            fields.transform.SetParent(popup.transform);
-            foreach (var (name, type) in new[] { ("textMarkerPosition", typeof(TextMeshProUGUI)), ("textHelpNachricht", typeof(TextMeshProUGUI)), ("textHelpInputField", typeof(TMP_InputField)) })
-                new GameObject(name, type).transform.SetParent(fields.transform);
+            var fields = Child(popup.transform, "textfeldGo").transform;
+            Child(fields, "textMarkerPosition").AddComponent<TextMeshProUGUI>();
+            Child(fields, "textHelpNachricht").AddComponent<TextMeshProUGUI>();
+            Child(fields, "textHelpInputField").AddComponent<TMP_InputField>();
+            Child(Child(popup.transform, "erfolreichGesendetGo").transform, "TextGesendet").AddComponent<TextMeshProUGUI>().text = "Deine Anfrage wurde gesendet.";
             var hilfe = popup.AddComponent<PopupHilfeSchueler>();
             hilfe.rueckmeldungColorAktiv = Color.white;
             hilfe.rueckmeldungColorInaktiv = new Color(0.5f, 0.5f, 0.5f);
-            for (int id = 0; id < 2; id++)
-            {
-                int priority = id;
-                var image = new GameObject(id == 0 ? "imageRueckmeldungGelb" : "imageRueckmeldungRot", typeof(Image));
-                image.transform.SetParent(popup.transform);
-                image.AddComponent<Button>().onClick.AddListener(() => hilfe.ClickRueckmeldung(priority));
-            }
-            var sent = new GameObject("TextGesendet").AddComponent<TextMeshProUGUI>();
-            sent.text = "Deine Anfrage wurde gesendet.";
-            sent.transform.SetParent(new GameObject("erfolreichGesendetGo").transform);
-            sent.transform.parent.SetParent(popup.transform);
-            var open = new GameObject("HilfeAnfrageButton").AddComponent<Button>();
-            open.transform.SetParent(canvas.transform);
-            open.onClick.AddListener(() => popup.SetActive(true));
+            UiButton<Image>("imageRueckmeldungGelb", popup.transform, () => hilfe.ClickRueckmeldung(0));
+            UiButton<Image>("imageRueckmeldungRot", popup.transform, () => hilfe.ClickRueckmeldung(1));
+            UiButton<Button>("HilfeAnfrageButton", canvas, () => popup.SetActive(true));
 
-            // An info box in the world with a video; its pin button pins it to the screen and back.
+            // An info box in the world with a video (a looping clip into its image), a line to the part it tells of,
+            // and its pin button, which pins it to the screen and back.
             var box = new GameObject("InfoBoxVideo", typeof(RectTransform), typeof(CanvasScaler)).AddComponent<Canvas>();
             box.renderMode = RenderMode.WorldSpace;
-            var content = new GameObject("InfoBoxVideoInhalt", typeof(RectTransform), typeof(ObjectToCamera), typeof(Lean.Common.LeanSelectable));
-            content.transform.SetParent(box.transform);
+            var content = Child(box.transform, "InfoBoxVideoInhalt");
+            content.AddComponent<ObjectToCamera>();
+            content.AddComponent<Lean.Common.LeanSelectable>();
             var pin = content.AddComponent<PinVideoFunction>();
-            pin.imagePin = new GameObject("imagePin", typeof(RectTransform)).AddComponent<Image>();
-            pin.imagePin.transform.SetParent(content.transform);
-            pin.imagePin.gameObject.AddComponent<Button>().onClick.AddListener(pin.SwitchPin);
+            pin.imagePin = UiButton<Image>("imagePin", content.transform, pin.SwitchPin);
             var lines = content.AddComponent<MultiLineRenderer>();
             lines.targetPoints = new[] { new GameObject("Anschluss").transform };
             lines.linePrefab = new GameObject("Linie", typeof(LineRenderer));
             lines.linePrefab.SetActive(false);
-            var video = new GameObject("Video", typeof(RawImage), typeof(VideoPlayer));
-            video.transform.SetParent(content.transform);
-            video.GetComponent<VideoPlayer>().clip = new VideoClip("InfoBoxVideo", 20);
-            video.GetComponent<VideoPlayer>().isLooping = true;
-            Set(Set(video.AddComponent<IH8VideoPlayer>(), "rawImage", video.GetComponent<RawImage>()), "videoPlayer", video.GetComponent<VideoPlayer>());
+            var video = Child(content.transform, "Video");
+            var player = video.AddComponent<VideoPlayer>();
+            player.clip = new VideoClip("InfoBoxVideo", 20);
+            player.isLooping = true;
+            Set(Set(video.AddComponent<IH8VideoPlayer>(), "rawImage", video.AddComponent<RawImage>()), "videoPlayer", player);
         }
 
         // The MegaFiers example: a strip 4 long that MegaScroll rolls up with its two bends, and a 1 by 1 grid that
