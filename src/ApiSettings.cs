@@ -25,9 +25,9 @@ public static class ApiSettings
     public static string newsUrl = host + "/api/user/app_news";                             // result
     public static string licenseUnlock = host + "/api/user/license_unlock";                 // result
     /// <summary>
-    /// Not built from host, so changing host does not move this address.
+    /// The shop's own host, unless API_HOST points the app at another server.
     /// </summary>
-    public static string shopBuy = "https://shop.lernapp.example/shop_buy_369.php";                           // result
+    public static string shopBuy = (Environment.GetEnvironmentVariable("API_HOST") ?? "https://shop.lernapp.example") + "/shop_buy_369.php";                           // result
 
     // App-Versionen für die Stores
     public static string urlIOS = "https://apps.apple.com/de/app/kfz-mechatronik/idAPP_STORE_ID";

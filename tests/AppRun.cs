@@ -39,6 +39,14 @@ namespace Tests
         protected void Run(params string[] commands) { foreach (var c in commands) Host.Execute(c); }
         protected string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
+        // A subscription as a user gets one: the test pays the next purchase on the billing stand-in, then buys the
+        // licence in the shop of the running main screen, and the app itself stores playerAbo.
+        protected void BuySubscription()
+        {
+            UnityEngine.Purchasing.StandardPurchasingModule.GrantNextPurchaseForTests(UnityEngine.Object.FindObjectOfType<AboManager>().dauerlizenzProductId);
+            Run("call MainCanvasManager.ShopButtonClicked", "click DauerlizenzKaufenButton", "click ShopSchliessenButton");
+        }
+
         public void Dispose()
         {
             PlayerLoop.Reset();

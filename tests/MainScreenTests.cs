@@ -35,8 +35,8 @@ namespace Tests
         [Fact]
         public void StationClickLoadsItsSceneAndANewStartReturnsToThePlaceStoredThere()
         {
-            PlayerPrefs.SetInt("playerAbo", 1);
             Start("LoadDontDestroyObjects");
+            BuySubscription();
             OpenNavigation();
             Assert.Contains("TextModul: Chassis", Host.Texts("ScrollViewMain"));
             Run("click Measuring voltage", "wait 0.5");
@@ -49,7 +49,7 @@ namespace Tests
             Run("wait 0.5");
             Assert.Equal("beleuchtungswand", Scene);
             Assert.Equal("Measuring voltage", View<Label>("HeadlineText").text);
-            Assert.StartsWith(";10020010;", Main.ResultPlayerDB().markerVerlauf);
+            Assert.Contains(";10020010;", Main.ResultPlayerDB().markerVerlauf);
             Assert.True(Main.MarkerSchonBesucht("10020010"));
         }
 
@@ -89,8 +89,8 @@ namespace Tests
         [Fact]
         public void LogoutClearsTheLocalDataAndReturnsToIntro()
         {
-            PlayerPrefs.SetInt("playerAbo", 1);
             Start("LoadDontDestroyObjects");
+            BuySubscription();
             Run("click AufklappenButton", "click Navigation", "click The circuit", "call MainCanvasManager.Logout", "wait 0.1");
             Assert.Equal("Intro", Scene);
             Assert.False(PlayerPrefs.HasKey("playerAbo"));

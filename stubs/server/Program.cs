@@ -244,6 +244,17 @@ public static class ApiServer
         });
         app.MapPost("/api/user/license", Refuse);
         app.MapPost("/api/user/license_unlock", Refuse);
+
+        // AboManager.KaufSpeichern (ApiSettings.shopBuy): form productId, transaktionId, receipt, deviceUniqueIdentifier,
+        // device; the purchase is recorded, the reply's code alone is read.
+        app.MapPost("/shop_buy_369.php", async (HttpRequest r) =>
+        {
+            var f = await Form(r);
+            lock (s) s.purchases.Add(f);
+            return Results.Json(new { status = "valid" });
+        });
+        // For tests: the purchases recorded so far.
+        app.MapGet("/api/shop/list", () => { lock (s) return Results.Json(s.purchases.ToList()); });
     }
 
     static IResult Login(int code, User u, string error) => Results.Json(new

@@ -43,6 +43,7 @@ public class Store
     public List<Quote> quotes = new();
     public List<HelpVideo> helpVideos = new();
     public List<Dictionary<string, string>> errors = new();
+    public List<Dictionary<string, string>> purchases = new();
 
     public static Store Load(string file) =>
         JsonSerializer.Deserialize<Store>(File.ReadAllText(file), new JsonSerializerOptions { IncludeFields = true });

@@ -1,7 +1,8 @@
 // Engine stand-in for Unity IAP (billing, a service): the store initialises with the products asked for and
 // answers every purchase unpaid; only a test's own StandardPurchasingModule.GrantNextPurchaseForTests pays one.
 // Answers come on the next frame, as a store's do. A paid non-consumable or subscription keeps its receipt
-// for the rest of the run; the store sells a subscription for one month. Restoring finds nothing more.
+// on the device (the data folder), over restarts of the app; the store sells a subscription for one month.
+// Restoring finds nothing more.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -123,9 +124,20 @@ namespace UnityEngine.Purchasing
     class Store : IStoreController, IExtensionProvider, IAppleExtensions
     {
         internal static string granted;
-        internal static readonly Dictionary<string, Product> owned = new Dictionary<string, Product>();
+        static readonly Dictionary<string, Dictionary<string, Product>> receipts = new Dictionary<string, Dictionary<string, Product>>();
+        static Dictionary<string, Product> owned
+        {
+            get
+            {
+                if (!receipts.TryGetValue(Application.persistentDataPath, out var o)) receipts[Application.persistentDataPath] = o = new Dictionary<string, Product>();
+                return o;
+            }
+        }
         static readonly List<(IStoreListener listener, Action answer)> answers = new List<(IStoreListener, Action)>();
         static bool hooked;
+
+        // A new start of the app (PlayerLoop.Reset) gets no answers of the last one, nor its grant.
+        static Store() { PlayerLoop.resets.Add(() => { granted = null; answers.Clear(); }); }
 
         readonly IStoreListener listener;
         public ProductCollection products { get; } = new ProductCollection();

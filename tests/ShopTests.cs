@@ -1,0 +1,88 @@
+using System.Linq;
+using System.Net.Http;
+using Start;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class ShopTests : AppRun
+    {
+        static ShopManager Shop => Object.FindObjectOfType<ShopManager>();
+        static readonly HttpClient http = new HttpClient();
+
+        int Purchases() => System.Text.Json.JsonDocument.Parse(http.GetStringAsync(ApiHost + "/api/shop/list").Result).RootElement.GetArrayLength();
+
+        void OpenShopFromTheLockedUnit()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5", "click AufklappenButton", "click Navigation", "click Gesperrt");
+        }
+
+        void AssertLocked()
+        {
+            Assert.False(PlayerPrefs.HasKey("playerAbo"));
+            Run("click ShopSchliessenButton", "click Navigation");
+            Assert.Equal(3, Host.Texts("ScrollViewMain").Count(t => t == "Gesperrt: Gesperrt"));
+        }
+
+        [Fact]
+        public void ACodeShorterThanFourCharactersGetsTheCodesMessage()
+        {
+            OpenShopFromTheLockedUnit();
+            Assert.True(Shop.popupAboKaufWindUndMac.activeInHierarchy);
+            Run("type inputFreischaltcodePCMac abc", "click FreischaltcodeButton");
+            Assert.Equal("Please enter a valid unlock code.", Shop.errorTextPCMac.text);
+        }
+
+        [Fact]
+        public void TheLicenceServerRefusesACodeAndNothingUnlocks()
+        {
+            OpenShopFromTheLockedUnit();
+            Run("type inputFreischaltcodePCMac ABCD-1234", "click FreischaltcodeButton", "wait 1");
+            Assert.Equal("Please enter a valid unlock code.", Shop.errorTextPCMac.text);
+            Assert.False(PlayerPrefs.HasKey("code"));
+            AssertLocked();
+        }
+
+        [Fact]
+        public void AStorePurchaseIsAnsweredUnpaidAndNothingUnlocks()
+        {
+            OpenShopFromTheLockedUnit();
+            Run("click DauerlizenzKaufenButton", "wait 0.1");
+            Assert.Equal("Something went wrong. Please try again.", Shop.errorText.text);
+            Assert.False(Shop.popupPreloader.activeSelf);
+            AssertLocked();
+        }
+
+        [Fact]
+        public void AtStartTheRefusedReCheckClearsTheStoredCodeAndShowsTheExpiredLicence()
+        {
+            PlayerPrefs.SetString("code", "ABCD-1234");
+            PlayerPrefs.SetString("license_valid_date", "2099-12-31");
+            Start("LoadDontDestroyObjects");
+            Run("wait 1");
+            Assert.False(PlayerPrefs.HasKey("code"));
+            Assert.False(PlayerPrefs.HasKey("license_valid_date"));
+            Assert.False(PlayerPrefs.HasKey("lizenzGeloscht"));
+            Assert.True(Shop.popupLizenzAusgelaufen.activeInHierarchy);
+            Assert.Equal("schaltungen", Scene);
+        }
+
+        [Fact]
+        public void APurchaseTheTestPaysUnlocksTheNavigationAndIsRecordedByTheShop()
+        {
+            int before = Purchases();
+            Start("LoadDontDestroyObjects");
+            BuySubscription();
+            Run("wait 0.5");
+            Assert.Equal(12, PlayerPrefs.GetInt("playerAbo"));
+            Assert.Equal(before + 1, Purchases());
+
+            Run("click AufklappenButton", "click Navigation");
+            Assert.DoesNotContain("Gesperrt: Gesperrt", Host.Texts("ScrollViewMain"));
+            Run("click Measuring voltage", "wait 0.5");
+            Assert.Equal("beleuchtungswand", Scene);
+        }
+    }
+}
