@@ -102,10 +102,10 @@ namespace Start
             button.onClick.Invoke();
         }
 
-        // type Name text: into a text field of a view or an input field of the scene.
+        // type Name text: into a text field (or the choice of a dropdown) of a view or an input field of the scene.
         public static void Type(string name, string text)
         {
-            var field = Views().Select(v => v.Q<TextField>(name)).FirstOrDefault(f => f != null);
+            var field = Views().Select(v => v.Q<BaseField<string>>(name)).FirstOrDefault(f => f != null);
             if (field != null) { field.value = text; return; }
             var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new CommandError("No input " + name);
             var tmp = go.GetComponent<TMPro.TMP_InputField>();

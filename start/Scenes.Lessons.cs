@@ -34,7 +34,7 @@ namespace Start
             var navigationView = View("UINavigation", "Navigation");
             navigationView.transform.SetParent(navigation.transform);
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
-            Shop(mainScreen.transform, manager);
+            ResultsAndShop(mainScreen.transform, manager);
 
             // Logging out removes what this scene keeps, so that the next login starts it anew.
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();

@@ -1,0 +1,30 @@
+// The results and profile screen beside the main screen: CanvasUserResults (which the main screen's analytics
+// button opens) on its view, with the links it opens.
+using UnityEngine;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        static void ResultsAndShop(Transform mainScreen, MainCanvasManager main)
+        {
+            Results(mainScreen);
+            Shop(mainScreen, main);
+        }
+
+        static void Results(Transform mainScreen)
+        {
+            var results = mainScreen.Find("CanvasUserResults");
+            var view = View("uiUserResult", "UserResults");
+            view.transform.SetParent(results, false);
+            view.gameObject.AddComponent<AlignUITexts>();
+            var screen = results.GetComponent<CanvasUserResults>();
+            screen.nutzungebedingungenUrl = "https://www.lernapp.example/nutzungsbedingungen.html";
+            screen.datenschutzUrl = "https://www.lernapp.example/datenschutz.html";
+            screen.datenschutzUrlEnglish = "https://www.lernapp.example/en/privacy.html";
+            // The screen finds the quiz in its Awake, to show the questions' texts and restart a station's quiz: the
+            // quiz stands beside it in the main screen.
+            if (mainScreen.GetComponentInChildren<QuizManager>(true) == null) new GameObject("QuizManager").AddComponent<QuizManager>().transform.SetParent(mainScreen, false);
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System.IO;
+using System.Linq;
+using NativeGalleryNamespace;
+using Start;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+namespace Tests
+{
+    public class ResultsTests : AppRun
+    {
+        static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
+        static T View<T>(string name) where T : VisualElement => Host.Views().Select(v => v.Q<T>(name)).First(e => e != null);
+
+        void OpenResults() => Run("click AufklappenButton", "click Analytics");
+
+        [Fact]
+        public void TheScreenShowsPointsOfTheTotalTheBadgesInTheOrderWonAndTheAnsweredQuestionsByStation()
+        {
+            Start("LoadDontDestroyObjects");
+            Main.ResultSpeichern(20, true, 0, "f001", "Frage 1", marker: "10010010");
+            Main.ResultSpeichern(0, false, 0, "frage-2", "Frage 2", marker: "10010010");
+            Main.ResultSpeichern(20, true, 0, "frage-3", "Frage 3", marker: "10010020");
+            Main.ResultSpeichern(0, true, 2, "badge-1", "Erste Auszeichnung");
+            Main.ResultSpeichern(0, true, 2, "badge-2", "Zweite Auszeichnung");
+            // The first badge was won on the 13th of December, the second on the 2nd of January.
+            Main.dbManager.Execute("UPDATE ResultsDB SET created_at = ? WHERE individual_type_id = ?", "13.12.2026 10:00", "badge-1");
+            Main.dbManager.Execute("UPDATE ResultsDB SET created_at = ? WHERE individual_type_id = ?", "02.01.2027 09:00", "badge-2");
+            OpenResults();
+
+            Assert.Equal("My points: 40 / 200", View<Label>("PunktestandLabel").text);
+            var badges = Host.Texts("ScrollViewAuszeichnungen").Where(t => t.StartsWith("Text: ")).ToList();
+            Assert.Equal(2, badges.Count);
+            Assert.Contains("Erste Auszeichnung", badges[0]);
+            Assert.Contains("Zweite Auszeichnung", badges[1]);
+            Assert.Equal(new[] { "Text: The circuit", "Text: Does current only flow in a closed circuit?", "Text: Frage 2", "Text: Closing the circuit", "Text: Frage 3" },
+                Host.Texts("ScrollViewFragen").Where(t => t.StartsWith("Text: ")));
+        }
+
+        [Fact]
+        public void AStationsRestartStartsThatStationsQuiz()
+        {
+            Start("LoadDontDestroyObjects");
+            Main.ResultSpeichern(0, false, 0, "f001", "Frage 1", marker: "10010010");
+            OpenResults();
+            Run("click QuizStartenButton");
+            Assert.Equal(10010010, Main.aktuellerMarkerIndent);
+            Assert.Equal(true, Host.Show("QuizManager.quizCanvas.activeSelf"));
+        }
+
+        [Fact]
+        public void ChoosingAnotherLanguageStoresItAndRestartsAtIntroWithThatLanguagesData()
+        {
+            Start("LoadDontDestroyObjects");
+            OpenResults();
+            Run("type DropdownSprachen German (de)", "click SpracheAendernButton");
+            Assert.Equal("Intro", Scene);
+            Assert.Equal("de", PlayerPrefs.GetString("lang"));
+            Assert.Null(Object.FindObjectOfType<MainCanvasManager>());
+
+            Run("call Intro.LoadMainScene", "wait 0.5");
+            Assert.Equal("schaltungen", Scene);
+            Assert.Equal("Elektrik Grundlagen", Assets.Shared<LevelData>().module[0].moduleName);
+            Assert.EndsWith(" Punkte", View<Label>("PunkteText").text);
+        }
+
+        [Fact]
+        public void DeleteAllEmptiesTheTablesAndReturnsToTheStartOfTheCourse()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5", "click AufklappenButton", "click Navigation", "click The circuit", "wait 0.5");
+            Main.ResultSpeichern(20, true, 0, "frage-1", "Frage 1", marker: "10010010");
+            Assert.Equal("10010010", Main.ResultPlayerDB().standortMarker);
+            Run("click Analytics", "click AllesLoeschen", "click JaLoeschen", "wait 0.5");
+
+            Assert.Equal(0, Main.ResultAnzahlPunkte());
+            Assert.Empty(Main.dbManager.Query<ResultsDB>("SELECT * FROM ResultsDB"));
+            var player = Main.ResultPlayerDB();
+            Assert.Equal(("schaltungen", "10010000"), (player.standortSzene, player.standortMarker));
+            Assert.DoesNotContain(Host.Views(), v => v.Q("ContentUserResult") != null);
+        }
+
+        [Fact]
+        public void AChosenPictureIsStoredAsProfilbildAndShownOnTheNextOpening()
+        {
+            string picture = Path.Combine(dataDir, "..", "picture-" + Path.GetFileName(dataDir) + ".png");
+            File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
+            Start("LoadDontDestroyObjects");
+            OpenResults();
+            NativeGallery.PickNextImageForTests(picture);
+            Run("click BildLadenButton");
+            Assert.Equal(File.ReadAllBytes(picture), File.ReadAllBytes(Path.Combine(dataDir, "profilbild.png")));
+            File.Delete(picture);
+
+            Start("LoadDontDestroyObjects");
+            OpenResults();
+            var shown = View<VisualElement>("ProfilImage").style.backgroundImage.value.texture;
+            Assert.Equal(File.ReadAllBytes(Path.Combine(dataDir, "profilbild.png")), ImageConversion.EncodeToPNG(shown));
+            Assert.True(Host.Shown(View<VisualElement>("LoeschenButtonContainer")));
+            Assert.False(Host.Shown(View<VisualElement>("UploadButtonContainer")));
+        }
+
+        [Fact]
+        public void TheFeedbackButtonOpensAMailtoAddress()
+        {
+            var log = new StringWriter();
+            Debug.output = log;
+            Start("LoadDontDestroyObjects");
+            OpenResults();
+            Run("click FeedbackButton");
+            Assert.Contains("OpenURL mailto:feedback@velrenia.de?subject=Feedback%20", log.ToString());
+        }
+    }
+}
