@@ -35,6 +35,7 @@ public class LanguageManager : MonoBehaviour
 
             // Setze die gefundene Locale
             LocalizationSettings.SelectedLocale = locale;
+            PlayerPrefs.SetString("lang", languageCode);
 
             Debug.Log("Sprache geändert zu: " + locale.LocaleName);
         }

@@ -12,6 +12,13 @@ namespace Start
             Shop(mainScreen, main);
         }
 
+        // The first screen's language choice (uGUI buttons on the Intro's LanguageManager).
+        static void LanguageChoice(LanguageManager languages)
+        {
+            OnClick(languages.gameObject, "Deutsch", () => languages.SetLanguage("de"));
+            OnClick(languages.gameObject, "English", () => languages.SetLanguage("en"));
+        }
+
         static void Results(Transform mainScreen)
         {
             var results = mainScreen.Find("CanvasUserResults");
@@ -22,6 +29,14 @@ namespace Start
             screen.nutzungebedingungenUrl = "https://www.lernapp.example/nutzungsbedingungen.html";
             screen.datenschutzUrl = "https://www.lernapp.example/datenschutz.html";
             screen.datenschutzUrlEnglish = "https://www.lernapp.example/en/privacy.html";
+
+            // The request to delete the account by mail, with its texts in the popup.
+            var deletion = new GameObject("UserDeletePopup");
+            deletion.transform.SetParent(mainScreen, false);
+            var popup = deletion.AddComponent<UserDeletePopup>();
+            Tree(deletion, "_popupContainer/_textUserId _textEmailAdresse");
+            OnClick(deletion, "_popupContainer/EmailAnDatenschutzButton", popup.EmaiAnDatenschutzKlick);
+            OnClick(deletion, "_popupContainer/PopupSchliessenButton", popup.PopupAusblenden);
             // The screen finds the quiz in its Awake, to show the questions' texts and restart a station's quiz: the
             // quiz stands beside it in the main screen.
             if (mainScreen.GetComponentInChildren<QuizManager>(true) == null) new GameObject("QuizManager").AddComponent<QuizManager>().transform.SetParent(mainScreen, false);

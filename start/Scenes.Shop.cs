@@ -38,6 +38,11 @@ namespace Start
                 OnClick(shop, "popupAboMain/" + layer + "/FreischaltcodeButton", manager.FreischaltCodeKontrolle);
             }
             OnClick(shop, "popupAboMain/popupAboKauf/buttonWiederherstellenGo", store.KaufWiederherstellenKlick);
+            var website = Tree(shop, "popupAboMain/popupAboKaufWindUndMac/WebsiteButton").AddComponent<ApplicationOpenURL>();
+            OnClick(shop, "popupAboMain/popupAboKaufWindUndMac/WebsiteButton", () => website.Open(ApiSettings.urlPCMacDE));
+            Tree(shop, "popupAboMain/VersionNummer").AddComponent<VersionNummerSetzen>();
+            shop.AddComponent<AlignTextMeshPros>();
+            shop.AddComponent<FontSizeManager>().parentGameObjects.Add(popup);
             OnClick(shop, "popupAboMain/popupFreischaltcodeWurdeVerwendet/EmailButton", manager.EmailErstellenFuerCodeWurdeVerwendet);
             popup.SetActive(false);
         }

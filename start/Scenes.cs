@@ -45,7 +45,7 @@ namespace Start
             renderer.rendererFeatures.Add(ScriptableObject.CreateInstance<ScriptableRendererFeature>());
             renderer.rendererFeatures.Add(ScriptableObject.CreateInstance<ScriptableRendererFeature>());
             Add<OSManager>("OSManager").renderer = renderer;
-            Add<LanguageManager>("LanguageManager");
+            LanguageChoice(Add<LanguageManager>("LanguageManager"));
             Add<UpdateAndNewsManager>("UpdateAndNewsManager").uIDocumentGO = View("UIUpdateAndNews", "UpdateAndNews").gameObject;
         }
 

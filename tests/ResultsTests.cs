@@ -66,6 +66,16 @@ namespace Tests
         }
 
         [Fact]
+        public void TheFirstScreensLanguageChoiceHoldsOnALaterStart()
+        {
+            Start("LoadDontDestroyObjects");
+            Assert.Equal("en", PlayerPrefs.GetString("lang"));
+            Start("Intro");
+            Run("click Deutsch", "call Intro.LoadMainScene", "wait 0.5");
+            Assert.Equal("Elektrik Grundlagen", Assets.Shared<LevelData>().module[0].moduleName);
+        }
+
+        [Fact]
         public void DeleteAllEmptiesTheTablesAndReturnsToTheStartOfTheCourse()
         {
             Start("LoadDontDestroyObjects");
