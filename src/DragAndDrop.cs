@@ -107,13 +107,13 @@ public class DragAndDrop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
 
 	//Färbe Quiz richtig wenn Aufgabe richtig beantwortet wurde
 	public void Correct() {
-        // Correct and Wrong both just enable the same outline.
+        outline.OutlineColor = Color.green;
         outline.enabled = true;
     }
 
     //Färbe Quiz falsch wenn Aufgabe falsch beantwortet wurde
     public void Wrong() {
-
+        outline.OutlineColor = Color.red;
         outline.enabled = true;
     }
 }

@@ -255,6 +255,8 @@ public class QuizManager : MonoBehaviour
 
     public void GetQuistionsBetweenTwoMarkers(float markerNameStart, float markerNameEnd, int maxCount = 5)
     {
+        mainCanvasManager.aktuellerMarkerIndent = 0;
+
         wiederholenFunktione = 1;
         wiederholenMarkerName = 0;
         wiederholenMarkerNameStart = markerNameStart;
@@ -300,11 +302,39 @@ public class QuizManager : MonoBehaviour
 
     public void GetQuistionsBetweenTwoMarkersWrongAnswers(float markerNameStart, float markerNameEnd, int maxCount = 5)
     {
+        mainCanvasManager.aktuellerMarkerIndent = 0;
+
         wiederholenFunktione = 2;
         wiederholenMarkerName = 0;
         wiederholenMarkerNameStart = markerNameStart;
         wiederholenMarkerNameEnd = markerNameEnd;
         wiederholenMaxCount = maxCount;
+
+        Frage[] allQuestions = RandomQuestions(quizData.fragen);
+
+        int countQuestions = 0;
+
+        foreach (Frage question in allQuestions)
+        {
+            ResultsDB resultsDB = mainCanvasManager.ResultSuchenByIndividualTypeId(question.frageId);
+
+            // Nur die Fragen des Bereichs, die zuletzt falsch beantwortet wurden
+            if (question.fragePosition >= markerNameStart && question.fragePosition <= markerNameEnd && resultsDB != null && resultsDB.is_correct == 0)
+            {
+                selectedQuestions.Add(question);
+                countQuestions++;
+            }
+
+            if (maxCount == countQuestions)
+            {
+                break;
+            }
+        }
+
+        if (selectedQuestions.Count > 0 && mainCanvasManager.ResultPlayerDB() != null)
+        {
+            StartQuiz(false);
+        }
     }
 
     #endregion
@@ -377,7 +407,7 @@ public class QuizManager : MonoBehaviour
 
     private void AnswerCorrect(string textOut, int points, string angeklickteAntwortenRichtigId, string angeklickteAntwortenFalschId)
     {
-        popupQuestionEnd.GetComponentInChildren<TextMeshProUGUI>().text = textOut;
+        popupQuestionEnd.GetComponentInChildren<TextMeshProUGUI>(true).text = textOut;
         popupQuestionEnd.SetActive(true);
         InsertAnswerIntoDatabase(1, points, timeRemaining, angeklickteAntwortenRichtigId, angeklickteAntwortenFalschId);
 
@@ -392,7 +422,7 @@ public class QuizManager : MonoBehaviour
 
     private void AnswerWrong(string textOut, int points, string angeklickteAntwortenRichtigId, string angeklickteAntwortenFalschId)
     {
-        popupQuestionEnd.GetComponentInChildren<TextMeshProUGUI>().text = textOut;
+        popupQuestionEnd.GetComponentInChildren<TextMeshProUGUI>(true).text = textOut;
         popupQuestionEnd.SetActive(true);
         InsertAnswerIntoDatabase(0, points, timeRemaining, angeklickteAntwortenRichtigId, angeklickteAntwortenFalschId);
 
@@ -470,6 +500,9 @@ public class QuizManager : MonoBehaviour
         // Only the list is cleared here. The old answer objects are removed by DeleteAllChildren
         // in each Build method.
         CleanListsOfCurrentQuestion();
+
+        timeRemaining = SetDiffucultyLevelOnTimer(selectedQuestions[currentQuestion].zeitLimit);
+        timerIsRunning = true;
 
         switch (GetCurrentQuestionType())
         {
@@ -1055,6 +1088,7 @@ public class QuizManager : MonoBehaviour
 
     void DisplayTime(float timeToDisplay)
     {
+        timerText.text = string.Format("{0:00}:{1:00}", Mathf.FloorToInt(timeToDisplay / 60), Mathf.FloorToInt(timeToDisplay % 60));
     }
 
     //Fortschritt Bar
@@ -1205,6 +1239,7 @@ public class QuizManager : MonoBehaviour
     {
         selectedQuestions = new List<Frage>();
         currentQuestion = 0;
+        timerIsRunning = false;
         DisabledAllQuestionsGameObjects();
         quizCanvas.SetActive(false);
         popupEnd.SetActive(false);

@@ -59,6 +59,7 @@ namespace Start
                     case "click": Click(arg); break;
                     case "type": var t = arg.Split(' ', 2); Type(t[0], t.Length > 1 ? t[1] : ""); break;
                     case "tap": Tap(arg); break;
+                    case "drag": var d = arg.Split(" to ", 2); Drag(d[0], d.Length > 1 ? d[1] : ""); break;
                     case "wait": PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
                     case "print": Print(arg); return;
                     case "show": Out.WriteLine(arg + " = " + Show(arg)); return;
@@ -86,7 +87,7 @@ namespace Start
         }
 
         // click Name: a UI Toolkit button of a shown view (or the shown element with that text, the click going to
-        // the element that picks it), else a uGUI button of that name.
+        // the element that picks it), else a uGUI button of that name or showing that text.
         public static void Click(string name)
         {
             var element = Views().Select(v => v.Q(name)).FirstOrDefault(e => e != null && Shown(e))
@@ -98,6 +99,7 @@ namespace Start
                 return;
             }
             var button = Objects.FirstOrDefault(g => g.name == name)?.GetComponent<UnityEngine.UI.Button>()
+                ?? Objects.Select(g => g.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null && b.GetComponentsInChildren<TMPro.TMP_Text>().Any(t => t.text == name))
                 ?? throw new CommandError("No button " + name);
             button.onClick.Invoke();
         }
@@ -121,6 +123,36 @@ namespace Start
             var data = new UnityEngine.EventSystems.PointerEventData(null) { pointerPress = go };
             foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(data);
         }
+
+        // drag Piece to Target: drags an object (by name, shown text or image) onto another (likewise, or a word of a shown
+        // text, or a screen point x,y) as a finger does: the drag begins, moves it there, a frame passes, the drag ends.
+        public static void Drag(string piece, string target)
+        {
+            var go = Shown2D(piece);
+            while (go != null && go.GetComponent<UnityEngine.EventSystems.IDragHandler>() == null) go = go.transform.parent?.gameObject;
+            if (go == null) throw new CommandError("Nothing to drag named " + piece);
+            var xy = target.Split(',');
+            Vector2 point = xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)
+                ? new Vector2(x, y) : Shown2D(target)?.transform.position ?? WordAt(target) ?? throw new CommandError("No place " + target);
+            var data = new UnityEngine.EventSystems.PointerEventData(null) { pointerDrag = go, position = point };
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IBeginDragHandler>()) h.OnBeginDrag(data);
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IDragHandler>()) h.OnDrag(data);
+            PlayerLoop.Frame();
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IEndDragHandler>()) h.OnEndDrag(data);
+        }
+
+        // The middle of a word of a shown text, in world space.
+        static Vector3? WordAt(string word)
+        {
+            foreach (var t in Objects.SelectMany(g => g.GetComponents<TMPro.TMP_Text>()))
+                foreach (var w in t.textInfo.wordInfo.Where(w => w.GetWord() == word))
+                    return t.transform.TransformPoint((t.textInfo.characterInfo[w.firstCharacterIndex].bottomLeft + t.textInfo.characterInfo[w.lastCharacterIndex].topRight) * 0.5f);
+            return null;
+        }
+
+        static GameObject Shown2D(string name) => Objects.FirstOrDefault(g => g.name == name)
+            ?? Objects.FirstOrDefault(g => g.GetComponents<TMPro.TMP_Text>().Any(t => t.text == name) || g.GetComponents<UnityEngine.UI.Image>().Any(i => i.sprite != null && i.sprite.name == name));
 
         // print Name: the texts that a component's object (or a named object or view element) shows.
         public static void Print(string name)

@@ -68,6 +68,7 @@ namespace Start
             var manager = Add<GameManagerModuleExtended>("GameManagerModuleExtended");
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
+            Quiz();
         }
 
         // An inspector value of a private field.

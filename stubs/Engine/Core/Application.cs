@@ -155,7 +155,7 @@ namespace UnityEngine
         public override string ToString() => content;
     }
 
-    // Resources.Load reads the files under Resources/ beside the program; art that isn't there is a blank placeholder.
+    // Resources.Load reads the files under Resources/ beside the program; art found there is a blank placeholder, art not there is null.
     public static class Resources
     {
         static string FindFile(string path)
@@ -177,7 +177,7 @@ namespace UnityEngine
                 return file == null ? null : UIElements.VisualTreeAsset.FromFile(file);
             if (typeof(ScriptableObject).IsAssignableFrom(type))
                 return Assets.Load(type, file);
-            return Assets.Placeholder(type, Path.GetFileName(path));
+            return file == null ? null : Assets.Placeholder(type, Path.GetFileName(path));
         }
         public static T[] LoadAll<T>(string path) where T : Object
         {

@@ -32,11 +32,12 @@ namespace UnityEngine
 
     public class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
 
-    public class Collider2D : Behaviour { }
+    public class Collider2D : Behaviour { static Collider2D() => Triggers2D.Register(); }
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = Vector2.one;
+        [SerializeField] Vector2 m_Size = Vector2.one;
+        public Vector2 size { get => m_Size; set => m_Size = value; }
     }
 
     public struct RaycastHit

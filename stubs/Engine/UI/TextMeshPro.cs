@@ -14,7 +14,7 @@ namespace TMPro
 
     public class TMP_Text : MaskableGraphic
     {
-        string current = "";
+        [SerializeField] string current = "";
         public virtual string text { get => current; set => current = value ?? ""; }
         public void SetText(string value) => text = value;
         public float fontSize { get; set; } = 36;
