@@ -59,7 +59,7 @@ namespace Start
                     case "click": Click(arg); break;
                     case "type": var t = arg.Split(' ', 2); Type(t[0], t.Length > 1 ? t[1] : ""); break;
                     case "tap": Tap(arg); break;
-                    case "drag": var d = arg.Split(" to ", 2); Drag(d[0], d.Length > 1 ? d[1] : ""); break;
+                    case "drop": var d = arg.Split(" on ", 2); Drop(d[0], d.Length > 1 ? d[1] : ""); break;
                     case "wait": PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
                     case "print": Print(arg); return;
                     case "show": Out.WriteLine(arg + " = " + Show(arg)); return;
@@ -124,9 +124,9 @@ namespace Start
             foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(data);
         }
 
-        // drag Piece to Target: drags an object (by name, shown text or image) onto another (likewise, or a word of a shown
+        // drop Piece on Target: drags an object (by name, shown text or image) onto another (likewise, or a word of a shown
         // text, or a screen point x,y) as a finger does: the drag begins, moves it there, a frame passes, the drag ends.
-        public static void Drag(string piece, string target)
+        public static void Drop(string piece, string target)
         {
             var go = Shown2D(piece);
             while (go != null && go.GetComponent<UnityEngine.EventSystems.IDragHandler>() == null) go = go.transform.parent?.gameObject;

@@ -32,7 +32,7 @@ namespace Tests
                 Run(answers.Concat(right ? new Antwort[0] : question.antwort.Where(a => !a.richtigeAntwort).Take(1)).Select(a => "click " + a.antwort).ToArray());
             else
                 foreach (var a in right ? answers : answers.Take(answers.Count - 1))
-                    Run(question.typFrage == (int)QuestionTypes.DragAndDrop ? $"drag {a.dragObjectImage} to {a.antwort}" : $"drag {a.antwort} to {a.antwortIdent}");
+                    Run(question.typFrage == (int)QuestionTypes.DragAndDrop ? $"drop {a.dragObjectImage} on {a.antwort}" : $"drop {a.antwort} on {a.antwortIdent}");
             Run("click QuizPruefenButton", "click QuizWeiterButton", "wait 0.1");
         }
 
@@ -98,7 +98,7 @@ namespace Tests
         {
             OpenQuiz("10020010");
             while (Text("QuestionText") != "Drag the units to the quantities.") Answer(true);
-            Run("drag volt_drag to Voltage", "drag ampere_drag to Resistance", "click QuizPruefenButton");
+            Run("drop volt_drag on Voltage", "drop ampere_drag on Resistance", "click QuizPruefenButton");
             var outlines = Object.FindObjectsOfType<DragAndDrop>().ToDictionary(d => d.GetComponent<UnityEngine.UI.Image>().sprite.name, d => d.GetComponent<Outline>());
             Assert.Equal((Color.green, Color.red, Color.red), (outlines["volt_drag"].OutlineColor, outlines["ampere_drag"].OutlineColor, outlines["ohm_drag"].OutlineColor));
             Assert.True(outlines.Values.All(o => o.enabled));
