@@ -93,6 +93,20 @@ namespace Tests
             Assert.Equal($"{20 * (count - 1) + wrongPoints} / {20 * count}", Text("endeAuswertungPunkte"));
         }
 
+        // The station's quiz button opens its quiz while play stops there; closed, the lesson goes on to the badge check,
+        // which the quiz's points have earned.
+        [Fact]
+        public void TheQuizButtonOpensTheStationsQuizAndAfterItTheLessonGoesOnToTheBadge()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 1", "click WeiterButton", "wait 2", "click QuizStartenButton", "wait 1");
+            Assert.Equal(3, Progress.maximum);
+            Answer(true); Answer(true); Answer(true);
+            Run("click QuizSchliessenButton", "click WeiterButton", "wait 1");
+            Assert.Equal(60, Main.ResultAnzahlPunkteAnDiesenMarker("10010010"));
+            Assert.True(Object.FindObjectsOfType<BudgetManager>(true).Single().gameObject.activeInHierarchy);
+        }
+
         [Fact]
         public void DragPiecesAreMarkedGreenWhenOnTheirPlaceAndRedOtherwise()
         {
