@@ -35,6 +35,8 @@ namespace Start
             navigationView.transform.SetParent(navigation.transform);
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
 
+            Quiz(mainScreen.transform);
+
             // Logging out removes what this scene keeps, so that the next login starts it anew.
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
         }
@@ -69,7 +71,7 @@ namespace Start
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
             LessonFlow(manager);
-            Quiz();
+            QuizStarters();
         }
 
         // An inspector value of a private field.

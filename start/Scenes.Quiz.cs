@@ -1,7 +1,8 @@
-// The quiz of the lesson scenes: QuizManager with its canvas (a container per question type, the progress bar, the
-// timer, the popups after a question, at the end and for a repeat) and the prefabs it fills for answers and
-// gap pieces. The buttons call the handlers the inspector wires; a QuizSofortStarten per station marked `quiz`
-// waits inactive, as the timeline's objects do, and starts that station's quiz when enabled.
+// The quiz: QuizManager with its canvas (a container per question type, the progress bar, the timer, the popups
+// after a question, at the end and for a repeat) and the prefabs it fills for answers and gap pieces. It stays
+// with the main screen, whose results screen finds it when it wakes and starts quizzes from there, as the lessons
+// do. The buttons call the handlers the inspector wires. In a lesson, a QuizSofortStarten per station marked
+// `quiz` waits inactive, as the timeline's objects do, and starts that station's quiz when enabled.
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -13,9 +14,10 @@ namespace Start
 {
     public static partial class Scenes
     {
-        static void Quiz()
+        static void Quiz(Transform mainScreen)
         {
             var manager = Add<QuizManager>("QuizManager");
+            manager.transform.SetParent(mainScreen);
             var canvas = Tree(manager.gameObject, "quizCanvas");
             canvas.AddComponent<Canvas>(); canvas.AddComponent<CanvasScaler>(); canvas.AddComponent<DpCanvasQuizScaler>();
             // The question text is the manager's first text; the timer and the progress bar (mask and fill) follow.
@@ -64,7 +66,10 @@ namespace Start
             Set(manager, "dragAndDropObjectPlace", Prefab.Asset(Place("DropPlace", typeof(Image))));
             Set(manager, "gapTextObject", Prefab.Asset(Piece("GapObject", typeof(TextMeshProUGUI))));
             Set(manager, "gapTextObjectPlace", Prefab.Asset(Place("GapPlace", null)));
+        }
 
+        static void QuizStarters()
+        {
             string scene = SceneManager.loadingScene.Value.name;
             foreach (var station in Assets.Shared<LevelData>().module.SelectMany(m => m.lernmodule).Where(l => l.szeneName == scene)
                          .SelectMany(l => l.marker).Where(m => m.quiz))
