@@ -36,6 +36,8 @@ namespace Start
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
             ResultsAndShop(mainScreen.transform, manager);
 
+            Quiz(mainScreen.transform);
+
             // Logging out removes what this scene keeps, so that the next login starts it anew.
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
         }
@@ -69,6 +71,8 @@ namespace Start
             var manager = Add<GameManagerModuleExtended>("GameManagerModuleExtended");
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
+            LessonFlow(manager);
+            QuizStarters();
         }
 
         // An inspector value of a private field.

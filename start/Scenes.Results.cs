@@ -37,9 +37,6 @@ namespace Start
             Tree(deletion, "_popupContainer/_textUserId _textEmailAdresse");
             OnClick(deletion, "_popupContainer/EmailAnDatenschutzButton", popup.EmaiAnDatenschutzKlick);
             OnClick(deletion, "_popupContainer/PopupSchliessenButton", popup.PopupAusblenden);
-            // The screen finds the quiz in its Awake, to show the questions' texts and restart a station's quiz: the
-            // quiz stands beside it in the main screen.
-            if (mainScreen.GetComponentInChildren<QuizManager>(true) == null) new GameObject("QuizManager").AddComponent<QuizManager>().transform.SetParent(mainScreen, false);
         }
     }
 }
