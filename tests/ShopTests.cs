@@ -46,9 +46,11 @@ namespace Tests
         }
 
         [Fact]
-        public void AStorePurchaseIsAnsweredUnpaidAndNothingUnlocks()
+        public void AStorePurchaseFromTheMainScreensShopIsAnsweredUnpaidAndNothingUnlocks()
         {
-            OpenShopFromTheLockedUnit();
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5", "click AufklappenButton", "click ShopButton");
+            Assert.True(Shop.popupAboKaufWindUndMac.activeInHierarchy);
             Run("click DauerlizenzKaufenButton", "wait 0.1");
             Assert.Equal("Something went wrong. Please try again.", Shop.errorText.text);
             Assert.False(Shop.popupPreloader.activeSelf);
@@ -78,6 +80,7 @@ namespace Tests
             Run("wait 0.5");
             Assert.Equal(12, PlayerPrefs.GetInt("playerAbo"));
             Assert.Equal(before + 1, Purchases());
+            Assert.False(Host.Shown(Host.Views().Select(v => v.Q("ShopButtonContainer")).First(e => e != null)));
 
             Run("click AufklappenButton", "click Navigation");
             Assert.DoesNotContain("Gesperrt: Gesperrt", Host.Texts("ScrollViewMain"));
