@@ -37,6 +37,7 @@ namespace Start
             ResultsAndShop(mainScreen.transform, manager);
 
             Quiz(mainScreen.transform);
+            HelpPopup(canvas);
 
             // Logging out removes what this scene keeps, so that the next login starts it anew.
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
@@ -73,6 +74,7 @@ namespace Start
             manager.unterTimelines = new[] { stations };
             LessonFlow(manager);
             QuizStarters();
+            LessonHelp();
         }
 
         // An inspector value of a private field.
