@@ -34,6 +34,9 @@ namespace Start
             var navigationView = View("UINavigation", "Navigation");
             navigationView.transform.SetParent(navigation.transform);
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
+            ResultsAndShop(mainScreen.transform, manager);
+
+            Quiz(mainScreen.transform);
             HelpPopup(canvas);
 
             // Logging out removes what this scene keeps, so that the next login starts it anew.
@@ -70,6 +73,7 @@ namespace Start
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
             LessonFlow(manager);
+            QuizStarters();
             LessonHelp();
         }
 
