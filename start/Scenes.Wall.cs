@@ -109,9 +109,7 @@ namespace Start
             var vorlagen = Add<Vorlagen>("Vorlagen");
             JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(Application.dataPath, "Assets", "Beleuchtungswand", "Vorlagen.json")), vorlagen);
             trainer.alleSteckerColliders = stecker.GetComponentsInChildren<K1L2CollisonStecker>().Select(s => s.gameObject).ToArray();
-            var prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
-            trainer.prefabSteckers = Enumerable.Range(0, 6).Select(farbe => KabelPrefab(farbe, prefabs.transform)).ToArray();
+            trainer.prefabSteckers = Enumerable.Range(0, 6).Select(KabelPrefab).ToArray();
             trainer.imageFarbeStecker = Enumerable.Range(0, 6).Select(i => (Sprite)Assets.Placeholder(typeof(Sprite), "Farbe " + i)).ToArray();
             trainer.sicherungenZeichenketteDefault = manager.SicherungenZeichenketteAuslesen();
             var ueberschrift = new GameObject("musterloesungUeberschriftGo");
@@ -127,12 +125,19 @@ namespace Start
             messen.emMessenSpannungSO = ScriptableObject.CreateInstance<ElementMainSO>();
             messen.emMessenSpannungSO.messenSpannungs = new[] { new MessenSpannung { nameElement = "Messgerät" } };
 
-            // On entering: the last circuit; the exercises open when their station activates them.
+            // On entering: the last circuit. At the station "Build your own circuit", Weiter starts exercise 1, and its
+            // last Weiter exercise 2 (their starters shown by the timeline while each runs).
             Add<BeleuchtungswandLetzteSchaltungStarten>("LetzteSchaltungStarten");
             var aufgaben = View("UIAufgaben", "BeleuchtungswandAufgaben").gameObject.AddComponent<BeleuchtungswandAufgabenManager>();
             JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(Application.dataPath, "Assets", "Beleuchtungswand", "Aufgaben.json")), aufgaben);
-            Add<BeleuchtungswandAufgabe1Starten>("Aufgabe1Starten").gameObject.SetActive(false);
-            Add<BeleuchtungswandAufgabe2Starten>("Aufgabe2Starten").gameObject.SetActive(false);
+            var lesson = Object.FindObjectOfType<GameManagerModuleExtended>().timeline;
+            var timeline = (UnityEngine.Timeline.TimelineAsset)lesson.playableAsset;
+            double station = timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().First(m => m.markerName == "10020022").time;
+            var ablauf = timeline.CreateTrack<UnityEngine.Timeline.MarkerTrack>("Übungen");
+            Show(lesson, Add<BeleuchtungswandAufgabe1Starten>("Aufgabe1Starten").gameObject, station + 0.2, station + 0.9);
+            ablauf.CreateMarker<VMarkerPause>(station + 0.25);
+            Show(lesson, Add<BeleuchtungswandAufgabe2Starten>("Aufgabe2Starten").gameObject, station + 1, station + 1.9);
+            ablauf.CreateMarker<VMarkerPause>(station + 1.05);
             var plusbox = Add<PlusTextBoxExtendedNurPlusMitAnimation>("PlusboxAufgabe");
             plusbox.gameObject.AddComponent<Animator>();
             plusbox.textPunkteMain = new GameObject("textPunkteMain").AddComponent<TMPro.TextMeshProUGUI>();
@@ -140,11 +145,10 @@ namespace Start
             plusbox.gameObject.SetActive(false);
         }
 
-        // A cable prefab (kept under an inactive object, as an asset outside the scene): short and long hose (children 0, 1), the two plugs (children 2, 3), tap to delete on the cable.
-        static GameObject KabelPrefab(int farbe, Transform prefabs)
+        // A cable prefab: short and long hose (children 0, 1), the two plugs (children 2, 3), tap to delete on the cable.
+        static GameObject KabelPrefab(int farbe)
         {
             var prefab = new GameObject("Kabel " + farbe);
-            prefab.transform.SetParent(prefabs);
             var ident = prefab.AddComponent<SteckerVerbindungIdent>();
             GameObject Teil(string name)
             {
@@ -164,7 +168,7 @@ namespace Start
             ident.stecker2 = Teil("Stecker2").AddComponent<MeshRenderer>();
             ident.seilKurz = ident.kabelKurzGo.AddComponent<MeshRenderer>();
             ident.seilLang = ident.kabelLangGo.AddComponent<MeshRenderer>();
-            return prefab;
+            return Prefab.Asset(prefab);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Linq;
 using Start;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests
@@ -12,12 +11,17 @@ namespace Tests
         static K1L2Manager Trainer => Object.FindObjectOfType<K1L2Manager>();
         static bool Leuchtet(string lampe) => Wand.verbraucherSOimStromkreiss.Any(e => e.nameElement == lampe);
 
-        // The lighting wall from the main screen.
-        void Oeffnen()
+        // The lighting wall from the main screen: with a subscription bought in the shop, the station "Lighting board
+        // layout" in the navigation; on a later start the app returns there by itself.
+        void Oeffnen(string station = "Lighting board layout")
         {
             Start("LoadDontDestroyObjects");
             Run("wait 0.5");
-            SceneManager.LoadScene("beleuchtungswand");
+            if (Scene != "beleuchtungswand")
+            {
+                BuySubscription();
+                Run("click AufklappenButton", "click Navigation", "click " + station);
+            }
             Run("wait 1");
         }
 
@@ -259,12 +263,11 @@ namespace Tests
             Assert.Equal("6.86 Ω", Fusszeile);
         }
 
-        // The exercise's station switches its starter on.
-        void Aufgabe<T>() where T : MonoBehaviour
+        // The exercises follow on the station "Build your own circuit": Weiter starts exercise 1.
+        void Uebungen()
         {
-            Oeffnen();
-            Object.FindObjectsOfType<T>(true).Single().gameObject.SetActive(true);
-            Run("wait 1.5");
+            Oeffnen("Build your own circuit");
+            Run("click WeiterButton", "wait 1.5");
         }
 
         static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
@@ -273,7 +276,7 @@ namespace Tests
         [Fact]
         public void ExerciseOneLoadsItsCircuitAndChecksTheCurrentsOnce()
         {
-            Aufgabe<BeleuchtungswandAufgabe1Starten>();
+            Uebungen();
             Assert.StartsWith("75-201:0;194-176:0;", Trainer.steckerIdsZumSpeichernGesamt);
             Assert.True(Gezeigt("Aufgabe1_1"));
             Run("click ButtonAufgabe1_1Weiter", "click ButtonAufgabe1_2Weiter");
@@ -303,7 +306,12 @@ namespace Tests
         [Fact]
         public void ExerciseTwoChecksVoltagesAndResistanceAndPagesOn()
         {
-            Aufgabe<BeleuchtungswandAufgabe2Starten>();
+            Uebungen();
+            Run("click ButtonAufgabe1_1Weiter", "click ButtonAufgabe1_2Weiter");
+            foreach (var (teil, wert) in new[] { ("a", "1.75"), ("b", "1.75"), ("c", "3.5") }) Run("type Eingabe_1_3_" + teil + " " + wert, "click Pruefen_1_3_" + teil);
+            Run("click ButtonAufgabe1_3Weiter", "wait 2");
+            Assert.False(Gezeigt("Aufgabe1_3"));
+            Assert.True(Gezeigt("Aufgabe2_1"));
             Assert.StartsWith("75-193:0;173-120:0;", Trainer.steckerIdsZumSpeichernGesamt);
             Run("click ButtonAufgabe2_1Weiter");
             Run("type Eingabe_2_2_b 7", "click Pruefen_2_2_b");
@@ -315,7 +323,7 @@ namespace Tests
             foreach (var (teil, wert) in new[] { ("a", "12"), ("b", "0"), ("c", "0"), ("d", "12") }) Run("type Eingabe_2_4_" + teil + " " + wert, "click Pruefen_2_4_" + teil);
             Run("click ButtonAufgabe2_4Weiter", "click ButtonAufgabe2_5Weiter", "type Eingabe_2_6_a 28.8", "click Pruefen_2_6_a", "click ButtonAufgabe2_6Weiter");
             Assert.True(Gezeigt("Aufgabe2_7"));
-            Assert.Equal(9, Main.ResultAnzahlPunkte() / AppSettings.punktePlusboxen);
+            Assert.Equal(12, Main.ResultAnzahlPunkte() / AppSettings.punktePlusboxen);
         }
     }
 }
