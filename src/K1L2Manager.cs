@@ -1291,7 +1291,7 @@ public class K1L2Manager : MonoBehaviour
 
     /// <summary>
     /// Same as VorlageLadenSchaltungButtonClick, but for callers outside the dialog, so it leaves
-    /// the dialog alone. nameAngehaengt is not used for the name.
+    /// the dialog alone. nameAngehaengt follows the template's name.
     /// </summary>
     public void VorlageLadenSchaltungButtonClickExtern(string schaltungVerlageGeklickteSchaltungId, string nameAngehaengt = " - Übung")
     {
@@ -1305,7 +1305,7 @@ public class K1L2Manager : MonoBehaviour
                     string ubersetzungUbung = result.Result;
                     LocalizationSettings.StringDatabase.GetLocalizedStringAsync(languageManager.tableNameBeleuchtungswand, aktVorlage.name).Completed += resultVorlage =>
                     {
-                        aktuellerSchaltplanId = SpeichernVorlage(resultVorlage.Result + " - " + ubersetzungUbung, aktVorlage.id, aktVorlage.zeichenkette, aktVorlage.sicherungen);
+                        aktuellerSchaltplanId = SpeichernVorlage(resultVorlage.Result + nameAngehaengt, aktVorlage.id, aktVorlage.zeichenkette, aktVorlage.sicherungen);
 
                         SchaltplanWechseln(0);
                     };
@@ -2756,6 +2756,7 @@ public class K1L2Manager : MonoBehaviour
         animator.SetTrigger("Warnblinkschalter_zuruck");
         soundManager.PlaySound("Warnblinkschalter_aus");
         blinklichtmodul.zustand = 0;
+        blinklichtschalter.zustand = 0;
         warnblinkanlageAn = false;
     }
 
@@ -2899,7 +2900,7 @@ public class K1L2Manager : MonoBehaviour
     public IEnumerator CoroutineFernlicht()
     {
         yield return new WaitForSeconds(1f);
-        FernlichtKurzDeaktivieren();
+        if (fernlichtZustand == -1) FernlichtKurzDeaktivieren();
         beleuchtungswandManager.VerbindungTestenMitErgebniss();
     }
 

@@ -77,6 +77,9 @@ namespace Tests
             Assert.True(Leuchtet("Standlicht links") && Leuchtet("Abblendlicht links") && !Leuchtet("Fernlicht links"));
             Run("tap FernlichtVor");
             Assert.True(Leuchtet("Fernlicht links") && !Leuchtet("Abblendlicht links"));
+            // A flash ends after a second, but not a main beam switched on meanwhile.
+            Run("tap FernlichtVor", "tap FernlichtHinten", "tap FernlichtVor", "tap FernlichtVor", "wait 1.2");
+            Assert.True(Leuchtet("Fernlicht links"));
             Run("tap LichtschalterLinks", "tap LichtschalterLinks");
             Assert.Empty(Wand.verbraucherSOimStromkreiss);
 
@@ -90,6 +93,8 @@ namespace Tests
             Assert.True(!Leuchtet("Blinker vorne links") && Leuchtet("Blinker vorne rechts"));
             Run("tap Warnblinkschalter");
             Assert.True(Leuchtet("Blinker vorne links") && Leuchtet("Blinker vorne rechts"));
+            Run("tap Warnblinkschalter");
+            Assert.Empty(Wand.verbraucherSOimStromkreiss);
 
             // Headlight range: the left motor wired to the LWR strip (15a and G) runs, so each step of S8 shows its light
             // cones and sets the range resistance of the step.
@@ -111,7 +116,9 @@ namespace Tests
             Assert.NotEqual(erste, Trainer.aktuellerSchaltplanId);
             Assert.Equal("", Trainer.steckerIdsZumSpeichernGesamt);
 
-            Run("click KontrolleButton");
+            Run("click AugeButton", "click Terminal designations");
+            Assert.Contains("Label: 31: Masse", Host.Texts("KlemmenbezeichnungenContainer"));
+            Run("click SchliessenKlemmenButton", "click KontrolleButton");
             var liste = Host.Texts("ScrollViewSpeichern");
             Assert.Contains("NameText: Start file (empty)", liste);
             Assert.Contains("NameText: Meine Schaltung", liste);
@@ -132,10 +139,10 @@ namespace Tests
         public void ATemplateLoadsItsCablesAndFuses()
         {
             Oeffnen();
-            Run("click PlusButton", "click KontrolleButton", "click VorlageButton", "click Exercise 1 - Brake light", "click LadenLadenButton", "wait 1");
+            Run("click PlusButton", "click KontrolleButton", "click VorlageButton", "click Brake light", "click LadenLadenButton", "wait 1");
             Assert.Equal("75-201:0;194-176:0;175-110:0;111-324:0;111-326:0;325-81:1;327-82:1;83-96:1;", Trainer.steckerIdsZumSpeichernGesamt);
             Assert.Equal(8, Object.FindObjectsOfType<SteckerVerbindungIdent>().Length);
-            Assert.Equal("Exercise 1 - Brake light", Trainer.headlineZeichnungText.text);
+            Assert.Equal("Brake light", Trainer.headlineZeichnungText.text);
             Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
             Assert.True(Leuchtet("Bremslicht links") && Leuchtet("Bremslicht rechts"));
         }
@@ -278,6 +285,7 @@ namespace Tests
         {
             Uebungen();
             Assert.StartsWith("75-201:0;194-176:0;", Trainer.steckerIdsZumSpeichernGesamt);
+            Assert.Equal("Brake light - Exercise 1", Trainer.musterloesungUeberschriftGo.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
             Assert.True(Gezeigt("Aufgabe1_1"));
             Run("click ButtonAufgabe1_1Weiter", "click ButtonAufgabe1_2Weiter");
             Assert.True(Gezeigt("Aufgabe1_3"));
