@@ -392,7 +392,6 @@ public class BeleuchtungswandManager : MonoBehaviour
         string notiz = "";
         if (ergebnis == 1) notiz = "notiz_keine_verbindungen";
         else if (ergebnis == 2) notiz = "notiz_batterie_nicht_eingeschaltet";
-        else if (ergebnis == 3) notiz = "notiz_zuendung_nicht_eingeschaltet";
         else if (verbindungenDurchgebrannt.Count + verbraucherDurchgebrannt.Count > durchgebranntVorher) notiz = "notiz_durchgebrannt";
         if (notiz != "" && k1L2Manager.messenArt == 0)
         {
