@@ -322,11 +322,6 @@ public class BeleuchtungswandManager : MonoBehaviour
     public void AlleFehlerDeaktivieren()
     {
         FehlerDeaktivieren();
-        foreach (ElementMainSO e in elementMainSOs)
-        {
-            foreach (Schalter s in e.schalters) s.kaputt = false;
-            foreach (Verbraucher v in e.verbrauchers) v.kaputt = false;
-        }
     }
 
     /// <summary>

@@ -212,6 +212,7 @@ namespace Tests
             Oeffnen();
             Kabel(Bremslicht);
             Run("click PlusButton", "click SicherungButton", "tap Sicherung F2 3A", "click SicherungButton");
+            Assert.StartsWith("Sicherung 3 A", Object.FindObjectsOfType<SicherungMaterialWechsel>().Single(s => s.sicherungsId == "F2").GetComponent<MeshRenderer>().materials[0].name);
             Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
             Assert.True(Leuchtet("Bremslicht links"));
             Kabel("111-326", "327-82");
