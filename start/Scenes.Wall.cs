@@ -117,6 +117,27 @@ namespace Start
             var zeichnung = new GameObject("schaltungFuerAlle");
             new GameObject("Zeichnung").AddComponent<UnityEngine.UI.Image>().transform.SetParent(zeichnung.transform);
 
+            // The wiring-harness view of the car: labels with a line to their part, and the cable runs drawn from plus
+            // (thin) to their target (thick).
+            GameObject Teil(string name) { var go = new GameObject(name); go.AddComponent<LineRenderer>(); return go; }
+            var batterieAuto = new GameObject("Batterie Auto").transform;
+            var scheinwerferAuto = new GameObject("Scheinwerfer links Auto").AddComponent<BeleuchtungswandZielLinie>().transform;
+            scheinwerferAuto.position = new Vector3(1, 0.5f, 2);
+            var bezeichnung = Teil("Bezeichnung Batterie").AddComponent<LineBetweenTwoObjects>();
+            bezeichnung.targetObject = batterieAuto;
+            var leitung = Teil("Leitung Abblendlicht").AddComponent<LineBetweenTwoObjectsLinieStaerkeBeleuchtungswand>();
+            (leitung.startTargetObject, leitung.targetObject) = (batterieAuto, scheinwerferAuto);
+            var masse = Teil("Leitung Masse").AddComponent<LineBetweenTwoObjectsLinieStaerke>();
+            (masse.startTargetObject, masse.targetObject) = (scheinwerferAuto, batterieAuto);
+            trainer.schaltungenBezeichnungenAuto = new[] { bezeichnung.gameObject };
+            trainer.schaltungenVerkabelungenAuto = new[] { leitung.gameObject, masse.gameObject };
+
+            // A trace mark on the wall: tapping it shows the ids it traces.
+            var spur = Add<TestNachverfolgungLayer>("Nachverfolgung");
+            (spur.verbindungId, spur.posId, spur.steckerId) = ("75-176", "1", "75");
+            var spurKnopf = Add<MeshRenderer>("Nachverfolgung 75").gameObject.AddComponent<ErstelleMaterialInRuntime>();
+            spurKnopf.testNachverfolgungLayer = spur;
+
             // The cables turn as the AR/3D mode asks.
             if (Object.FindObjectOfType<AR3DManager>() == null) Add<AR3DManager>("AR3DManager");
 

@@ -118,7 +118,13 @@ namespace Tests
 
             Run("click AugeButton", "click Terminal designations");
             Assert.Contains("Label: 31: Masse", Host.Texts("KlemmenbezeichnungenContainer"));
-            Run("click SchliessenKlemmenButton", "click KontrolleButton");
+            Run("click SchliessenKlemmenButton", "click AugeButton", "click Wiring harness", "wait 0.1");
+            var leitung = GameObject.Find("Leitung Abblendlicht").GetComponent<LineRenderer>();
+            Assert.Equal((2, new Vector3(1, 0.5f, 2)), (leitung.positionCount, leitung.GetPosition(1)));
+            Run("tap Nachverfolgung 75");
+            Assert.Contains("verbindungIdTxt: 75-176", Host.Texts("Nachverfolgung"));
+            Assert.True(GameObject.Find("Nachverfolgung").transform.Find("bgGo").gameObject.activeSelf);
+            Run("click KontrolleButton");
             var liste = Host.Texts("ScrollViewSpeichern");
             Assert.Contains("NameText: Start file (empty)", liste);
             Assert.Contains("NameText: Meine Schaltung", liste);
