@@ -310,7 +310,7 @@ public class DozentenManager : MonoBehaviour
             else
             {
                 helpRoterPunktGo.SetActive(false);
-                helpRoterPunktGo.GetComponentInChildren<TextMeshProUGUI>().text = "0";
+                helpRoterPunktGo.GetComponentInChildren<TextMeshProUGUI>(true).text = "0";
             }
 
             if (aktuellerNavigation == "nachrichten")
@@ -328,7 +328,7 @@ public class DozentenManager : MonoBehaviour
     /// <summary>
     /// Assumes markers are walked in ascending markerIdent order. Returns the marker with an equal
     /// id, otherwise the last marker before the first larger one. Example: markers 3, 7, 12 and a
-    /// search for 9 give marker 7's name, but with the module name of the list holding 12.
+    /// search for 9 give marker 7's name with its module name.
     /// Non-numeric ids throw FormatException.
     /// </summary>
     public string AktuellenStandort(string gesuchteMarker)
@@ -348,7 +348,7 @@ public class DozentenManager : MonoBehaviour
                     }
                     if (Convert.ToInt32(marker.markerIdent) > Convert.ToInt32(gesuchteMarker))
                     {
-                        return lernmodule.lernmoduleName + " - <b><cspace=-1.5px>" + markerName + "</cspace></b>";
+                        return markerName;
                     }
                     else
                     {

@@ -256,7 +256,7 @@ public class UserManager : MonoBehaviour
                 Instantiate(userUbasDetailseitePrefab, userUbasContainerGO.transform.position, userUbasContainerGO.transform.rotation, userUbasContainerGO.transform);
 
                 //Wenn keine Ubas zu kam vorhanden sind den Löschbutton anzeigen
-                if (userInfoAnsichtManager.dozentUserUbas == null)
+                if (userInfoAnsichtManager.dozentUserUbas == null || userInfoAnsichtManager.dozentUserUbas.Length == 0)
                 {
                     zenterixDetailansichtLoeschenButton.SetActive(true);
                 }

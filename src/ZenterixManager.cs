@@ -291,9 +291,9 @@ public class ZenterixManager : MonoBehaviour
         }
 
         zenterixDropdown.AddOptions(kursNames);
-        // Setting value may raise onValueChanged, which would update dropdownPos through
-        // DropdownChangePos.
+        // ClearOptions set the value to 0 without an event, so dropdownPos is set here as well.
         zenterixDropdown.value = index; //Dropdown wer besetzen.        
+        dropdownPos = index;
     }//Drodown besetzen end
 
     // ÜBA erstellen user Speichern

@@ -86,7 +86,7 @@ namespace Start
         }
 
         // click Name: a UI Toolkit button of a shown view (or the shown element with that text, the click going to
-        // the element that picks it), else a uGUI button of that name.
+        // the element that picks it), else a uGUI button of that name or showing that text.
         public static void Click(string name)
         {
             var element = Views().Select(v => v.Q(name)).FirstOrDefault(e => e != null && Shown(e))
@@ -98,6 +98,8 @@ namespace Start
                 return;
             }
             var button = Objects.FirstOrDefault(g => g.name == name)?.GetComponent<UnityEngine.UI.Button>()
+                ?? Objects.Select(g => g.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null
+                    && b.GetComponentsInChildren<TMPro.TMP_Text>().Any(t => System.Text.RegularExpressions.Regex.Replace(t.text, "<[^>]*>", "") == name))
                 ?? throw new CommandError("No button " + name);
             button.onClick.Invoke();
         }

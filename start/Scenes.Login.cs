@@ -1,4 +1,4 @@
-// The Login scene (and the instructors' DozentDashboard, which the login loads for role 200).
+// The Login scene (an instructor's login, role 200, goes on to DozentDashboard, in Scenes.Instructor.cs).
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,9 +28,6 @@ namespace Start
             Tree(canvas, "loginContent/ButtonRegisterSimple").AddComponent<Button>().onClick
                 .AddListener(() => { loginLayer.SetActive(false); simpleLayer.SetActive(true); });
         }
-
-        [Scene]
-        static void DozentDashboard() { }
 
         // Makes (or finds) the objects along each path under root; the last part may name several, space-separated.
         static GameObject Tree(GameObject root, params string[] paths)

@@ -15,7 +15,7 @@ static class Program
     }
 }
 
-public static class ApiServer
+public static partial class ApiServer
 {
     /// <summary>Starts the server on url (port 0 picks a free one, see app.Urls) and returns it running.</summary>
     public static WebApplication Start(string url, string seedFile = null)
@@ -222,7 +222,7 @@ public static class ApiServer
             var b = await Body(r);
             if (b == null) return Results.StatusCode(400);
             User u;
-            lock (s) u = s.ByToken(r.Headers["X-Auth-Token"]);
+            lock (s) u = Instructor(s, r);
             if (u == null) return Results.StatusCode(403);
             string section = (string)b["section_id"] is { Length: > 0 } sec ? sec : u.section_id;
             return Results.Json(new
@@ -235,6 +235,8 @@ public static class ApiServer
                 })
             });
         });
+
+        MapInstructor(app, s);
 
         // NetworkLicense, ShopManager, ShopManagerAbo: a licence server that always refuses (no code is known).
         IResult Refuse() => Results.Json(new

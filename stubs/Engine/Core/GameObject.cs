@@ -132,7 +132,7 @@ namespace UnityEngine
             if (name.Contains("/"))
             {
                 var parts = name.Trim('/').Split('/');
-                foreach (var root in all.Where(g => !g.destroyed && g.activeInHierarchy && g.transform.parent == null && g.name == parts[0]))
+                foreach (var root in all.Where(g => !g.destroyed && g.activeInHierarchy && g.transform.parent == null && g.name == parts[0] && g.scene != Scene.prefabs))
                 {
                     var t = root.transform.Find(string.Join("/", parts.Skip(1)));
                     if (parts.Length == 1) return root;
@@ -140,11 +140,11 @@ namespace UnityEngine
                 }
                 return null;
             }
-            return all.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.name == name);
+            return all.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.name == name && g.scene != Scene.prefabs);
         }
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => all.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.tag == tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => !g.destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
+        public static GameObject FindGameObjectWithTag(string tag) => all.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.tag == tag && g.scene != Scene.prefabs);
+        public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => !g.destroyed && g.activeInHierarchy && g.tag == tag && g.scene != Scene.prefabs).ToArray();
 
         internal override void DestroyNow()
         {

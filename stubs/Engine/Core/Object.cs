@@ -70,7 +70,7 @@ namespace UnityEngine
         {
             foreach (var go in GameObject.all.ToArray())
             {
-                if (go.destroyed || (!includeInactive && !go.activeInHierarchy)) continue;
+                if (go.destroyed || go.scene == SceneManagement.Scene.prefabs || (!includeInactive && !go.activeInHierarchy)) continue;
                 if (type.IsAssignableFrom(typeof(GameObject))) { yield return go; continue; }
                 foreach (var c in go.components.ToArray())
                     if (!c.destroyed && type.IsInstanceOfType(c) )

@@ -11,6 +11,8 @@ namespace UnityEngine.SceneManagement
     {
         static int nextHandle = 1;
         internal static readonly Scene dontDestroyOnLoad = new Scene("DontDestroyOnLoad", -1);
+        // Where prefab assets live: in no loaded scene, never woken, found or unloaded.
+        internal static readonly Scene prefabs = new Scene("Prefabs", -1);
         readonly string sceneName;
         readonly int index;
         public int handle { get; }
@@ -81,7 +83,7 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single)
             {
                 foreach (var g in GameObject.all.ToArray())
-                    if (!g.destroyed && g.transform.parent == null && g.scene.handle != Scene.dontDestroyOnLoad.handle) g.DestroyNow();
+                    if (!g.destroyed && g.transform.parent == null && g.scene.handle != Scene.dontDestroyOnLoad.handle && g.scene != Scene.prefabs) g.DestroyNow();
                 if (old.IsValid()) sceneUnloaded?.Invoke(old);
             }
             var scene = new Scene(name, buildScenes.IndexOf(name));

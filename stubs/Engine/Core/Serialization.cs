@@ -117,6 +117,13 @@ namespace UnityEngine
             return so;
         }
 
+        // Makes a built object tree a prefab asset: Instantiate copies it into the scene; it is in no scene itself.
+        public static GameObject Prefab(GameObject root)
+        {
+            root.MoveToScene(SceneManagement.Scene.prefabs);
+            return root;
+        }
+
         public static Object Placeholder(Type type, string name)
         {
             if (type.IsAbstract || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return null;
