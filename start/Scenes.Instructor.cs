@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Video;
 
@@ -46,6 +45,7 @@ namespace Start
             Set(navigation, "prefabMarker", Prefab<NavigationButtonDozent>("prefabMarker",
                 n => Tree(n.gameObject, "text").AddComponent<TextMeshProUGUI>(), typeof(Button)));
             Set(navigation, "prefabTrenner", Prefab("prefabTrenner"));
+            // The level data the managers and the navigation read (a login doesn't load it).
             var managers = new GameObject("Managers");
             managers.AddComponent<LanguageManager>();
             managers.AddComponent<LoadJsonManager>();

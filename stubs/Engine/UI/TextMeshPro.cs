@@ -14,7 +14,7 @@ namespace TMPro
 
     public class TMP_Text : MaskableGraphic
     {
-        [SerializeField] string current = "";  // kept by Instantiate, as the text of a prefab
+        [SerializeField] string current = "";
         public virtual string text { get => current; set => current = value ?? ""; }
         public void SetText(string value) => text = value;
         public float fontSize { get; set; } = 36;
@@ -41,7 +41,7 @@ namespace TMPro
         public enum ContentType { Standard, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         public class SubmitEvent : UnityEvent<string> { }
         public class OnChangeEvent : UnityEvent<string> { }
-        [SerializeField] string current = "";  // kept by Instantiate, as the text of a prefab
+        [SerializeField] string current = "";
         public string text { get => current; set { value ??= ""; if (current == value) return; current = value; onValueChanged.Invoke(value); } }
         public void SetTextWithoutNotify(string value) => current = value ?? "";
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
