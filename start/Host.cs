@@ -59,6 +59,7 @@ namespace Start
                     case "click": Click(arg); break;
                     case "type": var t = arg.Split(' ', 2); Type(t[0], t.Length > 1 ? t[1] : ""); break;
                     case "tap": Tap(arg); break;
+                    case "drop": var d = arg.Split(" on ", 2); Drop(d[0], d.Length > 1 ? d[1] : ""); break;
                     case "wait": PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
                     case "print": Print(arg); return;
                     case "show": Out.WriteLine(arg + " = " + Show(arg)); return;
@@ -124,6 +125,36 @@ namespace Start
             foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(data);
         }
 
+        // drop Piece on Target: drags an object (by name, shown text or image) onto another (likewise, or a word of a shown
+        // text, or a screen point x,y) as a finger does: the drag begins, moves it there, a frame passes, the drag ends.
+        public static void Drop(string piece, string target)
+        {
+            var go = Shown2D(piece);
+            while (go != null && go.GetComponent<UnityEngine.EventSystems.IDragHandler>() == null) go = go.transform.parent?.gameObject;
+            if (go == null) throw new CommandError("Nothing to drag named " + piece);
+            var xy = target.Split(',');
+            Vector2 point = xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)
+                ? new Vector2(x, y) : Shown2D(target)?.transform.position ?? WordAt(target) ?? throw new CommandError("No place " + target);
+            var data = new UnityEngine.EventSystems.PointerEventData(null) { pointerDrag = go, position = point };
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IBeginDragHandler>()) h.OnBeginDrag(data);
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IDragHandler>()) h.OnDrag(data);
+            PlayerLoop.Frame();
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IEndDragHandler>()) h.OnEndDrag(data);
+        }
+
+        // The middle of a word of a shown text, in world space.
+        static Vector3? WordAt(string word)
+        {
+            foreach (var t in Objects.SelectMany(g => g.GetComponents<TMPro.TMP_Text>()))
+                foreach (var w in t.textInfo.wordInfo.Where(w => w.GetWord() == word))
+                    return t.transform.TransformPoint((t.textInfo.characterInfo[w.firstCharacterIndex].bottomLeft + t.textInfo.characterInfo[w.lastCharacterIndex].topRight) * 0.5f);
+            return null;
+        }
+
+        static GameObject Shown2D(string name) => Objects.FirstOrDefault(g => g.name == name)
+            ?? Objects.FirstOrDefault(g => g.GetComponents<TMPro.TMP_Text>().Any(t => t.text == name) || g.GetComponents<UnityEngine.UI.Image>().Any(i => i.sprite != null && i.sprite.name == name));
+
         // print Name: the texts that a component's object (or a named object or view element) shows.
         public static void Print(string name)
         {
@@ -145,7 +176,7 @@ namespace Start
         }
 
         // show Target.member[.member…]: a value of a component (by type name) or object (by name), read as the
-        // inspector or a debugger shows it, e.g. `show PlayableDirector.time`, `show Main Camera.transform.position`.
+        // inspector or a debugger shows it (or a method's result), e.g. `show PlayableDirector.time`, `show Main Camera.transform.position`.
         public static object Show(string path)
         {
             int dot = path.IndexOf('.');
@@ -157,6 +188,8 @@ namespace Start
             {
                 const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                 var type = value?.GetType() ?? throw new CommandError(path + ": null before " + member);
+                // Member() calls a method without arguments, e.g. `show MainCanvasManager.ResultPlayerDB().standortMarker`.
+                if (member.EndsWith("()")) { value = PlayerLoop.HasMethod(value, member.TrimEnd('(', ')')) ? PlayerLoop.Call(value, member.TrimEnd('(', ')'), null) : throw new CommandError(type.Name + " has no " + member); continue; }
                 System.Reflection.FieldInfo field = null;
                 for (var t = type; field == null && t != null; t = t.BaseType) field = t.GetField(member, all);
                 var property = field == null ? type.GetProperty(member, all) : null;

@@ -20,31 +20,31 @@ namespace Start
             GameObject loading = TextPrefab("ladetTextPrefab", "Daten werden geladen ..."),
                 keineHilfe = TextPrefab("prefabKeineHilfe", "Keine Hilfe-Nachrichten vorhanden."),
                 keineFrage = TextPrefab("prefabKeineFrage", "Keine falsch beantworteten Fragen vorhanden.");
-            var hilfeZeile = Prefab("prefabHilfe", typeof(ZenterixHilfeNachricht));
-            var frage = Prefab<ZenterixFalscheFrage>("prefabFrage", f =>
+            var hilfeZeile = NewPrefab("prefabHilfe", typeof(ZenterixHilfeNachricht));
+            var frage = NewPrefab<ZenterixFalscheFrage>("prefabFrage", f =>
             {
                 f.prefabFrage = TextPrefab("prefabFrage", "");
                 f.prefabAntwort = TextPrefab("prefabAntwort", "", g => Tree(g, "icon").AddComponent<Image>());
             });
-            var detail = Prefab<KursDetailansichtManager>("zenterixDetailseitePrefab", k =>
+            var detail = NewPrefab<KursDetailansichtManager>("zenterixDetailseitePrefab", k =>
             {
-                k.prefabUser = Prefab("prefabUser", typeof(ZenterixUserEinfach), typeof(Button));
+                k.prefabUser = NewPrefab("prefabUser", typeof(ZenterixUserEinfach), typeof(Button));
                 (k.prefabHilfe, k.prefabKeineHilfe, k.prefabFrage, k.prefabKeineFrage) = (hilfeZeile, keineHilfe, frage, keineFrage);
             });
-            var userDetail = Prefab<KursDetailansichtUserManager>("userDetailansichtPrefab", k =>
+            var userDetail = NewPrefab<KursDetailansichtUserManager>("userDetailansichtPrefab", k =>
                 (k.prefabHilfe, k.prefabKeineHilfe, k.prefabFrage, k.prefabKeineFrage) = (hilfeZeile, keineHilfe, frage, keineFrage));
-            var userKarte = Prefab<UserSucheInfoAnsichtManager>("userUbasDetailseitePrefab", u =>
-                u.prefabZenterixUser = Prefab("prefabZenterixUser", typeof(ZenterixUserSucheEinfach), typeof(Button)));
+            var userKarte = NewPrefab<UserSucheInfoAnsichtManager>("userUbasDetailseitePrefab", u =>
+                u.prefabZenterixUser = NewPrefab("prefabZenterixUser", typeof(ZenterixUserSucheEinfach), typeof(Button)));
 
             // The managers.
             var navigation = Add<DozentNavigationManager>("DozentNavigationManager");
             Tree(navigation.gameObject, "kurseNavAngabenButton").AddComponent<Image>();
-            Set(navigation, "prefabItem", Prefab("prefabItem", new Type[0], g => Tree(g, "items").AddComponent<VerticalLayoutGroup>()));
+            Set(navigation, "prefabItem", NewPrefab("prefabItem", new Type[0], g => Tree(g, "items").AddComponent<VerticalLayoutGroup>()));
             Set(navigation, "prefabModul", TextPrefab("prefabModul", ""));
             Set(navigation, "prefabLernmodul", TextPrefab("prefabLernmodul", ""));
-            Set(navigation, "prefabMarker", Prefab<NavigationButtonDozent>("prefabMarker",
+            Set(navigation, "prefabMarker", NewPrefab<NavigationButtonDozent>("prefabMarker",
                 n => Tree(n.gameObject, "text").AddComponent<TextMeshProUGUI>(), typeof(Button)));
-            Set(navigation, "prefabTrenner", Prefab("prefabTrenner"));
+            Set(navigation, "prefabTrenner", NewPrefab("prefabTrenner"));
             // The level data the managers and the navigation read (a login doesn't load it).
             var managers = new GameObject("Managers");
             managers.AddComponent<LanguageManager>();
@@ -91,7 +91,7 @@ namespace Start
 
             var zenterix = Add<ZenterixManager>("ZenterixManager");
             (zenterix.ladetTextPrefab, zenterix.zenterixDetailseitePrefab) = (loading, detail);
-            zenterix.zenterixPrefab = Prefab("zenterixPrefab", typeof(KursDetailuebersichtButton), typeof(Button));
+            zenterix.zenterixPrefab = NewPrefab("zenterixPrefab", typeof(KursDetailuebersichtButton), typeof(Button));
             zenterix.keineUbasPrefab = TextPrefab("keineUbasPrefab", "Keine ÜBAs vorhanden.");
             zenterix.zenterixDetailansichtZuruckButton = Tree(canvas, "kurseLayerGO/kurseZuruckButton");
             Tree(canvas, "kurseLayerGO/zenterixErstellenLayer/zenterixErstellenFormularLayer/kursDropdown")
@@ -99,23 +99,23 @@ namespace Start
 
             var user = Add<UserManager>("UserManager");
             (user.ladetTextPrefab, user.userDetailansichtPrefab, user.userUbasDetailseitePrefab) = (loading, userDetail, userKarte);
-            user.userPrefab = Prefab("userPrefab", typeof(UserUebersichtButton), typeof(Button));
+            user.userPrefab = NewPrefab("userPrefab", typeof(UserUebersichtButton), typeof(Button));
             user.userPrefabKeinenTeilnehmerGefunden = TextPrefab("userPrefabKeinenTeilnehmerGefunden", "Keine Daten gefunden.");
             user.userPrefabKeineTeilnehmerGefunden = TextPrefab("userPrefabKeineTeilnehmerGefunden", "Keine Teilnehmer gefunden.");
             user.userPrefabAufforderungTeilnehmerSuchen = TextPrefab("userPrefabAufforderungTeilnehmerSuchen", "Bitte einen Teilnehmer suchen (min. 3 Zeichen).");
             user.zenterixDetailansichtZuruckButton = Tree(canvas, "benutzerLayerGO/userDetailansichtLayer/benutzerZuruckButton");
 
             var help = Add<HelpManager>("HelpManager");
-            help.hilfeNachrichtenPrefab = Prefab("hilfeNachrichtenPrefab", typeof(HilfeNachricht), typeof(Button));
+            help.hilfeNachrichtenPrefab = NewPrefab("hilfeNachrichtenPrefab", typeof(HilfeNachricht), typeof(Button));
             help.keineHilfePrefab = TextPrefab("keineHilfePrefab", "Keine offenen Hilfe-Anfragen.");
 
             var videos = Add<HilfeVideoManager>("HilfeVideoManager");
             videos.ladetTextPrefab = loading;
-            videos.videoKategoriePrefab = Prefab("videoKategoriePrefab", new Type[0], g => Tree(g, "text").AddComponent<TextMeshProUGUI>());
-            videos.videoPrefab = Prefab("videoPrefab", typeof(VideoUebersichtButton), typeof(Button));
-            videos.videoPlayerPrefabMitFunktionen = Prefab<VideoPlayerHilfeMitFunktionen>("videoPlayerPrefabMitFunktionen",
+            videos.videoKategoriePrefab = NewPrefab("videoKategoriePrefab", new Type[0], g => Tree(g, "text").AddComponent<TextMeshProUGUI>());
+            videos.videoPrefab = NewPrefab("videoPrefab", typeof(VideoUebersichtButton), typeof(Button));
+            videos.videoPlayerPrefabMitFunktionen = NewPrefab<VideoPlayerHilfeMitFunktionen>("videoPlayerPrefabMitFunktionen",
                 v => Set(v, "videoPlayer", v.GetComponent<VideoPlayer>()), typeof(VideoPlayer));
-            videos.dozentenLeitfadenPrefab = Prefab<CanvasDozentenLeitfaden>("dozentenLeitfadenPrefab",
+            videos.dozentenLeitfadenPrefab = NewPrefab<CanvasDozentenLeitfaden>("dozentenLeitfadenPrefab",
                 l => l.panels = new[] { Tree(l.gameObject, "Seite1"), Tree(l.gameObject, "Seite2"), Tree(l.gameObject, "Seite3") });
 
             Add<AccountManager>("AccountManager");
@@ -133,21 +133,21 @@ namespace Start
 
         // A text prefab (a loading or "none" line, a heading).
         static GameObject TextPrefab(string name, string text, Action<GameObject> build = null) =>
-            Prefab(name, new[] { typeof(TextMeshProUGUI) }, g => { g.GetComponent<TextMeshProUGUI>().text = text; build?.Invoke(g); });
+            NewPrefab(name, new[] { typeof(TextMeshProUGUI) }, g => { g.GetComponent<TextMeshProUGUI>().text = text; build?.Invoke(g); });
 
-        static GameObject Prefab(string name, params Type[] components) => Prefab(name, components, null);
-        static GameObject Prefab<T>(string name, Action<T> set, params Type[] more) where T : Component =>
-            Prefab(name, new[] { typeof(T) }.Concat(more).ToArray(), g => set(g.GetComponent<T>()));
+        static GameObject NewPrefab(string name, params Type[] components) => NewPrefab(name, components, null);
+        static GameObject NewPrefab<T>(string name, Action<T> set, params Type[] more) where T : Component =>
+            NewPrefab(name, new[] { typeof(T) }.Concat(more).ToArray(), g => set(g.GetComponent<T>()));
 
         // A prefab asset with the given components; build adds what the inspector would (child objects, other prefabs),
         // the wiring rule fills the rest inside the prefab (texts, images, containers as children).
-        static GameObject Prefab(string name, Type[] components, Action<GameObject> build)
+        static GameObject NewPrefab(string name, Type[] components, Action<GameObject> build)
         {
             var go = new GameObject(name, components);
             build?.Invoke(go);
             foreach (var c in go.GetComponentsInChildren<Component>(true))
                 if (c.GetType().Assembly == typeof(Wiring).Assembly) Wiring.Wire(c);
-            return Assets.Prefab(go);
+            return Prefab.Asset(go);
         }
     }
 }

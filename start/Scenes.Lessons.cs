@@ -68,6 +68,8 @@ namespace Start
             var manager = Add<GameManagerModuleExtended>("GameManagerModuleExtended");
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
+            LessonFlow(manager);
+            Quiz();
         }
 
         // An inspector value of a private field.
