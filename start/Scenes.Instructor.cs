@@ -69,7 +69,7 @@ namespace Start
                 "benutzerLayerGO/userBearbeitenLayer/inputUserBearbeitenVorname inputUserBearbeitenName inputUserBearbeitenUnternehmenName"
                 + " inputUserBearbeitenUnternehmenStrasse inputUserBearbeitenUnternehmenPlz inputUserBearbeitenUnternehmenOrt inputUserBearbeitenPrivatStrasse"
                 + " inputUserBearbeitenPrivatPlz inputUserBearbeitenPrivatOrt inputUserBearbeitenPasswort inputUserBearbeitenPasswortWiederhollen textUserBearbeitenBenutzername",
-                "benutzerLayerGO/userDetailansichtPopupGo/userDetailansichtParent",
+                "userDetailansichtPopupGo/userDetailansichtParent",
                 "accountLayerGO/inputUserAltesPasswort inputUserNeuesPasswort inputUserNeuesPasswortWiederhollen",
                 "hilfeLayerGO/videoPrefabParent", "hilfeLayerGO/hilfeVideoPopup/videoUeberschrift videoContainer");
             foreach (var name in new[] { "dashboarButton", "nachrichtenButton", "kurseButton", "benutzerButton", "hilfeButton" })
