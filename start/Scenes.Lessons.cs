@@ -34,6 +34,7 @@ namespace Start
             var navigationView = View("UINavigation", "Navigation");
             navigationView.transform.SetParent(navigation.transform);
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
+            HelpPopup(canvas);
 
             Quiz(mainScreen.transform);
 
@@ -71,6 +72,7 @@ namespace Start
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
             LessonFlow(manager);
+            LessonHelp();
             QuizStarters();
         }
 
