@@ -36,6 +36,8 @@ namespace Start
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
             HelpPopup(canvas);
 
+            Quiz(mainScreen.transform);
+
             // Logging out removes what this scene keeps, so that the next login starts it anew.
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
         }
@@ -70,8 +72,8 @@ namespace Start
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
             LessonFlow(manager);
-            Quiz();
             LessonHelp();
+            QuizStarters();
         }
 
         // An inspector value of a private field.
