@@ -73,8 +73,8 @@ namespace Start
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
             LessonFlow(manager);
-            QuizStarters();
             LessonHelp();
+            QuizStarters();
         }
 
         // An inspector value of a private field.
