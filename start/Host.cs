@@ -99,7 +99,8 @@ namespace Start
                 return;
             }
             var button = Objects.FirstOrDefault(g => g.name == name)?.GetComponent<UnityEngine.UI.Button>()
-                ?? Objects.Select(g => g.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null && b.GetComponentsInChildren<TMPro.TMP_Text>().Any(t => t.text == name))
+                ?? Objects.Select(g => g.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null
+                    && b.GetComponentsInChildren<TMPro.TMP_Text>().Any(t => System.Text.RegularExpressions.Regex.Replace(t.text, "<[^>]*>", "") == name))
                 ?? throw new CommandError("No button " + name);
             button.onClick.Invoke();
         }
