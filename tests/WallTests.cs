@@ -149,6 +149,7 @@ namespace Tests
             Assert.Equal("75-201:0;194-176:0;175-110:0;111-324:0;111-326:0;325-81:1;327-82:1;83-96:1;", Trainer.steckerIdsZumSpeichernGesamt);
             Assert.Equal(8, Object.FindObjectsOfType<SteckerVerbindungIdent>().Length);
             Assert.Equal("Brake light", Trainer.headlineZeichnungText.text);
+            Assert.Contains("F2:5;", Wand.SicherungenZeichenketteAuslesen());
             Run("tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
             Assert.True(Leuchtet("Bremslicht links") && Leuchtet("Bremslicht rechts"));
         }
