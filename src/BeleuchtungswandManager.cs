@@ -132,7 +132,7 @@ public class BeleuchtungswandManager : MonoBehaviour
     public string ElemaintMainSoRichtigeAusgabeFinden(ElementMainSO e, string id)
     {
         if (e == null) return id;
-        if (e.batteries.Length > 0) return e.batteries[0].NachVerbindugSuchenMessen(id) + "," + e.batteries[0].ausgang;
+        if (e.batteries.Length > 0) return e.batteries[0].NachVerbindugSuchenMessen(id);
         if (e.leistes.Length > 0) return e.leistes[0].kaputt ? id : e.leistes[0].NachVerbindugSuchenMessen(id);
         if (e.leisteLWRs.Length > 0) return e.leisteLWRs[0].KontrolleVerbindungMessen(id);
         if (e.zundungs.Length > 0) return e.zundungs[0].KontrolleVerbindungMessen(id);
