@@ -59,6 +59,10 @@ namespace Start
                     case "click": Click(arg); break;
                     case "type": var t = arg.Split(' ', 2); Type(t[0], t.Length > 1 ? t[1] : ""); break;
                     case "tap": Tap(arg); break;
+                    case "drag": Drag(arg); break;
+                    case "touch": TouchAt(arg); break;
+                    case "scroll": Input.mouseScrollDelta = new Vector2(0, Number(arg)); PlayerLoop.Frame(); Input.mouseScrollDelta = Vector2.zero; break;
+                    case "pinch": Pinch(Number(arg)); break;
                     case "wait": PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
                     case "print": Print(arg); return;
                     case "show": Out.WriteLine(arg + " = " + Show(arg)); return;
@@ -120,6 +124,45 @@ namespace Start
             var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new CommandError("No object " + name);
             var data = new UnityEngine.EventSystems.PointerEventData(null) { pointerPress = go };
             foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(data);
+        }
+
+        static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+        // drag Name x y: presses the on-screen joystick Name and holds it deflected by (x, y), each -1..1, until
+        // `drag Name` lets it go.
+        public static void Drag(string arg)
+        {
+            var words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var stick = Objects.FirstOrDefault(g => g.name == words[0])?.GetComponent<Joystick>() ?? throw new CommandError("No joystick " + words[0]);
+            var data = new UnityEngine.EventSystems.PointerEventData(null);
+            if (words.Length < 3) { stick.OnPointerUp(data); return; }
+            var background = (RectTransform)stick.transform.Find("Background");
+            data.position = ((RectTransform)stick.transform).anchoredPosition + background.anchoredPosition
+                + Vector2.Scale(new Vector2(Number(words[1]), Number(words[2])), background.sizeDelta / 2f);
+            stick.OnPointerDown(data);
+        }
+
+        // touch x y: a finger taps the screen at that pixel (down for one frame, then lifted).
+        public static void TouchAt(string arg)
+        {
+            var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            Input.SetTouches(new Touch { position = new Vector2(Number(xy[0]), Number(xy[1])), phase = TouchPhase.Began });
+            PlayerLoop.Frame();
+            Input.SetTouches();
+        }
+
+        // pinch d: two fingers about the screen's centre move d pixels apart (closer when negative) in one frame,
+        // ending at least 100 pixels apart.
+        public static void Pinch(float d)
+        {
+            var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            var end = new Vector2((100 + Mathf.Max(0, d)) / 2f, 0);
+            var step = new Vector2(d / 2f, 0);
+            Input.touchSupported = true;
+            Input.SetTouches(new Touch { position = centre + end, deltaPosition = step, phase = TouchPhase.Moved },
+                new Touch { position = centre - end, deltaPosition = -step, phase = TouchPhase.Moved });
+            PlayerLoop.Frame();
+            Input.SetTouches();
         }
 
         // print Name: the texts that a component's object (or a named object or view element) shows.

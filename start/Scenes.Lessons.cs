@@ -26,6 +26,7 @@ namespace Start
             // The joysticks are uGUI objects that the manager places by their RectTransforms.
             foreach (var name in new[] { "joystickGoLinks", "joystickGoRechts", "joystickGoZoom" })
                 new GameObject(name, typeof(RectTransform)).transform.SetParent(canvas.transform);
+            Joysticks(canvas.transform);
 
             // The quote of the day on the main screen (uGUI texts, wired by name).
             new GameObject("MotivationCanvas").AddComponent<Motivation>().transform.SetParent(mainScreen.transform);
@@ -50,6 +51,7 @@ namespace Start
         {
             Add<Camera>("Main Camera").tag = "MainCamera";
             Add<UberschriftHauptmenuAendern>("UberschriftHauptmenu");
+            ArUnd3D();
             string scene = SceneManager.loadingScene.Value.name;
             var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
             var track = timeline.CreateTrack<MarkerTrack>("Stationen");

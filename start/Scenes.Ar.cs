@@ -1,0 +1,83 @@
+// AR and 3D in every lesson scene: AR3DManager picks the mode, the model stands under the ARPlaceholder, the
+// 3D camera orbits it (joysticks on the main screen, mouse wheel and pinch), and AR mode instantiates the AR
+// session and the XR origin (AR camera, plane raycasts, placing on a tap) from the prefabs, which stay
+// across scene loads. A prefab is an object under the inactive "Prefabs" holder: not in play, cloned active.
+using Lean.Touch;
+using Unity.XR.CoreUtils;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.XR.ARFoundation;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        // Called from Lesson(), whose "Main Camera" becomes the 3D orbit camera.
+        static void ArUnd3D()
+        {
+            bool hydrogen = SceneManager.loadingScene.Value.name == "hydrogen";
+            Add<EventSystem>("EventSystem");
+            var placeholder = Add<LoadObjectsIntoARObject>("ARPlaceholder").gameObject;
+            placeholder.tag = "ARPlaceholder";
+            var arObjects = new GameObject("AR_Objects");
+            new GameObject("Modell").transform.SetParent(arObjects.transform);
+            var target = new GameObject("targetArObject");
+            target.transform.SetParent(arObjects.transform);
+
+            var camera = GameObject.Find("Main Camera");
+            var orbit = (Camera3DBewegung)camera.AddComponent(hydrogen ? typeof(Hydrogen.Camera3DBewegungHydrogen) : typeof(Camera3DBewegung));
+            orbit.arObjectsGameObject = arObjects;
+            orbit.targetArObject = target.transform;
+            orbit.rotationMin = -10;
+            orbit.rotationMax = 80;
+            orbit.cameraRotX = 20;
+            orbit.faktorFuerDistanz = 3;
+            orbit.cam = camera.GetComponent<Camera>();
+            camera.AddComponent<PinchAndZoom>().cam = orbit.cam;
+
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var session = Add<ARSession>("AR Session");
+            session.gameObject.AddComponent<DontDestroyOnLoad>();
+            session.transform.SetParent(prefabs.transform);
+            var origin = Add<XROrigin>("XR Origin");
+            origin.transform.SetParent(prefabs.transform);
+            origin.gameObject.AddComponent<DontDestroyOnLoad>();
+            origin.gameObject.AddComponent<ARRaycastManager>();
+            origin.gameObject.AddComponent<ARTrackedObjectManager>();
+            // The AR camera: the device held 1.5 m above the floor, looking down at it.
+            origin.Camera = Add<Camera>("AR Camera");
+            origin.Camera.tag = "MainCamera";
+            origin.Camera.transform.SetParent(origin.transform);
+            origin.Camera.transform.SetPositionAndRotation(new Vector3(0.5f, 1.5f, -1f), Quaternion.Euler(45, 0, 0));
+            var dummy = Add<VisualARObjectDummy>("VisualARObjectDummy");
+            new GameObject("Visual").transform.SetParent(dummy.transform);
+            dummy.transform.SetParent(prefabs.transform);
+            Set(origin.gameObject.AddComponent<PlaceObjectOnPlane>(), "visualPlaceObject", dummy.gameObject).canvasPlatzieren =
+                new GameObject("CanvasPlatzieren").AddComponent<CanvasPlatzieren>();
+            origin.GetComponent<PlaceObjectOnPlane>().canvasPlatzieren.transform.SetParent(origin.transform);
+
+            var manager = (AR3DManager)new GameObject("AR3DManager").AddComponent(hydrogen ? typeof(Hydrogen.AR3DManagerHydrogen) : typeof(AR3DManager));
+            manager.mainCameraObject = camera;
+            manager.arPlanePrefabs = new[] { session.gameObject, origin.gameObject };
+        }
+
+        // Called from MainScreen(): the main canvas's joysticks, each with its background and handle (120 px).
+        static void Joysticks(Transform canvas)
+        {
+            foreach (var (name, type) in new[] { ("joystickGoLinks", typeof(EntlangLinieJoystick)), ("joystickGoRechts", typeof(RotationJoystick)), ("joystickGoZoom", typeof(ZoomJoystick)) })
+            {
+                var go = canvas.Find(name).gameObject;
+                var background = new GameObject("Background", typeof(RectTransform));
+                background.transform.SetParent(go.transform);
+                ((RectTransform)background.transform).sizeDelta = new Vector2(120, 120);
+                var handle = new GameObject("Handle", typeof(RectTransform));
+                handle.transform.SetParent(background.transform);
+                var stick = go.AddComponent(type);
+                Set((Joystick)stick, "background", background.transform);
+                Set((Joystick)stick, "handle", handle.transform);
+            }
+        }
+    }
+}
