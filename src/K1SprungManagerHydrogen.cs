@@ -172,6 +172,7 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 		weiterButtonContainer = root.Q("WeiterButtonContainer");
 		zuruckButtonContainer = root.Q("ZuruckButtonContainer");
 		plusButton = root.Q<Button>("PlusButton");
+		plusButton.clicked += PlusButtonClick;
 
 		footerNachrichtText = root.Q<Label>("FooterNachrichtText");
 		footerNachrichtText.text = "";
@@ -270,8 +271,8 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 		zuruckButton.clicked -= KlickZuruckButton;
 		weiterButton.clicked -= KlickWeiterButton;
 		tranparentButton.clicked -= KlickTransparentButton;
-		opaqButton.clicked -= KlickTransparentButton;
-		tranparentButton.clicked -= KlickOpaqButton;
+		opaqButton.clicked -= KlickOpaqButton;
+		tranparentButton.clicked -= KlickTransparentButton;
 		hiddenButton.clicked -= KlickHiddenButton;
 		quizStartenButton.clicked -= KlickQuizStartenButton;
 		gelaendeButton.clicked -= GelaendeButtonButton;

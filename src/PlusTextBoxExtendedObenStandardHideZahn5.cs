@@ -230,7 +230,7 @@ public class PlusTextBoxExtendedObenStandardHideZahn5 : MonoBehaviour
             {                
                 imageIcon.color = plusIconColor;
 
-                Transform t = GetComponentInChildren<PlusMinusButtonZiel>().transform;
+                Transform t = GetComponentInChildren<PlusMinusButtonZiel>(true).transform;
                 TargetIndicator targetIndicator = FindFirstObjectByType<TargetIndicator>();
 
                 if (t && targetIndicator)

@@ -18,6 +18,7 @@ namespace Start
         {
             bool hydrogen = SceneManager.loadingScene.Value.name == "hydrogen";
             Add<EventSystem>("EventSystem");
+            Add<TargetIndicator>("TargetIndicator");
             var placeholder = Add<LoadObjectsIntoARObject>("ARPlaceholder").gameObject;
             placeholder.tag = "ARPlaceholder";
             var arObjects = new GameObject("AR_Objects");

@@ -18,9 +18,12 @@ namespace Hydrogen
             cameraRotZ = kameraPositionNeu.rotation.z;
             cam.fieldOfView = kameraPositionNeu.cameraOfField;
 
+            // The camera turns about the sequence's pivot at the sequence's distance.
             if (kameraPositionNeu.cameraDrehpunkt)
             {
-                transform.position = kameraPositionNeu.cameraDrehpunkt.position;
+                targetArObject = kameraPositionNeu.cameraDrehpunkt;
+                faktorFuerDistanz = kameraPositionNeu.cameraDistanz;
+                transform.position = targetArObject.position - transform.forward * faktorFuerDistanz;
             }
         }
     }

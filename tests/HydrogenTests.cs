@@ -1,0 +1,118 @@
+using System.Linq;
+using HighlightPlus;
+using Start;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+namespace Tests
+{
+    public class HydrogenTests : AppRun
+    {
+        static GameObject Find(string name) => Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).First(g => g.name == name);
+        static bool Active(string name) => Find(name).activeInHierarchy;
+        static Transform MainCamera => Find("Main Camera").transform;
+        static float Weight(string part) => Find(part).GetComponent<SkinnedMeshRenderer>().GetBlendShapeWeight(0);
+        static string Material(string part) => Find(part).GetComponent<SkinnedMeshRenderer>().sharedMaterial.name;
+        static VisualElement Element(string name) => Host.Views().Select(v => v.Q(name)).First(e => e != null);
+        static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
+
+        // The lesson as a subscriber opens it: the main screen, a purchase in the shop, the station in the navigation.
+        void OpenStation(string station)
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5");
+            BuySubscription();
+            Run("click AufklappenButton", "click Navigation", "click " + station, "wait 1");
+            Assert.Equal("hydrogen", Scene);
+        }
+
+        [Fact]
+        public void ASequenceBringsTheCameraToItsPoseAndShowsItsPartsAndFirstPlusBox()
+        {
+            OpenStation("The fuel cell");
+            Near(new Vector3(30, 120, 0), MainCamera.eulerAngles);
+            Assert.Equal(30f, MainCamera.GetComponent<Camera>().fieldOfView);
+            Assert.Equal(3f, Vector3.Distance(MainCamera.position, Find("Drehpunkt 70020200").transform.position), 3);
+            Assert.True(Active("Brennstoffzellenstapel") && Active("Luftfilter"));
+            Assert.False(Active("Tank"));
+            Assert.True(Find("Brennstoffzellenstapel").GetComponent<HighlightEffect>().highlighted);
+            Assert.Equal("Karosserie transparent", Material("Karosserie"));
+            Assert.True(Active("Plusbox Stapelgehaeuse"));
+            Assert.False(Active("Plusbox Luftfilter"));
+            Assert.Equal("Open the fuel-cell stack.", Host.Texts("FooterNachrichtText").Single().Split(": ")[1]);
+        }
+
+        [Fact]
+        public void WeiterAndZuruckStepThroughTheSequencesThePlusFoldsTheNavigationAndTheCarSwitchesOpaque()
+        {
+            OpenStation("The fuel cell");
+            Run("click WeiterButton", "wait 1");
+            Assert.Equal("Start refuelling at the pump.", Host.Texts("FooterNachrichtText").Single().Split(": ")[1]);
+            Near(new Vector3(15, 250, 0), MainCamera.eulerAngles);
+            Assert.True(Active("Tank"));
+            Run("click ZuruckButton", "wait 1");
+            Assert.Equal("Open the fuel-cell stack.", Host.Texts("FooterNachrichtText").Single().Split(": ")[1]);
+            Near(new Vector3(30, 120, 0), MainCamera.eulerAngles);
+
+            Run("click PlusButton");
+            Assert.False(Host.Shown(Element("MainUntenNavigation")));
+            Run("click PlusButton");
+            Assert.True(Host.Shown(Element("MainUntenNavigation")));
+
+            Run("click OpaqButton");
+            Assert.Equal("Karosserie opak", Material("Karosserie"));
+            Run("click TranparentButton");
+            Assert.Equal("Karosserie transparent", Material("Karosserie"));
+            Run("click HiddenButton");
+            Assert.False(Active("Karosserie"));
+        }
+
+        [Fact]
+        public void APlusBoxOpensItsPartAndTheNextBoxAndThePartClosesWhenTheSequenceEnds()
+        {
+            OpenStation("The fuel cell");
+            Run("click Plusbox Stapelgehaeuse", "wait 3");
+            Assert.Equal(50f, Weight("Brennstoffzellenstapel"));
+            Assert.True(Active("Plusbox Luftfilter"));
+            Assert.NotNull(Object.FindObjectOfType<MainCanvasManager>().ResultSuchenByIndividualTypeId("hydrogen-stapelgehaeuse"));
+            Run("click Plusbox Luftfilter", "wait 2");
+            Assert.True(Weight("Luftfilter") > 0);
+
+            Run("click WeiterButton", "wait 1");
+            Assert.Equal(0f, Weight("Brennstoffzellenstapel"));
+        }
+
+        [Fact]
+        public void TheSwitchOffStepsGoInOrderEachTapShowingTheNext()
+        {
+            OpenStation("High-voltage switch-off");
+            Assert.True(Active("Plusbox Freischalten 5"));
+            Assert.False(Active("Plusbox Freischalten 6"));
+            for (int i = 5; i < 10; i++)
+            {
+                Run("click Plusbox Freischalten " + i);
+                Assert.True(Active("Plusbox Freischalten " + (i + 1)));
+                Assert.False(Find("Plusbox Freischalten " + i).GetComponent<UnityEngine.UI.Button>().interactable);
+            }
+            Run("click Plusbox Freischalten 10");
+            Assert.True(Find("UIHydrogen").GetComponent<AnimatedWeiterButton>().enabled);
+        }
+
+        [Fact]
+        public void TheLeakTestCountsUpAndATapOnTheDetectorRaisesTheAlarm()
+        {
+            OpenStation("Leak test");
+            Run("call LecktestFunktion.AnimationAusloesen", "wait 1");
+            var wert = (Label)Element("wert");
+            Assert.InRange(int.Parse(wert.text), 1, 300);
+            Run("wait 6");
+            Assert.Equal("> 300", wert.text);
+
+            Run("click Messgeraet");
+            Assert.Equal(new Color(255, 0, 0, 0.2f), Element("Container").style.backgroundColor.value);
+            Run("click SchliessenButton");
+            Assert.Equal(new Color(0, 0, 0, 0), Element("Container").style.backgroundColor.value);
+        }
+    }
+}
