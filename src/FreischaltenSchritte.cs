@@ -210,12 +210,12 @@ public class FreischaltenSchritte : MonoBehaviour
     /// </summary>
     public void PlusboxenSchliessen()
     {
-        popupbox5.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
-        popupbox6.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
-        popupbox7.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
-        popupbox8.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
-        popupbox9.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
-        popupbox10.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
+        popupbox5.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
+        popupbox6.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
+        popupbox7.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
+        popupbox8.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
+        popupbox9.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
+        popupbox10.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
     }
     
     /// <summary>

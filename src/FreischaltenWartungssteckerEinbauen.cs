@@ -212,10 +212,10 @@ public class FreischaltenWartungssteckerEinbauen : MonoBehaviour
 
     public void PlusboxenSchliessen()
     {
-        popupbox110.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
-        popupbox111.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
-        popupbox12.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
-        popupbox13.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>().HiddeText();
+        popupbox110.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
+        popupbox111.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
+        popupbox12.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
+        popupbox13.GetComponentInChildren<PlusTextBoxExtendedObenStandardHideZahn5>(true).HiddeText();
     }
     
     /// <summary>

@@ -125,19 +125,24 @@ namespace Start
             var einbau = Sequenz("70020550", new Vector3(35, 90, 0), 30, 3, "footer_einbauen", karosserie, hochvolt);
             var einbauen = Child(sequenzen.Find("Sequenz 70020550"), "FreischaltenWartungssteckerEinbauen").AddComponent<FreischaltenWartungssteckerEinbauen>();
             einbauen.animator = animator;
-            var zurueck = new UnityEngine.Events.UnityAction[] { einbauen.KlickSicherungenEntfernen, einbauen.KlickKlemmenabdeckung_aufsetzen, einbauen.KlickWartungssteckergriff_gross, einbauen.KlickWartungssteckergriff_klein };
+            var zurueck = new UnityEngine.Events.UnityAction[] { einbauen.KlickKlemmenabdeckung_aufsetzen, einbauen.KlickSicherungenEntfernen, einbauen.KlickWartungssteckergriff_gross, einbauen.KlickWartungssteckergriff_klein };
             var einbauBoxen = new[] { "110", "111", "12", "13" }.Select((n, i) => Step("Plusbox Einbauen " + n, hochvolt.transform, "einbauen-" + n, zurueck[i])).ToArray();
             (einbauen.popupbox110, einbauen.popupbox111, einbauen.popupbox12, einbauen.popupbox13) = (einbauBoxen[0], einbauBoxen[1], einbauBoxen[2], einbauBoxen[3]);
 
             // The lift raises the car; uphill the road moves under it.
             var hebebuehne = Sequenz("70020600", new Vector3(-10, 180, 0), 45, 5, "footer_hebebuehne", karosserie, stack, tank);
             hebebuehne.istAutoObenJetzt = true;
-            var hoch = Child(sequenzen.Find("Sequenz 70020600"), "SequenzHochfahren").AddComponent<SequenzHochfahren>();
+            var hoch = sequenzen.Find("Sequenz 70020600").gameObject.AddComponent<SequenzHochfahren>();
             (hoch.nameLayer, hoch.nameAnimation) = ("Hebebuehne", "Hebebuehne_start");
+            hoch.colliderHebebuehne = Child(hoch.transform, "Hebebuehne");
+            hoch.colliderHebebuehne.AddComponent<ColliderSchwebebuehne>();
             var bergauf = Sequenz("70020700", new Vector3(10, 270, 0), 50, 7, "footer_bergauf", karosserie);
             bergauf.autoFaehrtBergauf = true;
-            var berg = Child(sequenzen.Find("Sequenz 70020700"), "SequenzBergauf").AddComponent<SequenzBergauf>();
-            (berg.nameLayer, berg.nameAnimation) = ("Bergauf", "Bergauf_start");
+            var berg = sequenzen.Find("Sequenz 70020700").gameObject.AddComponent<SequenzBergauf>();
+            (berg.nameLayer, berg.nameAnimation, berg.verzoegerungInSec) = ("Bergauf", "Bergauf_start", 0.5f);
+            // The control object that the uphill drive's animation shows while the car drives.
+            k1.bergaufKontrolle = berg.kontrollobjektBergauf = Child(auto.transform, "BergaufKontrolle");
+            k1.bergaufKontrolle.SetActive(false);
             Set(k1, "drehpunkteGos", pivots.ToArray());
         }
 
