@@ -10,8 +10,7 @@ public class Animation3DObjectNurBei3D : MonoBehaviour
         GetComponent<Animator>().enabled = false;
     }
     /// <summary>
-    /// Requires an AR3DManagerHydrogen in the scene; the Animator ends up disabled in either
-    /// branch.
+    /// Requires an AR3DManagerHydrogen in the scene; the Animator plays only in 3D.
     /// </summary>
     void OnEnable()
     {
@@ -21,7 +20,7 @@ public class Animation3DObjectNurBei3D : MonoBehaviour
         }
         else //3D Scene
         {
-            GetComponent<Animator>().enabled = false;
+            GetComponent<Animator>().enabled = true;
         }
     }
 }

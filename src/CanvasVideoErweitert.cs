@@ -83,10 +83,9 @@ public class CanvasVideoErweitert : MonoBehaviour
 
     public void VideoPanelsExternAendern(int aktuellPanelIdExtern)
     {
-        // The reset sets the position back to 0, so the value stored before it is lost and the
-        // panel shown is always index 1, whatever the argument.
-        aktuellePanelPosition = aktuellPanelIdExtern;
+        // The panel after the given one is shown.
         DefaultEinstellung();
+        aktuellePanelPosition = aktuellPanelIdExtern;
         aktuellePanelPosition += 1;
         AllePanelsDeaktivieren();
         if (panels.Length != 0)

@@ -88,10 +88,9 @@ public class CanvasVideoErweitertCocpit : MonoBehaviour
 
     public void VideoPanelsExternAendern(int aktuellPanelIdExtern)
     {
-        // This value is overwritten by the reset, so the panel shown afterwards is always index 1,
-        // and at least two panels are needed.
-        aktuellePanelPosition = aktuellPanelIdExtern;
+        // The panel after the given one is shown.
         DefaultEinstellung();
+        aktuellePanelPosition = aktuellPanelIdExtern;
         aktuellePanelPosition += 1;
         AllePanelsDeaktivieren();
         if (panels.Length != 0)

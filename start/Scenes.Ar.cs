@@ -26,6 +26,20 @@ namespace Start
             var target = new GameObject("targetArObject");
             target.transform.SetParent(arObjects.transform);
 
+            placeholder.AddComponent<SzeneVorbereiten>().arObjects = arObjects;
+            var modell = arObjects.transform.Find("Modell").gameObject;
+            modell.AddComponent<RotateGolf>();
+            modell.AddComponent<ARFirstObjectInPositionFahren>();
+            var bezeichnungen = Add<ParentOfObject>("Bezeichnungen");
+            bezeichnungen.parentObject = arObjects;
+            bezeichnungen.gameObject.AddComponent<MoveTo>();
+            var boden = Add<MeshFilter>("Boden");
+            boden.sharedMesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.right, Vector3.forward }, triangles = new[] { 0, 1, 2 } };
+            boden.gameObject.AddComponent<MeshCollider>();
+            boden.gameObject.AddComponent<NeuesMeshErstellen>();
+            boden.transform.SetParent(arObjects.transform);
+            Add<Light>("Directional Light").gameObject.AddComponent<SchattenLichtAnpassen>();
+
             var camera = GameObject.Find("Main Camera");
             var orbit = (Camera3DBewegung)camera.AddComponent(hydrogen ? typeof(Hydrogen.Camera3DBewegungHydrogen) : typeof(Camera3DBewegung));
             orbit.arObjectsGameObject = arObjects;
@@ -36,6 +50,17 @@ namespace Start
             orbit.faktorFuerDistanz = 3;
             orbit.cam = camera.GetComponent<Camera>();
             camera.AddComponent<PinchAndZoom>().cam = orbit.cam;
+            var uiCamera = Add<Camera>("UI Camera");
+            uiCamera.transform.SetParent(camera.transform, false);
+            uiCamera.gameObject.AddComponent<KameraFieldOfViewAbgleichen>().ParentCamera = orbit.cam;
+            // The pivot marker shows while the camera turns; it keeps its size and faces the camera.
+            var drehpunkt = Add<Drehpunkt>("Drehpunkt");
+            drehpunkt.transform.SetParent(arObjects.transform);
+            drehpunkt.camera = orbit.cam;
+            drehpunkt.drehpunktGameObject = Child(drehpunkt.transform, "DrehpunktMarker");
+            drehpunkt.drehpunktGameObject.AddComponent<ConstantSize>();
+            drehpunkt.drehpunktGameObject.AddComponent<ObjectToCamera>();
+            drehpunkt.drehpunktGameObject.AddComponent<PulsierenGroesse>();
 
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
@@ -52,6 +77,12 @@ namespace Start
             origin.Camera.tag = "MainCamera";
             origin.Camera.transform.SetParent(origin.transform);
             origin.Camera.transform.SetPositionAndRotation(new Vector3(0.5f, 1.5f, -1f), Quaternion.Euler(45, 0, 0));
+            origin.Camera.gameObject.AddComponent<ARCameraManager>();
+            origin.Camera.gameObject.AddComponent<ARCameraOptimaleAufloesung>();
+            origin.Camera.gameObject.AddComponent<ARCameraEbene>();
+            var indicator = Child(origin.transform, "PlacementIndicator");
+            Child(indicator.transform, "Visual");
+            indicator.AddComponent<PlacementIndicator>();
             var dummy = Add<VisualARObjectDummy>("VisualARObjectDummy");
             new GameObject("Visual").transform.SetParent(dummy.transform);
             dummy.transform.SetParent(prefabs.transform);
@@ -62,6 +93,9 @@ namespace Start
             var manager = (AR3DManager)new GameObject("AR3DManager").AddComponent(hydrogen ? typeof(Hydrogen.AR3DManagerHydrogen) : typeof(AR3DManager));
             manager.mainCameraObject = camera;
             manager.arPlanePrefabs = new[] { session.gameObject, origin.gameObject };
+            var sessions = manager.gameObject.AddComponent<LoadARSession>();
+            (sessions.arSession, sessions.arSessionOriginGround) = (session.gameObject, origin.gameObject);
+            manager.gameObject.AddComponent<DistanceBetweenCameraAndArObject>().objectData = new[] { new DistanceBetweenCameraAndArObjectData { gameObject = bezeichnungen.gameObject } };
         }
 
         // Called from MainScreen(): the main canvas's joysticks, each with its background and handle (120 px).

@@ -27,6 +27,11 @@ namespace Start
             var luftfilter = Part(auto.transform, "Luftfilter");
             var ionenfilter = Part(auto.transform, "Ionenfilter");
             var hochvolt = Part(auto.transform, "Hochvoltsystem");
+            // Where the parts sit in the car (the body at the origin).
+            stack.transform.localPosition = new Vector3(0, 0.5f, 1.2f);
+            tank.transform.localPosition = tankhalterung.transform.localPosition = new Vector3(0, 0.4f, -1);
+            luftfilter.transform.localPosition = new Vector3(0.5f, 0.6f, 1.5f);
+            ionenfilter.transform.localPosition = new Vector3(-0.5f, 0.6f, 1.5f);
             var strasse = Part(arObjects, "StrasseBergauf");
             strasse.GetComponent<SkinnedMeshRenderer>().sharedMaterials = new[] { Art("Strasse"), Art("Rand"), Art("Blank") };
 
@@ -79,6 +84,7 @@ namespace Start
             // The fuel cell: the car transparent, the stack highlighted; its housing opens, then its interior; the filters.
             var zelle = Sequenz("70020200", new Vector3(30, 120, 0), 30, 3, "footer_brennstoffzelle", stack, luftfilter, ionenfilter);
             zelle.autoTransparenz = 1;
+            zelle.cameraDrehpunkt.position = stack.transform.position;
             zelle.highlightEffects = new[] { stack.GetComponent<HighlightEffect>() };
             zelle.animationLayerName = "FCStack";
             zelle.animationAbspielen = "FCStack_start";
@@ -144,6 +150,132 @@ namespace Start
             k1.bergaufKontrolle = berg.kontrollobjektBergauf = Child(auto.transform, "BergaufKontrolle");
             k1.bergaufKontrolle.SetActive(false);
             Set(k1, "drehpunkteGos", pivots.ToArray());
+            HydrogenDetails(sequenzen, auto, k1, gehaeuse, luft, ionen);
+
+            // In AR on the real car: a tracked reference object places the model with that object's offset and scale.
+            var tracking = View("UIObjectTracking", "ObjectTracking");
+            var velrenia = tracking.gameObject.AddComponent<ARObjectTrackingVelrenia>();
+            Set(velrenia, "uiIDocument", tracking);
+            Set(velrenia, "arFirstChild", arObjects.gameObject);
+            Set(velrenia, "arPositionGo", auto);
+            Set(velrenia, "positionARKorrektMiraiGanz", new Vector3(0, 0, 0.5f));
+            Set(velrenia, "skalierungARKorrektMiraiGanz", 1f);
+        }
+
+        // What the stations show besides: moving roads, flows and cables, the stack's inside, filters, hints,
+        // the step panels, the camera-below trigger and the label scalers.
+        static void HydrogenDetails(Transform sequenzen, GameObject auto, K1SprungManagerHydrogen k1, FCStackGehaeuseKlickPlusbox gehaeuse, LuftfilterKlickPlusbox luft, IonenfilterKlickPlusbox ionen)
+        {
+            GameObject Sequenz(string marker) => sequenzen.Find("Sequenz " + marker).gameObject;
+            GameObject Flow<T>(Transform parent, string name) where T : Component
+            {
+                var go = Part(parent, name);
+                go.GetComponent<SkinnedMeshRenderer>().sharedMaterials = new[] { Art(name + " 1"), Art(name + " 2") };
+                go.AddComponent<T>();
+                return go;
+            }
+
+            // Overview: the car stands on a moving road; in AR a hint shows instead.
+            var einstieg = Sequenz("70020000");
+            einstieg.AddComponent<FahrzeugSteht>();
+            einstieg.AddComponent<WennARDannDasZeigen>().gosEinblenden = new[] { Child(einstieg.transform, "HinweisAR") };
+            var strasse = Flow<TexturenBewegen>(auto.transform.parent, "Strasse");
+            einstieg.AddComponent<StrasseAnzeigenUndBewegen>().strasseGo = strasse;
+            Flow<TexturenBewegenZweiShader>(auto.transform, "H2Layer");
+            var raeder = Child(auto.transform, "Raeder");
+            raeder.AddComponent<Animator>();
+            raeder.AddComponent<Animation3DObjectNurBei3D>();
+
+            // The fuel cell: its flows of hydrogen, oxygen and water, the cable to the battery, its inside, the filters.
+            var zelle = Sequenz("70020200");
+            var stack = gehaeuse.skinnedMeshRenderer.transform;
+            Flow<TexturenBewegenShader>(stack, "Fluss");
+            Flow<TexturenBewegenShaderSauerstoff>(stack, "Sauerstoff");
+            Flow<TexturenBewegenShaderSauerstoffBrennstoffzelle>(stack, "SauerstoffZelle");
+            Flow<TexturenBewegenShaderWasser>(stack, "Wasser");
+            Flow<TexturenBewegenShaderWasserstoff>(stack, "Wasserstoff");
+            Flow<TexturenBewegenZweitesMaterial>(stack, "Kuehlmittel");
+            zelle.AddComponent<StromkabelHintenBewegung>().texturenBewegenStromkabelHinten = Flow<TexturenBewegen>(auto.transform, "StromkabelHinten").GetComponent<TexturenBewegen>();
+            var innen = Part(stack, "Stapelinneres");
+            var inneres = HydrogenBox<FCStackInnerenKlickPlusbox>("Plusbox Stapelinneres", innen.transform, "stapelinneres");
+            inneres.skinnedMeshRenderer = innen.GetComponent<SkinnedMeshRenderer>();
+            (inneres.popupPlusbox1, inneres.popupPlusbox2) = (inneres.gameObject, Child(innen.transform, "PlusboxInnen2"));
+            auto.AddComponent<FCStackInnereAnimation>().skinnedMeshRenderer = inneres.skinnedMeshRenderer;
+            var zellen = HydrogenBox<FCStackBrennstoffzelle>("Plusbox Zelle", innen.transform, "zelle");
+            zellen.skinnedMeshRenderer = inneres.skinnedMeshRenderer;
+            zellen.materialAendernInnenleben = innen.GetComponent<MaterialAendern>();
+            HydrogenBox<BrennstoffzelleKlickPlusbox>("Plusbox Brennstoffzelle", stack, "brennstoffzelle").materialAendernBrennstoffzelleGehause = stack.GetComponent<MaterialAendern>();
+            var ionenfilter = ionen.skinnedMeshRenderer;
+            HydrogenBox<IonenfilterKennenlernenKlickPlusbox>("Plusbox Ionenfilter kennenlernen", ionenfilter.transform, "ionenfilter-kennenlernen").skinnedMeshRenderer = ionenfilter;
+            zelle.AddComponent<IonenfilterEinfahren>().skinnedMeshRenderer = ionenfilter;
+            var filter = zelle.AddComponent<BlendShapeController>();
+            (filter.skinnedMeshRenderer, filter.blendShapeIndex) = (luft.skinnedMeshRenderer, 1);
+            zelle.AddComponent<AnimationManuellAusloesen>();
+
+            // Refuelling: the step panels with their arrows, page count and progress, and the cockpit display.
+            var tanken = Sequenz("70020300");
+            StepPanels<CanvasVideoErweitert>(tanken.transform, "CanvasVideoErweitert");
+            var cockpit = StepPanels<CanvasVideoErweitertCocpit>(tanken.transform, "CanvasVideoErweitertCocpit");
+            cockpit.displayObjects = cockpit.panels.Select(p => Child(cockpit.transform, "Display " + p.name)).ToArray();
+            tanken.AddComponent<AnimationPerButtonAusloesen>();
+
+            // Switch-off: the warning signs on the roof, the task sheet.
+            var frei = Sequenz("70020500");
+            var hinweise = frei.AddComponent<FreischaltenHinweise>();
+            hinweise.animator = k1.animator;
+            UiButton<Button>("WarnhinweiseDach", frei.transform, hinweise.KlickWarnhinweiseDach);
+            frei.AddComponent<AufgabenblattStarten>();
+            frei.AddComponent<Zahn5VideoContrainer>();
+
+            // Uphill: the road and its speed; the car holds the end of the climb.
+            var bergauf = Sequenz("70020700");
+            bergauf.AddComponent<StrasseAnzeigenUndBewegenBergauf>().strasseGo = strasse;
+            bergauf.AddComponent<GeschwindigkeitTexturenAendern>().texturenBewegens = new[] { strasse.GetComponent<TexturenBewegen>() };
+            var ende = Child((bergauf.GetComponent<SequenzBergauf>().kindelement = Child(bergauf.transform, "kindelement")).transform, "AmEnde").AddComponent<AufDasEndeDerAnimationSpringen>();
+            (ende.animationName, ende.layerIndex) = ("Bergauf_start", k1.animator.GetLayerIndex("Bergauf"));
+
+            // The lift: tapping its colliders plays the timeline on or jumps to a station.
+            var hebebuehne = Sequenz("70020600");
+            Child(hebebuehne.transform, "Weiterfahren").AddComponent<ColliderPlayTimeline>();
+            Child(hebebuehne.transform, "ZurBergfahrt").AddComponent<ColliderSpringeAufTimlineMarker>().springeAufMarker = "70020700";
+            Child(hebebuehne.transform, "Startknopf").AddComponent<ColliderSpringeAufTimlineMarkerStartKnopf>().springeAufMarker = "70020000";
+
+            // Plus boxes below the car when the camera is below it; the labels keep their size with distance.
+            var unten = k1.gameObject.AddComponent<CameraUntenTrigger>();
+            (unten.referenceObject, unten.k1SprungManager) = (auto.transform, k1);
+            Label<ScaleByDistanceAndFOV>(gehaeuse.gameObject);
+            Label<DistanzKameraObjekteSkalierung>(luft.gameObject);
+            Label<DistanzKameraObjekteSkalierungOptimiert>(ionen.gameObject);
+        }
+
+        // A label's line from its box to the part (a line prefab under the scene's prefabs), and its scaler.
+        static void Label<T>(GameObject box) where T : Component
+        {
+            var lines = box.AddComponent<MultiLineRenderer>();
+            lines.startPoint = box.transform;
+            lines.targetPoints = new[] { box.transform.parent };
+            lines.linePrefab = Child(Object.FindObjectsOfType<Transform>(true).First(t => t.name == "Prefabs"), "Linie");
+            lines.linePrefab.AddComponent<LineRenderer>();
+            box.AddComponent<T>();
+        }
+
+        // Three step panels with their arrows, page count and progress bar.
+        static T StepPanels<T>(Transform parent, string name) where T : Component
+        {
+            var canvas = Child(parent, name);
+            var pager = canvas.AddComponent<T>();
+            var fields = typeof(T);
+            fields.GetField("panels").SetValue(pager, Enumerable.Range(1, 3).Select(i => Child(canvas.transform, "Panel" + i)).ToArray());
+            foreach (var (field, button) in new[] { ("buttonPfeilLinks", "ButtonLinksClick"), ("buttonPfeilRechts", "ButtonRechtsClick") })
+            {
+                var b = UiButton<Button>(field, canvas.transform, () => PlayerLoop.Call(pager, button));
+                b.gameObject.AddComponent<Image>();
+                fields.GetField(field).SetValue(pager, b);
+            }
+            var bar = Child(canvas.transform, "progressBar").AddComponent<ProgressBar>();
+            (bar.mask, bar.fill) = (Child(bar.transform, "Mask").AddComponent<Image>(), Child(bar.transform, "Fill").AddComponent<Image>());
+            fields.GetField("progressBar").SetValue(pager, bar);
+            return pager;
         }
 
         // A part of the car: a skinned mesh (blend shapes, materials) that can be highlighted and switch opaque/transparent.
@@ -168,6 +300,7 @@ namespace Start
             box.uuid = "hydrogen-" + uuid;
             box.namePlusbox = name;
             box.secHidden = 30;
+            box.gameObject.AddComponent<ObjectToCameraY>();
             Child(box.transform, "Ziel").AddComponent<PlusMinusButtonZiel>();
             var handler = box.gameObject.AddComponent<T>();
             box.GetComponent<Button>().onClick.AddListener(() => PlayerLoop.Call(handler, "KlickPlusbotton"));
