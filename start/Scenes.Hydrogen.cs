@@ -55,7 +55,8 @@ namespace Start
 
             // The stations of this scene on the timeline (Lesson() put a VMarker at each); a sequence is on from its
             // station's marker to the next one.
-            var timeline = (TimelineAsset)GameObject.Find("Timeline").GetComponent<PlayableDirector>().playableAsset;
+            var director = GameObject.Find("Timeline").GetComponent<PlayableDirector>();
+            var timeline = (TimelineAsset)director.playableAsset;
             var stations = timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().OrderBy(m => m.time).ToList();
             var sequenzen = new GameObject("Sequenzen").transform;
             var pivots = new System.Collections.Generic.List<GameObject>();
@@ -68,10 +69,7 @@ namespace Start
                 SerializedFields.FillDefaults(position);
                 go.AddComponent<SequenzManager>().kameraPositionNeu = new[] { position };
                 var station = stations.First(m => m.markerName == marker);
-                var track = timeline.CreateTrack<ActivationTrack>(go.name);
-                track.boundObject = go;
-                track.CreateClip(station.time, 2);
-                go.SetActive(false);
+                Show(director, go, station.time, station.time + 2);
                 return position;
             }
 
@@ -296,12 +294,11 @@ namespace Start
         // a tap also calls the part's handler (T's KlickPlusbotton), as the inspector wires it.
         static T HydrogenBox<T>(string name, Transform part, string uuid) where T : MonoBehaviour
         {
-            var box = PlusBox<PlusTextBoxExtendedObenStandardHideZahn5>(name, part, name, "ShowHideText");
+            var box = PlusBox<PlusTextBoxExtendedObenStandardHideZahn5>(name, part, name);
             box.uuid = "hydrogen-" + uuid;
             box.namePlusbox = name;
             box.secHidden = 30;
             box.gameObject.AddComponent<ObjectToCameraY>();
-            Child(box.transform, "Ziel").AddComponent<PlusMinusButtonZiel>();
             var handler = box.gameObject.AddComponent<T>();
             box.GetComponent<Button>().onClick.AddListener(() => PlayerLoop.Call(handler, "KlickPlusbotton"));
             return handler;
@@ -310,10 +307,9 @@ namespace Start
         // A step's plus box whose tap also calls the step's handler.
         static GameObject Step(string name, Transform part, string uuid, UnityEngine.Events.UnityAction klick)
         {
-            var box = PlusBox<PlusTextBoxExtendedObenStandardHideZahn5>(name, part, name, "ShowHideText");
+            var box = PlusBox<PlusTextBoxExtendedObenStandardHideZahn5>(name, part, name);
             box.uuid = "hydrogen-" + uuid;
             box.namePlusbox = name;
-            Child(box.transform, "Ziel").AddComponent<PlusMinusButtonZiel>();
             box.GetComponent<Button>().onClick.AddListener(klick);
             return box.gameObject;
         }

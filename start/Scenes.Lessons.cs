@@ -36,6 +36,9 @@ namespace Start
             navigationView.transform.SetParent(navigation.transform);
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
             Shop(mainScreen.transform, manager);
+            HelpPopup(canvas);
+
+            Quiz(mainScreen.transform);
 
             // Logging out removes what this scene keeps, so that the next login starts it anew.
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
@@ -72,6 +75,8 @@ namespace Start
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
             LessonFlow(manager);
+            LessonHelp();
+            QuizStarters();
         }
 
         // An inspector value of a private field.
