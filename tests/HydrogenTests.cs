@@ -114,5 +114,34 @@ namespace Tests
             Run("click SchliessenButton");
             Assert.Equal(new Color(0, 0, 0, 0), Element("Container").style.backgroundColor.value);
         }
+    
+
+        [Fact]
+        public void InArATrackedCarPlacesTheModelWithItsOffsetAndScaleShowingOnlyTheTechnology()
+        {
+            OpenStation("The fuel cell");
+            Run("call MainCanvasManager.SwitchAr3DButton", "wait 1.5");
+            Assert.False(Active("AR_Objects"));
+            Object.FindObjectOfType<UnityEngine.XR.ARFoundation.ARTrackedObjectManager>().AddTrackedObject("Mirai_Ganz", new Pose(new Vector3(1, 0, 2), Quaternion.Euler(0, 90, 0)));
+            Run("wait 0.5");
+            Assert.True(Active("AR_Objects"));
+            Near(new Vector3(1, 0, 2), Find("AR_Objects").transform.position);
+            Near(new Vector3(1.5f, 0, 2), Find("Auto").transform.position);
+            Assert.True(Active("Brennstoffzellenstapel"));
+            Assert.False(Active("Karosserie"));
+        }
+
+        [Fact]
+        public void TheArrowPointsAtTheOpenPlusBoxOnceItIsOffScreen()
+        {
+            OpenStation("The fuel cell");
+            Run("click Plusbox Stapelgehaeuse", "wait 1");
+            var arrow = Object.FindObjectOfType<TargetIndicator>();
+            Assert.Equal(Find("Plusbox Luftfilter").transform, arrow.targetObject.parent);
+            Assert.False(arrow.indicator.gameObject.activeSelf);
+            Run("pinch 3000", "wait 0.5");
+            Assert.True(arrow.indicator.gameObject.activeSelf);
+            Assert.NotEqual(0f, arrow.indicator.rotation.eulerAngles.z);
+        }
     }
 }
