@@ -27,11 +27,12 @@ public class FCStackBrennstoffzelle : MonoBehaviour {
     }
     void OnDisable()
     {
-        // On disable the housing is told to close, and blend shape 0 of the interior is reset.
+        // On disable the housing is told to close, and blend shape 0 and the material of the interior are reset.
         FCStackGehaeuseAnimation fCStackGehaeuseAnimation = FindAnyObjectByType<FCStackGehaeuseAnimation>();
         if (fCStackGehaeuseAnimation)
             fCStackGehaeuseAnimation.StartBlendShapeAnimation(0);
         materialAendernInnenleben.GetComponent<SkinnedMeshRenderer>().SetBlendShapeWeight(0, 0);
+        BrennstoffzelleDeakvivieren();
     }
 
     public void KlickPlusbotton()
