@@ -98,21 +98,37 @@ namespace Start
             manager.gameObject.AddComponent<DistanceBetweenCameraAndArObject>().objectData = new[] { new DistanceBetweenCameraAndArObjectData { gameObject = bezeichnungen.gameObject } };
         }
 
-        // Called from MainScreen(): the main canvas's joysticks, each with its background and handle (120 px).
+        // Called from MainScreen(): the main canvas's joysticks.
         static void Joysticks(Transform canvas)
         {
             foreach (var (name, type) in new[] { ("joystickGoLinks", typeof(EntlangLinieJoystick)), ("joystickGoRechts", typeof(RotationJoystick)), ("joystickGoZoom", typeof(ZoomJoystick)) })
+                Stick(canvas.Find(name).gameObject, type);
+        }
+
+        // Called from DozentLoadSzene(): the instructor's canvas shows both joysticks in one object.
+        static void DozentJoysticks(MainCanvasDozentManager canvas)
+        {
+            canvas.joystickGo = new GameObject("joystickGo", typeof(RectTransform));
+            canvas.joystickGo.transform.SetParent(canvas.transform);
+            foreach (var (name, type) in new[] { ("joystickGoLinks", typeof(EntlangLinieJoystick)), ("joystickGoRechts", typeof(RotationJoystick)) })
             {
-                var go = canvas.Find(name).gameObject;
-                var background = new GameObject("Background", typeof(RectTransform));
-                background.transform.SetParent(go.transform);
-                ((RectTransform)background.transform).sizeDelta = new Vector2(120, 120);
-                var handle = new GameObject("Handle", typeof(RectTransform));
-                handle.transform.SetParent(background.transform);
-                var stick = go.AddComponent(type);
-                Set((Joystick)stick, "background", background.transform);
-                Set((Joystick)stick, "handle", handle.transform);
+                var go = new GameObject(name, typeof(RectTransform));
+                go.transform.SetParent(canvas.joystickGo.transform);
+                Stick(go, type);
             }
+        }
+
+        // A joystick on the object, with its background and handle (120 px).
+        static void Stick(GameObject go, System.Type type)
+        {
+            var background = new GameObject("Background", typeof(RectTransform));
+            background.transform.SetParent(go.transform);
+            ((RectTransform)background.transform).sizeDelta = new Vector2(120, 120);
+            var handle = new GameObject("Handle", typeof(RectTransform));
+            handle.transform.SetParent(background.transform);
+            var stick = (Joystick)go.AddComponent(type);
+            Set(stick, "background", background.transform);
+            Set(stick, "handle", handle.transform);
         }
     }
 }

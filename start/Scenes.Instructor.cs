@@ -127,6 +127,7 @@ namespace Start
         {
             var canvas = Add<MainCanvasDozentManager>("MainCanvasDozent");
             Tree(canvas.gameObject, "ar3DSwitchButton").AddComponent<Image>();
+            DozentJoysticks(canvas);
             // The back button removes what this scene keeps, so the dashboard starts anew.
             canvas.destroyBeimAusloggen = new[] { canvas.gameObject };
         }
