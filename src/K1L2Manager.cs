@@ -1291,7 +1291,7 @@ public class K1L2Manager : MonoBehaviour
 
     /// <summary>
     /// Same as VorlageLadenSchaltungButtonClick, but for callers outside the dialog, so it leaves
-    /// the dialog alone. nameAngehaengt is not used for the name.
+    /// the dialog alone. nameAngehaengt follows the template's name.
     /// </summary>
     public void VorlageLadenSchaltungButtonClickExtern(string schaltungVerlageGeklickteSchaltungId, string nameAngehaengt = " - Übung")
     {
@@ -1305,7 +1305,7 @@ public class K1L2Manager : MonoBehaviour
                     string ubersetzungUbung = result.Result;
                     LocalizationSettings.StringDatabase.GetLocalizedStringAsync(languageManager.tableNameBeleuchtungswand, aktVorlage.name).Completed += resultVorlage =>
                     {
-                        aktuellerSchaltplanId = SpeichernVorlage(resultVorlage.Result + " - " + ubersetzungUbung, aktVorlage.id, aktVorlage.zeichenkette, aktVorlage.sicherungen);
+                        aktuellerSchaltplanId = SpeichernVorlage(resultVorlage.Result + nameAngehaengt, aktVorlage.id, aktVorlage.zeichenkette, aktVorlage.sicherungen);
 
                         SchaltplanWechseln(0);
                     };
@@ -2756,6 +2756,7 @@ public class K1L2Manager : MonoBehaviour
         animator.SetTrigger("Warnblinkschalter_zuruck");
         soundManager.PlaySound("Warnblinkschalter_aus");
         blinklichtmodul.zustand = 0;
+        blinklichtschalter.zustand = 0;
         warnblinkanlageAn = false;
     }
 
@@ -2899,7 +2900,7 @@ public class K1L2Manager : MonoBehaviour
     public IEnumerator CoroutineFernlicht()
     {
         yield return new WaitForSeconds(1f);
-        FernlichtKurzDeaktivieren();
+        if (fernlichtZustand == -1) FernlichtKurzDeaktivieren();
         beleuchtungswandManager.VerbindungTestenMitErgebniss();
     }
 
@@ -3249,7 +3250,7 @@ public class K1L2Manager : MonoBehaviour
                         {
                             prefabSteckerZumSetzen.GetComponent<SteckerVerbindungIdent>().KabelLangAktivieren();
                         }
-                        string procNeueVerbindung = steckerIdsZumSpeichern + steckerIds;
+                        string procNeueVerbindung = steckerIds;
 
                         // A ";" separator is added when needed, so appending "5-9:2;" to "3-7:1"
                         // gives "3-7:1;5-9:2;" and not a merged entry.
@@ -3300,9 +3301,8 @@ public class K1L2Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes one entry from steckerIdsZumSpeichernGesamt. An id without ";" gets one added before
-    /// matching, so "3-7:1" also removes the separator and does not leave an empty ";" behind.
-    /// Every occurrence of the text is replaced.
+    /// Removes one entry from steckerIdsZumSpeichernGesamt, with or without its ";": the whole entry
+    /// only, so removing "3-7:1" leaves "13-7:1;" as it is.
     /// </summary>
     private void SteckerverbindungLoeschenByVerbindungId(string verbindungId)
     {
@@ -3310,14 +3310,9 @@ public class K1L2Manager : MonoBehaviour
         {
             AlleLichterUndSchalterAusschalten();
         }
-        if (!verbindungId.Contains(";"))
-        {
-            steckerIdsZumSpeichernGesamt = steckerIdsZumSpeichernGesamt.Replace(verbindungId + ";", "");
-        }
-        else
-        {
-            steckerIdsZumSpeichernGesamt = steckerIdsZumSpeichernGesamt.Replace(verbindungId, "");
-        }
+        List<string> eintraege = new List<string>(steckerIdsZumSpeichernGesamt.Split(';'));
+        eintraege.Remove(verbindungId.Replace(";", ""));
+        steckerIdsZumSpeichernGesamt = string.Join(";", eintraege);
     }
     /// <summary>
     /// Returns null when no terminal has this id. Callers then skip the connection.

@@ -59,6 +59,11 @@ namespace Start
                     case "click": Click(arg); break;
                     case "type": var t = arg.Split(' ', 2); Type(t[0], t.Length > 1 ? t[1] : ""); break;
                     case "tap": Tap(arg); break;
+                    case "drag": Drag(arg); break;
+                    case "touch": TouchAt(arg); break;
+                    case "scroll": Input.mouseScrollDelta = new Vector2(0, Number(arg)); PlayerLoop.Frame(); Input.mouseScrollDelta = Vector2.zero; break;
+                    case "pinch": Pinch(Number(arg)); break;
+                    case "drop": var d = arg.Split(" on ", 2); Drop(d[0], d.Length > 1 ? d[1] : ""); break;
                     case "wait": PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
                     case "print": Print(arg); return;
                     case "show": Out.WriteLine(arg + " = " + Show(arg)); return;
@@ -86,7 +91,7 @@ namespace Start
         }
 
         // click Name: a UI Toolkit button of a shown view (or the shown element with that text, the click going to
-        // the element that picks it), else a uGUI button of that name.
+        // the element that picks it), else a uGUI button of that name or showing that text.
         public static void Click(string name)
         {
             var element = Views().Select(v => v.Q(name)).FirstOrDefault(e => e != null && Shown(e))
@@ -98,14 +103,16 @@ namespace Start
                 return;
             }
             var button = Objects.FirstOrDefault(g => g.name == name)?.GetComponent<UnityEngine.UI.Button>()
+                ?? Objects.Select(g => g.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null
+                    && b.GetComponentsInChildren<TMPro.TMP_Text>().Any(t => System.Text.RegularExpressions.Regex.Replace(t.text, "<[^>]*>", "") == name))
                 ?? throw new CommandError("No button " + name);
             button.onClick.Invoke();
         }
 
-        // type Name text: into a text field of a view or an input field of the scene.
+        // type Name text: into a text field (or the choice of a dropdown) of a view or an input field of the scene.
         public static void Type(string name, string text)
         {
-            var field = Views().Select(v => v.Q<TextField>(name)).FirstOrDefault(f => f != null);
+            var field = Views().Select(v => v.Q<BaseField<string>>(name)).FirstOrDefault(f => f != null);
             if (field != null) { field.value = text; return; }
             var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new CommandError("No input " + name);
             var tmp = go.GetComponent<TMPro.TMP_InputField>();
@@ -121,6 +128,75 @@ namespace Start
             var data = new UnityEngine.EventSystems.PointerEventData(null) { pointerPress = go };
             foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(data);
         }
+
+        static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+        // drag Name x y: presses the on-screen joystick Name and holds it deflected by (x, y), each -1..1, until
+        // `drag Name` lets it go.
+        public static void Drag(string arg)
+        {
+            var words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var stick = Objects.FirstOrDefault(g => g.name == words[0])?.GetComponent<Joystick>() ?? throw new CommandError("No joystick " + words[0]);
+            var data = new UnityEngine.EventSystems.PointerEventData(null);
+            if (words.Length < 3) { stick.OnPointerUp(data); return; }
+            var background = (RectTransform)stick.transform.Find("Background");
+            data.position = ((RectTransform)stick.transform).anchoredPosition + background.anchoredPosition
+                + Vector2.Scale(new Vector2(Number(words[1]), Number(words[2])), background.sizeDelta / 2f);
+            stick.OnPointerDown(data);
+        }
+
+        // touch x y: a finger taps the screen at that pixel (down for one frame, then lifted).
+        public static void TouchAt(string arg)
+        {
+            var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            Input.SetTouches(new Touch { position = new Vector2(Number(xy[0]), Number(xy[1])), phase = TouchPhase.Began });
+            PlayerLoop.Frame();
+            Input.SetTouches();
+        }
+
+        // pinch d: two fingers about the screen's centre move d pixels apart (closer when negative) in one frame,
+        // ending at least 100 pixels apart.
+        public static void Pinch(float d)
+        {
+            var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            var end = new Vector2((100 + Mathf.Max(0, d)) / 2f, 0);
+            var step = new Vector2(d / 2f, 0);
+            Input.touchSupported = true;
+            Input.SetTouches(new Touch { position = centre + end, deltaPosition = step, phase = TouchPhase.Moved },
+                new Touch { position = centre - end, deltaPosition = -step, phase = TouchPhase.Moved });
+            PlayerLoop.Frame();
+            Input.SetTouches();
+        }
+
+        // drop Piece on Target: drags an object (by name, shown text or image) onto another (likewise, or a word of a shown
+        // text, or a screen point x,y) as a finger does: the drag begins, moves it there, a frame passes, the drag ends.
+        public static void Drop(string piece, string target)
+        {
+            var go = Shown2D(piece);
+            while (go != null && go.GetComponent<UnityEngine.EventSystems.IDragHandler>() == null) go = go.transform.parent?.gameObject;
+            if (go == null) throw new CommandError("Nothing to drag named " + piece);
+            var xy = target.Split(',');
+            Vector2 point = xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)
+                ? new Vector2(x, y) : Shown2D(target)?.transform.position ?? WordAt(target) ?? throw new CommandError("No place " + target);
+            var data = new UnityEngine.EventSystems.PointerEventData(null) { pointerDrag = go, position = point };
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IBeginDragHandler>()) h.OnBeginDrag(data);
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IDragHandler>()) h.OnDrag(data);
+            PlayerLoop.Frame();
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IEndDragHandler>()) h.OnEndDrag(data);
+        }
+
+        // The middle of a word of a shown text, in world space.
+        static Vector3? WordAt(string word)
+        {
+            foreach (var t in Objects.SelectMany(g => g.GetComponents<TMPro.TMP_Text>()))
+                foreach (var w in t.textInfo.wordInfo.Where(w => w.GetWord() == word))
+                    return t.transform.TransformPoint((t.textInfo.characterInfo[w.firstCharacterIndex].bottomLeft + t.textInfo.characterInfo[w.lastCharacterIndex].topRight) * 0.5f);
+            return null;
+        }
+
+        static GameObject Shown2D(string name) => Objects.FirstOrDefault(g => g.name == name)
+            ?? Objects.FirstOrDefault(g => g.GetComponents<TMPro.TMP_Text>().Any(t => t.text == name) || g.GetComponents<UnityEngine.UI.Image>().Any(i => i.sprite != null && i.sprite.name == name));
 
         // print Name: the texts that a component's object (or a named object or view element) shows.
         public static void Print(string name)

@@ -26,6 +26,7 @@ namespace Start
             // The joysticks are uGUI objects that the manager places by their RectTransforms.
             foreach (var name in new[] { "joystickGoLinks", "joystickGoRechts", "joystickGoZoom" })
                 new GameObject(name, typeof(RectTransform)).transform.SetParent(canvas.transform);
+            Joysticks(canvas.transform);
 
             // The quote of the day on the main screen (uGUI texts, wired by name).
             new GameObject("MotivationCanvas").AddComponent<Motivation>().transform.SetParent(mainScreen.transform);
@@ -34,15 +35,19 @@ namespace Start
             var navigationView = View("UINavigation", "Navigation");
             navigationView.transform.SetParent(navigation.transform);
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
+            ResultsAndShop(mainScreen.transform, manager);
+
+            Quiz(mainScreen.transform);
+            HelpPopup(canvas);
 
             // Logging out removes what this scene keeps, so that the next login starts it anew.
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
         }
 
         [Scene] static void schaltungen() => Lesson();
-        [Scene] static void beleuchtungswand() => Lesson();
+        [Scene] static void beleuchtungswand() { Lesson(); Wall(); }
         [Scene] static void fahrwerk() => Lesson();
-        [Scene] static void hydrogen() => Lesson();
+        [Scene] static void hydrogen() { Lesson(); Hydrogen(); }
 
         // A lesson: its camera, the headline, and its timeline with a stop at each station of this scene (in the
         // level data): a VMarker names the station, a VMarkerSpeichernPause just after it stores the place and waits.
@@ -50,6 +55,7 @@ namespace Start
         {
             Add<Camera>("Main Camera").tag = "MainCamera";
             Add<UberschriftHauptmenuAendern>("UberschriftHauptmenu");
+            ArUnd3D();
             string scene = SceneManager.loadingScene.Value.name;
             var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
             var track = timeline.CreateTrack<MarkerTrack>("Stationen");
@@ -69,6 +75,8 @@ namespace Start
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
             LessonFlow(manager);
+            LessonHelp();
+            QuizStarters();
         }
 
         // An inspector value of a private field.

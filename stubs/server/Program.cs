@@ -15,7 +15,7 @@ static class Program
     }
 }
 
-public static class ApiServer
+public static partial class ApiServer
 {
     /// <summary>Starts the server on url (port 0 picks a free one, see app.Urls) and returns it running.</summary>
     public static WebApplication Start(string url, string seedFile = null)
@@ -222,7 +222,7 @@ public static class ApiServer
             var b = await Body(r);
             if (b == null) return Results.StatusCode(400);
             User u;
-            lock (s) u = s.ByToken(r.Headers["X-Auth-Token"]);
+            lock (s) u = Instructor(s, r);
             if (u == null) return Results.StatusCode(403);
             string section = (string)b["section_id"] is { Length: > 0 } sec ? sec : u.section_id;
             return Results.Json(new
@@ -236,6 +236,8 @@ public static class ApiServer
             });
         });
 
+        MapInstructor(app, s);
+
         // NetworkLicense, ShopManager, ShopManagerAbo: a licence server that always refuses (no code is known).
         IResult Refuse() => Results.Json(new
         {
@@ -244,6 +246,17 @@ public static class ApiServer
         });
         app.MapPost("/api/user/license", Refuse);
         app.MapPost("/api/user/license_unlock", Refuse);
+
+        // AboManager.KaufSpeichern (ApiSettings.shopBuy): form productId, transaktionId, receipt, deviceUniqueIdentifier,
+        // device; the purchase is recorded, the reply's code alone is read.
+        app.MapPost("/shop_buy_369.php", async (HttpRequest r) =>
+        {
+            var f = await Form(r);
+            lock (s) s.purchases.Add(f);
+            return Results.Json(new { status = "valid" });
+        });
+        // For tests: the purchases recorded so far.
+        app.MapGet("/api/shop/list", () => { lock (s) return Results.Json(s.purchases.ToList()); });
     }
 
     static IResult Login(int code, User u, string error) => Results.Json(new
