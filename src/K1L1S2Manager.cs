@@ -85,7 +85,7 @@ public class K1L1S2Manager : MonoBehaviour
         }
 
         //Bei Klick auf Hebel
-        if (eingeschlatet == true)
+        if (eingeschlatet == true && !IsInvoking("GluebirneAktivieren"))
         {
             //Glühbirne schaltet um
             if (multimeterActive[1] == true && lichtGluehbirne.activeInHierarchy == true)

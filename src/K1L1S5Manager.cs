@@ -67,7 +67,7 @@ public class K1L1S5Manager : MonoBehaviour
         GoAktivierenDeaktivieren(plusboxenGo, false);
         plusboxenGo[0].SetActive(true);
 
-        MaterialImGoAendernOpaq(gehaeuseGo, gehaeuseMaterialOpaq);
+        GehaeuseOpaq();
 
         handWindradGo.SetActive(true);
         handGehaeuseGo.SetActive(false);
@@ -238,8 +238,8 @@ public class K1L1S5Manager : MonoBehaviour
 
     public void GehaeuseClick()
     {
-        // The flag is reversed relative to its name: false leads to the opaque branch, which then
-        // sets it true.
+        // The flag is reversed relative to its name: the opaque housing sets it true, so the next
+        // click makes the housing transparent.
         if (gehaeusetranparent == false) { GehaeuseOpaq(); }
         else { GehaeuseTranparent(); }
     }

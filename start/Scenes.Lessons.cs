@@ -39,7 +39,7 @@ namespace Start
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
         }
 
-        [Scene] static void schaltungen() => Lesson();
+        [Scene] static void schaltungen() { Lesson(); Circuits(); }
         [Scene] static void beleuchtungswand() => Lesson();
         [Scene] static void fahrwerk() => Lesson();
         [Scene] static void hydrogen() => Lesson();

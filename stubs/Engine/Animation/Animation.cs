@@ -92,6 +92,7 @@ namespace UnityEngine
         {
             public RuntimeAnimatorController.State state, next;
             public float time, transitionLeft, duration;
+            public override string ToString() => next != null ? state.name + " -> " + next.name : state.name;
         }
 
         static Animator()

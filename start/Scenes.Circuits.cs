@@ -1,0 +1,128 @@
+// The circuit lessons of the first module (scene schaltungen): its five 3D steps with their managers, tap targets
+// and info boxes, and the module's bottom menu (K1SprungManager). All steps stand in the scene at once.
+using System;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        static void Circuits()
+        {
+            var menu = Add<K1SprungManager>("K1SprungManager");
+            menu.aktuelleSzene = "schaltungen";
+            menu.uIDocument = View("UIK1Sprung", "K1Sprung");
+
+            var s1 = Step<K1L1S1Manager>("K1L1S1", 0);
+            s1.plusboxenGo = InfoBoxes(s1, 5);
+            var switch1 = Tap<K1CollisonStartSchalter>(s1, "S1Schalter");
+            switch1.plusTextBoxExtendedNurPlusMitAnimation = PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(switch1.transform, "S1SchalterPlus");
+            // The lamp model's test script lies on the bulb, switched off as it logs every frame.
+            s1.lichtGluehbirne = new GameObject("S1Gluehbirne");
+            s1.lichtGluehbirne.AddComponent<LampeTest>().enabled = false;
+
+            var s2 = Step<K1L1S2Manager>("K1L1S2", 0);
+            s2.plusboxenGo = InfoBoxes(s2, 3, i => new UnityAction[] { s2.ClickPlus1, s2.ClickPlus2, s2.ClickPlus3 }[i]);
+            s2.multimeterGo = Children(s2, "Multimeter", 3);
+            s2.multimeterActive = new bool[3];
+            s2.lichtGluehbirne = new GameObject("S2Gluehbirne");
+            var switch2 = Tap<K1L1S2CollisonStartSchalter>(s2, "S2Schalter");
+            switch2.plusTextBoxExtendedNurPlusMitAnimation = PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(switch2.transform, "S2SchalterPlus");
+
+            var s3 = Step<K1L1S3Manager>("K1L1S3", 1);
+            s3.plusboxenGo = InfoBoxes(s3, 3);
+            var switch3 = Tap<K1L1S3CollisonStartSchalter>(s3, "S3Schalter");
+            switch3.plusTextBoxExtendedNurPlusMitAnimation = PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(switch3.transform, "S3SchalterPlus");
+            Tap<K1L1S3CollisonKabel>(s3, "S3Kabel").plusTextBoxExtendedNurPlusMitAnimation = switch3.plusTextBoxExtendedNurPlusMitAnimation;
+
+            var s4 = Step<K1L1S4Manager>("K1L1S4", 3);
+            s4.plusboxenGo = InfoBoxes(s4, 6, i => new UnityAction[] { null, s4.PlusboxClick1, s4.PlusboxClick2, s4.PlusboxClick3, null, null }[i]);
+            (s4.kupferStangeGo, s4.kupferMaterialOpaq, s4.kupferMaterialTrans) = Model(s4, "S4Kupferstange");
+            s4.handButton = new GameObject("S4HandButton").AddComponent<Button>();
+            new GameObject("Text", typeof(TextMeshProUGUI)).transform.SetParent(s4.handButton.transform);
+            s4.handButton.onClick.AddListener(s4.HandEinAus);
+            Tap<K1L1S4CollisonMagnet>(s4, "S4Magnet");
+
+            var s5 = Step<K1L1S5Manager>("K1L1S5", 4);
+            s5.animator.runtimeAnimatorController = RuntimeAnimatorController.FromFile(Path.Combine(Application.dataPath, "Assets", "Animators", "K1L1S5.json"));
+            s5.plusboxenGo = InfoBoxes(s5, 7, i => i == 0 ? s5.PlusboxClick1 : null);
+            (s5.gehaeuseGo, s5.gehaeuseMaterialOpaq, s5.gehaeuseMaterialTrans) = Model(s5, "S5Gehaeuse");
+            s5.lampeGo = new GameObject("S5Lampe");
+            s5.lampeLight = s5.lampeGo.AddComponent<Light>();
+            Tap<K1L1S5CollisonWindrad>(s5, "S5Windrad");
+            s5.gehaeuseGo.AddComponent<K1L1S5CollisonStator>();
+
+            menu.animatorL1 = new[] { s1.animator, s2.animator, s3.animator, s4.animator, s5.animator };
+        }
+
+        // A step: its model with the animator and the object that tells the menu the step's place, and its manager.
+        static T Step<T>(string name, int menuPosition) where T : MonoBehaviour
+        {
+            var model = Add<Animator>(name);
+            var place = model.gameObject.AddComponent<ObjeltAktivSetzteAktuellePosition>();
+            place.aktuellePositionSzene = menuPosition;
+            var manager = new GameObject(name + "Manager").AddComponent<T>();
+            manager.transform.SetParent(model.transform, false);
+            typeof(T).GetField("animator").SetValue(manager, model);
+            return manager;
+        }
+
+        // A 3D object that takes taps, under the step.
+        static T Tap<T>(Component step, string name) where T : Component
+        {
+            var tap = new GameObject(name).AddComponent<T>();
+            tap.transform.SetParent(step.transform, false);
+            return tap;
+        }
+
+        static GameObject[] Children(Component parent, string name, int count) => Enumerable.Range(1, count).Select(i =>
+        {
+            var child = new GameObject(parent.name.Replace("Manager", "") + name + i);
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }).ToArray();
+
+        // A model part with one material slot, and its opaque and transparent materials.
+        static (GameObject, Material[], Material[]) Model(Component step, string name)
+        {
+            var part = Tap<SkinnedMeshRenderer>(step, name);
+            var opaque = new Material((Shader)null) { name = name + " opaque" };
+            part.sharedMaterials = new[] { opaque };
+            return (part.gameObject, new[] { opaque }, new[] { new Material((Shader)null) { name = name + " transparent" } });
+        }
+
+        // The step's info boxes: a click on one opens or closes its text, then runs the step's handler for it.
+        static GameObject[] InfoBoxes(Component step, int count, Func<int, UnityAction> handler = null) => Enumerable.Range(0, count).Select(i =>
+        {
+            var box = PlusBox<PlusTextBoxExtendedObenStandardHide>(step.transform, step.name.Replace("Manager", "") + "Box" + (i + 1));
+            var button = box.gameObject.AddComponent<Button>();
+            button.onClick.AddListener(box.ShowHideText);
+            if (handler?.Invoke(i) is UnityAction h) button.onClick.AddListener(h);
+            return box.gameObject;
+        }).ToArray();
+
+        // A plus box as its prefab holds it: the box with its animator and an own child for each object, text and image field.
+        static T PlusBox<T>(Transform parent, string name) where T : Component
+        {
+            var box = new GameObject(name);
+            box.transform.SetParent(parent, false);
+            box.AddComponent<Animator>();
+            var component = box.AddComponent<T>();
+            typeof(T).GetField("uuid")?.SetValue(component, name);
+            foreach (var f in SerializedFields.Fields(typeof(T)))
+            {
+                var part = f.FieldType == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : f.FieldType == typeof(Image) ? typeof(Image) : null;
+                if (part == null && f.FieldType != typeof(GameObject)) continue;
+                var child = new GameObject(f.Name);
+                child.transform.SetParent(box.transform, false);
+                f.SetValue(component, part == null ? (object)child : child.AddComponent(part));
+            }
+            return component;
+        }
+    }
+}
