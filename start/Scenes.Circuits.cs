@@ -21,7 +21,7 @@ namespace Start
             var s1 = Step<K1L1S1Manager>("K1L1S1", 0);
             s1.plusboxenGo = InfoBoxes(s1, 5);
             var switch1 = Tap<K1CollisonStartSchalter>(s1, "S1Schalter");
-            switch1.plusTextBoxExtendedNurPlusMitAnimation = PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(switch1.transform, "S1SchalterPlus");
+            switch1.plusTextBoxExtendedNurPlusMitAnimation = SwitchBox(switch1, "S1SchalterPlus");
             // The lamp model's test script lies on the bulb, switched off as it logs every frame.
             s1.lichtGluehbirne = new GameObject("S1Gluehbirne");
             s1.lichtGluehbirne.AddComponent<LampeTest>().enabled = false;
@@ -32,12 +32,12 @@ namespace Start
             s2.multimeterActive = new bool[3];
             s2.lichtGluehbirne = new GameObject("S2Gluehbirne");
             var switch2 = Tap<K1L1S2CollisonStartSchalter>(s2, "S2Schalter");
-            switch2.plusTextBoxExtendedNurPlusMitAnimation = PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(switch2.transform, "S2SchalterPlus");
+            switch2.plusTextBoxExtendedNurPlusMitAnimation = SwitchBox(switch2, "S2SchalterPlus");
 
             var s3 = Step<K1L1S3Manager>("K1L1S3", 1);
             s3.plusboxenGo = InfoBoxes(s3, 3);
             var switch3 = Tap<K1L1S3CollisonStartSchalter>(s3, "S3Schalter");
-            switch3.plusTextBoxExtendedNurPlusMitAnimation = PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(switch3.transform, "S3SchalterPlus");
+            switch3.plusTextBoxExtendedNurPlusMitAnimation = SwitchBox(switch3, "S3SchalterPlus");
             Tap<K1L1S3CollisonKabel>(s3, "S3Kabel").plusTextBoxExtendedNurPlusMitAnimation = switch3.plusTextBoxExtendedNurPlusMitAnimation;
 
             var s4 = Step<K1L1S4Manager>("K1L1S4", 3);
@@ -96,33 +96,21 @@ namespace Start
             return (part.gameObject, new[] { opaque }, new[] { new Material((Shader)null) { name = name + " transparent" } });
         }
 
+        // The point box of a switch, counted by the tap on the switch.
+        static PlusTextBoxExtendedNurPlusMitAnimation SwitchBox(Component tap, string name)
+        {
+            var box = PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(name, tap.transform, "", "PlusClick");
+            box.uuid = name;
+            return box;
+        }
+
         // The step's info boxes: a click on one opens or closes its text, then runs the step's handler for it.
         static GameObject[] InfoBoxes(Component step, int count, Func<int, UnityAction> handler = null) => Enumerable.Range(0, count).Select(i =>
         {
-            var box = PlusBox<PlusTextBoxExtendedObenStandardHide>(step.transform, step.name.Replace("Manager", "") + "Box" + (i + 1));
-            var button = box.gameObject.AddComponent<Button>();
-            button.onClick.AddListener(box.ShowHideText);
-            if (handler?.Invoke(i) is UnityAction h) button.onClick.AddListener(h);
+            var box = PlusBox<PlusTextBoxExtendedObenStandardHide>(step.name.Replace("Manager", "") + "Box" + (i + 1), step.transform, "", "ShowHideText");
+            box.uuid = box.name;
+            if (handler?.Invoke(i) is UnityAction h) box.GetComponent<Button>().onClick.AddListener(h);
             return box.gameObject;
         }).ToArray();
-
-        // A plus box as its prefab holds it: the box with its animator and an own child for each object, text and image field.
-        static T PlusBox<T>(Transform parent, string name) where T : Component
-        {
-            var box = new GameObject(name);
-            box.transform.SetParent(parent, false);
-            box.AddComponent<Animator>();
-            var component = box.AddComponent<T>();
-            typeof(T).GetField("uuid")?.SetValue(component, name);
-            foreach (var f in SerializedFields.Fields(typeof(T)))
-            {
-                var part = f.FieldType == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : f.FieldType == typeof(Image) ? typeof(Image) : null;
-                if (part == null && f.FieldType != typeof(GameObject)) continue;
-                var child = new GameObject(f.Name);
-                child.transform.SetParent(box.transform, false);
-                f.SetValue(component, part == null ? (object)child : child.AddComponent(part));
-            }
-            return component;
-        }
     }
 }

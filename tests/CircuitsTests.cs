@@ -108,12 +108,18 @@ namespace Tests
         }
 
         [Fact]
-        public void WithoutASubscriptionTheCircuitMenuDoesNothing()
+        public void TheCircuitMenuReloadsTheSceneAtItsMarkerOnlyWithASubscription()
         {
             StartSchaltungen();
             Run("click Schaltungen", "click Reihenschaltung", "wait 2");
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(output.ToString(), "Scene loaded: schaltungen"));
-            Assert.NotEqual("10010105", Assets.Shared<PlayerData>().springeZuMarker);
+
+            BuySubscription();
+            Run("click Schaltungen", "click Reihenschaltung", "wait 0.5");
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(output.ToString(), "Scene loaded: schaltungen"));
+            Run("wait 1");
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output.ToString(), "Scene loaded: schaltungen").Count);
+            Assert.Equal("10010105", Find<MainCanvasManager>().ResultPlayerDB().standortMarker);
         }
     }
 }
