@@ -99,16 +99,25 @@ namespace Start
         // The point box of a switch, counted by the tap on the switch.
         static PlusTextBoxExtendedNurPlusMitAnimation SwitchBox(Component tap, string name)
         {
-            var box = PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(name, tap.transform, "", "PlusClick");
-            box.uuid = name;
+            var box = OwnParts(PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(name, tap.transform, "", "PlusClick"));
+            box.iconPlusGO = Child(box.transform, "iconPlusGO");
+            return box;
+        }
+
+        // A box's own id, icon and points text, as its prefab holds them; its points object starts hidden.
+        static T OwnParts<T>(T box) where T : Component
+        {
+            typeof(T).GetField("uuid").SetValue(box, box.name);
+            typeof(T).GetField("imageIcon").SetValue(box, Child(box.transform, "imageIcon").AddComponent<Image>());
+            typeof(T).GetField("textPunkteMain").SetValue(box, Child(box.transform, "textPunkteMain").AddComponent<TextMeshProUGUI>());
+            box.transform.Find("textPunkteGameobjectMain").gameObject.SetActive(false);
             return box;
         }
 
         // The step's info boxes: a click on one opens or closes its text, then runs the step's handler for it.
         static GameObject[] InfoBoxes(Component step, int count, Func<int, UnityAction> handler = null) => Enumerable.Range(0, count).Select(i =>
         {
-            var box = PlusBox<PlusTextBoxExtendedObenStandardHide>(step.name.Replace("Manager", "") + "Box" + (i + 1), step.transform, "", "ShowHideText");
-            box.uuid = box.name;
+            var box = OwnParts(PlusBox<PlusTextBoxExtendedObenStandardHide>(step.name.Replace("Manager", "") + "Box" + (i + 1), step.transform, "", "ShowHideText"));
             if (handler?.Invoke(i) is UnityAction h) box.GetComponent<Button>().onClick.AddListener(h);
             return box.gameObject;
         }).ToArray();
