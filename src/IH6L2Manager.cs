@@ -107,7 +107,8 @@ public class IH6L2Manager : MonoBehaviour
         // Both marker values are converted from their stored form to whole numbers; if the highest
         // reached marker lies ahead of the current one the timeline continues, otherwise the
         // budget panel is shown and the timeline waits for BudgetSchliessen.
-        if (System.Convert.ToInt32(playerData.maxPosUserMarker) > System.Convert.ToInt32(playerData.standortMarker))
+        PlayerDB playerDB = gameManagerModuleExtended.mainCanvasManager.ResultPlayerDB();
+        if (System.Convert.ToInt32(playerDB.maxPosUserMarker) > System.Convert.ToInt32(playerDB.standortMarker))
         {
             gameManagerModuleExtended.V_StartTimeline(); //reinterest
         }

@@ -59,6 +59,11 @@ public class ItemActiveDeactiveClickNavK6 : MonoBehaviour
     {
         // Zugriff auf den K6L2Manager
         k6L2Manager = FindObjectOfType<K6L2Manager>();
+        // 2. Den Klick an die Gruppe des Buttons geben, mit seiner Stelle darin
+        int id;
+        if ((id = System.Array.FindIndex(k6L2Manager.fahrwerkDynamikNav, nav => nav.itemActiveDeactive == this)) >= 0) k6L2Manager.FahrwerkdynamikKlick(id);
+        else if ((id = System.Array.FindIndex(k6L2Manager.fahrverhaltenNav, nav => nav.itemActiveDeactive == this)) >= 0) k6L2Manager.FahrverhaltenKlick(id);
+        else if ((id = System.Array.FindIndex(k6L2Manager.radstellungenNav, nav => nav.itemActiveDeactive == this)) >= 0) k6L2Manager.RadstellungenKlick(id);
     }
 
     // --------------------------------------- Funktion zur Aktivierung des Buttons ------------------------------------------

@@ -798,7 +798,7 @@ public class K6L2Manager : MonoBehaviour
 
         // Animator auf normal starten, falls er auf 0 steht
         animator.speed = 1;
-        playPauseButton.gameObject.GetComponentInChildren<Image>().sprite = imagePause;
+        playPauseButton.gameObject.GetComponentInChildren<Image>(true).sprite = imagePause;
 
         //Aktiviert den Reset Button
         radstellungenNav[6].itemActiveDeactive.GetComponentInChildren<Button>().interactable = true;
@@ -2199,6 +2199,7 @@ public class K6L2Manager : MonoBehaviour
         unebenButton.gameObject.SetActive(true);
         eisButton.gameObject.SetActive(true);
         elchtestButton.gameObject.SetActive(true);
+        nurSeitenstreifenButton.gameObject.SetActive(true);
     }
     private void AlleUntergruendeDeaktivieren()
     {

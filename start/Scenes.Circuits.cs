@@ -1,7 +1,6 @@
 // The circuit lessons of the first module (scene schaltungen): its five 3D steps with their managers, tap targets
 // and info boxes, and the module's bottom menu (K1SprungManager). All steps stand in the scene at once.
 using System;
-using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -49,7 +48,7 @@ namespace Start
             Tap<K1L1S4CollisonMagnet>(s4, "S4Magnet");
 
             var s5 = Step<K1L1S5Manager>("K1L1S5", 4);
-            s5.animator.runtimeAnimatorController = RuntimeAnimatorController.FromFile(Path.Combine(Application.dataPath, "Assets", "Animators", "K1L1S5.json"));
+            s5.animator.runtimeAnimatorController = Controller("K1L1S5");
             s5.plusboxenGo = InfoBoxes(s5, 7, i => i == 0 ? s5.PlusboxClick1 : null);
             (s5.gehaeuseGo, s5.gehaeuseMaterialOpaq, s5.gehaeuseMaterialTrans) = Model(s5, "S5Gehaeuse");
             s5.lampeGo = new GameObject("S5Lampe");
@@ -99,15 +98,14 @@ namespace Start
         // The point box of a switch, counted by the tap on the switch.
         static PlusTextBoxExtendedNurPlusMitAnimation SwitchBox(Component tap, string name)
         {
-            var box = OwnParts(PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(name, tap.transform, "", "PlusClick"));
-            box.iconPlusGO = Child(box.transform, "iconPlusGO");
-            return box;
+            return OwnParts(PlusBox<PlusTextBoxExtendedNurPlusMitAnimation>(name, tap.transform, "", "PlusClick"));
         }
 
         // A box's own id, icon and points text, as its prefab holds them; its points object starts hidden.
         static T OwnParts<T>(T box) where T : Component
         {
-            typeof(T).GetField("uuid").SetValue(box, box.name);
+            typeof(T).GetField("uuid")?.SetValue(box, box.name);
+            typeof(T).GetField("iconPlusGO")?.SetValue(box, Child(box.transform, "iconPlusGO"));
             typeof(T).GetField("imageIcon").SetValue(box, Child(box.transform, "imageIcon").AddComponent<Image>());
             typeof(T).GetField("textPunkteMain").SetValue(box, Child(box.transform, "textPunkteMain").AddComponent<TextMeshProUGUI>());
             box.transform.Find("textPunkteGameobjectMain").gameObject.SetActive(false);

@@ -42,8 +42,9 @@ namespace Start
 
         [Scene] static void schaltungen() { Lesson(); Circuits(); }
         [Scene] static void beleuchtungswand() => Lesson();
-        [Scene] static void fahrwerk() => Lesson();
+        [Scene] static void fahrwerk() { Lesson(); Chassis(); }
         [Scene] static void hydrogen() => Lesson();
+        [Scene] static void heizoel() { Lesson(); HeatingOil(); }
 
         // A lesson: its camera, the headline, and its timeline with a stop at each station of this scene (in the
         // level data): a VMarker names the station, a VMarkerSpeichernPause just after it stores the place and waits.

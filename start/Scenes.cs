@@ -56,7 +56,7 @@ namespace Start
             managers.AddComponent<DontDestroyOnLoad>();
             managers.AddComponent<LanguageManager>();
             managers.AddComponent<LoadJsonManager>();
-            managers.AddComponent<SoundManager>();
+            managers.AddComponent<SoundManager>().sounds = Sounds();
             managers.AddComponent<ScreenSizeManager>();
             managers.AddComponent<ExceptionManager>();
             var network = new GameObject("NetworkManager");

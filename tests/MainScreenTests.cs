@@ -76,7 +76,7 @@ namespace Tests
             OpenNavigation();
             Run("click Measuring voltage");
             Assert.Equal("schaltungen", Scene);
-            Assert.Equal(3, Host.Texts("ScrollViewMain").Count(t => t == "Gesperrt: Gesperrt"));
+            Assert.Equal(4, Host.Texts("ScrollViewMain").Count(t => t == "Gesperrt: Gesperrt"));
 
             Run("click Gesperrt");
             Assert.True(Main.shopAboPopupGo.activeSelf);

@@ -23,7 +23,7 @@ namespace Tests
         {
             Assert.False(PlayerPrefs.HasKey("playerAbo"));
             Run("click ShopSchliessenButton", "click Navigation");
-            Assert.Equal(3, Host.Texts("ScrollViewMain").Count(t => t == "Gesperrt: Gesperrt"));
+            Assert.Equal(4, Host.Texts("ScrollViewMain").Count(t => t == "Gesperrt: Gesperrt"));
         }
 
         [Fact]

@@ -156,10 +156,12 @@ namespace UnityEngine
         }
 
         // One frame of the state machines: time runs on, a transition under way ends, else the first transition
-        // whose conditions hold (and whose exit time is reached) starts and uses up its triggers.
+        // whose conditions hold (and whose exit time is reached) starts; the triggers it used are reset once every
+        // layer had its turn, so layers that wait for the same trigger move together.
         void Tick(float dt)
         {
             dt *= m_Speed;
+            var used = new HashSet<string>();
             for (int i = 0; i < layers.Length; i++)
             {
                 var run = RunOf(i);
@@ -176,16 +178,16 @@ namespace UnityEngine
                 foreach (var t in layers[i].transitions)
                 {
                     if (t.from != "Any" && t.from != run.state.name) continue;
-                    if (t.from == "Any" && t.to == run.state.name) continue;
                     if (t.exitTime >= 0 && run.time < t.exitTime * stateLength) continue;
                     if (!t.when.All(Holds)) continue;
-                    triggers.ExceptWith(t.when);
+                    used.UnionWith(t.when);
                     var to = layers[i].states.FirstOrDefault(s => s.name == t.to) ?? new RuntimeAnimatorController.State { name = t.to };
                     if (t.duration > 0) { run.next = to; run.transitionLeft = run.duration = t.duration; }
                     else { run.state = to; run.time = 0; }
                     break;
                 }
             }
+            triggers.ExceptWith(used);
         }
 
         bool Holds(string condition)

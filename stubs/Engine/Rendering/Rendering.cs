@@ -39,5 +39,6 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
         public void UnPause() => isPlaying = true;
+        public override string ToString() => (clip != null ? clip.name : name) + (isPlaying ? " (playing)" : "");
     }
 }
