@@ -124,6 +124,21 @@ namespace Tests
         }
 
         [Fact]
+        public void TheHelpStartsOnlyForALearnerWhoHasNotReachedTheHandlingStation()
+        {
+            StartFahrwerk();
+            Run("call K6L2Manager.SollDieHilfeEingeblendetWerden");
+            Assert.True(Named("HilfeOverlay").activeSelf);
+
+            Run("click Navigation", "click Handling", "wait 0.5");
+            Assert.Equal(("60020020", "60020020"), (Find<MainCanvasManager>().ResultPlayerDB().standortMarker, Find<MainCanvasManager>().ResultPlayerDB().maxPosUserMarker));
+            Run("call K6L2Manager.SollDieHilfeEingeblendetWerden");
+            Assert.False(Named("HilfeOverlay").activeSelf);
+        }
+
+        static GameObject Named(string name) => Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
+
+        [Fact]
         public void TheHeatingOilPointsEachCountOnceAndAMinuteAfterAllTheBudgetShows()
         {
             Start("LoadDontDestroyObjects");

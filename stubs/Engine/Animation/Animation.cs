@@ -85,7 +85,7 @@ namespace UnityEngine
         readonly HashSet<string> triggers = new HashSet<string>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
-        readonly Dictionary<int, Run> runs = new Dictionary<int, Run>();
+        readonly SortedDictionary<int, Run> runs = new SortedDictionary<int, Run>();
 
         // Where a layer stands: its state and the seconds in it, and the transition under way.
         sealed class Run
