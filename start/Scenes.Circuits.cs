@@ -40,7 +40,7 @@ namespace Start
             Tap<K1L1S3CollisonKabel>(s3, "S3Kabel").plusTextBoxExtendedNurPlusMitAnimation = switch3.plusTextBoxExtendedNurPlusMitAnimation;
 
             var s4 = Step<K1L1S4Manager>("K1L1S4", 3);
-            s4.plusboxenGo = InfoBoxes(s4, 6, i => new UnityAction[] { null, s4.PlusboxClick1, s4.PlusboxClick2, s4.PlusboxClick3, null, null }[i]);
+            s4.plusboxenGo = InfoBoxes(s4, 6, i => new UnityAction[] { s4.PlusboxClick1, s4.PlusboxClick2, s4.PlusboxClick3, null, null, null }[i]);
             (s4.kupferStangeGo, s4.kupferMaterialOpaq, s4.kupferMaterialTrans) = Model(s4, "S4Kupferstange");
             s4.handButton = new GameObject("S4HandButton").AddComponent<Button>();
             new GameObject("Text", typeof(TextMeshProUGUI)).transform.SetParent(s4.handButton.transform);

@@ -1,3 +1,4 @@
+using Start;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +76,18 @@ namespace Tests
             Assert.Equal(0, s5.windradBewegungStatus);
             Assert.False(s5.lampeGo.activeSelf);
             Assert.False(s5.lampeMaterial.IsKeywordEnabled("_EMISSION"));
+        }
+
+        [Fact]
+        public void TheMagnetMovesOnItsTapAndTheThirdBoxShowsTheForces()
+        {
+            StartSchaltungen();
+            var s4 = Find<K1L1S4Manager>();
+            Run("tap S4Magnet");
+            Assert.Equal(1, Host.Show("K1L1S4Manager.magnetPos"));
+            Run("click K1L1S4Box1", "click K1L1S4Box3");
+            Assert.True(s4.kraftLorenzkraft.activeSelf && s4.kraftElektron.activeSelf && s4.kraftBFeld.activeSelf);
+            Assert.True(s4.plusboxenGo[5].activeSelf);
         }
 
         [Fact]
