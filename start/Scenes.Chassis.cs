@@ -78,7 +78,7 @@ namespace Start
             k6.radstellungenAlleNav = NavItem("RadstellungenAlleNav", canvas);
             k6.radstellungenNav = Navs(canvas, navigation.namenRadstellungen.Skip(1), true);
             k6.pluspunkteGo = k6.radstellungenNav.Take(6).Select(n => n.objekteDesButtons[0]).ToArray();
-            k6.fahrverhaltenCanvas = OwnParts(PlusBox<PlusTextBoxExtendedObenStandardHide>("FahrverhaltenPlusbox", canvas, "", "ShowHideText"));
+            k6.fahrverhaltenCanvas = OwnParts(PlusBox<PlusTextBoxExtendedObenStandardHide>("FahrverhaltenPlusbox", canvas, ""));
 
             // The intro's road that speeds up and slows down in a loop; the clip-speed loop logs every frame and stays off.
             var road = Add<Animator>("Strasse");
@@ -121,7 +121,7 @@ namespace Start
             nameButton = name,
             itemActiveDeactive = NavItem(name + "Nav", parent),
             waehrendDerFahrDeaktivert = withPlusBox && i < 6,
-            objekteDesButtons = new[] { withPlusBox ? OwnParts(PlusBox<PlusTextBoxExtendedObenStandardHide>(name + "Plusbox", parent, name, "ShowHideText")).gameObject : Child(parent, name + "Pfeil") },
+            objekteDesButtons = new[] { withPlusBox ? OwnParts(PlusBox<PlusTextBoxExtendedObenStandardHide>(name + "Plusbox", parent, name)).gameObject : Child(parent, name + "Pfeil") },
         }).ToArray();
 
         static TexturenBewegen Texture(string name, Component parent)
@@ -147,7 +147,7 @@ namespace Start
             manager.idButtons = new bool[12];
             manager.pluspunkteGo = Enumerable.Range(0, 12).Select(i =>
             {
-                var point = OwnParts(PlusBox<PlusTextBoxExtendedNurPlusMitAnimationHeizoel>("Pluspunkt" + i, canvas, "", "ShowHidePlusMinus"));
+                var point = OwnParts(PlusBox<PlusTextBoxExtendedNurPlusMitAnimationHeizoel>("Pluspunkt" + i, canvas, ""));
                 point.GetComponent<Button>().onClick.AddListener(() => manager.ClickPlusButton(i));
                 return point.gameObject;
             }).ToArray();

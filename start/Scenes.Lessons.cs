@@ -34,7 +34,10 @@ namespace Start
             var navigationView = View("UINavigation", "Navigation");
             navigationView.transform.SetParent(navigation.transform);
             Set(navigation.AddComponent<NavigationAllManager>(), "uiNavigation", navigationView);
-            Shop(mainScreen.transform, manager);
+            ResultsAndShop(mainScreen.transform, manager);
+
+            Quiz(mainScreen.transform);
+            HelpPopup(canvas);
 
             // Logging out removes what this scene keeps, so that the next login starts it anew.
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
@@ -71,6 +74,8 @@ namespace Start
             manager.timeline = director;
             manager.unterTimelines = new[] { stations };
             LessonFlow(manager);
+            LessonHelp();
+            QuizStarters();
         }
 
         // An inspector value of a private field.
