@@ -89,6 +89,10 @@ namespace Start
             clipLoop.animator = road;
             clipLoop.enabled = false;
             Add<BindungElternKind>("Schatten").targetAuto = car.gameObject;
+            var follower = Add<FakeParentMotion>("Fahrer");
+            follower.transform.SetParent(Child(car.transform, "FahrerSitz").transform, false);
+            Set(follower, "fakeParentKopf", Child(Child(car.transform, "Kopfstuetze").transform, "Kopf").transform);
+            Set(follower, "fakeParentArtikulator", Child(Child(car.transform, "Lenkrad").transform, "Artikulator").transform);
             Add<ScreenSizeManagerCanvasFahrwerk>("K6CanvasUnten").gameObject.AddComponent<CanvasScaler>();
         }
 
