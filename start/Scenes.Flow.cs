@@ -1,6 +1,7 @@
 // The lesson flow that every lesson scene gets (called from Lesson()): the timeline's manager joined with the
 // lesson canvas (help layer, an info box, the role switch), the Weiter view that resumes the timeline, at each
-// quiz station the quiz button and the badge check; and the info-box and badge builders that lessons use.
+// quiz station the quiz button and the badge check, after the last station the VQuiz of the lesson's range; and the
+// info-box and badge builders that lessons use.
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -58,6 +59,12 @@ namespace Start
                 Show(manager.timeline, check.gameObject, time + 1, time + 2);
                 flow.CreateMarker<VMarkerPause>(time + 1.1);
             }
+            // A station's own quiz opens from its button; the VQuiz after the last station asks the lesson's range,
+            // first to last station, and play stops while it is open.
+            if (!lesson.marker.Any(m => m.quiz)) return;
+            var review = flow.CreateMarker<VQuiz>(stations.Values.Max() + 2);
+            (review.quistionsZwischenZweiMarkernStart, review.quistionsZwischenZweiMarkernEnd) = (int.Parse(lesson.marker[0].markerIdent), int.Parse(lesson.marker.Last().markerIdent));
+            flow.CreateMarker<VMarkerPause>(review.time);
         }
 
         // An object that an activation track of the timeline shows from start to end.

@@ -107,6 +107,22 @@ namespace Tests
             Assert.True(Object.FindObjectsOfType<BudgetManager>(true).Single().gameObject.activeInHierarchy);
         }
 
+        // Play after the last station reaches the lesson's VQuiz: the quiz of its range (first to last station) opens
+        // while play stops, stores under the place, and once closed, Weiter plays on.
+        [Fact]
+        public void PlayReachesTheLessonsVQuizWhoseRangeQuizStoresUnderThePlaceAndClosedTheLessonGoesOn()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 1", "call GameManagerModuleExtended.V_SpringAnMarkerTimeline 10010405", "wait 1", "click WeiterButton", "wait 2");
+            var flow = Object.FindObjectOfType<GameManagerModuleExtended>();
+            Assert.Equal((3, false), (Progress.maximum, flow.timelineInBewegung));
+            Answer(true); Answer(true); Answer(true);
+            Assert.Equal((60, 0), (Main.ResultAnzahlPunkteAnDiesenMarker("10010405"), Main.ResultAnzahlPunkteAnDiesenMarker("10010010")));
+            Run("click QuizSchliessenButton", "click WeiterButton", "wait 0.5");
+            Assert.False(Shown("quizCanvas"));
+            Assert.True(flow.timelineInBewegung);
+        }
+
         [Fact]
         public void DragPiecesAreMarkedGreenWhenOnTheirPlaceAndRedOtherwise()
         {
