@@ -16,7 +16,7 @@ namespace Start
         // Called from Lesson(), whose "Main Camera" becomes the 3D orbit camera.
         static void ArUnd3D()
         {
-            bool hydrogen = SceneManager.loadingScene.Value.name == "hydrogen";
+            bool hydrogen = SceneManager.loadingScene.Value.name == "hydrogen", wand = SceneManager.loadingScene.Value.name == "beleuchtungswand";
             Add<EventSystem>("EventSystem");
             Add<TargetIndicator>("TargetIndicator");
             var placeholder = Add<LoadObjectsIntoARObject>("ARPlaceholder").gameObject;
@@ -40,23 +40,21 @@ namespace Start
             boden.transform.SetParent(arObjects.transform);
             Add<Light>("Directional Light").gameObject.AddComponent<SchattenLichtAnpassen>();
 
+            // The lighting wall has its own orbit camera, which also switches between the wall's and the car's view.
             var camera = GameObject.Find("Main Camera");
-            var orbit = (Camera3DBewegung)camera.AddComponent(hydrogen ? typeof(Hydrogen.Camera3DBewegungHydrogen) : typeof(Camera3DBewegung));
-            orbit.arObjectsGameObject = arObjects;
-            orbit.targetArObject = target.transform;
-            orbit.rotationMin = -10;
-            orbit.rotationMax = 80;
-            orbit.cameraRotX = 20;
-            orbit.faktorFuerDistanz = 3;
-            orbit.cam = camera.GetComponent<Camera>();
-            camera.AddComponent<PinchAndZoom>().cam = orbit.cam;
+            var cam = camera.GetComponent<Camera>();
+            var orbit = camera.AddComponent(wand ? typeof(Camera3DBewegungBeleuchtungswand) : hydrogen ? typeof(Hydrogen.Camera3DBewegungHydrogen) : typeof(Camera3DBewegung));
+            foreach (var (feld, wert) in new (string, object)[] { ("arObjectsGameObject", arObjects), ("targetArObject", target.transform), ("rotationMin", -10f), ("rotationMax", 80f), ("cameraRotX", 20f), ("faktorFuerDistanz", 3f) })
+                Set(orbit, feld, wert);
+            if (orbit is Camera3DBewegung bewegung) bewegung.cam = cam;
+            camera.AddComponent<PinchAndZoom>().cam = cam;
             var uiCamera = Add<Camera>("UI Camera");
             uiCamera.transform.SetParent(camera.transform, false);
-            uiCamera.gameObject.AddComponent<KameraFieldOfViewAbgleichen>().ParentCamera = orbit.cam;
+            uiCamera.gameObject.AddComponent<KameraFieldOfViewAbgleichen>().ParentCamera = cam;
             // The pivot marker shows while the camera turns; it keeps its size and faces the camera.
             var drehpunkt = Add<Drehpunkt>("Drehpunkt");
             drehpunkt.transform.SetParent(arObjects.transform);
-            drehpunkt.camera = orbit.cam;
+            drehpunkt.camera = cam;
             drehpunkt.drehpunktGameObject = Child(drehpunkt.transform, "DrehpunktMarker");
             drehpunkt.drehpunktGameObject.AddComponent<ConstantSize>();
             drehpunkt.drehpunktGameObject.AddComponent<ObjectToCamera>();

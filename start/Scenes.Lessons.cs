@@ -79,10 +79,10 @@ namespace Start
             QuizStarters();
         }
 
-        // An inspector value of a private field.
+        // An inspector value of a private field, or of a field of the component type chosen at run time.
         static T Set<T>(T component, string field, object value) where T : Component
         {
-            SerializedFields.Fields(typeof(T)).First(f => f.Name == field).SetValue(component, value);
+            SerializedFields.Fields(component.GetType()).First(f => f.Name == field).SetValue(component, value);
             return component;
         }
     }

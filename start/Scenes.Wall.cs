@@ -138,6 +138,10 @@ namespace Start
             var spurKnopf = Add<MeshRenderer>("Nachverfolgung 75").gameObject.AddComponent<ErstelleMaterialInRuntime>();
             spurKnopf.testNachverfolgungLayer = spur;
 
+            // The 3D camera's second view, which the reset (NewPosition) switches to: the car behind the wall, the models
+            // turned half round.
+            Object.FindObjectOfType<Camera3DBewegungBeleuchtungswand>().rotGolf = new Vector3(0, 180, 0);
+
             // The cables turn as the AR/3D mode asks.
             if (Object.FindObjectOfType<AR3DManager>() == null) Add<AR3DManager>("AR3DManager");
 

@@ -341,5 +341,36 @@ namespace Tests
             Assert.True(Gezeigt("Aufgabe2_7"));
             Assert.Equal(12, Main.ResultAnzahlPunkte() / AppSettings.punktePlusboxen);
         }
+
+        static Transform Kamera => Object.FindObjectOfType<Camera3DBewegungBeleuchtungswand>().transform;
+        static Transform Modelle => GameObject.Find("AR_Objects").transform;
+
+        [Fact]
+        public void In3DTheJoystickOrbitsTheWallAndTheResetReturnsTheStartPoseSwitchingWallAndCar()
+        {
+            Oeffnen();
+            var start = Kamera.eulerAngles;
+            Assert.True(Vector3.Distance(new Vector3(20, 180, 0), start) < 0.01f);
+            Run("drag joystickGoRechts 1 0", "wait 1", "drag joystickGoRechts", "wait 0.5");
+            Assert.True(Kamera.eulerAngles.y > 200);
+            Assert.Equal(3f, Vector3.Distance(Kamera.position, GameObject.Find("targetArObject").transform.position), 3);
+
+            Run("click NewPosition", "wait 1");
+            Assert.True(Vector3.Distance(start, Kamera.eulerAngles) < 0.01f);
+            Assert.Equal(180f, Modelle.eulerAngles.y, 2);
+            Run("click NewPosition", "wait 1");
+            Assert.Equal(0f, Modelle.eulerAngles.y, 2);
+        }
+
+        [Fact]
+        public void PinchZoomsTheWallCameraWithin1And100Degrees()
+        {
+            Oeffnen();
+            var kamera = Kamera.GetComponent<Camera>();
+            Run("pinch -5000");
+            Assert.Equal(100f, kamera.fieldOfView);
+            Run("pinch 5000");
+            Assert.Equal(1f, kamera.fieldOfView);
+        }
     }
 }
