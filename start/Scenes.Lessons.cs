@@ -44,10 +44,11 @@ namespace Start
             manager.destroyBeimAusloggen = SceneManager.loadingScene.Value.GetRootGameObjects();
         }
 
-        [Scene] static void schaltungen() => Lesson();
+        [Scene] static void schaltungen() { Lesson(); Circuits(); }
         [Scene] static void beleuchtungswand() { Lesson(); Wall(); }
-        [Scene] static void fahrwerk() => Lesson();
+        [Scene] static void fahrwerk() { Lesson(); Chassis(); }
         [Scene] static void hydrogen() { Lesson(); Hydrogen(); }
+        [Scene] static void heizoel() { Lesson(); HeatingOil(); }
 
         // A lesson: its camera, the headline, and its timeline with a stop at each station of this scene (in the
         // level data): a VMarker names the station, a VMarkerSpeichernPause just after it stores the place and waits.
