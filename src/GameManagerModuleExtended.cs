@@ -79,12 +79,11 @@ public class GameManagerModuleExtended : MonoBehaviour
     {
         // Hier werden einige Referenzen geholt
         mainCamera = Camera.main;
-        // Either lookup may return null; mainCanvasManager is dereferenced right away, so a scene
-        // without a MainCanvasManager throws here.
+        // Either lookup may return null: the instructor's station view has no MainCanvasManager.
         quizManager = FindObjectOfType<QuizManager>();
         mainCanvasManager = FindObjectOfType<MainCanvasManager>();
         // Null when no learner record is loaded; the marker restore below checks for that.
-        PlayerDB playerDB = mainCanvasManager.ResultPlayerDB();
+        PlayerDB playerDB = mainCanvasManager ? mainCanvasManager.ResultPlayerDB() : null;
 
         // Main Haupttimeline ausblenden falls aktiviert und dafür die Unter-Timeline aktivieren, die gewünscht ist in der jeweiligen Scene
         activePlayableDirector = GetActiveTimelineDirector();
@@ -307,7 +306,7 @@ public class GameManagerModuleExtended : MonoBehaviour
     // Timelilne Marker speichern und zum Marker anfahren
     public void V_SaveTimelineMarker(string markerName)
     {
-        PlayerDB playerDB = mainCanvasManager.ResultPlayerDB();
+        PlayerDB playerDB = mainCanvasManager ? mainCanvasManager.ResultPlayerDB() : null;
         if (playerDB == null)
         {
             return;

@@ -126,6 +126,9 @@ namespace Start
         static void DozentLoadSzene()
         {
             var canvas = Add<MainCanvasDozentManager>("MainCanvasDozent");
+            // The lessons look up the language and sound managers, which the trainee's LoadDontDestroyObjects holds.
+            canvas.gameObject.AddComponent<LanguageManager>();
+            canvas.gameObject.AddComponent<SoundManager>().sounds = Sounds();
             Tree(canvas.gameObject, "ar3DSwitchButton").AddComponent<Image>();
             DozentJoysticks(canvas);
             // The back button removes what this scene keeps, so the dashboard starts anew.

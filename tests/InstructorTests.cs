@@ -194,8 +194,10 @@ namespace Tests
         public void AStationOpensInDozentLoadSzeneAndBackLeadsToTheDashboardAndLogoutToLogin()
         {
             LogIn();
-            Run("call DozentNavigationManager.SwitchKurseNavigationAngaben", "click The circuit", "wait 1");
+            Run("call DozentNavigationManager.SwitchKurseNavigationAngaben", "click Parallel circuit", "wait 1");
             Assert.Equal("schaltungen", Scene);
+            var lesson = Find<GameManagerModuleExtended>();
+            Assert.InRange(lesson.timeline.time - lesson.activeTimlineMarkerList["10010205"], 0, 1);
             Assert.NotNull(Find<MainCanvasDozentManager>());
             Run("call MainCanvasDozentManager.ZuruckZumDozentenDashboard", "wait 1");
             Assert.Equal("DozentDashboard", Scene);
