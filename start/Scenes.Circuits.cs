@@ -5,6 +5,7 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Timeline;
 using UnityEngine.UI;
 
 namespace Start
@@ -57,6 +58,15 @@ namespace Start
             s5.gehaeuseGo.AddComponent<K1L1S5CollisonStator>();
 
             menu.animatorL1 = new[] { s1.animator, s2.animator, s3.animator, s4.animator, s5.animator };
+
+            // At the last station of the first unit (free to all) the timeline shows AboDialogbox: without a
+            // subscription its box opens the shop, with one its box leads on to level 2 (Weiter plays on).
+            var director = UnityEngine.Object.FindObjectOfType<GameManagerModuleExtended>().timeline;
+            double end = ((TimelineAsset)director.playableAsset).GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().First(m => m.markerName == "10010040").time;
+            var abo = Add<AboDialogbox>("AboDialogbox");
+            OnClick(abo.gameObject, "dialogboxAbo/ShopOeffnenButton", abo.ShopOeffnen);
+            Label(abo.gameObject, "dialogboxWeiterZuLevel2/Text", "Weiter zu Level 2");
+            Show(director, abo.gameObject, end, end + 1);
         }
 
         // A step: its model with the animator and the object that tells the menu the step's place, and its manager.

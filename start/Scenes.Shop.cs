@@ -3,6 +3,7 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
 namespace Start
@@ -35,6 +36,10 @@ namespace Start
             foreach (var layer in new[] { "popupAboKauf", "popupAboKaufWindUndMac" })
             {
                 OnClick(shop, "popupAboMain/" + layer + "/DauerlizenzKaufenButton", store.DauerlizenzKaufenKlick);
+                // The product's codeless button shows its title, description and price once the store has fetched it.
+                var product = Tree(shop, "popupAboMain/" + layer + "/DauerlizenzKaufenButton").AddComponent<CodelessIAPButton>();
+                product.productId = store.dauerlizenzProductId;
+                product.onProductFetched.AddListener(Parts(product.gameObject.AddComponent<IAPButtonView>()).OnProductFetched);
                 OnClick(shop, "popupAboMain/" + layer + "/FreischaltcodeButton", manager.FreischaltCodeKontrolle);
             }
             OnClick(shop, "popupAboMain/popupAboKauf/buttonWiederherstellenGo", store.KaufWiederherstellenKlick);

@@ -71,6 +71,45 @@ namespace Tests
             Assert.Equal("schaltungen", Scene);
         }
 
+        static AboDialogbox Box => Object.FindObjectOfType<AboDialogbox>();
+
+        // The last station of the first unit of schaltungen, where the timeline shows the end-of-unit box.
+        void ToTheEndOfTheFirstUnit()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 1", "click AufklappenButton", "click Navigation", "click Switch and lamp", "wait 1");
+        }
+
+        [Fact]
+        public void TheEndOfTheFirstUnitShowsTheSubscriptionBoxWhoseButtonOpensTheShop()
+        {
+            ToTheEndOfTheFirstUnit();
+            Assert.Equal((true, false), (Box.dialogboxAbo.activeSelf, Box.dialogboxWeiterZuLevel2.activeSelf));
+            Run("click ShopOeffnenButton");
+            Assert.True(Shop.popupAboKaufWindUndMac.activeInHierarchy);
+        }
+
+        [Fact]
+        public void AfterAPurchaseClosingTheShopSwitchesTheEndOfUnitBoxToTheContinueBox()
+        {
+            ToTheEndOfTheFirstUnit();
+            Run("click ShopOeffnenButton");
+            UnityEngine.Purchasing.StandardPurchasingModule.GrantNextPurchaseForTests(Object.FindObjectOfType<AboManager>().dauerlizenzProductId);
+            Run("click DauerlizenzKaufenButton", "wait 0.1");
+            Assert.True(Box.dialogboxAbo.activeSelf);
+            Run("click ShopSchliessenButton");
+            Assert.Equal((false, true), (Box.dialogboxAbo.activeSelf, Box.dialogboxWeiterZuLevel2.activeSelf));
+        }
+
+        [Fact]
+        public void TheShopsProductButtonsShowTheCataloguesTitleAndPrice()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 0.5", "click AufklappenButton", "click ShopButton", "wait 0.1");
+            Assert.Equal(new[] { "title: Dauerlizenz", "beschreibung: Alle Lerneinheiten ohne Ablaufdatum freischalten.", "price: 49.99" },
+                Host.Texts("popupAboKaufWindUndMac").Where(t => !t.StartsWith("errorTextPCMac")));
+        }
+
         [Fact]
         public void APurchaseTheTestPaysUnlocksTheNavigationAndIsRecordedByTheShop()
         {

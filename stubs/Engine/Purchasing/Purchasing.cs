@@ -1,5 +1,5 @@
-// Engine stand-in for Unity IAP (billing, a service): the store initialises with the products asked for and
-// answers every purchase unpaid; only a test's own StandardPurchasingModule.GrantNextPurchaseForTests pays one.
+// Engine stand-in for Unity IAP (billing, a service): the store initialises with the products asked for (their
+// titles, descriptions and prices from the product catalogue, see Codeless.cs) and answers every purchase unpaid; only a test's own StandardPurchasingModule.GrantNextPurchaseForTests pays one.
 // Answers come on the next frame, as a store's do. A paid non-consumable or subscription keeps its receipt
 // on the device (the data folder), over restarts of the app; the store sells a subscription for one month.
 // Restoring finds nothing more.
@@ -37,7 +37,7 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata { localizedPriceString = "0.00", localizedTitle = definition.id, localizedDescription = "" };
+            metadata = ProductCatalog.Metadata(definition.id);
         }
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
@@ -133,7 +133,7 @@ namespace UnityEngine.Purchasing
                 return o;
             }
         }
-        static readonly List<(IStoreListener listener, Action answer)> answers = new List<(IStoreListener, Action)>();
+        static readonly List<(object owner, Action answer)> answers = new List<(object, Action)>();
         static bool hooked;
 
         // A new start of the app (PlayerLoop.Reset) gets no answers of the last one, nor its grant.
@@ -153,8 +153,8 @@ namespace UnityEngine.Purchasing
             }
         }
 
-        // Runs an answer on the next frame, unless its listener is destroyed by then.
-        internal static void Later(IStoreListener listener, Action answer)
+        // Runs an answer on the next frame, unless its listener (or button) is destroyed by then.
+        internal static void Later(object listener, Action answer)
         {
             if (!hooked) { hooked = true; PlayerLoop.frameHooks.Add(Answer); }
             answers.Add((listener, answer));
