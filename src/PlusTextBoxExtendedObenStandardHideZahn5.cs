@@ -219,8 +219,7 @@ public class PlusTextBoxExtendedObenStandardHideZahn5 : MonoBehaviour
 
     /// <summary>
     /// Blue for boxes that still give points, which also points the TargetIndicator at this box's
-    /// target child; grey once a result exists. GetComponentInChildren throws here if no
-    /// PlusMinusButtonZiel child exists.
+    /// target child (a hidden box has none, so the arrow stays); grey once a result exists.
     /// </summary>
     private void IconGrauOderBlau()
     {
@@ -230,7 +229,7 @@ public class PlusTextBoxExtendedObenStandardHideZahn5 : MonoBehaviour
             {                
                 imageIcon.color = plusIconColor;
 
-                Transform t = GetComponentInChildren<PlusMinusButtonZiel>(true).transform;
+                Transform t = GetComponentInChildren<PlusMinusButtonZiel>()?.transform;
                 TargetIndicator targetIndicator = FindFirstObjectByType<TargetIndicator>();
 
                 if (t && targetIndicator)

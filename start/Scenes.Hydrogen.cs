@@ -58,7 +58,7 @@ namespace Start
             var director = GameObject.Find("Timeline").GetComponent<PlayableDirector>();
             var timeline = (TimelineAsset)director.playableAsset;
             var stations = timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().OrderBy(m => m.time).ToList();
-            var sequenzen = new GameObject("Sequenzen").transform;
+            var sequenzen = Child(arObjects, "Sequenzen").transform;
             var pivots = new System.Collections.Generic.List<GameObject>();
             KameraPositionNeu Sequenz(string marker, Vector3 rotation, float fieldOfView, float distance, string footer, params GameObject[] anzeigen)
             {
@@ -73,9 +73,11 @@ namespace Start
                 return position;
             }
 
+            Transform Of(string marker) => sequenzen.Find("Sequenz " + marker);
+
             // Overview: the whole car, opaque, the tank straps' plus box.
             var einstieg = Sequenz("70020000", new Vector3(20, 200, 0), 40, 6, "footer_einstieg", karosserie, tank, tankhalterung);
-            var gurte = HydrogenBox<TankgurteKlickPlusbox>("Plusbox Tankgurte", tank.transform, "tankgurte");
+            var gurte = HydrogenBox<TankgurteKlickPlusbox>("Plusbox Tankgurte", tank.transform, "tankgurte", Of("70020000"));
             gurte.skinnedMeshRenderer = tankhalterung.GetComponent<SkinnedMeshRenderer>();
             einstieg.goPlusboxen = new[] { gurte.gameObject };
 
@@ -86,12 +88,12 @@ namespace Start
             zelle.highlightEffects = new[] { stack.GetComponent<HighlightEffect>() };
             zelle.animationLayerName = "FCStack";
             zelle.animationAbspielen = "FCStack_start";
-            var gehaeuse = HydrogenBox<FCStackGehaeuseKlickPlusbox>("Plusbox Stapelgehaeuse", stack.transform, "stapelgehaeuse");
+            var gehaeuse = HydrogenBox<FCStackGehaeuseKlickPlusbox>("Plusbox Stapelgehaeuse", stack.transform, "stapelgehaeuse", Of("70020200"));
             gehaeuse.skinnedMeshRenderer = stack.GetComponent<SkinnedMeshRenderer>();
             auto.AddComponent<FCStackGehaeuseAnimation>().skinnedMeshRenderer = gehaeuse.skinnedMeshRenderer;
-            var luft = HydrogenBox<LuftfilterKlickPlusbox>("Plusbox Luftfilter", luftfilter.transform, "luftfilter");
+            var luft = HydrogenBox<LuftfilterKlickPlusbox>("Plusbox Luftfilter", luftfilter.transform, "luftfilter", Of("70020200"));
             luft.skinnedMeshRenderer = luftfilter.GetComponent<SkinnedMeshRenderer>();
-            var ionen = HydrogenBox<IonenfilterKlickPlusbox>("Plusbox Ionenfilter", ionenfilter.transform, "ionenfilter");
+            var ionen = HydrogenBox<IonenfilterKlickPlusbox>("Plusbox Ionenfilter", ionenfilter.transform, "ionenfilter", Of("70020200"));
             ionen.skinnedMeshRenderer = ionenfilter.GetComponent<SkinnedMeshRenderer>();
             gehaeuse.popupPlusbox2 = luft.gameObject;
             zelle.goPlusboxen = new[] { gehaeuse.gameObject, luft.gameObject, ionen.gameObject };
@@ -105,6 +107,7 @@ namespace Start
             tankvorgang.elementeEffekteEinblenden = new[] { Child(zapfsaeule.transform, "Wasserstoffstrom") };
             tankvorgang.materialAendernTranparent = new[] { karosserie };
             zapfsaeule.AddComponent<Button>().onClick.AddListener(tankvorgang.TankvorgangSwitchen);
+            tankvorgang.elementeEinblenden[0].AddComponent<PfeilVerfolgung>();
 
             // The leak test: the detector counts up; a tap on it raises the alarm.
             var leck = Sequenz("70020400", new Vector3(25, 160, 0), 35, 4, "footer_lecktest", karosserie, stack, tank);
@@ -123,14 +126,14 @@ namespace Start
             schritte.animator = animator;
             var klicks = new UnityEngine.Events.UnityAction[] { schritte.KlickAnschlussklemme, schritte.KlickWartungssteckergriff_gross, schritte.KlickWartungssteckergriff_klein,
                 schritte.KlickWartungssteckergriff_zum_schloss, schritte.KlickKlemmenabdeckung_abnehmen, schritte.KlickMessgaraet_Dipolp };
-            var boxen = Enumerable.Range(5, 6).Select(i => Step("Plusbox Freischalten " + i, hochvolt.transform, "freischalten-" + i, klicks[i - 5])).ToArray();
+            var boxen = Enumerable.Range(5, 6).Select(i => Step("Plusbox Freischalten " + i, hochvolt.transform, "freischalten-" + i, klicks[i - 5], Of("70020500"))).ToArray();
             (schritte.popupbox5, schritte.popupbox6, schritte.popupbox7, schritte.popupbox8, schritte.popupbox9, schritte.popupbox10) = (boxen[0], boxen[1], boxen[2], boxen[3], boxen[4], boxen[5]);
 
             var einbau = Sequenz("70020550", new Vector3(35, 90, 0), 30, 3, "footer_einbauen", karosserie, hochvolt);
             var einbauen = Child(sequenzen.Find("Sequenz 70020550"), "FreischaltenWartungssteckerEinbauen").AddComponent<FreischaltenWartungssteckerEinbauen>();
             einbauen.animator = animator;
             var zurueck = new UnityEngine.Events.UnityAction[] { einbauen.KlickKlemmenabdeckung_aufsetzen, einbauen.KlickSicherungenEntfernen, einbauen.KlickWartungssteckergriff_gross, einbauen.KlickWartungssteckergriff_klein };
-            var einbauBoxen = new[] { "110", "111", "12", "13" }.Select((n, i) => Step("Plusbox Einbauen " + n, hochvolt.transform, "einbauen-" + n, zurueck[i])).ToArray();
+            var einbauBoxen = new[] { "110", "111", "12", "13" }.Select((n, i) => Step("Plusbox Einbauen " + n, hochvolt.transform, "einbauen-" + n, zurueck[i], Of("70020550"))).ToArray();
             (einbauen.popupbox110, einbauen.popupbox111, einbauen.popupbox12, einbauen.popupbox13) = (einbauBoxen[0], einbauBoxen[1], einbauBoxen[2], einbauBoxen[3]);
 
             // The lift raises the car; uphill the road moves under it.
@@ -195,16 +198,16 @@ namespace Start
             Flow<TexturenBewegenZweitesMaterial>(stack, "Kuehlmittel");
             zelle.AddComponent<StromkabelHintenBewegung>().texturenBewegenStromkabelHinten = Flow<TexturenBewegen>(auto.transform, "StromkabelHinten").GetComponent<TexturenBewegen>();
             var innen = Part(stack, "Stapelinneres");
-            var inneres = HydrogenBox<FCStackInnerenKlickPlusbox>("Plusbox Stapelinneres", innen.transform, "stapelinneres");
+            var inneres = HydrogenBox<FCStackInnerenKlickPlusbox>("Plusbox Stapelinneres", innen.transform, "stapelinneres", zelle.transform);
             inneres.skinnedMeshRenderer = innen.GetComponent<SkinnedMeshRenderer>();
             (inneres.popupPlusbox1, inneres.popupPlusbox2) = (inneres.gameObject, Child(innen.transform, "PlusboxInnen2"));
             auto.AddComponent<FCStackInnereAnimation>().skinnedMeshRenderer = inneres.skinnedMeshRenderer;
-            var zellen = HydrogenBox<FCStackBrennstoffzelle>("Plusbox Zelle", innen.transform, "zelle");
+            var zellen = HydrogenBox<FCStackBrennstoffzelle>("Plusbox Zelle", innen.transform, "zelle", zelle.transform);
             zellen.skinnedMeshRenderer = inneres.skinnedMeshRenderer;
             zellen.materialAendernInnenleben = innen.GetComponent<MaterialAendern>();
-            HydrogenBox<BrennstoffzelleKlickPlusbox>("Plusbox Brennstoffzelle", stack, "brennstoffzelle").materialAendernBrennstoffzelleGehause = stack.GetComponent<MaterialAendern>();
+            HydrogenBox<BrennstoffzelleKlickPlusbox>("Plusbox Brennstoffzelle", stack, "brennstoffzelle", zelle.transform).materialAendernBrennstoffzelleGehause = stack.GetComponent<MaterialAendern>();
             var ionenfilter = ionen.skinnedMeshRenderer;
-            HydrogenBox<IonenfilterKennenlernenKlickPlusbox>("Plusbox Ionenfilter kennenlernen", ionenfilter.transform, "ionenfilter-kennenlernen").skinnedMeshRenderer = ionenfilter;
+            HydrogenBox<IonenfilterKennenlernenKlickPlusbox>("Plusbox Ionenfilter kennenlernen", ionenfilter.transform, "ionenfilter-kennenlernen", zelle.transform).skinnedMeshRenderer = ionenfilter;
             zelle.AddComponent<IonenfilterEinfahren>().skinnedMeshRenderer = ionenfilter;
             var filter = zelle.AddComponent<BlendShapeController>();
             (filter.skinnedMeshRenderer, filter.blendShapeIndex) = (luft.skinnedMeshRenderer, 1);
@@ -241,17 +244,17 @@ namespace Start
             // Plus boxes below the car when the camera is below it; the labels keep their size with distance.
             var unten = k1.gameObject.AddComponent<CameraUntenTrigger>();
             (unten.referenceObject, unten.k1SprungManager) = (auto.transform, k1);
-            Label<ScaleByDistanceAndFOV>(gehaeuse.gameObject);
-            Label<DistanzKameraObjekteSkalierung>(luft.gameObject);
-            Label<DistanzKameraObjekteSkalierungOptimiert>(ionen.gameObject);
+            Label<ScaleByDistanceAndFOV>(gehaeuse.gameObject, stack);
+            Label<DistanzKameraObjekteSkalierung>(luft.gameObject, luft.skinnedMeshRenderer.transform);
+            Label<DistanzKameraObjekteSkalierungOptimiert>(ionen.gameObject, ionenfilter.transform);
         }
 
         // A label's line from its box to the part (a line prefab under the scene's prefabs), and its scaler.
-        static void Label<T>(GameObject box) where T : Component
+        static void Label<T>(GameObject box, Transform part) where T : Component
         {
             var lines = box.AddComponent<MultiLineRenderer>();
             lines.startPoint = box.transform;
-            lines.targetPoints = new[] { box.transform.parent };
+            lines.targetPoints = new[] { part };
             lines.linePrefab = Child(Object.FindObjectsOfType<Transform>(true).First(t => t.name == "Prefabs"), "Linie");
             lines.linePrefab.AddComponent<LineRenderer>();
             box.AddComponent<T>();
@@ -291,10 +294,12 @@ namespace Start
         static Material Art(string name) => (Material)Assets.Placeholder(typeof(Material), name);
 
         // A plus box of the lesson at a part: the info box (points once per uuid), with its target for the arrow;
-        // a tap also calls the part's handler (T's KlickPlusbotton), as the inspector wires it.
-        static T HydrogenBox<T>(string name, Transform part, string uuid) where T : MonoBehaviour
+        // a tap also calls the part's handler (T's KlickPlusbotton), as the inspector wires it. It belongs to its
+        // station's sequence, which shows and hides it with the station.
+        static T HydrogenBox<T>(string name, Transform part, string uuid, Transform sequenz) where T : MonoBehaviour
         {
             var box = PlusBox<PlusTextBoxExtendedObenStandardHideZahn5>(name, part, name);
+            box.transform.SetParent(sequenz, true);
             box.uuid = "hydrogen-" + uuid;
             box.namePlusbox = name;
             box.secHidden = 30;
@@ -305,12 +310,14 @@ namespace Start
         }
 
         // A step's plus box whose tap also calls the step's handler.
-        static GameObject Step(string name, Transform part, string uuid, UnityEngine.Events.UnityAction klick)
+        static GameObject Step(string name, Transform part, string uuid, UnityEngine.Events.UnityAction klick, Transform sequenz)
         {
             var box = PlusBox<PlusTextBoxExtendedObenStandardHideZahn5>(name, part, name);
+            box.transform.SetParent(sequenz, true);
             box.uuid = "hydrogen-" + uuid;
             box.namePlusbox = name;
             box.GetComponent<Button>().onClick.AddListener(klick);
+            box.gameObject.AddComponent<ObjectToCameraZ>();
             return box.gameObject;
         }
     }

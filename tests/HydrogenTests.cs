@@ -51,6 +51,7 @@ namespace Tests
             Assert.Equal("Start refuelling at the pump.", Host.Texts("FooterNachrichtText").Single().Split(": ")[1]);
             Near(new Vector3(15, 250, 0), MainCamera.eulerAngles);
             Assert.True(Active("Tank"));
+            Assert.False(Active("Plusbox Tankgurte"));
             Run("click ZuruckButton", "wait 1");
             Assert.Equal("Open the fuel-cell stack.", Host.Texts("FooterNachrichtText").Single().Split(": ")[1]);
             Near(new Vector3(30, 120, 0), MainCamera.eulerAngles);
@@ -92,6 +93,7 @@ namespace Tests
             for (int i = 5; i < 10; i++)
             {
                 Run("click Plusbox Freischalten " + i);
+                Assert.True(Find("Plusbox Freischalten " + i).GetComponent<PlusTextBoxExtendedObenStandardHideZahn5>().textGameObject.activeSelf);
                 Assert.True(Active("Plusbox Freischalten " + (i + 1)));
                 Assert.False(Find("Plusbox Freischalten " + i).GetComponent<UnityEngine.UI.Button>().interactable);
             }
