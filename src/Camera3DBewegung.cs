@@ -106,11 +106,11 @@ public class Camera3DBewegung : MonoBehaviour
                 // Subtracts the base yaw that FixedUpdate adds back. With cameraRotY 180 and a
                 // saved y of 200, Yaxis becomes 20.
                 Yaxis = aR3DManager.playerData.DreiDCameraRotation.y - cameraRotY;
-                // Euler x is in the range 0 to 360. A value above rotationMax stands for a
-                // negative pitch, so 350 turns into -10.
-                if (aR3DManager.playerData.DreiDCameraRotation.x > rotationMax)
+                // Euler x is in the range 0 to 360. Less the base pitch, a value above rotationMax
+                // stands for a negative pitch, so 350 turns into -10 - cameraRotX.
+                if (aR3DManager.playerData.DreiDCameraRotation.x - cameraRotX > rotationMax)
                 {
-                    Xaxis = aR3DManager.playerData.DreiDCameraRotation.x - 360f;
+                    Xaxis = aR3DManager.playerData.DreiDCameraRotation.x - 360f - cameraRotX;
                 }
                 else
                 {

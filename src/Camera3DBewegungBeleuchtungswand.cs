@@ -125,11 +125,11 @@ public class Camera3DBewegungBeleuchtungswand : MonoBehaviour
                 // Yaxis is stored relative to cameraRotY because FixedUpdate adds cameraRotY back
                 // on every step; for example, stored 200 with cameraRotY 180 gives Yaxis 20.
                 Yaxis = aR3DManager.playerData.DreiDCameraRotation.y - cameraRotY;
-                // Euler x comes back in 0..360, so a downward tilt reads as, say, 350; subtracting
-                // 360 turns it into -10 so the clamp range around zero still applies.
-                if(aR3DManager.playerData.DreiDCameraRotation.x > rotationMax)
+                // Euler x comes back in 0..360, so a downward tilt reads as, say, 350; less the base pitch,
+                // subtracting 360 turns it into -10 - cameraRotX so the clamp range around zero still applies.
+                if(aR3DManager.playerData.DreiDCameraRotation.x - cameraRotX > rotationMax)
                 {
-                    Xaxis = aR3DManager.playerData.DreiDCameraRotation.x - 360;
+                    Xaxis = aR3DManager.playerData.DreiDCameraRotation.x - 360 - cameraRotX;
                 }   
                 else
                 {

@@ -43,8 +43,9 @@ namespace Start
             // The lighting wall has its own orbit camera, which also switches between the wall's and the car's view.
             var camera = GameObject.Find("Main Camera");
             var cam = camera.GetComponent<Camera>();
+            // The pitch (base 20°, a hydrogen sequence's up to 35°, plus at most 55°) stays short of looking straight down.
             var orbit = camera.AddComponent(wand ? typeof(Camera3DBewegungBeleuchtungswand) : hydrogen ? typeof(Hydrogen.Camera3DBewegungHydrogen) : typeof(Camera3DBewegung));
-            foreach (var (feld, wert) in new (string, object)[] { ("arObjectsGameObject", arObjects), ("targetArObject", target.transform), ("rotationMin", -10f), ("rotationMax", 80f), ("cameraRotX", 20f), ("faktorFuerDistanz", 3f) })
+            foreach (var (feld, wert) in new (string, object)[] { ("arObjectsGameObject", arObjects), ("targetArObject", target.transform), ("rotationMin", -10f), ("rotationMax", 55f), ("cameraRotX", 20f), ("faktorFuerDistanz", 3f) })
                 Set(orbit, feld, wert);
             if (orbit is Camera3DBewegung bewegung) bewegung.cam = cam;
             camera.AddComponent<PinchAndZoom>().cam = cam;

@@ -82,6 +82,12 @@ namespace Tests
             Run("click AufklappenButton", "click NewPosition", "wait 1");
             Near(start.eulerAngles, MainCamera.eulerAngles);
             Near(Vector3.zero, Model.position);
+
+            // The pitch stops short of straight down and is kept at the next station.
+            Run("drag joystickGoRechts 0 -1", "wait 3", "drag joystickGoRechts", "wait 0.5");
+            Assert.Equal(75f, MainCamera.eulerAngles.x, 0);
+            Run("click Navigation", "click The circuit", "wait 0.5");
+            Assert.Equal(75f, MainCamera.eulerAngles.x, 0);
         }
 
         [Fact]
