@@ -102,15 +102,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheShopsProductButtonsShowTheCataloguesTitleAndPrice()
-        {
-            Start("LoadDontDestroyObjects");
-            Run("wait 0.5", "click AufklappenButton", "click ShopButton", "wait 0.1");
-            Assert.Equal(new[] { "title: Dauerlizenz", "beschreibung: Alle Lerneinheiten ohne Ablaufdatum freischalten.", "price: 49.99" },
-                Host.Texts("popupAboKaufWindUndMac").Where(t => !t.StartsWith("errorTextPCMac")));
-        }
-
-        [Fact]
         public void APurchaseTheTestPaysUnlocksTheNavigationAndIsRecordedByTheShop()
         {
             int before = Purchases();

@@ -1,8 +1,7 @@
 // Engine stand-in for Unity IAP's codeless part (billing, a service): the product catalogue as the package reads it
-// (Resources/IAPProductCatalog.json: per product its id, type, default title and description, and price), and of the
+// (Resources/IAPProductCatalog.json: per product its id and type), and of the
 // codeless button only the part the app's views call: it names a product and raises onProductFetched once the store
 // has the product. Buying stays with the app's own store listener.
-using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine.Events;
@@ -15,16 +14,8 @@ namespace UnityEngine.Purchasing
         internal static JToken Find(string id) =>
             Resources.Load<TextAsset>("IAPProductCatalog") is TextAsset file ? JObject.Parse(file.text)["products"]?.FirstOrDefault(p => (string)p["id"] == id) : null;
 
-        internal static ProductMetadata Metadata(string id)
-        {
-            var entry = Find(id);
-            return new ProductMetadata
-            {
-                localizedTitle = (string)entry?["defaultDescription"]?["title"] ?? id,
-                localizedDescription = (string)entry?["defaultDescription"]?["description"] ?? "",
-                localizedPriceString = entry?["googlePrice"]?["num"] is JToken price ? ((decimal)price).ToString("0.00", CultureInfo.InvariantCulture) : ""
-            };
-        }
+        // No store lists the products here: the title is the product id, with no description or price.
+        internal static ProductMetadata Metadata(string id) => new ProductMetadata { localizedTitle = id, localizedDescription = "", localizedPriceString = "" };
     }
 
     public class CodelessIAPButton : MonoBehaviour

@@ -1,5 +1,5 @@
-// Engine stand-in for Unity IAP (billing, a service): the store initialises with the products asked for (their
-// titles, descriptions and prices from the product catalogue, see Codeless.cs) and answers every purchase unpaid; only a test's own StandardPurchasingModule.GrantNextPurchaseForTests pays one.
+// Engine stand-in for Unity IAP (billing, a service): the store initialises with the products asked for (titled by
+// their ids, with no price: no store lists them) and answers every purchase unpaid; only a test's own StandardPurchasingModule.GrantNextPurchaseForTests pays one.
 // Answers come on the next frame, as a store's do. A paid non-consumable or subscription keeps its receipt
 // on the device (the data folder), over restarts of the app; the store sells a subscription for one month.
 // Restoring finds nothing more.

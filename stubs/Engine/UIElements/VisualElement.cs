@@ -35,6 +35,8 @@ namespace UnityEngine.UIElements
 
         internal void HierarchyInsert(int index, VisualElement child)
         {
+            // A child added again to the same parent moves (to the end, for Add).
+            if (child.parent == this && children.IndexOf(child) < index) index--;
             child.parent?.children.Remove(child);
             children.Insert(index, child);
             child.parent = this;
