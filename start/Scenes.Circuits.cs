@@ -62,7 +62,9 @@ namespace Start
             // At the last station of the first unit (free to all) the timeline shows AboDialogbox: without a
             // subscription its box opens the shop, with one its box leads on to level 2 (Weiter plays on).
             var director = UnityEngine.Object.FindObjectOfType<GameManagerModuleExtended>().timeline;
-            double end = ((TimelineAsset)director.playableAsset).GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().First(m => m.markerName == "10010040").time;
+            var marker = ((TimelineAsset)director.playableAsset).GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().FirstOrDefault(m => m.markerName == "10010040");
+            if (marker == null) return; // no level data loaded: the scene was started on its own
+            double end = marker.time;
             var abo = Add<AboDialogbox>("AboDialogbox");
             OnClick(abo.gameObject, "dialogboxAbo/ShopOeffnenButton", abo.ShopOeffnen);
             Label(abo.gameObject, "dialogboxWeiterZuLevel2/Text", "Weiter zu Level 2");
