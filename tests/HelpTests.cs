@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using Start;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.Video;
 using Xunit;
 
@@ -26,8 +25,8 @@ namespace Tests
             Assert.Equal(new[] { "Ueberschrift: Finding your way", "Ueberschrift: Points and badges" }, Titles);
 
             Run("click SchliessenHilfeButton");
-            SceneManager.LoadScene("fahrwerk");
-            Run("wait 0.5", "click HilfeButton");
+            BuySubscription();
+            Run("click Navigation", "click Chassis introduction", "wait 0.5", "click HilfeButton");
             Assert.Equal(new[] { "Ueberschrift: The chassis simulator" }, Titles);
         }
 
