@@ -5,6 +5,7 @@ using System.Net.Http;
 using Start;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Video;
 using Xunit;
 
 namespace Tests
@@ -169,7 +170,11 @@ namespace Tests
             LogIn();
             Run("call DozentenManager.SwitchNavigation hilfe", "wait 1");
             Assert.Contains("text: Erste Schritte", Text("videoPrefabParent"));
-            Run("click Leitfaden für Ausbilder");
+            Run("click Eine ÜBA anlegen", "wait 1");
+            var player = Find<VideoPlayer>();
+            Assert.True(player.isPlaying);
+            Assert.Equal("uba-anlegen.mp4", player.url);
+            Run("call HilfeVideoManager.SchliesseHilfeVideo", "click Leitfaden für Ausbilder");
             Assert.Equal("videoUeberschrift: <b>Leitfaden für Ausbilder</b>", Text("videoUeberschrift"));
             Assert.NotNull(Find<CanvasDozentenLeitfaden>());
         }
@@ -199,6 +204,9 @@ namespace Tests
             var lesson = Find<GameManagerModuleExtended>();
             Assert.InRange(lesson.timeline.time - lesson.activeTimlineMarkerList["10010205"], 0, 1);
             Assert.NotNull(Find<MainCanvasDozentManager>());
+            // The lesson finds the view's sound and language managers: the intro plays, the hand button gets its label.
+            Assert.Contains(Find<SoundManager>().sounds, s => s.name == "Intro" && s.audioSource.isPlaying);
+            Assert.NotEqual("", Find<K1L1S4Manager>().handButton.GetComponentInChildren<TextMeshProUGUI>().text);
             Run("call MainCanvasDozentManager.ZuruckZumDozentenDashboard", "wait 1");
             Assert.Equal("DozentDashboard", Scene);
             Assert.Null(Find<MainCanvasDozentManager>());
