@@ -58,6 +58,14 @@ namespace Start
             s5.gehaeuseGo.AddComponent<K1L1S5CollisonStator>();
 
             menu.animatorL1 = new[] { s1.animator, s2.animator, s3.animator, s4.animator, s5.animator };
+            // The older info-box kinds at the steps: on top of the circuit a box that opens once, below the
+            // measurement one with its text, at the cable one with a label and an extra text, at the magnet a plus that
+            // stays active, at the wind wheel one that counts every click.
+            PlusBox<PlusTextBoxExtendedObenStandard>("S1Oben", s1.transform, "S1Oben");
+            PlusBox<PlusTextBoxUnten>("S2Unten", s2.transform, "S2Unten");
+            PlusBox<PlusTextBox>("S3Plustext", s3.transform, "S3Plustext");
+            OwnParts(PlusBox<PlusTextBoxExtendedNurPlusMitAnimationPlusAktiv>("S4Plus", s4.transform, ""));
+            OwnParts(PlusBox<PlusTextBoxExtendedNurPlusMitAnimationPunkteImmerZaehlen>("S5Plus", s5.transform, "")).mehrmalsBenutzenMoeglich = true;
 
             // At the last station of the first unit (free to all) the timeline shows AboDialogbox: without a
             // subscription its box opens the shop, with one its box leads on to level 2 (Weiter plays on).

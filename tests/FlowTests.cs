@@ -119,5 +119,25 @@ namespace Tests
             Assert.True(Named("Badge").activeSelf);
             Assert.Single(Main.dbManager.Query<ResultsDB>("SELECT * FROM ResultsDB WHERE individual_type_id = ?", "auszeichnung-10010010"));
         }
+
+        // The older info-box kinds at the circuit steps: those that count only through ChangePoints store nothing (the
+        // label's extra button shows once the label is open); the plus that stays active stores its box once at the
+        // player's place; the wind wheel's box counts every click.
+        [Fact]
+        public void TheOlderInfoBoxKindsStoreNothingStoreAtThePlaceOrCountEveryClick()
+        {
+            Start("LoadDontDestroyObjects");
+            Run("wait 1");
+            Assert.False(Named("plusMinusButtonExtra").activeSelf);
+            Run("click S1Oben", "click S2Unten", "click S2UntenExtra", "click S3Plustext", "click plusMinusButtonExtra");
+            Assert.Equal((true, 0), (Named("plusMinusButtonExtra").activeSelf, Main.ResultAnzahlPunkte()));
+
+            Run("click S4Plus", "click S4Plus");
+            var plus = Named("S4Plus").GetComponent<PlusTextBoxExtendedNurPlusMitAnimationPlusAktiv>();
+            Assert.Equal((true, false), (plus.iconPlusGO.activeSelf, plus.textPunkteMain.gameObject.activeSelf));
+            Assert.Equal((10010000, 10), (Main.ResultSuchenByIndividualTypeId("S4Plus").marker, Main.ResultAnzahlPunkte()));
+            Run("click S5Plus", "click S5Plus");
+            Assert.Equal(30, Main.ResultAnzahlPunkte());
+        }
     }
 }
