@@ -20,12 +20,12 @@ public class BeleuchtungswandManager : MonoBehaviour
 
     [Header("Batterie")]
     public ElementMainSO emBatterieSO;
-    [Header("Spannung der Batterie (V) und Innenwiderstand (Ohm)")]
-    public float batterieSpannung = 12f;
-    public float batterieInnenwiderstand = 0.001f;
-    [Header("Widerstand eines Kabels (Ohm) und Strom, bei dem es durchbrennt (A)")]
-    public float kabelWiderstand = 0.0001f;
-    public float kabelStromMaximal = 60f;
+    // Spannung der Batterie (V) und Innenwiderstand (Ohm)
+    private const float batterieSpannung = 12f;
+    private const float batterieInnenwiderstand = 0.001f;
+    // Widerstand eines Kabels (Ohm) und Strom, bei dem es durchbrennt (A)
+    private const float kabelWiderstand = 0.0001f;
+    private const float kabelStromMaximal = 60f;
 
     [Header("Relais")]
     public ElementMainSO[] relaysSO;
@@ -254,7 +254,7 @@ public class BeleuchtungswandManager : MonoBehaviour
     /// </summary>
     public string SicherungenZeichenketteAuslesen()
     {
-        return string.Concat(AlleSicherungen().Select(s => s.sicherungId + ":" + s.stromstaerke + ";"));
+        return string.Concat(AlleSicherungen().Select(s => s.sicherungId + ":" + s.stromstaerke.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";"));
     }
 
     public void SicherungenZeichenketteSetzten(string zeichenkette)

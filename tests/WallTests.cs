@@ -346,7 +346,7 @@ namespace Tests
         static Transform Modelle => GameObject.Find("AR_Objects").transform;
 
         [Fact]
-        public void In3DTheJoystickOrbitsTheWallAndTheResetReturnsTheStartPoseSwitchingWallAndCar()
+        public void In3DTheJoystickOrbitsAndPinchZoomsTheWallAndTheResetReturnsTheStartPoseSwitchingWallAndCar()
         {
             Oeffnen();
             var start = Kamera.eulerAngles;
@@ -360,12 +360,8 @@ namespace Tests
             Assert.Equal(180f, Modelle.eulerAngles.y, 2);
             Run("click NewPosition", "wait 1");
             Assert.Equal(0f, Modelle.eulerAngles.y, 2);
-        }
 
-        [Fact]
-        public void PinchZoomsTheWallCameraWithin1And100Degrees()
-        {
-            Oeffnen();
+            // Pinch zooms within 1 and 100 degrees.
             var kamera = Kamera.GetComponent<Camera>();
             Run("pinch -5000");
             Assert.Equal(100f, kamera.fieldOfView);
