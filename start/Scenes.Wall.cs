@@ -112,6 +112,20 @@ namespace Start
             trainer.prefabSteckers = Enumerable.Range(0, 6).Select(KabelPrefab).ToArray();
             trainer.imageFarbeStecker = Enumerable.Range(0, 6).Select(i => (Sprite)Assets.Placeholder(typeof(Sprite), "Farbe " + i)).ToArray();
             trainer.sicherungenZeichenketteDefault = manager.SicherungenZeichenketteAuslesen();
+            // Delete mode's two confirm popups, their buttons wired as in the inspector.
+            void Popup(string name, params (string knopf, UnityEngine.Events.UnityAction klick)[] knoepfe)
+            {
+                var popup = new GameObject(name);
+                foreach (var (knopf, klick) in knoepfe)
+                {
+                    var button = new GameObject(knopf).AddComponent<UnityEngine.UI.Button>();
+                    button.onClick.AddListener(klick);
+                    button.transform.SetParent(popup.transform);
+                }
+                popup.SetActive(false);
+            }
+            Popup("popupKabelLoeschen", ("KabelLoeschenJa", () => trainer.DiesesKabelLoeschen("redoDialogbox")), ("KabelLoeschenNein", trainer.DiesesKabelNichtLoeschen));
+            Popup("popupVerbindungenLoeschen", ("AlleLoeschenJa", () => trainer.ResetSteckerVerbindungen()), ("AlleLoeschenNein", trainer.PopupVerbidnungenAufloesenSchliessen));
             var ueberschrift = new GameObject("musterloesungUeberschriftGo");
             new GameObject("Name").AddComponent<TMPro.TextMeshProUGUI>().transform.SetParent(ueberschrift.transform);
             var zeichnung = new GameObject("schaltungFuerAlle");

@@ -48,7 +48,7 @@ namespace Tests
             // Delete mode: tap the cable to ground, confirm.
             Run("click PlusButton", "click LoeschenButton", "click Delete one connection");
             KabelTippen("325-81:0");
-            Run("call K1L2Manager.DiesesKabelLoeschen redoDialogbox");
+            Run("click KabelLoeschenJa");
             Assert.Equal("75-176:0;175-110:0;111-324:0;83-96:0;", Trainer.steckerIdsZumSpeichernGesamt);
             Run("click MessageBeendenButton", "tap Hauptschalter", "tap Zuendschloss", "tap Bremspedal");
             Assert.False(Leuchtet("Bremslicht links"));
@@ -84,8 +84,7 @@ namespace Tests
             Assert.Empty(Wand.verbraucherSOimStromkreiss);
 
             // Indicator left, right; hazard lights both.
-            Run("click PlusButton", "click LoeschenButton", "click Delete all connections");
-            Trainer.ResetSteckerVerbindungen();
+            Run("click PlusButton", "click LoeschenButton", "click Delete all connections", "click AlleLoeschenJa");
             Kabel("75-201", "194-90", "91-85", "92-131", "132-316", "133-318", "317-81", "319-82", "83-96");
             Run("tap Hauptschalter", "tap Zuendschloss", "tap Blinkerhebel");
             Assert.True(Leuchtet("Blinker vorne links") && !Leuchtet("Blinker vorne rechts"));
@@ -208,7 +207,7 @@ namespace Tests
             Kabel("175-110", "75-110");
             Run("click PlusButton", "click LoeschenButton", "click Delete one connection");
             KabelTippen("75-110:0");
-            Run("call K1L2Manager.DiesesKabelLoeschen redoDialogbox");
+            Run("click KabelLoeschenJa");
             Assert.Equal("175-110:0;", Trainer.steckerIdsZumSpeichernGesamt);
         }
         static string Fusszeile => Host.Texts("MessagesText").Single().Split(": ", 2)[1];
