@@ -47,7 +47,8 @@ public class Motivation : MonoBehaviour
 
             MotivationResponse motivationResponse = JsonUtility.FromJson<MotivationResponse>(stringResponse);
             
-            if(motivationResponse.motivation_text != "")
+            // An error (no login yet: 401) hands on an empty reply, which reads as no quote.
+            if(motivationResponse != null && motivationResponse.motivation_text != "")
             {
                 textMotivationText.text = motivationResponse.motivation_text;
                 textMotivationAuthor.text = motivationResponse.motivation_author;

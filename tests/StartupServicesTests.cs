@@ -86,6 +86,17 @@ namespace Tests
         }
 
         [Fact]
+        public void WithoutALoginTheServersRefusalLeavesTheQuoteEmptyWithoutAnException()
+        {
+            var log = new System.IO.StringWriter();
+            Debug.output = log;
+            Start("LoadDontDestroyObjects");
+            Run("wait 1");
+            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.Contains("textMotivationText: ", Host.Texts("MotivationCanvas"));
+        }
+
+        [Fact]
         public void TheMainScreenShowsAQuoteFromTheServersStore()
         {
             Start("Login");
