@@ -178,6 +178,7 @@ public class K1L1S5Manager : MonoBehaviour
 
     void LampeAus()
     {
+        StopAllCoroutines();
         StartCoroutine(CoroutineLampeAus());
     }
 

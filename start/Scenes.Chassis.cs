@@ -7,6 +7,7 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Timeline;
 using UnityEngine.UI;
 
 namespace Start
@@ -94,6 +95,15 @@ namespace Start
             Set(follower, "fakeParentKopf", Child(Child(car.transform, "Kopfstuetze").transform, "Kopf").transform);
             Set(follower, "fakeParentArtikulator", Child(Child(car.transform, "Lenkrad").transform, "Artikulator").transform);
             Add<ScreenSizeManagerCanvasFahrwerk>("K6CanvasUnten").gameObject.AddComponent<CanvasScaler>();
+
+            // Just after the first station the timeline signals the manager to start the help for a learner not yet further.
+            var director = Object.FindObjectOfType<GameManagerModuleExtended>().timeline;
+            var timeline = (TimelineAsset)director.playableAsset;
+            var help = new UnityEvent();
+            help.AddListener(k6.SollDieHilfeEingeblendetWerden);
+            var signal = ScriptableObject.CreateInstance<SignalAsset>();
+            director.gameObject.AddComponent<SignalReceiver>().AddReaction(signal, help);
+            timeline.CreateTrack<MarkerTrack>("Hilfe").CreateMarker<SignalEmitter>(timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().Min(m => m.time) + 0.05).asset = signal;
         }
 
         static RuntimeAnimatorController Controller(string name) =>

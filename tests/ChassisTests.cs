@@ -127,12 +127,12 @@ namespace Tests
         public void TheHelpStartsOnlyForALearnerWhoHasNotReachedTheHandlingStation()
         {
             StartFahrwerk();
-            Run("call K6L2Manager.SollDieHilfeEingeblendetWerden");
             Assert.True(Named("HilfeOverlay").activeSelf);
 
             Run("click Navigation", "click Handling", "wait 0.5");
-            Assert.Equal(("60020020", "60020020"), (Find<MainCanvasManager>().ResultPlayerDB().standortMarker, Find<MainCanvasManager>().ResultPlayerDB().maxPosUserMarker));
-            Run("call K6L2Manager.SollDieHilfeEingeblendetWerden");
+            Assert.Equal("60020020", Find<MainCanvasManager>().ResultPlayerDB().maxPosUserMarker);
+            Run("click Navigation", "click Chassis introduction", "wait 0.5");
+            Assert.Equal("fahrwerk", Scene);
             Assert.False(Named("HilfeOverlay").activeSelf);
         }
 

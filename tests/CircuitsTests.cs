@@ -72,7 +72,8 @@ namespace Tests
 
             Run("tap S5Windrad", "wait 0.5");
             Assert.Equal(3, s5.windradBewegungStatus);
-            Run("wait 4");
+            // The lamp stays out though its fade-in had not ended.
+            Run("wait 6");
             Assert.Equal(0, s5.windradBewegungStatus);
             Assert.False(s5.lampeGo.activeSelf);
             Assert.False(s5.lampeMaterial.IsKeywordEnabled("_EMISSION"));
