@@ -103,7 +103,7 @@ namespace Start
             help.AddListener(k6.SollDieHilfeEingeblendetWerden);
             var signal = ScriptableObject.CreateInstance<SignalAsset>();
             director.gameObject.AddComponent<SignalReceiver>().AddReaction(signal, help);
-            timeline.CreateTrack<MarkerTrack>("Hilfe").CreateMarker<SignalEmitter>(timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().Min(m => m.time) + 0.05).asset = signal;
+            timeline.CreateTrack<MarkerTrack>("Hilfe").CreateMarker<SignalEmitter>(timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().Select(m => m.time).DefaultIfEmpty().Min() + 0.05).asset = signal;
         }
 
         static RuntimeAnimatorController Controller(string name) =>
