@@ -17,7 +17,7 @@ namespace Start
         {
             Host.Boot(args.Length > 0 ? args[0] : "Intro");
             string line;
-            while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+            while ((line = Console.ReadLine()) != null)
             {
                 if (line.Trim() == "quit") break;
                 Host.Execute(line);
@@ -36,8 +36,6 @@ namespace Start
         public static void Boot(string firstScene)
         {
             PlayerLoop.Reset();
-            SceneManager.buildScenes.Clear();
-            SceneManager.buildScenes.AddRange(Scenes.Names);
             SceneManager.builder = Scenes.Build;
             SceneManager.sceneLoaded += (scene, mode) => Out.WriteLine("Scene loaded: " + scene.name);
             SceneManager.LoadScene(firstScene);

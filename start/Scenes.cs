@@ -16,8 +16,6 @@ namespace Start
         static MethodInfo[] Definitions => typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
             .Where(m => m.GetParameters().Length == 0 && m.ReturnType == typeof(void) && m.IsDefined(typeof(SceneAttribute))).ToArray();
 
-        public static string[] Names => Definitions.Select(m => m.Name).ToArray();
-
         public static void Build(string name)
         {
             var definition = Definitions.FirstOrDefault(m => m.Name == name) ?? throw new ArgumentException("No scene " + name);

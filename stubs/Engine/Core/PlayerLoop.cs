@@ -103,17 +103,10 @@ namespace UnityEngine
         static double clock;
         public static float time => (float)clock;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime => deltaTime;
-        public static float unscaledTime => time;
-        public static float timeSinceLevelLoad => time - levelLoadTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime => time;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup => time;
-        public static double timeAsDouble => clock;
-        internal static float levelLoadTime;
         internal static void Advance(float dt) { deltaTime = dt * timeScale; clock = Math.Round(clock + deltaTime, 6); frameCount++; }
-        internal static void Reset() { clock = 0; deltaTime = 0; frameCount = 0; levelLoadTime = 0; timeScale = 1; }
+        internal static void Reset() { clock = 0; deltaTime = 0; frameCount = 0; timeScale = 1; }
     }
 }

@@ -10,17 +10,12 @@ namespace UnityEngine.SceneManagement
     public struct Scene : IEquatable<Scene>
     {
         static int nextHandle = 1;
-        internal static readonly Scene dontDestroyOnLoad = new Scene("DontDestroyOnLoad", -1);
+        internal static readonly Scene dontDestroyOnLoad = new Scene("DontDestroyOnLoad");
         readonly string sceneName;
-        readonly int index;
         public int handle { get; }
-        internal Scene(string name, int buildIndex) { sceneName = name; index = buildIndex; handle = nextHandle++; }
+        internal Scene(string name) { sceneName = name; handle = nextHandle++; }
         public string name => sceneName;
-        public int buildIndex => index;
-        public bool isLoaded => handle != 0;
-        public string path => "Assets/Scenes/" + sceneName + ".unity";
         public bool IsValid() => handle != 0;
-        public int rootCount => GetRootGameObjects().Length;
         public GameObject[] GetRootGameObjects() { var h = handle; return GameObject.all.Where(g => !g.destroyed && g.transform.parent == null && g.scene.handle == h).ToArray(); }
         public bool Equals(Scene other) => handle == other.handle;
         public override bool Equals(object o) => o is Scene s && Equals(s);
@@ -31,8 +26,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        // The start fills these: the scene names in build order and the function that builds a scene's objects.
-        public static readonly List<string> buildScenes = new List<string>();
+        // The start sets the function that builds a scene's objects.
         public static Action<string> builder;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
@@ -41,36 +35,21 @@ namespace UnityEngine.SceneManagement
         // The scene being built while its definition runs; objects made then wait for the scene's activation.
         public static Scene? loadingScene { get; internal set; }
         static Scene active;
-        static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> pending = new List<(string, LoadSceneMode, AsyncOperation)>();
+        static readonly List<(string name, LoadSceneMode mode)> pending = new List<(string, LoadSceneMode)>();
 
-        public static int sceneCount => active.IsValid() ? 1 : 0;
-        public static int sceneCountInBuildSettings => buildScenes.Count;
         public static Scene GetActiveScene() => active;
-        public static Scene GetSceneByName(string name) => active.name == name ? active : default;
-        public static Scene GetSceneAt(int index) => active;
-        public static bool SetActiveScene(Scene scene) { active = scene; return true; }
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(buildScenes[sceneBuildIndex], LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => pending.Add((sceneName, mode, null));
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(buildScenes[sceneBuildIndex], LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            var op = new AsyncOperation { isDone = false };
-            pending.Add((sceneName, mode, op));
-            return op;
-        }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) => pending.Add((sceneName, mode));
 
         // Loads the scenes asked for since the last frame (Unity loads them at the frame's end).
         public static void LoadPending()
         {
             while (pending.Count > 0)
             {
-                var (name, mode, op) = pending[0];
+                var (name, mode) = pending[0];
                 pending.RemoveAt(0);
                 Load(name, mode);
-                if (op != null) op.isDone = true;
             }
         }
 
@@ -84,11 +63,11 @@ namespace UnityEngine.SceneManagement
                     if (!g.destroyed && g.transform.parent == null && g.scene.handle != Scene.dontDestroyOnLoad.handle) g.DestroyNow();
                 if (old.IsValid()) sceneUnloaded?.Invoke(old);
             }
-            var scene = new Scene(name, buildScenes.IndexOf(name));
+            var scene = new Scene(name);
             loadingScene = scene;
             try { builder(name); }
             finally { loadingScene = null; }
-            if (mode == LoadSceneMode.Single) { active = scene; Time.levelLoadTime = Time.time; activeSceneChanged?.Invoke(old, scene); }
+            if (mode == LoadSceneMode.Single) { active = scene; activeSceneChanged?.Invoke(old, scene); }
             foreach (var g in GameObject.all.Where(g => g.scene == scene).ToArray())
                 if (!g.destroyed && g.activeInHierarchy) g.ActiveChanged(true);
             sceneLoaded?.Invoke(scene, mode);

@@ -4,7 +4,6 @@ namespace UnityEngine.UIElements
     public class PanelSettings : ScriptableObject
     {
         public float referenceDpi = 96;
-        public float fallbackDpi = 96;
         public float scale = 1;
         public int sortingOrder;
         public RenderTexture targetTexture;
