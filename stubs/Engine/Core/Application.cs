@@ -81,17 +81,17 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, object> values;
-        static string loadedFrom;
         static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+        // Read once; PlayerLoop.Reset (a new start, e.g. in another data folder) drops them.
         static Dictionary<string, object> Values
         {
             get
             {
-                if (values == null || loadedFrom != FilePath)
+                if (values == null)
                 {
-                    loadedFrom = FilePath;
-                    values = File.Exists(loadedFrom)
-                        ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(loadedFrom)) ?? new Dictionary<string, object>()
+                    string file = FilePath;
+                    values = File.Exists(file)
+                        ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(file)) ?? new Dictionary<string, object>()
                         : new Dictionary<string, object>();
                 }
                 return values;
