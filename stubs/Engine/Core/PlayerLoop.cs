@@ -40,9 +40,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException, target as Object); return null; }
         }
 
-        static IEnumerable<T> Live<T>() where T : Behaviour =>
-            GameObject.all.ToArray().Where(g => !g.destroyed && g.activeInHierarchy)
-                .SelectMany(g => g.components.ToArray().OfType<T>()).Where(b => !b.destroyed && b.enabled);
+        static IEnumerable<T> Live<T>() where T : Behaviour => Object.AllLive(typeof(T), false).Cast<T>().Where(b => b.enabled);
 
         // One frame of the given length.
         public static void Frame(float dt = FrameTime)
@@ -74,8 +72,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.LoadPending();
         }
 
-        static IEnumerable<MonoBehaviour> AllMono() =>
-            GameObject.all.ToArray().Where(g => !g.destroyed).SelectMany(g => g.components.ToArray().OfType<MonoBehaviour>()).Where(b => !b.destroyed);
+        static IEnumerable<MonoBehaviour> AllMono() => Object.AllLive(typeof(MonoBehaviour), true).Cast<MonoBehaviour>();
 
         // Runs frames until the clock has moved on by the given seconds.
         public static void Run(float seconds)
