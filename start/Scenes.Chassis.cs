@@ -61,7 +61,7 @@ namespace Start
             k6.geschwingkeitButton = k6.geschwingkeitsButton;
             k6.geschwindigkeitIcons = Enumerable.Range(1, 3).Select(i => (Sprite)Assets.Placeholder(typeof(Sprite), "Gang" + i)).ToArray();
             foreach (var surface in new[] { "seitestreifenGo", "asphaltGo", "eisGo", "unebenGo" })
-                typeof(K6L2Manager).GetField(surface).SetValue(k6, Painted(Add<MeshRenderer>(surface)).gameObject);
+                Set(k6, surface, Painted(Add<MeshRenderer>(surface)).gameObject);
             ImageButton("augeButton", canvas, k6.AugeClick);
             k6.augeUntermenuEinzelnButton = new[] { "AugeKarosserie", "AugeRaeder", "AugeFahrwerk" }.Select((name, i) =>
             {

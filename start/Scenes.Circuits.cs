@@ -87,7 +87,7 @@ namespace Start
             place.aktuellePositionSzene = menuPosition;
             var manager = new GameObject(name + "Manager").AddComponent<T>();
             manager.transform.SetParent(model.transform, false);
-            typeof(T).GetField("animator").SetValue(manager, model);
+            Set(manager, "animator", model);
             return manager;
         }
 

@@ -265,17 +265,16 @@ namespace Start
         {
             var canvas = Child(parent, name);
             var pager = canvas.AddComponent<T>();
-            var fields = typeof(T);
-            fields.GetField("panels").SetValue(pager, Enumerable.Range(1, 3).Select(i => Child(canvas.transform, "Panel" + i)).ToArray());
+            Set(pager, "panels", Enumerable.Range(1, 3).Select(i => Child(canvas.transform, "Panel" + i)).ToArray());
             foreach (var (field, button) in new[] { ("buttonPfeilLinks", "ButtonLinksClick"), ("buttonPfeilRechts", "ButtonRechtsClick") })
             {
                 var b = UiButton<Button>(field, canvas.transform, () => PlayerLoop.Call(pager, button));
                 b.gameObject.AddComponent<Image>();
-                fields.GetField(field).SetValue(pager, b);
+                Set(pager, field, b);
             }
             var bar = Child(canvas.transform, "progressBar").AddComponent<ProgressBar>();
             (bar.mask, bar.fill) = (Child(bar.transform, "Mask").AddComponent<Image>(), Child(bar.transform, "Fill").AddComponent<Image>());
-            fields.GetField("progressBar").SetValue(pager, bar);
+            Set(pager, "progressBar", bar);
             return pager;
         }
 

@@ -80,7 +80,7 @@ namespace Start
             QuizStarters();
         }
 
-        // An inspector value of a private field, or of a field of the component type chosen at run time.
+        // An inspector value of a field named by a string: a private one, or one of a type or name chosen at run time.
         static T Set<T>(T component, string field, object value) where T : Component
         {
             SerializedFields.Fields(component.GetType()).First(f => f.Name == field).SetValue(component, value);
