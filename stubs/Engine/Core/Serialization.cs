@@ -22,7 +22,7 @@ namespace UnityEngine
                         yield return f;
         }
 
-        static bool IsSerializableClass(Type t) =>
+        internal static bool IsSerializableClass(Type t) =>
             t.IsClass && !t.IsAbstract && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
             && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null;
 
@@ -205,7 +205,7 @@ namespace UnityEngine
                 foreach (var e in list) copy.Add(Remap(e, t.GetGenericArguments()[0], map, depth + 1));
                 return copy;
             }
-            if (t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
+            if (SerializedFields.IsSerializableClass(t))
             {
                 var copy = Activator.CreateInstance(v.GetType());
                 foreach (var f in SerializedFields.Fields(v.GetType())) f.SetValue(copy, Remap(f.GetValue(v), f.FieldType, map, depth + 1));
