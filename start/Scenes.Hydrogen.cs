@@ -2,7 +2,6 @@
 // as data), K1SprungManagerHydrogen on its view, and one camera sequence a station (a SequenzManager whose object
 // the timeline's activation track turns on at the station): the overview, the fuel-cell stack, refuelling, the
 // leak test, the high-voltage switch-off and refit steps, the lift and the uphill drive, each with its plus boxes.
-using System.IO;
 using System.Linq;
 using HighlightPlus;
 using UnityEngine;
@@ -19,7 +18,7 @@ namespace Start
             var arObjects = GameObject.Find("AR_Objects").transform;
             var auto = Child(arObjects, "Auto");
             var animator = auto.AddComponent<Animator>();
-            animator.runtimeAnimatorController = RuntimeAnimatorController.FromFile(Path.Combine(Application.dataPath, "Assets", "Animators", "Hydrogen.json"));
+            animator.runtimeAnimatorController = Controller("Hydrogen");
             var karosserie = Part(auto.transform, "Karosserie");
             var stack = Part(auto.transform, "Brennstoffzellenstapel");
             var tank = Part(auto.transform, "Tank");
