@@ -156,9 +156,6 @@ namespace Start
             // turned half round.
             Object.FindObjectOfType<Camera3DBewegungBeleuchtungswand>().rotGolf = new Vector3(0, 180, 0);
 
-            // The cables turn as the AR/3D mode asks.
-            if (Object.FindObjectOfType<AR3DManager>() == null) Add<AR3DManager>("AR3DManager");
-
             // The voltmeter's search, with the asset it keeps its result in.
             var messen = Add<BeleuchtungswandSpannungMessenManager>("BeleuchtungswandSpannungMessenManager");
             messen.emMessenSpannungSO = ScriptableObject.CreateInstance<ElementMainSO>();
