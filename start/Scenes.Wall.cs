@@ -116,20 +116,13 @@ namespace Start
             void Popup(string name, params (string knopf, UnityEngine.Events.UnityAction klick)[] knoepfe)
             {
                 var popup = new GameObject(name);
-                foreach (var (knopf, klick) in knoepfe)
-                {
-                    var button = new GameObject(knopf).AddComponent<UnityEngine.UI.Button>();
-                    button.onClick.AddListener(klick);
-                    button.transform.SetParent(popup.transform);
-                }
+                foreach (var (knopf, klick) in knoepfe) OnClick(popup, knopf, klick);
                 popup.SetActive(false);
             }
             Popup("popupKabelLoeschen", ("KabelLoeschenJa", () => trainer.DiesesKabelLoeschen("redoDialogbox")), ("KabelLoeschenNein", trainer.DiesesKabelNichtLoeschen));
             Popup("popupVerbindungenLoeschen", ("AlleLoeschenJa", () => trainer.ResetSteckerVerbindungen()), ("AlleLoeschenNein", trainer.PopupVerbidnungenAufloesenSchliessen));
-            var ueberschrift = new GameObject("musterloesungUeberschriftGo");
-            new GameObject("Name").AddComponent<TMPro.TextMeshProUGUI>().transform.SetParent(ueberschrift.transform);
-            var zeichnung = new GameObject("schaltungFuerAlle");
-            new GameObject("Zeichnung").AddComponent<UnityEngine.UI.Image>().transform.SetParent(zeichnung.transform);
+            Tree(new GameObject("musterloesungUeberschriftGo"), "Name").AddComponent<TMPro.TextMeshProUGUI>();
+            Tree(new GameObject("schaltungFuerAlle"), "Zeichnung").AddComponent<UnityEngine.UI.Image>();
 
             // The wiring-harness view of the car: labels with a line to their part, and the cable runs drawn from plus
             // (thin) to their target (thick).
@@ -186,22 +179,16 @@ namespace Start
         {
             var prefab = new GameObject("Kabel " + farbe);
             var ident = prefab.AddComponent<SteckerVerbindungIdent>();
-            GameObject Teil(string name)
-            {
-                var go = new GameObject(name);
-                go.transform.SetParent(prefab.transform);
-                return go;
-            }
-            ident.kabelKurzGo = Teil("kabelKurz");
-            ident.kabelLangGo = Teil("kabelLang");
+            ident.kabelKurzGo = Tree(prefab, "kabelKurz");
+            ident.kabelLangGo = Tree(prefab, "kabelLang");
             foreach (var hose in new[] { ident.kabelKurzGo, ident.kabelLangGo })
             {
                 hose.AddComponent<MegaFiers.MegaHose>();
                 hose.AddComponent<MeshCollider>();
                 hose.AddComponent<KlickAufKabel>();
             }
-            ident.stecker1 = Teil("Stecker1").AddComponent<MeshRenderer>();
-            ident.stecker2 = Teil("Stecker2").AddComponent<MeshRenderer>();
+            ident.stecker1 = Tree(prefab, "Stecker1").AddComponent<MeshRenderer>();
+            ident.stecker2 = Tree(prefab, "Stecker2").AddComponent<MeshRenderer>();
             ident.seilKurz = ident.kabelKurzGo.AddComponent<MeshRenderer>();
             ident.seilLang = ident.kabelLangGo.AddComponent<MeshRenderer>();
             return Prefab.Asset(prefab);
