@@ -22,12 +22,10 @@ namespace Start
             var placeholder = Add<LoadObjectsIntoARObject>("ARPlaceholder").gameObject;
             placeholder.tag = "ARPlaceholder";
             var arObjects = new GameObject("AR_Objects");
-            new GameObject("Modell").transform.SetParent(arObjects.transform);
-            var target = new GameObject("targetArObject");
-            target.transform.SetParent(arObjects.transform);
+            var modell = Tree(arObjects, "Modell");
+            var target = Tree(arObjects, "targetArObject");
 
             placeholder.AddComponent<SzeneVorbereiten>().arObjects = arObjects;
-            var modell = arObjects.transform.Find("Modell").gameObject;
             modell.AddComponent<RotateGolf>();
             modell.AddComponent<ARFirstObjectInPositionFahren>();
             var bezeichnungen = Add<ParentOfObject>("Bezeichnungen");
@@ -83,11 +81,10 @@ namespace Start
             Child(indicator.transform, "Visual");
             indicator.AddComponent<PlacementIndicator>();
             var dummy = Add<VisualARObjectDummy>("VisualARObjectDummy");
-            new GameObject("Visual").transform.SetParent(dummy.transform);
+            Tree(dummy.gameObject, "Visual");
             dummy.transform.SetParent(prefabs.transform);
             Set(origin.gameObject.AddComponent<PlaceObjectOnPlane>(), "visualPlaceObject", dummy.gameObject).canvasPlatzieren =
-                new GameObject("CanvasPlatzieren").AddComponent<CanvasPlatzieren>();
-            origin.GetComponent<PlaceObjectOnPlane>().canvasPlatzieren.transform.SetParent(origin.transform);
+                Tree(origin.gameObject, "CanvasPlatzieren").AddComponent<CanvasPlatzieren>();
 
             var manager = (AR3DManager)new GameObject("AR3DManager").AddComponent(hydrogen ? typeof(Hydrogen.AR3DManagerHydrogen) : typeof(AR3DManager));
             manager.mainCameraObject = camera;
