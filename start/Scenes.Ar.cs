@@ -94,34 +94,27 @@ namespace Start
             manager.gameObject.AddComponent<DistanceBetweenCameraAndArObject>().objectData = new[] { new DistanceBetweenCameraAndArObjectData { gameObject = bezeichnungen.gameObject } };
         }
 
-        // Called from MainScreen(): the main canvas's joysticks.
+        // Called from MainScreen(): the main canvas's joysticks, uGUI objects that the manager places by their RectTransforms.
         static void Joysticks(Transform canvas)
         {
             foreach (var (name, type) in new[] { ("joystickGoLinks", typeof(EntlangLinieJoystick)), ("joystickGoRechts", typeof(RotationJoystick)), ("joystickGoZoom", typeof(ZoomJoystick)) })
-                Stick(canvas.Find(name).gameObject, type);
+                Stick(Child(canvas, name), type);
         }
 
         // Called from DozentLoadSzene(): the instructor's canvas shows both joysticks in one object.
         static void DozentJoysticks(MainCanvasDozentManager canvas)
         {
-            canvas.joystickGo = new GameObject("joystickGo", typeof(RectTransform));
-            canvas.joystickGo.transform.SetParent(canvas.transform);
+            canvas.joystickGo = Child(canvas.transform, "joystickGo");
             foreach (var (name, type) in new[] { ("joystickGoLinks", typeof(EntlangLinieJoystick)), ("joystickGoRechts", typeof(RotationJoystick)) })
-            {
-                var go = new GameObject(name, typeof(RectTransform));
-                go.transform.SetParent(canvas.joystickGo.transform);
-                Stick(go, type);
-            }
+                Stick(Child(canvas.joystickGo.transform, name), type);
         }
 
         // A joystick on the object, with its background and handle (120 px).
         static void Stick(GameObject go, System.Type type)
         {
-            var background = new GameObject("Background", typeof(RectTransform));
-            background.transform.SetParent(go.transform);
+            var background = Child(go.transform, "Background");
             ((RectTransform)background.transform).sizeDelta = new Vector2(120, 120);
-            var handle = new GameObject("Handle", typeof(RectTransform));
-            handle.transform.SetParent(background.transform);
+            var handle = Child(background.transform, "Handle");
             var stick = (Joystick)go.AddComponent(type);
             Set(stick, "background", background.transform);
             Set(stick, "handle", handle.transform);

@@ -23,9 +23,6 @@ namespace Start
             var canvas = View("MainCanvas", "MainCanvas");
             canvas.transform.SetParent(mainScreen.transform);
             var manager = Set(canvas.gameObject.AddComponent<MainCanvasManager>(), "uiMainCanvas", canvas);
-            // The joysticks are uGUI objects that the manager places by their RectTransforms.
-            foreach (var name in new[] { "joystickGoLinks", "joystickGoRechts", "joystickGoZoom" })
-                new GameObject(name, typeof(RectTransform)).transform.SetParent(canvas.transform);
             Joysticks(canvas.transform);
 
             // The quote of the day on the main screen (uGUI texts, wired by name).
