@@ -43,9 +43,8 @@ namespace Start
             var s4 = Step<K1L1S4Manager>("K1L1S4", 3);
             s4.plusboxenGo = InfoBoxes(s4, 6, i => new UnityAction[] { s4.PlusboxClick1, s4.PlusboxClick2, s4.PlusboxClick3, null, null, null }[i]);
             (s4.kupferStangeGo, s4.kupferMaterialOpaq, s4.kupferMaterialTrans) = Model(s4, "S4Kupferstange");
-            s4.handButton = new GameObject("S4HandButton").AddComponent<Button>();
-            new GameObject("Text", typeof(TextMeshProUGUI)).transform.SetParent(s4.handButton.transform);
-            s4.handButton.onClick.AddListener(s4.HandEinAus);
+            s4.handButton = UiButton<Button>("S4HandButton", null, s4.HandEinAus);
+            Child(s4.handButton.transform, "Text").AddComponent<TextMeshProUGUI>();
             Tap<K1L1S4CollisonMagnet>(s4, "S4Magnet");
 
             var s5 = Step<K1L1S5Manager>("K1L1S5", 4);
