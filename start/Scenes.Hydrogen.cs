@@ -99,7 +99,7 @@ namespace Start
 
             // Refuelling: the pump starts and stops the flow and its effects.
             var tanken = Sequenz("70020300", new Vector3(15, 250, 0), 35, 4, "footer_tanken", karosserie, tank);
-            var zapfsaeule = Child(sequenzen.Find("Sequenz 70020300"), "Zapfsaeule");
+            var zapfsaeule = Child(Of("70020300"), "Zapfsaeule");
             var tankvorgang = zapfsaeule.AddComponent<Tankvorgangstarten>();
             (tankvorgang.nameLayer, tankvorgang.nameAnimationStart, tankvorgang.nameAnimationEnde) = ("Tanken", "Tanken_start", "Tanken_ende");
             tankvorgang.elementeEinblenden = new[] { Child(zapfsaeule.transform, "Zapfpistole") };
@@ -111,7 +111,7 @@ namespace Start
             // The leak test: the detector counts up; a tap on it raises the alarm.
             var leck = Sequenz("70020400", new Vector3(25, 160, 0), 35, 4, "footer_lecktest", karosserie, stack, tank);
             var lecktestView = View("UILecktest", "Lecktest");
-            lecktestView.transform.SetParent(sequenzen.Find("Sequenz 70020400"));
+            lecktestView.transform.SetParent(Of("70020400"));
             var lecktest = lecktestView.gameObject.AddComponent<LecktestFunktion>();
             lecktest.uIDocument = lecktestView;
             (lecktest.nameLayer, lecktest.nameAnimation) = ("Lecktest", "Lecktest_start");
@@ -121,7 +121,7 @@ namespace Start
 
             // High-voltage switch-off: six steps, each box's tap shows the next; the refit takes them back.
             var frei = Sequenz("70020500", new Vector3(35, 90, 0), 30, 3, "footer_freischalten", karosserie, hochvolt);
-            var schritte = Child(sequenzen.Find("Sequenz 70020500"), "FreischaltenSchritte").AddComponent<FreischaltenSchritte>();
+            var schritte = Child(Of("70020500"), "FreischaltenSchritte").AddComponent<FreischaltenSchritte>();
             schritte.animator = animator;
             var klicks = new UnityEngine.Events.UnityAction[] { schritte.KlickAnschlussklemme, schritte.KlickWartungssteckergriff_gross, schritte.KlickWartungssteckergriff_klein,
                 schritte.KlickWartungssteckergriff_zum_schloss, schritte.KlickKlemmenabdeckung_abnehmen, schritte.KlickMessgaraet_Dipolp };
@@ -129,7 +129,7 @@ namespace Start
             (schritte.popupbox5, schritte.popupbox6, schritte.popupbox7, schritte.popupbox8, schritte.popupbox9, schritte.popupbox10) = (boxen[0], boxen[1], boxen[2], boxen[3], boxen[4], boxen[5]);
 
             var einbau = Sequenz("70020550", new Vector3(35, 90, 0), 30, 3, "footer_einbauen", karosserie, hochvolt);
-            var einbauen = Child(sequenzen.Find("Sequenz 70020550"), "FreischaltenWartungssteckerEinbauen").AddComponent<FreischaltenWartungssteckerEinbauen>();
+            var einbauen = Child(Of("70020550"), "FreischaltenWartungssteckerEinbauen").AddComponent<FreischaltenWartungssteckerEinbauen>();
             einbauen.animator = animator;
             var zurueck = new UnityEngine.Events.UnityAction[] { einbauen.KlickKlemmenabdeckung_aufsetzen, einbauen.KlickSicherungenEntfernen, einbauen.KlickWartungssteckergriff_gross, einbauen.KlickWartungssteckergriff_klein };
             var einbauBoxen = new[] { "110", "111", "12", "13" }.Select((n, i) => Step("Plusbox Einbauen " + n, hochvolt.transform, "einbauen-" + n, zurueck[i], Of("70020550"))).ToArray();
@@ -138,13 +138,13 @@ namespace Start
             // The lift raises the car; uphill the road moves under it.
             var hebebuehne = Sequenz("70020600", new Vector3(-10, 180, 0), 45, 5, "footer_hebebuehne", karosserie, stack, tank);
             hebebuehne.istAutoObenJetzt = true;
-            var hoch = sequenzen.Find("Sequenz 70020600").gameObject.AddComponent<SequenzHochfahren>();
+            var hoch = Of("70020600").gameObject.AddComponent<SequenzHochfahren>();
             (hoch.nameLayer, hoch.nameAnimation) = ("Hebebuehne", "Hebebuehne_start");
             hoch.colliderHebebuehne = Child(hoch.transform, "Hebebuehne");
             hoch.colliderHebebuehne.AddComponent<ColliderSchwebebuehne>();
             var bergauf = Sequenz("70020700", new Vector3(10, 270, 0), 50, 7, "footer_bergauf", karosserie);
             bergauf.autoFaehrtBergauf = true;
-            var berg = sequenzen.Find("Sequenz 70020700").gameObject.AddComponent<SequenzBergauf>();
+            var berg = Of("70020700").gameObject.AddComponent<SequenzBergauf>();
             (berg.nameLayer, berg.nameAnimation, berg.verzoegerungInSec) = ("Bergauf", "Bergauf_start", 0.5f);
             // The control object that the uphill drive's animation shows while the car drives.
             k1.bergaufKontrolle = berg.kontrollobjektBergauf = Child(auto.transform, "BergaufKontrolle");
