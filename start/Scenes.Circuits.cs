@@ -91,19 +91,10 @@ namespace Start
         }
 
         // A 3D object that takes taps, under the step.
-        static T Tap<T>(Component step, string name) where T : Component
-        {
-            var tap = new GameObject(name).AddComponent<T>();
-            tap.transform.SetParent(step.transform, false);
-            return tap;
-        }
+        static T Tap<T>(Component step, string name) where T : Component => Tree(step.gameObject, name).AddComponent<T>();
 
-        static GameObject[] Children(Component parent, string name, int count) => Enumerable.Range(1, count).Select(i =>
-        {
-            var child = new GameObject(parent.name.Replace("Manager", "") + name + i);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }).ToArray();
+        static GameObject[] Children(Component parent, string name, int count) =>
+            Enumerable.Range(1, count).Select(i => Tree(parent.gameObject, parent.name.Replace("Manager", "") + name + i)).ToArray();
 
         // A model part with one material slot, and its opaque and transparent materials.
         static (GameObject, Material[], Material[]) Model(Component step, string name)
