@@ -13,7 +13,6 @@ namespace UnityEngine
 namespace UnityEngine.Playables
 {
     public enum PlayState { Paused, Playing }
-    public enum DirectorWrapMode { Hold, Loop, None }
 
     public interface INotification { PropertyName id { get; } }
     public interface INotificationReceiver { void OnNotify(Playable origin, INotification notification, object context); }
@@ -29,7 +28,6 @@ namespace UnityEngine.Playables
         internal readonly PlayableGraph.Graph graph;
         internal Playable(PlayableGraph.Graph graph) { this.graph = graph; }
         public void SetSpeed(double value) => graph.speed = value;
-        public double GetSpeed() => graph.speed;
     }
 
     public struct PlayableGraph
@@ -44,7 +42,6 @@ namespace UnityEngine.Playables
     {
         [SerializeField] PlayableAsset m_PlayableAsset;
         [SerializeField] bool m_PlayOnAwake = true;
-        [SerializeField] DirectorWrapMode m_WrapMode = DirectorWrapMode.Hold;
         PlayableGraph.Graph graph = new PlayableGraph.Graph();
         bool fromStart;
 
@@ -57,7 +54,6 @@ namespace UnityEngine.Playables
 
         public PlayableAsset playableAsset { get => m_PlayableAsset; set => m_PlayableAsset = value; }
         public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
-        public DirectorWrapMode extrapolationMode { get => m_WrapMode; set => m_WrapMode = value; }
         public double time { get; set; }
         public double duration => m_PlayableAsset ? m_PlayableAsset.duration : 0;
         public PlayState state { get; private set; }
@@ -85,34 +81,17 @@ namespace UnityEngine.Playables
         void OnEnable() { if (m_PlayOnAwake && m_PlayableAsset) Play(); }
         void OnDisable() { Stop(); running.Remove(this); }
 
-        // One frame of play: the time moves on by the frame's time at the root's speed; the markers that
-        // it passes notify the receivers, and at the end the wrap mode holds, loops or stops.
+        // One frame of play: the time moves on by the frame's time at the root's speed and holds at the end;
+        // the markers that it passes notify the receivers.
         void Tick(float deltaTime)
         {
             if (state != PlayState.Playing) return;
-            double from = time, to = time + deltaTime * graph.speed, end = duration;
+            double from = time, to = time + deltaTime * graph.speed;
             bool includeFrom = fromStart && from == 0;
             fromStart = false;
             if (to == from && !includeFrom) return;
-            var passed = new List<Marker>();
-            if (to < end)
-            {
-                time = to;
-                passed.AddRange(Markers(from, to, includeFrom));
-            }
-            else
-            {
-                passed.AddRange(Markers(from, end, includeFrom));
-                if (m_WrapMode != DirectorWrapMode.Loop) time = end;
-                else
-                {
-                    time = end > 0 ? (to - end) % end : 0;
-                    if (end > 0) passed.AddRange(Markers(0, time, true));
-                }
-            }
-            foreach (var marker in passed) Notify(marker);
-            // Wrap mode None: play ends at the end, after its markers, unless a receiver moved the time.
-            if (to >= end && m_WrapMode == DirectorWrapMode.None && time == end) Stop();
+            time = Math.Min(to, duration);
+            foreach (var marker in Markers(from, time, includeFrom).ToList()) Notify(marker);
         }
 
         IEnumerable<Marker> Markers(double from, double to, bool includeFrom) =>

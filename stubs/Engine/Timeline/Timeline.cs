@@ -39,10 +39,8 @@ namespace UnityEngine.Timeline
     public class TimelineAsset : PlayableAsset
     {
         readonly List<TrackAsset> tracks = new List<TrackAsset>();
-        // Set for a fixed length; otherwise the timeline lasts until its last marker (clips are not kept).
-        public double fixedDuration { get; set; }
-        public override double duration =>
-            fixedDuration > 0 ? fixedDuration : tracks.SelectMany(t => t.GetMarkers()).Select(m => m.time).DefaultIfEmpty(0).Max();
+        // The timeline lasts until its last marker (clips are not kept).
+        public override double duration => tracks.SelectMany(t => t.GetMarkers()).Select(m => m.time).DefaultIfEmpty(0).Max();
 
         public IEnumerable<TrackAsset> GetOutputTracks() => tracks.ToArray();
         public TrackAsset GetOutputTrack(int index) => tracks[index];
