@@ -20,8 +20,8 @@ namespace UnityEngine.Timeline
         {
             PlayerLoop.frameHooks.Add(() =>
             {
-                foreach (var director in Object.FindObjectsOfType<PlayableDirector>())
-                    if (director.isActiveAndEnabled && director.state == PlayState.Playing && director.playableAsset is TimelineAsset timeline)
+                foreach (var director in PlayableDirector.running.ToArray())
+                    if (director && director.isActiveAndEnabled && director.state == PlayState.Playing && director.playableAsset is TimelineAsset timeline)
                         foreach (var track in timeline.GetOutputTracks().OfType<ActivationTrack>())
                             if (!track.muted && track.boundObject) track.Apply(director.time);
             });

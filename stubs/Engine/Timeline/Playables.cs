@@ -45,7 +45,8 @@ namespace UnityEngine.Playables
         PlayableGraph.Graph graph = new PlayableGraph.Graph();
         bool fromStart;
 
-        static readonly List<PlayableDirector> running = new List<PlayableDirector>();
+        // The directors that play or pause (a disabled one leaves).
+        internal static readonly List<PlayableDirector> running = new List<PlayableDirector>();
         static PlayableDirector()
         {
             PlayerLoop.frameHooks.Add(() => { foreach (var d in running.ToArray()) if (d && d.isActiveAndEnabled) d.Tick(Time.deltaTime); });
