@@ -1,5 +1,5 @@
 // Engine stand-in for UnityEngine.Video: a VideoPlayer whose time runs with the clock while it plays and
-// that reaches its loop point at the clip's length. No picture is decoded.
+// that loops or stops at the clip's length. No picture is decoded.
 using System.Collections.Generic;
 
 namespace UnityEngine.Video
@@ -18,8 +18,6 @@ namespace UnityEngine.Video
 
     public class VideoPlayer : Behaviour
     {
-        public delegate void EventHandler(VideoPlayer source);
-
         [SerializeField] VideoClip m_Clip;
         [SerializeField] string m_Url = "";
         [SerializeField] bool m_Looping;
@@ -32,8 +30,6 @@ namespace UnityEngine.Video
             PlayerLoop.frameHooks.Add(() => { foreach (var v in running.ToArray()) if (v && v.isActiveAndEnabled) v.Tick(Time.deltaTime); });
             PlayerLoop.resets.Add(running.Clear);
         }
-
-        public event EventHandler loopPointReached;
 
         public VideoClip clip { get => m_Clip; set { m_Clip = value; time = 0; } }
         public string url { get => m_Url; set { m_Url = value; time = 0; } }
@@ -68,7 +64,6 @@ namespace UnityEngine.Video
             if (length <= 0 || time < length) return;
             if (m_Looping) time %= length;
             else { time = length; isPlaying = false; }
-            loopPointReached?.Invoke(this);
         }
     }
 }
