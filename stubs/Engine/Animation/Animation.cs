@@ -67,14 +67,13 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         readonly string layerName, stateName;
-        readonly float time, stateLength;
-        internal AnimatorStateInfo(string layerName, string stateName, float time, float length)
+        readonly float stateLength;
+        internal AnimatorStateInfo(string layerName, string stateName, float length)
         {
-            this.layerName = layerName; this.stateName = stateName; this.time = time; stateLength = length;
+            this.layerName = layerName; this.stateName = stateName; stateLength = length;
         }
         public bool IsName(string name) => stateName != null && (name == stateName || name == layerName + "." + stateName);
         public float length => stateLength;
-        public float normalizedTime => stateLength > 0 ? time / stateLength : 0;
     }
 
     public class Animator : Behaviour
@@ -144,7 +143,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             var run = RunOf(layerIndex);
-            return new AnimatorStateInfo(GetLayerName(layerIndex), run?.state?.name, run?.time ?? 0, run?.state?.length ?? 0);
+            return new AnimatorStateInfo(GetLayerName(layerIndex), run?.state?.name, run?.state?.length ?? 0);
         }
 
         // A layer of the controller starts in its first state.
