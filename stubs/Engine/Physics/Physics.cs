@@ -42,10 +42,8 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider?.transform;
         public Vector2 textureCoord { get; internal set; }
     }
 
@@ -100,7 +98,7 @@ namespace UnityEngine
                 var (min, max) = collider.WorldBox();
                 if (Enter(ray, min, max, out float distance) && distance <= maxDistance && (!found || distance < hitInfo.distance))
                 {
-                    hitInfo = new RaycastHit { point = ray.GetPoint(distance), distance = distance, collider = collider };
+                    hitInfo = new RaycastHit { distance = distance, collider = collider };
                     found = true;
                 }
             }
