@@ -10,8 +10,6 @@ namespace TMPro
     public struct TMP_CharacterInfo
     {
         public char character;
-        public int index;
-        public int lineNumber;
         public float ascender, descender;
         public Vector3 bottomLeft, topRight;
     }
@@ -58,7 +56,7 @@ namespace TMPro
                 float top = r.yMax - line * lineHeight;
                 cs.Add(new TMP_CharacterInfo
                 {
-                    character = c, index = i, lineNumber = line, ascender = top, descender = top - lineHeight,
+                    character = c, ascender = top, descender = top - lineHeight,
                     bottomLeft = new Vector3(x, top - lineHeight, 0f), topRight = new Vector3(x + advance, top, 0f)
                 });
                 if (c == '\n') { line++; x = r.xMin; }
