@@ -134,10 +134,13 @@ namespace UnityEngine.Purchasing
             }
         }
         static readonly List<(object owner, Action answer)> answers = new List<(object, Action)>();
-        static bool hooked;
 
-        // A new start of the app (PlayerLoop.Reset) gets no answers of the last one, nor its grant.
-        static Store() { PlayerLoop.resets.Add(() => { granted = null; answers.Clear(); }); }
+        // Answers are given each frame; a new start of the app (PlayerLoop.Reset) gets no answers of the last one, nor its grant.
+        static Store()
+        {
+            PlayerLoop.frameHooks.Add(Answer);
+            PlayerLoop.resets.Add(() => { granted = null; answers.Clear(); });
+        }
 
         readonly IStoreListener listener;
         public ProductCollection products { get; } = new ProductCollection();
@@ -154,11 +157,7 @@ namespace UnityEngine.Purchasing
         }
 
         // Runs an answer on the next frame, unless its listener (or button) is destroyed by then.
-        internal static void Later(object listener, Action answer)
-        {
-            if (!hooked) { hooked = true; PlayerLoop.frameHooks.Add(Answer); }
-            answers.Add((listener, answer));
-        }
+        internal static void Later(object listener, Action answer) => answers.Add((listener, answer));
 
         static void Answer()
         {
