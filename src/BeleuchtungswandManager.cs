@@ -70,7 +70,6 @@ public class BeleuchtungswandManager : MonoBehaviour
     private K1L2Manager k1L2Manager;
     private BeleuchtungswandSpannungMessenManager spannungMessenManager;
     private LanguageManager languageManager;
-    private Dictionary<string, K1L2CollisonStecker> stecker;
 
     private void Awake()
     {
@@ -108,15 +107,8 @@ public class BeleuchtungswandManager : MonoBehaviour
     /// </summary>
     public ElementMainSO FindeElementMainAnhandDerId(int id)
     {
-        if (stecker == null)
-        {
-            stecker = new Dictionary<string, K1L2CollisonStecker>();
-            foreach (K1L2CollisonStecker s in FindObjectsOfType<K1L2CollisonStecker>(true))
-            {
-                stecker[s.steckerId.ToString()] = s;
-            }
-        }
-        return stecker.TryGetValue(id.ToString(), out K1L2CollisonStecker st) ? st.elementMainSO : null;
+        GameObject steckerCollider = k1L2Manager.FindeSteckerColliderById(id);
+        return steckerCollider ? steckerCollider.GetComponent<K1L2CollisonStecker>().elementMainSO : null;
     }
 
     public ElementMainSO FindeElementMainAnhandDerGroupId(int groupId)
