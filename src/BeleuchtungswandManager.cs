@@ -405,7 +405,7 @@ public class BeleuchtungswandManager : MonoBehaviour
         Netz netz = null;
         if (ergebnis == 0)
         {
-            netz = Berechnen(zeichenkette, true);
+            netz = Berechnen(zeichenkette);
             foreach (ElementMainSO e in elementMainSOs)
             {
                 foreach (Verbraucher v in e.verbrauchers)
@@ -469,7 +469,11 @@ public class BeleuchtungswandManager : MonoBehaviour
         else if (k1L2Manager.messenArt == 3)
         {
             einheit = " Ω";
-            Netz ohneBatterie = Berechnen(k1L2Manager.steckerIdsZumSpeichernGesamt, false, ids[0], ids[1]);
+            // With the battery left out, 1 A is driven from the first end to the second, so their
+            // voltage is the resistance between them.
+            Netz ohneBatterie = NetzAufbauen(k1L2Manager.steckerIdsZumSpeichernGesamt, false);
+            ohneBatterie.Quelle(ids[1], ids[0], 1, 0);
+            ohneBatterie.Loesen();
             wert = ohneBatterie.Spannung(ids[0]) - ohneBatterie.Spannung(ids[1]);
             if (wert > 1e6) einheit = "∞ Ω";
         }
@@ -478,23 +482,15 @@ public class BeleuchtungswandManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds and solves the network. With the battery, burning fuses, cables and consumers are
+    /// Builds and solves the network with the battery. Burning fuses, cables and consumers are
     /// taken out one after another and the network is solved again; relays switch until they rest.
-    /// Without the battery, 1 A is driven from messen1 to messen2, so their voltage is the
-    /// resistance between them.
     /// </summary>
-    private Netz Berechnen(string zeichenkette, bool mitBatterie, string messen1 = "", string messen2 = "")
+    private Netz Berechnen(string zeichenkette)
     {
         Netz netz = null;
         for (int durchlauf = 0; durchlauf < 50; durchlauf++)
         {
-            netz = NetzAufbauen(zeichenkette, mitBatterie);
-            if (!mitBatterie)
-            {
-                netz.Quelle(messen2, messen1, 1, 0);
-                netz.Loesen();
-                return netz;
-            }
+            netz = NetzAufbauen(zeichenkette, true);
             netz.Loesen();
             if (!RelaisSchalten(netz) && !Durchbrennen(netz)) break;
         }
