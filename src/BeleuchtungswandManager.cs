@@ -410,7 +410,7 @@ public class BeleuchtungswandManager : MonoBehaviour
             {
                 foreach (Verbraucher v in e.verbrauchers)
                 {
-                    v.istAktiv = Math.Abs(netz.Strom(v.eingang + "-" + v.ausgang)) >= Math.Max(v.stromstaerke_leuchten_start, 0.001f);
+                    v.istAktiv = HatStrom(netz, v);
                     if (v.istAktiv && !verbraucherSOimStromkreiss.Contains(e)) verbraucherSOimStromkreiss.Add(e);
                 }
                 if (e.verbrauchers.Length > 0 && e.material != null)
@@ -522,7 +522,14 @@ public class BeleuchtungswandManager : MonoBehaviour
     {
         ElementMainSO spule = FindeElementMainAnhandDerGroupId(groupId);
         if (spule == null || spule.verbrauchers.Length == 0) return false;
-        Verbraucher v = spule.verbrauchers[0];
+        return HatStrom(netz, spule.verbrauchers[0]);
+    }
+
+    /// <summary>
+    /// A consumer (a lamp, a relay coil) is on when its current reaches its start current.
+    /// </summary>
+    private bool HatStrom(Netz netz, Verbraucher v)
+    {
         return Math.Abs(netz.Strom(v.eingang + "-" + v.ausgang)) >= Math.Max(v.stromstaerke_leuchten_start, 0.001f);
     }
 
