@@ -148,7 +148,7 @@ public class BeleuchtungswandManager : MonoBehaviour
     {
         foreach (SicherungEinzel s in sicherungen)
         {
-            if ((s.idEingang == id || s.idAusgang == id) && IstDurchgebrannt(s.idEingang + "-" + s.idAusgang))
+            if ((s.idEingang == id || s.idAusgang == id) && IstDurchgebrannt(s.idEingang, s.idAusgang))
             {
                 return true;
             }
@@ -586,11 +586,10 @@ public class BeleuchtungswandManager : MonoBehaviour
         return verbindungen;
     }
 
-    private bool IstDurchgebrannt(string verbindung)
+    private bool IstDurchgebrannt(string start, string ende)
     {
-        string[] ids = verbindung.Split('-');
-        return verbindungenDurchgebrannt.Any(v => (v.verbindungenSteckerStart == ids[0] && v.verbindungenSteckerEnde == ids[1])
-            || (v.verbindungenSteckerStart == ids[1] && v.verbindungenSteckerEnde == ids[0]));
+        return verbindungenDurchgebrannt.Any(v => (v.verbindungenSteckerStart == start && v.verbindungenSteckerEnde == ende)
+            || (v.verbindungenSteckerStart == ende && v.verbindungenSteckerEnde == start));
     }
 
     /// <summary>
@@ -603,7 +602,7 @@ public class BeleuchtungswandManager : MonoBehaviour
         string fehler = kaputtesElementLineRenderer != null ? kaputtesElementLineRenderer.fehlerhafteVerbindung : "";
         foreach (string[] kabel in KabelListe(zeichenkette))
         {
-            if (IstDurchgebrannt(kabel[0] + "-" + kabel[1])) continue;
+            if (IstDurchgebrannt(kabel[0], kabel[1])) continue;
             if (fehler == kabel[0] + "-" + kabel[1] || fehler == kabel[1] + "-" + kabel[0]) continue;
             netz.Widerstand(kabel[2], kabel[0], kabel[1], kabelWiderstand);
         }
@@ -655,7 +654,7 @@ public class BeleuchtungswandManager : MonoBehaviour
             List<string> ids = ZeichenketteKommaInListeUnwandeln(kontrolle(id));
             SicherungEinzel s = sicherungen.FirstOrDefault(x => ids.Count == 2 && ids.Contains(x.idEingang) && ids.Contains(x.idAusgang));
             if (s == null) netz.Verbinden(ids);
-            else if (!IstDurchgebrannt(s.idEingang + "-" + s.idAusgang)) netz.Widerstand(s.idEingang + "-" + s.idAusgang, s.idEingang, s.idAusgang, 0.001f);
+            else if (!IstDurchgebrannt(s.idEingang, s.idAusgang)) netz.Widerstand(s.idEingang + "-" + s.idAusgang, s.idEingang, s.idAusgang, 0.001f);
         }
     }
 
