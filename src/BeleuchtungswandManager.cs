@@ -617,15 +617,15 @@ public class BeleuchtungswandManager : MonoBehaviour
             }
             foreach (Leiste l in e.leistes) if (!l.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(l.eingangAusgang));
             foreach (LeisteLWR l in e.leisteLWRs) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(l.KontrolleVerbindung(l.eingagAllgemein)));
-            foreach (Zundung z in e.zundungs) if (!z.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(z.AlleVerbindungen() + ",200,197")) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(z.KontrolleVerbindung(id)));
+            foreach (Zundung z in e.zundungs) if (!z.kaputt) ElementVerbinden(netz, z.AlleVerbindungen() + ",200,197", z.KontrolleVerbindung);
             foreach (Sicherung s in e.sicherungs) SicherungenAufbauen(netz, s.sicherungEinzels, s.AlleVerbindungen(), s.KontrolleVerbindung);
             foreach (Sicherung2 s in e.sicherung2s) SicherungenAufbauen(netz, s.sicherungEinzels, s.AlleVerbindungen(), s.KontrolleVerbindung);
             foreach (Schalter s in e.schalters) if (!s.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(s.eingang)));
             foreach (S8SchalterLWR s in e.s8SchalterLWRs) if (!s.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(s.eingang)));
-            foreach (Lichtschalter s in e.lichtschalters) if (!s.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(s.AlleVerbindungen())) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(id)));
-            foreach (Blinklichtschalter s in e.blinklichtschalters) if (!s.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(s.AlleVerbindungen())) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(id)));
-            foreach (BlinklichtschalterEinfach s in e.blinklichtschalterEinfaches) if (!s.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(s.AlleVerbindungen())) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(id)));
-            foreach (Blinklichtmodul s in e.blinklichtmoduls) if (!s.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(s.AlleVerbindungen())) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(id)));
+            foreach (Lichtschalter s in e.lichtschalters) if (!s.kaputt) ElementVerbinden(netz, s.AlleVerbindungen(), s.KontrolleVerbindung);
+            foreach (Blinklichtschalter s in e.blinklichtschalters) if (!s.kaputt) ElementVerbinden(netz, s.AlleVerbindungen(), s.KontrolleVerbindung);
+            foreach (BlinklichtschalterEinfach s in e.blinklichtschalterEinfaches) if (!s.kaputt) ElementVerbinden(netz, s.AlleVerbindungen(), s.KontrolleVerbindung);
+            foreach (Blinklichtmodul s in e.blinklichtmoduls) if (!s.kaputt) ElementVerbinden(netz, s.AlleVerbindungen(), s.KontrolleVerbindung);
             foreach (Relay r in e.relays) if (!r.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(r.KontrolleVerbindungMessen(r.eingangSchalterUnten)));
             foreach (Schliesserrelay r in e.schliesserrelays) if (!r.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(r.KontrolleVerbindungMessen(r.eingangSchalterUnten)));
             foreach (BlinkRelay r in e.blinkRelays)
@@ -641,6 +641,14 @@ public class BeleuchtungswandManager : MonoBehaviour
             }
         }
         return netz;
+    }
+
+    /// <summary>
+    /// Joins each of the element's connectors to what the element links it to as it stands.
+    /// </summary>
+    private void ElementVerbinden(Netz netz, string alle, Func<string, string> kontrolle)
+    {
+        foreach (string id in ZeichenketteKommaInListeUnwandeln(alle)) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(kontrolle(id)));
     }
 
     /// <summary>
