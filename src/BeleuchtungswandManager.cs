@@ -610,10 +610,12 @@ public class BeleuchtungswandManager : MonoBehaviour
         {
             foreach (Batterie b in e.batteries)
             {
-                netz.Verbinden(ZeichenketteKommaInListeUnwandeln(b.eingang));
-                netz.Verbinden(ZeichenketteKommaInListeUnwandeln(b.ausgang));
-                netz.Masse(ZeichenketteKommaInListeUnwandeln(b.ausgang)[0]);
-                if (mitBatterie && b.IstAktiv()) netz.Quelle(ZeichenketteKommaInListeUnwandeln(b.ausgang)[0], ZeichenketteKommaInListeUnwandeln(b.eingang)[0], batterieSpannung / batterieInnenwiderstand, 1 / batterieInnenwiderstand);
+                List<string> plus = ZeichenketteKommaInListeUnwandeln(b.eingang);
+                List<string> minus = ZeichenketteKommaInListeUnwandeln(b.ausgang);
+                netz.Verbinden(plus);
+                netz.Verbinden(minus);
+                netz.Masse(minus[0]);
+                if (mitBatterie && b.IstAktiv()) netz.Quelle(minus[0], plus[0], batterieSpannung / batterieInnenwiderstand, 1 / batterieInnenwiderstand);
             }
             foreach (Leiste l in e.leistes) if (!l.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(l.eingangAusgang));
             foreach (LeisteLWR l in e.leisteLWRs) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(l.KontrolleVerbindung(l.eingagAllgemein)));
