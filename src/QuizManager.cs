@@ -316,13 +316,15 @@ public class QuizManager : MonoBehaviour
 
         foreach (Frage question in allQuestions)
         {
-            ResultsDB resultsDB = mainCanvasManager.ResultSuchenByIndividualTypeId(question.frageId);
-
             // Nur die Fragen des Bereichs, die zuletzt falsch beantwortet wurden
-            if (question.fragePosition >= markerNameStart && question.fragePosition <= markerNameEnd && resultsDB != null && resultsDB.is_correct == 0)
+            if (question.fragePosition >= markerNameStart && question.fragePosition <= markerNameEnd)
             {
-                selectedQuestions.Add(question);
-                countQuestions++;
+                ResultsDB resultsDB = mainCanvasManager.ResultSuchenByIndividualTypeId(question.frageId);
+                if (resultsDB != null && resultsDB.is_correct == 0)
+                {
+                    selectedQuestions.Add(question);
+                    countQuestions++;
+                }
             }
 
             if (maxCount == countQuestions)
