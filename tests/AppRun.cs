@@ -39,6 +39,10 @@ namespace Tests
         protected void Run(params string[] commands) { foreach (var c in commands) Host.Execute(c); }
         protected string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
+        protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+        // A scene object by name, also an inactive one.
+        protected static GameObject Find(string name) => UnityEngine.Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).First(g => g.name == name);
+
         // A subscription as a user gets one: the test pays the next purchase on the billing stand-in, then buys the
         // licence in the shop of the running main screen, and the app itself stores playerAbo.
         protected void BuySubscription()

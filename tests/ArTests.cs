@@ -8,7 +8,6 @@ namespace Tests
 {
     public class ArTests : AppRun
     {
-        static GameObject Find(string name) => Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).First(g => g.name == name);
         static Transform Model => Find("AR_Objects").transform;
         static Transform MainCamera => Find("Main Camera").transform;
         static PlayerData Player => Assets.Shared<PlayerData>();

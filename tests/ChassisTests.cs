@@ -7,7 +7,6 @@ namespace Tests
 {
     public class ChassisTests : AppRun
     {
-        static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
         static K6L2Manager K6 => Find<K6L2Manager>();
         static bool Drive(string state) => K6.animator.GetCurrentAnimatorStateInfo(1).IsName(state);
         static string[] Playing => Find<SoundManager>().GetComponents<AudioSource>().Where(a => a.isPlaying && a.clip.name.StartsWith("Porsche")).Select(a => a.clip.name).ToArray();
@@ -127,16 +126,14 @@ namespace Tests
         public void TheHelpStartsOnlyForALearnerWhoHasNotReachedTheHandlingStation()
         {
             StartFahrwerk();
-            Assert.True(Named("HilfeOverlay").activeSelf);
+            Assert.True(Find("HilfeOverlay").activeSelf);
 
             Run("click Navigation", "click Handling", "wait 0.5");
             Assert.Equal("60020020", Find<MainCanvasManager>().ResultPlayerDB().maxPosUserMarker);
             Run("click Navigation", "click Chassis introduction", "wait 0.5");
             Assert.Equal("fahrwerk", Scene);
-            Assert.False(Named("HilfeOverlay").activeSelf);
+            Assert.False(Find("HilfeOverlay").activeSelf);
         }
-
-        static GameObject Named(string name) => Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
 
         [Fact]
         public void TheHeatingOilPointsEachCountOnceAndAMinuteAfterAllTheBudgetShows()

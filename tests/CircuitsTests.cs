@@ -6,8 +6,6 @@ namespace Tests
 {
     public class CircuitsTests : AppRun
     {
-        static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
-
         void StartSchaltungen()
         {
             Start("LoadDontDestroyObjects");

@@ -12,7 +12,6 @@ namespace Tests
     {
         static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
         static GameManagerModuleExtended Flow => Object.FindObjectOfType<GameManagerModuleExtended>();
-        static GameObject Named(string name) => Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).First(g => g.name == name);
 
         [Fact]
         public void PlayStopsAtTheStationsPauseMarkerStoresItAndWeiterPlaysOn()
@@ -56,7 +55,7 @@ namespace Tests
 
             Start("LoadDontDestroyObjects");
             Run("wait 0.5");
-            Assert.Equal("grauIcon", Named("Plusbox").GetComponent<PlusTextBoxExtendedObenStandardHide>().imageIcon.sprite.name);
+            Assert.Equal("grauIcon", Find("Plusbox").GetComponent<PlusTextBoxExtendedObenStandardHide>().imageIcon.sprite.name);
             Run("click Plusbox");
             Assert.Equal(10, Main.ResultAnzahlPunkte());
         }
@@ -66,18 +65,18 @@ namespace Tests
         {
             Start("LoadDontDestroyObjects");
             Run("wait 0.5", "click HilfeButton");
-            Assert.True(Named("HilfeSeite1").activeInHierarchy);
+            Assert.True(Find("HilfeSeite1").activeInHierarchy);
             Run("click HilfeWeiter");
-            Assert.Equal((false, true), (Named("HilfeSeite1").activeSelf, Named("HilfeSeite2").activeInHierarchy));
-            Assert.False(Named("HilfeFertig").activeSelf);
+            Assert.Equal((false, true), (Find("HilfeSeite1").activeSelf, Find("HilfeSeite2").activeInHierarchy));
+            Assert.False(Find("HilfeFertig").activeSelf);
             Run("click HilfeWeiter");
-            Assert.Equal((true, false, false), (Named("HilfeFertig").activeSelf, Named("HilfeWeiter").activeSelf, Named("HilfeSchliessen").activeSelf));
+            Assert.Equal((true, false, false), (Find("HilfeFertig").activeSelf, Find("HilfeWeiter").activeSelf, Find("HilfeSchliessen").activeSelf));
             Run("click HilfeFertig");
-            Assert.False(Named("HilfeOverlay").activeSelf);
+            Assert.False(Find("HilfeOverlay").activeSelf);
 
             Run("click HilfeButton");
-            Assert.True(Named("HilfeSeite1").activeInHierarchy);
-            Assert.False(Named("HilfeSeite3").activeSelf);
+            Assert.True(Find("HilfeSeite1").activeInHierarchy);
+            Assert.False(Find("HilfeSeite3").activeSelf);
         }
 
         [Fact]
@@ -100,14 +99,14 @@ namespace Tests
             Run("wait 1", "click WeiterButton", "wait 2");
             Run(toBadge.Split('|'));
             Assert.InRange(Flow.timeline.time, 4.1, 4.15);
-            Assert.Equal((true, false), (Named("ZuNiedrig").activeSelf, Named("Badge").activeSelf));
+            Assert.Equal((true, false), (Find("ZuNiedrig").activeSelf, Find("Badge").activeSelf));
 
             Main.ResultSpeichern(30, true, 0, "frage-1", "Frage 1", marker: "10010010");
             Main.ResultSpeichern(30, true, 0, "frage-2", "Frage 2", marker: "10010010");
             Run("click Plusbox", "call GameManagerModuleExtended.V_SpringAnMarkerTimeline 10010010", "wait 0.5");
             Run(toBadge.Split('|'));
             Assert.Equal(70, Main.ResultAnzahlPunkteAnDiesenMarker("10010010"));
-            Assert.Equal((false, true), (Named("ZuNiedrig").activeSelf, Named("Badge").activeSelf));
+            Assert.Equal((false, true), (Find("ZuNiedrig").activeSelf, Find("Badge").activeSelf));
             Assert.Contains("titelText: Badge The circuit", Host.Texts("Badge"));
             var stored = Main.ResultSuchenByIndividualTypeId("auszeichnung-10010010");
             Assert.Equal(("Auszeichnungen", "Auszeichnung_10010010"), (stored.type_name, stored.individual_name));
@@ -116,7 +115,7 @@ namespace Tests
             Start("LoadDontDestroyObjects");
             Run("wait 0.5");
             Run(toBadge.Split('|'));
-            Assert.True(Named("Badge").activeSelf);
+            Assert.True(Find("Badge").activeSelf);
             Assert.Single(Main.dbManager.Query<ResultsDB>("SELECT * FROM ResultsDB WHERE individual_type_id = ?", "auszeichnung-10010010"));
         }
 
@@ -128,12 +127,12 @@ namespace Tests
         {
             Start("LoadDontDestroyObjects");
             Run("wait 1");
-            Assert.False(Named("plusMinusButtonExtra").activeSelf);
+            Assert.False(Find("plusMinusButtonExtra").activeSelf);
             Run("click S1Oben", "click S2Unten", "click S2UntenExtra", "click S3Plustext", "click plusMinusButtonExtra");
-            Assert.Equal((true, 0), (Named("plusMinusButtonExtra").activeSelf, Main.ResultAnzahlPunkte()));
+            Assert.Equal((true, 0), (Find("plusMinusButtonExtra").activeSelf, Main.ResultAnzahlPunkte()));
 
             Run("click S4Plus", "click S4Plus");
-            var plus = Named("S4Plus").GetComponent<PlusTextBoxExtendedNurPlusMitAnimationPlusAktiv>();
+            var plus = Find("S4Plus").GetComponent<PlusTextBoxExtendedNurPlusMitAnimationPlusAktiv>();
             Assert.Equal((true, false), (plus.iconPlusGO.activeSelf, plus.textPunkteMain.gameObject.activeSelf));
             Assert.Equal((10010000, 10), (Main.ResultSuchenByIndividualTypeId("S4Plus").marker, Main.ResultAnzahlPunkte()));
             Run("click S5Plus", "click S5Plus");

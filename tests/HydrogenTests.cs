@@ -9,7 +9,6 @@ namespace Tests
 {
     public class HydrogenTests : AppRun
     {
-        static GameObject Find(string name) => Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).First(g => g.name == name);
         static bool Active(string name) => Find(name).activeInHierarchy;
         static Transform MainCamera => Find("Main Camera").transform;
         static float Weight(string part) => Find(part).GetComponent<SkinnedMeshRenderer>().GetBlendShapeWeight(0);

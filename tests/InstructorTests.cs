@@ -12,7 +12,6 @@ namespace Tests
 {
     public class InstructorTests : AppRun
     {
-        static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
         static string Text(string name) => string.Join("\n", Host.Texts(name));
         static string Tomorrow(int days = 1) => DateTime.Today.AddDays(days).ToString("dd.MM.yyyy");
 
