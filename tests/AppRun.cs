@@ -7,6 +7,7 @@ using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Start;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -42,6 +43,9 @@ namespace Tests
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
         // A scene object by name, also an inactive one.
         protected static GameObject Find(string name) => UnityEngine.Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).First(g => g.name == name);
+        protected static MainCanvasManager Main => Find<MainCanvasManager>();
+        // The element of that name in the first UI Toolkit view that has one.
+        protected static T View<T>(string name) where T : VisualElement => Host.Views().Select(v => v.Q<T>(name)).First(e => e != null);
 
         // A subscription as a user gets one: the test pays the next purchase on the billing stand-in, then buys the
         // licence in the shop of the running main screen, and the app itself stores playerAbo.

@@ -1,6 +1,7 @@
 using System.Linq;
 using Start;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 
 namespace Tests
@@ -93,7 +94,7 @@ namespace Tests
         {
             StartFahrwerk();
             Run("click PlusButton", "click AugeButton", "click Wheel alignment", "click Camber");
-            Assert.True(Host.Shown(Host.Views().Select(v => v.Q("AugePopupRadstellungen")).First(e => e != null)));
+            Assert.True(Host.Shown(View<VisualElement>("AugePopupRadstellungen")));
             Assert.True(K6.radstellungenNav[1].objekteDesButtons[0].activeSelf);
             Assert.True(K6.radstellungenNav[1].itemActiveDeactive.aktiv);
             Run("click positiverSturzButton", "wait 0.1");
@@ -129,7 +130,7 @@ namespace Tests
             Assert.True(Find("HilfeOverlay").activeSelf);
 
             Run("click Navigation", "click Handling", "wait 0.5");
-            Assert.Equal("60020020", Find<MainCanvasManager>().ResultPlayerDB().maxPosUserMarker);
+            Assert.Equal("60020020", Main.ResultPlayerDB().maxPosUserMarker);
             Run("click Navigation", "click Chassis introduction", "wait 0.5");
             Assert.Equal("fahrwerk", Scene);
             Assert.False(Find("HilfeOverlay").activeSelf);

@@ -131,7 +131,7 @@ namespace Tests
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(output.ToString(), "Scene loaded: schaltungen"));
             Run("wait 1");
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output.ToString(), "Scene loaded: schaltungen").Count);
-            Assert.Equal("10010105", Find<MainCanvasManager>().ResultPlayerDB().standortMarker);
+            Assert.Equal("10010105", Main.ResultPlayerDB().standortMarker);
         }
     }
 }

@@ -10,7 +10,6 @@ namespace Tests
     // 10010010 at 3 s, each with its pause and save marker 0.1 s later.
     public class FlowTests : AppRun
     {
-        static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
         static GameManagerModuleExtended Flow => Object.FindObjectOfType<GameManagerModuleExtended>();
 
         [Fact]

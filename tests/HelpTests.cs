@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Start;
 using UnityEngine;
+using UnityEngine.UIElements;
 using UnityEngine.Video;
 using Xunit;
 
@@ -40,7 +41,7 @@ namespace Tests
             Assert.True(Player.isPlaying);
             Assert.Equal("hilfe_schaltplan", Player.clip.name);
             Assert.True(Player.frame >= 59);
-            Assert.NotNull(Object.FindObjectOfType<MainCanvasManager>().ResultSuchenByIndividualTypeId("hilfe_schaltplan"));
+            Assert.NotNull(Main.ResultSuchenByIndividualTypeId("hilfe_schaltplan"));
 
             Run("click SchliessenVideoButton", "click SchliessenHilfeButton", "click HilfeButton");
             Assert.Contains("HackenGruen: ✓", Host.Texts("HilfeLayerAllgemein"));
@@ -60,7 +61,7 @@ namespace Tests
             Run("click SchliessenVideoButton", "wait 1");
             Assert.False(Player.isPlaying);
             Assert.Equal(0, Player.frame);
-            Assert.False(Host.Shown(Host.Views().Select(v => v.Q("VideoPlayerContent")).First(e => e != null)));
+            Assert.False(Host.Shown(View<VisualElement>("VideoPlayerContent")));
         }
 
         [Fact]

@@ -13,7 +13,6 @@ namespace Tests
         static Transform MainCamera => Find("Main Camera").transform;
         static float Weight(string part) => Find(part).GetComponent<SkinnedMeshRenderer>().GetBlendShapeWeight(0);
         static string Material(string part) => Find(part).GetComponent<SkinnedMeshRenderer>().sharedMaterial.name;
-        static VisualElement Element(string name) => Host.Views().Select(v => v.Q(name)).First(e => e != null);
         static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
 
         // The lesson as a subscriber opens it: the main screen, a purchase in the shop, the station in the navigation.
@@ -56,9 +55,9 @@ namespace Tests
             Near(new Vector3(30, 120, 0), MainCamera.eulerAngles);
 
             Run("click PlusButton");
-            Assert.False(Host.Shown(Element("MainUntenNavigation")));
+            Assert.False(Host.Shown(View<VisualElement>("MainUntenNavigation")));
             Run("click PlusButton");
-            Assert.True(Host.Shown(Element("MainUntenNavigation")));
+            Assert.True(Host.Shown(View<VisualElement>("MainUntenNavigation")));
 
             Run("click OpaqButton");
             Assert.Equal("Karosserie opak", Material("Karosserie"));
@@ -75,7 +74,7 @@ namespace Tests
             Run("click Plusbox Stapelgehaeuse", "wait 3");
             Assert.Equal(50f, Weight("Brennstoffzellenstapel"));
             Assert.True(Active("Plusbox Luftfilter"));
-            Assert.NotNull(Object.FindObjectOfType<MainCanvasManager>().ResultSuchenByIndividualTypeId("hydrogen-stapelgehaeuse"));
+            Assert.NotNull(Main.ResultSuchenByIndividualTypeId("hydrogen-stapelgehaeuse"));
             Run("click Plusbox Luftfilter", "wait 2");
             Assert.True(Weight("Luftfilter") > 0);
 
@@ -105,15 +104,15 @@ namespace Tests
         {
             OpenStation("Leak test");
             Run("call LecktestFunktion.AnimationAusloesen", "wait 1");
-            var wert = (Label)Element("wert");
+            var wert = View<Label>("wert");
             Assert.InRange(int.Parse(wert.text), 1, 300);
             Run("wait 6");
             Assert.Equal("> 300", wert.text);
 
             Run("click Messgeraet");
-            Assert.Equal(new Color(255, 0, 0, 0.2f), Element("Container").style.backgroundColor.value);
+            Assert.Equal(new Color(255, 0, 0, 0.2f), View<VisualElement>("Container").style.backgroundColor.value);
             Run("click SchliessenButton");
-            Assert.Equal(new Color(0, 0, 0, 0), Element("Container").style.backgroundColor.value);
+            Assert.Equal(new Color(0, 0, 0, 0), View<VisualElement>("Container").style.backgroundColor.value);
         }
     
 

@@ -8,8 +8,6 @@ namespace Tests
 {
     public class MainScreenTests : AppRun
     {
-        static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
-        static T View<T>(string name) where T : VisualElement => Host.Views().Select(v => v.Q<T>(name)).First(e => e != null);
         static bool Shown(string name) => Host.Shown(View<VisualElement>(name));
 
         void OpenNavigation() => Run("click AufklappenButton", "click Navigation");
@@ -95,7 +93,7 @@ namespace Tests
             Assert.Equal("Intro", Scene);
             Assert.False(PlayerPrefs.HasKey("playerAbo"));
             Assert.Equal("", Assets.Shared<PlayerData>().springeZuMarker);
-            Assert.Null(Object.FindObjectOfType<MainCanvasManager>());
+            Assert.Null(Main);
             Assert.Null(Object.FindObjectOfType<NavigationAllManager>());
         }
     }

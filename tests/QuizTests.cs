@@ -8,7 +8,6 @@ namespace Tests
     public class QuizTests : AppRun
     {
         static QuizManager Quiz => Object.FindObjectOfType<QuizManager>();
-        static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
         static ResultsDB Row(string frageId) => Main.ResultSuchenByIndividualTypeId(frageId);
         static string Text(string name) => Host.Texts(name).First().Split(": ", 2)[1];
         static bool Shown(string name) => GameObject.Find(name) != null;

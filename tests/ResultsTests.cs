@@ -10,8 +10,6 @@ namespace Tests
 {
     public class ResultsTests : AppRun
     {
-        static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
-        static T View<T>(string name) where T : VisualElement => Host.Views().Select(v => v.Q<T>(name)).First(e => e != null);
 
         void OpenResults() => Run("click AufklappenButton", "click Analytics");
 
@@ -57,7 +55,7 @@ namespace Tests
             Run("type DropdownSprachen German (de)", "click SpracheAendernButton");
             Assert.Equal("Intro", Scene);
             Assert.Equal("de", PlayerPrefs.GetString("lang"));
-            Assert.Null(Object.FindObjectOfType<MainCanvasManager>());
+            Assert.Null(Main);
 
             Run("call Intro.LoadMainScene", "wait 0.5");
             Assert.Equal("schaltungen", Scene);

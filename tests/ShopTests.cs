@@ -2,6 +2,7 @@ using System.Linq;
 using System.Net.Http;
 using Start;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 
 namespace Tests
@@ -110,7 +111,7 @@ namespace Tests
             Run("wait 0.5");
             Assert.Equal(12, PlayerPrefs.GetInt("playerAbo"));
             Assert.Equal(before + 1, Purchases());
-            Assert.False(Host.Shown(Host.Views().Select(v => v.Q("ShopButtonContainer")).First(e => e != null)));
+            Assert.False(Host.Shown(View<VisualElement>("ShopButtonContainer")));
 
             Run("click AufklappenButton", "click Navigation");
             Assert.DoesNotContain("Gesperrt: Gesperrt", Host.Texts("ScrollViewMain"));

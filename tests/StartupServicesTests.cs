@@ -54,7 +54,7 @@ namespace Tests
             var page = Host.Texts("NewsPopup");
             Assert.Contains("Ueberschrift: <line-height=50px>Neues Lernmodul Beleuchtung", page);
             Assert.DoesNotContain("FertigButton: Fertig", page);
-            Assert.NotNull(Host.Views().Select(v => v.Q("bild")).First(b => b != null).style.backgroundImage.value.texture);
+            Assert.NotNull(View<VisualElement>("bild").style.backgroundImage.value.texture);
 
             Run("click WeiterButton");
             page = Host.Texts("NewsPopup");

@@ -1,6 +1,7 @@
 using System.Linq;
 using Start;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 
 namespace Tests
@@ -284,7 +285,6 @@ namespace Tests
             Run("click WeiterButton", "wait 1.5");
         }
 
-        static MainCanvasManager Main => Object.FindObjectOfType<MainCanvasManager>();
         static bool Gezeigt(string name) => Host.Views().Select(v => v.Q(name)).Any(e => e != null && Host.Shown(e));
 
         [Fact]
@@ -296,7 +296,7 @@ namespace Tests
             Assert.True(Gezeigt("Aufgabe1_1"));
             Run("click ButtonAufgabe1_1Weiter", "click ButtonAufgabe1_2Weiter");
             Assert.True(Gezeigt("Aufgabe1_3"));
-            Assert.False(Host.Views().Select(v => v.Q("ButtonAufgabe1_3Weiter")).First(e => e != null).enabledSelf);
+            Assert.False(View<VisualElement>("ButtonAufgabe1_3Weiter").enabledSelf);
 
             Run("type Eingabe_1_3_a 2", "click Pruefen_1_3_a");
             Assert.Equal("Unfortunately the result is not correct. If you need help, click the buttons below.", Host.Texts("Fehler_1_3").Single().Split(": ", 2)[1]);
@@ -309,7 +309,7 @@ namespace Tests
             Assert.Equal("ErgebnisText_1_3_a: 1.75 A", Host.Texts("Ergebnis_1_3_a").Single());
             Assert.NotNull(Main.ResultSuchenByIndividualTypeId("Beleuchtungswand_Aufgabe_1_3_a"));
             Run("type Eingabe_1_3_b 1.75", "click Pruefen_1_3_b", "type Eingabe_1_3_c 3.5", "click Pruefen_1_3_c");
-            Assert.True(Host.Views().Select(v => v.Q("ButtonAufgabe1_3Weiter")).First(e => e != null).enabledSelf);
+            Assert.True(View<VisualElement>("ButtonAufgabe1_3Weiter").enabledSelf);
             Assert.Equal(3, Main.ResultAnzahlPunkte() / AppSettings.punktePlusboxen);
 
             // Back on the page the answered tasks show their results; nothing is counted twice.
