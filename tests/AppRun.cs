@@ -46,6 +46,7 @@ namespace Tests
         protected static MainCanvasManager Main => Find<MainCanvasManager>();
         // The element of that name in the first UI Toolkit view that has one.
         protected static T View<T>(string name) where T : VisualElement => Host.Views().Select(v => v.Q<T>(name)).First(e => e != null);
+        protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
 
         // A subscription as a user gets one: the test pays the next purchase on the billing stand-in, then buys the
         // licence in the shop of the running main screen, and the app itself stores playerAbo.

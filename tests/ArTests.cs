@@ -12,8 +12,6 @@ namespace Tests
         static Transform MainCamera => Find("Main Camera").transform;
         static PlayerData Player => Assets.Shared<PlayerData>();
 
-        static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
-
         void StartIn3D() { Start("LoadDontDestroyObjects"); Run("wait 0.5"); }
 
         [Fact]

@@ -13,7 +13,6 @@ namespace Tests
         static Transform MainCamera => Find("Main Camera").transform;
         static float Weight(string part) => Find(part).GetComponent<SkinnedMeshRenderer>().GetBlendShapeWeight(0);
         static string Material(string part) => Find(part).GetComponent<SkinnedMeshRenderer>().sharedMaterial.name;
-        static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
 
         // The lesson as a subscriber opens it: the main screen, a purchase in the shop, the station in the navigation.
         void OpenStation(string station)

@@ -349,13 +349,13 @@ namespace Tests
         {
             Oeffnen();
             var start = Kamera.eulerAngles;
-            Assert.True(Vector3.Distance(new Vector3(20, 180, 0), start) < 0.01f);
+            Near(new Vector3(20, 180, 0), start);
             Run("drag joystickGoRechts 1 0", "wait 1", "drag joystickGoRechts", "wait 0.5");
             Assert.True(Kamera.eulerAngles.y > 200);
             Assert.Equal(3f, Vector3.Distance(Kamera.position, GameObject.Find("targetArObject").transform.position), 3);
 
             Run("click NewPosition", "wait 1");
-            Assert.True(Vector3.Distance(start, Kamera.eulerAngles) < 0.01f);
+            Near(start, Kamera.eulerAngles);
             Assert.Equal(180f, Modelle.eulerAngles.y, 2);
             Run("click NewPosition", "wait 1");
             Assert.Equal(0f, Modelle.eulerAngles.y, 2);
