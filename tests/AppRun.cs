@@ -48,6 +48,10 @@ namespace Tests
         protected static T View<T>(string name) where T : VisualElement => Host.Views().Select(v => v.Q<T>(name)).First(e => e != null);
         protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
 
+        // The login scene's form, filled in and sent.
+        protected void LogIn(string user, string password) =>
+            Run("type inputUsername " + user, "type inputPassword " + password, "call Login.CheckLogin", "wait 1");
+
         // A subscription as a user gets one: the test pays the next purchase on the billing stand-in, then buys the
         // licence in the shop of the running main screen, and the app itself stores playerAbo.
         protected void BuySubscription()

@@ -32,10 +32,11 @@ namespace Tests
             return (name, first);
         }
 
-        void LogIn(string user = "ausbilder", string password = "Ausbilder1")
+        // The instructor's login from a new start of the login scene.
+        void LogIn()
         {
             Start("Login");
-            Run("type inputUsername " + user, "type inputPassword " + password, "call Login.CheckLogin", "wait 1");
+            LogIn("ausbilder", "Ausbilder1");
         }
 
         // Creates a run of the first course from the given dates and returns the code it shows.
@@ -75,6 +76,7 @@ namespace Tests
 
             var trainee = NewTrainee();
             Run("call DozentenManager.Logout", "wait 1");
+            Start("Login");
             LogIn(trainee.name, "Passwort1");
             Run("type inputCode " + code, "call Login.SetCourse", "wait 1");
             Assert.Equal("schaltungen", Scene);

@@ -21,9 +21,6 @@ namespace Tests
             return name;
         }
 
-        void LogIn(string user, string password) =>
-            Run("type inputUsername " + user, "type inputPassword " + password, "call Login.CheckLogin", "wait 1");
-
         [Fact]
         public void TraineeLoginLoadsTheLessonsWithTheServersDataAndALaterStartResumes()
         {

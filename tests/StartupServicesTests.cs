@@ -100,7 +100,7 @@ namespace Tests
         public void TheMainScreenShowsAQuoteFromTheServersStore()
         {
             Start("Login");
-            Run("type inputUsername schueler", "type inputPassword Schueler1", "call Login.CheckLogin", "wait 1");
+            LogIn("schueler", "Schueler1");
             var seed = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "seed.json")));
             var quotes = seed.RootElement.GetProperty("quotes").EnumerateArray()
                 .Select(q => ("textMotivationText: " + q.GetProperty("text").GetString(), "textMotivationAuthor: " + q.GetProperty("author").GetString()));
