@@ -2,8 +2,10 @@
 // stand-in running on a free loopback port (started once for the test run; ApiSettings takes API_HOST
 // once, when first used, so it is set before any app code runs).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using Microsoft.AspNetCore.Builder;
 using Start;
 using UnityEngine;
@@ -27,6 +29,22 @@ namespace Tests
         });
 
         protected static string ApiHost => server.Value.Urls.First();
+        protected static readonly HttpClient http = new HttpClient();
+
+        // A form posted to the web API stand-in; its reply.
+        protected static string Post(string path, Dictionary<string, string> form) =>
+            http.PostAsync(ApiHost + path, new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
+
+        // A trainee without a run, made on the server (not through the app).
+        protected static (string name, string first) NewTrainee()
+        {
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8), name = "teilnehmer" + id, first = "Tina" + id;
+            Post("/api/user/create_user_simple", new Dictionary<string, string>
+            {
+                ["username"] = name, ["password"] = "Passwort1", ["client_id"] = "1", ["section_id"] = "1", ["first_name"] = first, ["last_name"] = "Probe"
+            });
+            return (name, first);
+        }
 
         protected AppRun()
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using Start;
 using TMPro;
 using UnityEngine;
@@ -14,23 +13,6 @@ namespace Tests
     {
         static string Text(string name) => string.Join("\n", Host.Texts(name));
         static string Tomorrow(int days = 1) => DateTime.Today.AddDays(days).ToString("dd.MM.yyyy");
-
-        static string Post(string path, Dictionary<string, string> form)
-        {
-            using (var http = new HttpClient())
-                return http.PostAsync(ApiHost + path, new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
-        }
-
-        // A trainee without a run, made on the server (not through the app).
-        static (string name, string first) NewTrainee()
-        {
-            string id = Guid.NewGuid().ToString("N").Substring(0, 8), name = "teilnehmer" + id, first = "Tina" + id;
-            Post("/api/user/create_user_simple", new Dictionary<string, string>
-            {
-                ["username"] = name, ["password"] = "Passwort1", ["client_id"] = "1", ["section_id"] = "1", ["first_name"] = first, ["last_name"] = "Probe"
-            });
-            return (name, first);
-        }
 
         // The instructor's login from a new start of the login scene.
         void LogIn()

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -11,15 +9,6 @@ namespace Tests
         static Login Login => UnityEngine.Object.FindObjectOfType<Login>();
         static PlayerData Player => Assets.Shared<PlayerData>();
         static string NewName() => "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
-
-        // A trainee without a course, made on the server (not through the app).
-        static string UserWithoutCourse()
-        {
-            string name = NewName();
-            var form = new Dictionary<string, string> { ["username"] = name, ["password"] = "Passwort1", ["client_id"] = "1", ["section_id"] = "1" };
-            using (var http = new HttpClient()) http.PostAsync(ApiHost + "/api/user/create_user_simple", new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode();
-            return name;
-        }
 
         [Fact]
         public void TraineeLoginLoadsTheLessonsWithTheServersDataAndALaterStartResumes()
@@ -62,7 +51,7 @@ namespace Tests
         public void CourseCodeJoinsTheCourse()
         {
             Start("Login");
-            LogIn(UserWithoutCourse(), "Passwort1");
+            LogIn(NewTrainee().name, "Passwort1");
             Assert.True(Login.registerCourseContent.activeSelf);
             Run("type inputCode FALSCH", "call Login.SetCourse", "wait 1");
             Assert.Equal("Der Code ist ungültig.", Login.errorTextCode.text);
@@ -122,7 +111,7 @@ namespace Tests
         public void LogoutClearsTheSession()
         {
             Start("Login");
-            LogIn(UserWithoutCourse(), "Passwort1");
+            LogIn(NewTrainee().name, "Passwort1");
             Assert.True(Login.buttonCodeLogoutGo.activeSelf);
             Run("call Login.Logout");
             Assert.Equal(2, output.ToString().Split("Scene loaded: Login").Length - 1);

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Net.Http;
 using Start;
 using UnityEngine;
 using UnityEngine.UIElements;
@@ -10,7 +9,6 @@ namespace Tests
     public class ShopTests : AppRun
     {
         static ShopManager Shop => Object.FindObjectOfType<ShopManager>();
-        static readonly HttpClient http = new HttpClient();
 
         int Purchases() => System.Text.Json.JsonDocument.Parse(http.GetStringAsync(ApiHost + "/api/shop/list").Result).RootElement.GetArrayLength();
 

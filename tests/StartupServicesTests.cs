@@ -1,6 +1,6 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using Start;
 using UnityEngine;
 using UnityEngine.UIElements;
@@ -10,12 +10,8 @@ namespace Tests
 {
     public class StartupServicesTests : AppRun
     {
-        static readonly HttpClient http = new HttpClient();
-
         static void ServerVersion(string os, string version) =>
-            http.PostAsync(ApiHost + "/api/test/app_version", new FormUrlEncodedContent(new[] {
-                new System.Collections.Generic.KeyValuePair<string, string>("os", os),
-                new System.Collections.Generic.KeyValuePair<string, string>("version", version) })).Result.EnsureSuccessStatusCode();
+            Post("/api/test/app_version", new Dictionary<string, string> { ["os"] = os, ["version"] = version });
 
         static bool Shows(string name) => Host.Views().Any(v => v.Q(name) is VisualElement e && Host.Shown(e));
 
