@@ -110,9 +110,8 @@ namespace Start
 
         // An info box ("Plusbox") of a PlusTextBox kind, as its prefab holds it: the box with an Animator for its
         // points, its parts as its own children, its text, and a button of the box's name that calls its click
-        // handler, the one given or the kind's own (a second one, <name>Extra, toggles the extra text where the box
-        // has one).
-        static T PlusBox<T>(string name, Transform parent, string text, string click = null) where T : MonoBehaviour
+        // handler (a second one, <name>Extra, toggles the extra text where the box has one).
+        static T PlusBox<T>(string name, Transform parent, string text) where T : MonoBehaviour
         {
             var go = new GameObject(name, typeof(RectTransform), typeof(Animator));
             go.transform.SetParent(parent, false);
@@ -120,7 +119,7 @@ namespace Start
             Part(go, "imageIcon").AddComponent<Image>().gameObject.AddComponent<PlusMinusButtonZiel>();
             Part(go, "textPunkteGameobjectMain").AddComponent<PointManager>();
             Part(go, typeof(T).GetField("textBezeichnung") != null ? "textBezeichnung" : "textGameObject").AddComponent<TextMeshProUGUI>().text = text;
-            click = click ?? new[] { "ShowHideText", "PlusClick", "ShowHidePlusMinus", "ShowTextMain" }.First(m => PlayerLoop.HasMethod(box, m));
+            string click = new[] { "ShowHideText", "PlusClick", "ShowHidePlusMinus", "ShowTextMain" }.First(m => PlayerLoop.HasMethod(box, m));
             go.AddComponent<Button>().onClick.AddListener(() => PlayerLoop.Call(box, click));
             if (PlayerLoop.HasMethod(box, "ShowHideTextExtra"))
                 Part(go, typeof(T) == typeof(PlusTextBox) ? "plusMinusButtonExtra" : name + "Extra").AddComponent<Button>().onClick.AddListener(() => PlayerLoop.Call(box, "ShowHideTextExtra"));
