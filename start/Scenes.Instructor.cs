@@ -83,7 +83,7 @@ namespace Start
             }
             Tree(canvas, "hilfeLayerGO/hilfeVideoPopup/videoUeberschrift").AddComponent<TextMeshProUGUI>();
             var popup = Tree(canvas, "nachrichtenLayerGO/popupGO").AddComponent<PopupHilfe>();
-            Tree(popup.gameObject, "erledigtButton/text").AddComponent<TextMeshProUGUI>().text = "Erledigt";
+            Label(popup.gameObject, "erledigtButton/text", "Erledigt");
 
             var dashboard = Add<DashboardManager>("DashboardManager");
             (dashboard.ladetTextPrefab, dashboard.zenterixPrefab) = (loading, detail);

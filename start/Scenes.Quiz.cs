@@ -90,9 +90,8 @@ namespace Start
 
         static void QuizButton(GameObject parent, string name, string label, UnityAction handler)
         {
-            var button = Tree(parent, name);
-            button.AddComponent<Button>().onClick.AddListener(handler);
-            Tree(button, "Text").AddComponent<TextMeshProUGUI>().text = label;
+            OnClick(parent, name, handler);
+            Label(parent, name + "/Text", label);
         }
 
         // A gap or drag piece, the size of a gap (the drag pieces get theirs from the question), with its outline.
