@@ -18,15 +18,14 @@ static class Program
 public static partial class ApiServer
 {
     /// <summary>Starts the server on url (port 0 picks a free one, see app.Urls) and returns it running.</summary>
-    public static WebApplication Start(string url, string seedFile = null)
+    public static WebApplication Start(string url)
     {
-        seedFile = Path.GetFullPath(seedFile ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
-        var store = Store.Load(seedFile);
+        var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
         var builder = WebApplication.CreateSlimBuilder();
         builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
         var app = builder.Build();
         app.Urls.Add(url);
-        Map(app, store, Path.Combine(Path.GetDirectoryName(seedFile), "media"));
+        Map(app, store, Path.Combine(AppContext.BaseDirectory, "media"));
         app.StartAsync().GetAwaiter().GetResult();
         return app;
     }
