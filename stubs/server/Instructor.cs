@@ -242,9 +242,9 @@ public static partial class ApiServer
             punkteUserAktuell = f.Sum(x => x.points), punkteUserMax = f.Sum(x => x.pointsMax),
             auszeichnungenUserAktuell = f.Sum(x => x.badges), auszeichnungenUserMax = f.Sum(x => x.badgesMax),
             fehlerquoteUserAktuell = f.Sum(x => x.wrong), fehlerquoteUserMax = f.Sum(x => x.answered), teilnehmerAnzahl = people.Count,
-            dozentUserData = people.Where(_ => detail).Select(u =>
+            dozentUserData = people.Zip(f).Where(_ => detail).Select(p =>
             {
-                var g = Figures(s, u, c);
+                var (u, g) = p;
                 return new
                 {
                     u.user_id, c.zenterix_id, u.client_id, u.section_id, module_id = c.course_id, u.first_name, u.last_name,
