@@ -183,11 +183,12 @@ public static partial class ApiServer
         }));
 
         // The news images and help-video thumbnails (GET of the URL the reply gave).
+        var types = new FileExtensionContentTypeProvider();
         app.MapGet("/media/{file}", (string file) =>
         {
             string path = Path.Combine(mediaDir, Path.GetFileName(file));
             if (!File.Exists(path)) return Results.NotFound();
-            return Results.File(path, new FileExtensionContentTypeProvider().TryGetContentType(path, out var type) ? type : "application/octet-stream");
+            return Results.File(path, types.TryGetContentType(path, out var type) ? type : "application/octet-stream");
         });
 
         // ExceptionManager: form type, area, condition_exception, device and scene fields; the reply is ignored.
