@@ -40,9 +40,9 @@ public class Answer { public string answer_id = "", text = ""; public int is_cor
 public class HelpRequest { public string help_id = "", zenterix_id = "", user_id = "", pos_marker = "", nachricht = "", created = ""; public int geloest, priority; }
 public class Result
 {
-    public string result_id = "", zenterix_id = "", user_id = "", individual_type_id = "", individual_name = "",
-        individual_sonstiges1 = "", individual_sonstiges2 = "", created_at = "";
-    public int is_correct, type, points, marker;
+    public string zenterix_id = "", user_id = "", individual_type_id = "", individual_name = "",
+        individual_sonstiges1 = "", individual_sonstiges2 = "";
+    public int is_correct, type, points;
 }
 
 public class Device { public string client_id = "", pin = "", deviceUniqueIdentifier = "", deviceName = "", deviceModel = ""; }
