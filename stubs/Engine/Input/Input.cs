@@ -1,7 +1,5 @@
 // Engine stand-in for Unity's input: mouse, keys, axes and touches. This machine has no input device of its own:
-// the start or a test sets the state (the Set… members, for the host); a key or button pressed is "down" for the
-// frame that follows and held until it is released.
-using System.Collections.Generic;
+// the host sets the touches, the wheel and touch support; no key, button or axis is ever pressed, the mouse stays at 0.
 
 namespace UnityEngine
 {
@@ -18,39 +16,26 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Touch[] touches = new Touch[0];
 
         static Input()
         {
-            PlayerLoop.frameHooks.Add(pressed.Clear);
-            PlayerLoop.resets.Add(() =>
-            {
-                held.Clear(); pressed.Clear(); axes.Clear(); touches = new Touch[0];
-                mousePosition = Vector3.zero; mouseScrollDelta = Vector2.zero; touchSupported = false;
-            });
+            PlayerLoop.resets.Add(() => { touches = new Touch[0]; mouseScrollDelta = Vector2.zero; touchSupported = false; });
         }
 
-        public static Vector3 mousePosition { get; set; }
+        public static Vector3 mousePosition => Vector3.zero;
         public static Vector2 mouseScrollDelta { get; set; }
         public static bool touchSupported { get; set; }
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
 
-        public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
+        public static bool GetKey(KeyCode key) => false;
+        public static bool GetKeyDown(KeyCode key) => false;
+        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static float GetAxis(string axisName) => 0f;
 
-        // For the host: presses (true) or releases (false) a key or mouse button.
-        public static void SetKey(KeyCode key, bool down)
-        {
-            if (down && held.Add(key)) pressed.Add(key);
-            else if (!down) held.Remove(key);
-        }
-        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
+        // For the host: the touches of the frames that follow.
         public static void SetTouches(params Touch[] current) => touches = current ?? new Touch[0];
     }
 }
