@@ -10,18 +10,12 @@ using UnityEngine.ResourceManagement.AsyncOperations;
 
 namespace UnityEngine.ResourceManagement.AsyncOperations
 {
-    public enum AsyncOperationStatus { None, Succeeded, Failed }
-
     // A finished operation: the stand-in reads its tables at once.
     public struct AsyncOperationHandle<TObject> : System.Collections.IEnumerator
     {
         readonly TObject result;
         public AsyncOperationHandle(TObject result) { this.result = result; }
         public TObject Result => result;
-        public bool IsDone => true;
-        public AsyncOperationStatus Status => AsyncOperationStatus.Succeeded;
-        public float PercentComplete => 1f;
-        public TObject WaitForCompletion() => result;
         public event Action<AsyncOperationHandle<TObject>> Completed { add => value(this); remove { } }
         public object Current => null;
         public bool MoveNext() => false;
@@ -46,42 +40,16 @@ namespace UnityEngine.Localization
         static readonly Dictionary<string, string> Names = new Dictionary<string, string> { ["de"] = "German (de)", ["en"] = "English (en)" };
         public override string ToString() => LocaleName;
     }
-
-    public class LocalizedString
-    {
-        public LocalizedString() { }
-        public LocalizedString(string tableReference, string entryReference) { TableReference = tableReference; TableEntryReference = entryReference; }
-        public string TableReference { get; set; }
-        public string TableEntryReference { get; set; }
-        public string GetLocalizedString() => LocalizationSettings.StringDatabase.GetLocalizedString(TableReference, TableEntryReference);
-        public AsyncOperationHandle<string> GetLocalizedStringAsync() => new AsyncOperationHandle<string>(GetLocalizedString());
-        public event Action<string> StringChanged { add => value(GetLocalizedString()); remove { } }
-    }
 }
 
 namespace UnityEngine.Localization.Tables
 {
-    public class StringTableEntry
-    {
-        public string Key { get; set; }
-        public string Value { get; set; }
-        public string LocalizedValue => Value;
-        public string GetLocalizedString() => Value;
-    }
-
-    public class StringTable : ScriptableObject
-    {
-        internal readonly Dictionary<string, string> entries = new Dictionary<string, string>();
-        public string TableCollectionName { get; internal set; }
-        public LocaleIdentifier LocaleIdentifier { get; internal set; }
-        public StringTableEntry GetEntry(string key) => entries.TryGetValue(key, out var v) ? new StringTableEntry { Key = key, Value = v } : null;
-    }
+    // The scripts name only this namespace; their strings come from the string database.
+    public class StringTable : ScriptableObject { }
 }
 
 namespace UnityEngine.Localization.Settings
 {
-    using UnityEngine.Localization.Tables;
-
     public class LocalesProvider
     {
         public List<Locale> Locales { get; } = new List<Locale>();
@@ -105,33 +73,22 @@ namespace UnityEngine.Localization.Settings
             return t;
         }
 
-        public string GetLocalizedString(string tableReference, string tableEntryReference) =>
-            GetLocalizedString(tableReference, tableEntryReference, LocalizationSettings.SelectedLocale);
-        public string GetLocalizedString(string tableReference, string tableEntryReference, Locale locale)
+        public string GetLocalizedString(string tableReference, string tableEntryReference)
         {
-            string code = (locale ?? LocalizationSettings.ProjectLocale).Identifier.Code;
+            string code = (LocalizationSettings.SelectedLocale ?? LocalizationSettings.ProjectLocale).Identifier.Code;
             if (Table(tableReference).TryGetValue(code, out var entries) && entries.TryGetValue(tableEntryReference, out var text))
                 return text;
             return $"No translation found for '{tableEntryReference}' in {tableReference}";
         }
         public AsyncOperationHandle<string> GetLocalizedStringAsync(string tableReference, string tableEntryReference) =>
             new AsyncOperationHandle<string>(GetLocalizedString(tableReference, tableEntryReference));
-        public StringTable GetTable(string tableReference)
-        {
-            var code = (LocalizationSettings.SelectedLocale ?? LocalizationSettings.ProjectLocale).Identifier.Code;
-            var table = new StringTable { TableCollectionName = tableReference, LocaleIdentifier = new LocaleIdentifier(code), name = tableReference + "_" + code };
-            if (Table(tableReference).TryGetValue(code, out var entries)) foreach (var e in entries) table.entries[e.Key] = e.Value;
-            return table;
-        }
-        public AsyncOperationHandle<StringTable> GetTableAsync(string tableReference) => new AsyncOperationHandle<StringTable>(GetTable(tableReference));
     }
 
     public class LocalizationSettings : ScriptableObject
     {
         static LocalesProvider locales;
-        static Locale selected;
         static LocalizedStringDatabase database;
-        static LocalizationSettings() { PlayerLoop.resets.Add(() => { selected = null; database = null; SelectedLocaleChanged = null; }); }
+        static LocalizationSettings() { PlayerLoop.resets.Add(() => { SelectedLocale = null; database = null; }); }
 
         // The app's locales, German and English; none is selected until the app selects one.
         public static LocalesProvider AvailableLocales
@@ -147,14 +104,8 @@ namespace UnityEngine.Localization.Settings
             }
         }
         internal static Locale ProjectLocale => AvailableLocales.GetLocale("en");
-        public static Locale SelectedLocale
-        {
-            get => selected;
-            set { if (selected == value) return; selected = value; SelectedLocaleChanged?.Invoke(value); }
-        }
-        public static event Action<Locale> SelectedLocaleChanged;
+        public static Locale SelectedLocale { get; set; }
         public static LocalizedStringDatabase StringDatabase => database ??= new LocalizedStringDatabase();
         public static AsyncOperationHandle<LocalizationSettings> InitializationOperation => new AsyncOperationHandle<LocalizationSettings>(null);
-        public static AsyncOperationHandle<Locale> SelectedLocaleAsync => new AsyncOperationHandle<Locale>(selected);
     }
 }
