@@ -13,32 +13,25 @@ namespace UnityEngine
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
     }
 }
 
 namespace UnityEngine.Networking
 {
-    public class UploadHandler : IDisposable
+    public class UploadHandler
     {
         internal byte[] payload;
         public string contentType { get; set; }
-        public byte[] data => payload;
-        public void Dispose() { }
     }
     public sealed class UploadHandlerRaw : UploadHandler
     {
         public UploadHandlerRaw(byte[] data) { payload = data; }
     }
 
-    public class DownloadHandler : IDisposable
+    public class DownloadHandler
     {
         internal byte[] received = new byte[0];
-        public byte[] data => received;
         public string text => Encoding.UTF8.GetString(received);
-        public bool isDone { get; internal set; }
-        public void Dispose() { }
     }
     public sealed class DownloadHandlerBuffer : DownloadHandler { }
     public sealed class DownloadHandlerTexture : DownloadHandler
@@ -50,7 +43,6 @@ namespace UnityEngine.Networking
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
         internal Task task;
-        public UnityWebRequest webRequest { get; internal set; }
         public override bool isDone { get { if (!task.IsCompleted) task.Wait(); return true; } }
     }
 
@@ -62,7 +54,6 @@ namespace UnityEngine.Networking
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
 
-        public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
@@ -72,15 +63,11 @@ namespace UnityEngine.Networking
         public string method { get; set; } = kHttpVerbGET;
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
-        public int timeout { get; set; }
         public long responseCode { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
         public string error { get; private set; }
-        public bool isDone { get; private set; }
         public bool isNetworkError => result == Result.ConnectionError;
         public bool isHttpError => result == Result.ProtocolError;
-        public float downloadProgress => isDone ? 1f : 0f;
-        public float uploadProgress => isDone ? 1f : 0f;
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
         public static UnityWebRequest Post(string uri, WWWForm formData)
@@ -88,18 +75,14 @@ namespace UnityEngine.Networking
             var body = new FormUrlEncodedContent(formData.fields).ReadAsByteArrayAsync().Result;
             return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(body) { contentType = "application/x-www-form-urlencoded" });
         }
-        public static UnityWebRequest Post(string uri, string postData, string contentType) =>
-            new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(postData ?? "")) { contentType = contentType });
         public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
-        public string GetResponseHeader(string name) => responseHeaders != null && responseHeaders.TryGetValue(name, out var v) ? v : null;
-        Dictionary<string, string> responseHeaders;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             downloadHandler ??= new DownloadHandlerBuffer();
-            return new UnityWebRequestAsyncOperation { webRequest = this, task = Run() };
+            return new UnityWebRequestAsyncOperation { task = Run() };
         }
 
         async Task Run()
@@ -118,7 +101,6 @@ namespace UnityEngine.Networking
                 using var response = await client.SendAsync(message).ConfigureAwait(false);
                 responseCode = (long)response.StatusCode;
                 downloadHandler.received = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                responseHeaders = response.Headers.Concat(response.Content.Headers).ToDictionary(h => h.Key, h => string.Join(",", h.Value));
                 result = responseCode >= 400 ? Result.ProtocolError : Result.Success;
                 if (result == Result.ProtocolError) error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
             }
@@ -127,11 +109,8 @@ namespace UnityEngine.Networking
                 result = Result.ConnectionError;
                 error = "Cannot connect to destination host";
             }
-            downloadHandler.isDone = true;
-            isDone = true;
         }
 
-        public void Abort() { }
         public void Dispose() { }
     }
 
