@@ -23,26 +23,10 @@ namespace UnityEngine.UIElements
 
     public class TemplateContainer : VisualElement { }
 
-    // A field keeps its value and tells ChangeEvent callbacks when it changes; a label attribute adds a Label.
+    // A field keeps its value and tells ChangeEvent callbacks when it changes.
     public abstract class BaseField<TValueType> : VisualElement
     {
         TValueType current;
-        Label labelElement;
-
-        public string label
-        {
-            get => labelElement?.text;
-            set
-            {
-                if (labelElement == null)
-                {
-                    labelElement = new Label();
-                    labelElement.AddToClassList("unity-base-field__label");
-                    HierarchyInsert(0, labelElement);
-                }
-                labelElement.text = value;
-            }
-        }
 
         public TValueType value
         {

@@ -76,10 +76,6 @@ namespace UnityEngine.UIElements
                 callbacks.Add((typeof(TEventType), callback, e => callback((TEventType)e), useTrickleDown));
         }
 
-        public void UnregisterCallback<TEventType>(EventCallback<TEventType> callback, TrickleDown useTrickleDown = TrickleDown.NoTrickleDown)
-            where TEventType : EventBase<TEventType>, new() =>
-            callbacks.RemoveAll(c => c.original.Equals(callback) && c.phase == useTrickleDown);
-
         // Trickles down from the root to the target's parent, then runs at the target and bubbles up to the root.
         // Disabled elements take no part; StopPropagation ends the walk after the current element.
         public void SendEvent(EventBase e)
