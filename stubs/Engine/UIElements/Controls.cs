@@ -96,7 +96,6 @@ namespace UnityEngine.UIElements
             HierarchyInsert(1, titleLabel);
         }
 
-        public float lowValue { get; set; }
         public float highValue { get; set; } = 100f;
         public float value { get; set; }
         public string title { get => titleLabel.text; set => titleLabel.text = value; }
