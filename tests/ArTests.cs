@@ -8,12 +8,9 @@ namespace Tests
 {
     public class ArTests : AppRun
     {
-        static GameObject Find(string name) => Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).First(g => g.name == name);
         static Transform Model => Find("AR_Objects").transform;
         static Transform MainCamera => Find("Main Camera").transform;
         static PlayerData Player => Assets.Shared<PlayerData>();
-
-        static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
 
         void StartIn3D() { Start("LoadDontDestroyObjects"); Run("wait 0.5"); }
 
