@@ -1,13 +1,13 @@
 using System.Linq;
 using Start;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 
 namespace Tests
 {
     public class ChassisTests : AppRun
     {
-        static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
         static K6L2Manager K6 => Find<K6L2Manager>();
         static bool Drive(string state) => K6.animator.GetCurrentAnimatorStateInfo(1).IsName(state);
         static string[] Playing => Find<SoundManager>().GetComponents<AudioSource>().Where(a => a.isPlaying && a.clip.name.StartsWith("Porsche")).Select(a => a.clip.name).ToArray();
@@ -94,7 +94,7 @@ namespace Tests
         {
             StartFahrwerk();
             Run("click PlusButton", "click AugeButton", "click Wheel alignment", "click Camber");
-            Assert.True(Host.Shown(Host.Views().Select(v => v.Q("AugePopupRadstellungen")).First(e => e != null)));
+            Assert.True(Host.Shown(View<VisualElement>("AugePopupRadstellungen")));
             Assert.True(K6.radstellungenNav[1].objekteDesButtons[0].activeSelf);
             Assert.True(K6.radstellungenNav[1].itemActiveDeactive.aktiv);
             Run("click positiverSturzButton", "wait 0.1");
@@ -127,16 +127,14 @@ namespace Tests
         public void TheHelpStartsOnlyForALearnerWhoHasNotReachedTheHandlingStation()
         {
             StartFahrwerk();
-            Assert.True(Named("HilfeOverlay").activeSelf);
+            Assert.True(Find("HilfeOverlay").activeSelf);
 
             Run("click Navigation", "click Handling", "wait 0.5");
-            Assert.Equal("60020020", Find<MainCanvasManager>().ResultPlayerDB().maxPosUserMarker);
+            Assert.Equal("60020020", Main.ResultPlayerDB().maxPosUserMarker);
             Run("click Navigation", "click Chassis introduction", "wait 0.5");
             Assert.Equal("fahrwerk", Scene);
-            Assert.False(Named("HilfeOverlay").activeSelf);
+            Assert.False(Find("HilfeOverlay").activeSelf);
         }
-
-        static GameObject Named(string name) => Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
 
         [Fact]
         public void TheHeatingOilPointsEachCountOnceAndAMinuteAfterAllTheBudgetShows()
