@@ -70,7 +70,6 @@ public class BeleuchtungswandManager : MonoBehaviour
     private K1L2Manager k1L2Manager;
     private BeleuchtungswandSpannungMessenManager spannungMessenManager;
     private LanguageManager languageManager;
-    private Dictionary<string, K1L2CollisonStecker> stecker;
 
     private void Awake()
     {
@@ -108,15 +107,8 @@ public class BeleuchtungswandManager : MonoBehaviour
     /// </summary>
     public ElementMainSO FindeElementMainAnhandDerId(int id)
     {
-        if (stecker == null)
-        {
-            stecker = new Dictionary<string, K1L2CollisonStecker>();
-            foreach (K1L2CollisonStecker s in FindObjectsOfType<K1L2CollisonStecker>(true))
-            {
-                stecker[s.steckerId.ToString()] = s;
-            }
-        }
-        return stecker.TryGetValue(id.ToString(), out K1L2CollisonStecker st) ? st.elementMainSO : null;
+        GameObject steckerCollider = k1L2Manager.FindeSteckerColliderById(id);
+        return steckerCollider ? steckerCollider.GetComponent<K1L2CollisonStecker>().elementMainSO : null;
     }
 
     public ElementMainSO FindeElementMainAnhandDerGroupId(int groupId)
@@ -156,7 +148,7 @@ public class BeleuchtungswandManager : MonoBehaviour
     {
         foreach (SicherungEinzel s in sicherungen)
         {
-            if ((s.idEingang == id || s.idAusgang == id) && IstDurchgebrannt(s.idEingang + "-" + s.idAusgang))
+            if ((s.idEingang == id || s.idAusgang == id) && IstDurchgebrannt(s.idEingang, s.idAusgang))
             {
                 return true;
             }
@@ -413,12 +405,12 @@ public class BeleuchtungswandManager : MonoBehaviour
         Netz netz = null;
         if (ergebnis == 0)
         {
-            netz = Berechnen(zeichenkette, true);
+            netz = Berechnen(zeichenkette);
             foreach (ElementMainSO e in elementMainSOs)
             {
                 foreach (Verbraucher v in e.verbrauchers)
                 {
-                    v.istAktiv = Math.Abs(netz.Strom(v.eingang + "-" + v.ausgang)) >= Math.Max(v.stromstaerke_leuchten_start, 0.001f);
+                    v.istAktiv = HatStrom(netz, v);
                     if (v.istAktiv && !verbraucherSOimStromkreiss.Contains(e)) verbraucherSOimStromkreiss.Add(e);
                 }
                 if (e.verbrauchers.Length > 0 && e.material != null)
@@ -477,7 +469,11 @@ public class BeleuchtungswandManager : MonoBehaviour
         else if (k1L2Manager.messenArt == 3)
         {
             einheit = " Ω";
-            Netz ohneBatterie = Berechnen(k1L2Manager.steckerIdsZumSpeichernGesamt, false, ids[0], ids[1]);
+            // With the battery left out, 1 A is driven from the first end to the second, so their
+            // voltage is the resistance between them.
+            Netz ohneBatterie = NetzAufbauen(k1L2Manager.steckerIdsZumSpeichernGesamt, false);
+            ohneBatterie.Quelle(ids[1], ids[0], 1, 0);
+            ohneBatterie.Loesen();
             wert = ohneBatterie.Spannung(ids[0]) - ohneBatterie.Spannung(ids[1]);
             if (wert > 1e6) einheit = "∞ Ω";
         }
@@ -486,23 +482,15 @@ public class BeleuchtungswandManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds and solves the network. With the battery, burning fuses, cables and consumers are
+    /// Builds and solves the network with the battery. Burning fuses, cables and consumers are
     /// taken out one after another and the network is solved again; relays switch until they rest.
-    /// Without the battery, 1 A is driven from messen1 to messen2, so their voltage is the
-    /// resistance between them.
     /// </summary>
-    private Netz Berechnen(string zeichenkette, bool mitBatterie, string messen1 = "", string messen2 = "")
+    private Netz Berechnen(string zeichenkette)
     {
         Netz netz = null;
         for (int durchlauf = 0; durchlauf < 50; durchlauf++)
         {
-            netz = NetzAufbauen(zeichenkette, mitBatterie);
-            if (!mitBatterie)
-            {
-                netz.Quelle(messen2, messen1, 1, 0);
-                netz.Loesen();
-                return netz;
-            }
+            netz = NetzAufbauen(zeichenkette, true);
             netz.Loesen();
             if (!RelaisSchalten(netz) && !Durchbrennen(netz)) break;
         }
@@ -534,7 +522,14 @@ public class BeleuchtungswandManager : MonoBehaviour
     {
         ElementMainSO spule = FindeElementMainAnhandDerGroupId(groupId);
         if (spule == null || spule.verbrauchers.Length == 0) return false;
-        Verbraucher v = spule.verbrauchers[0];
+        return HatStrom(netz, spule.verbrauchers[0]);
+    }
+
+    /// <summary>
+    /// A consumer (a lamp, a relay coil) is on when its current reaches its start current.
+    /// </summary>
+    private bool HatStrom(Netz netz, Verbraucher v)
+    {
         return Math.Abs(netz.Strom(v.eingang + "-" + v.ausgang)) >= Math.Max(v.stromstaerke_leuchten_start, 0.001f);
     }
 
@@ -591,11 +586,10 @@ public class BeleuchtungswandManager : MonoBehaviour
         return verbindungen;
     }
 
-    private bool IstDurchgebrannt(string verbindung)
+    private bool IstDurchgebrannt(string start, string ende)
     {
-        string[] ids = verbindung.Split('-');
-        return verbindungenDurchgebrannt.Any(v => (v.verbindungenSteckerStart == ids[0] && v.verbindungenSteckerEnde == ids[1])
-            || (v.verbindungenSteckerStart == ids[1] && v.verbindungenSteckerEnde == ids[0]));
+        return verbindungenDurchgebrannt.Any(v => (v.verbindungenSteckerStart == start && v.verbindungenSteckerEnde == ende)
+            || (v.verbindungenSteckerStart == ende && v.verbindungenSteckerEnde == start));
     }
 
     /// <summary>
@@ -608,7 +602,7 @@ public class BeleuchtungswandManager : MonoBehaviour
         string fehler = kaputtesElementLineRenderer != null ? kaputtesElementLineRenderer.fehlerhafteVerbindung : "";
         foreach (string[] kabel in KabelListe(zeichenkette))
         {
-            if (IstDurchgebrannt(kabel[0] + "-" + kabel[1])) continue;
+            if (IstDurchgebrannt(kabel[0], kabel[1])) continue;
             if (fehler == kabel[0] + "-" + kabel[1] || fehler == kabel[1] + "-" + kabel[0]) continue;
             netz.Widerstand(kabel[2], kabel[0], kabel[1], kabelWiderstand);
         }
@@ -616,22 +610,24 @@ public class BeleuchtungswandManager : MonoBehaviour
         {
             foreach (Batterie b in e.batteries)
             {
-                netz.Verbinden(ZeichenketteKommaInListeUnwandeln(b.eingang));
-                netz.Verbinden(ZeichenketteKommaInListeUnwandeln(b.ausgang));
-                netz.Masse(ZeichenketteKommaInListeUnwandeln(b.ausgang)[0]);
-                if (mitBatterie && b.IstAktiv()) netz.Quelle(ZeichenketteKommaInListeUnwandeln(b.ausgang)[0], ZeichenketteKommaInListeUnwandeln(b.eingang)[0], batterieSpannung / batterieInnenwiderstand, 1 / batterieInnenwiderstand);
+                List<string> plus = ZeichenketteKommaInListeUnwandeln(b.eingang);
+                List<string> minus = ZeichenketteKommaInListeUnwandeln(b.ausgang);
+                netz.Verbinden(plus);
+                netz.Verbinden(minus);
+                netz.Masse(minus[0]);
+                if (mitBatterie && b.IstAktiv()) netz.Quelle(minus[0], plus[0], batterieSpannung / batterieInnenwiderstand, 1 / batterieInnenwiderstand);
             }
             foreach (Leiste l in e.leistes) if (!l.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(l.eingangAusgang));
             foreach (LeisteLWR l in e.leisteLWRs) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(l.KontrolleVerbindung(l.eingagAllgemein)));
-            foreach (Zundung z in e.zundungs) if (!z.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(z.AlleVerbindungen() + ",200,197")) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(z.KontrolleVerbindung(id)));
+            foreach (Zundung z in e.zundungs) if (!z.kaputt) ElementVerbinden(netz, z.AlleVerbindungen() + ",200,197", z.KontrolleVerbindung);
             foreach (Sicherung s in e.sicherungs) SicherungenAufbauen(netz, s.sicherungEinzels, s.AlleVerbindungen(), s.KontrolleVerbindung);
             foreach (Sicherung2 s in e.sicherung2s) SicherungenAufbauen(netz, s.sicherungEinzels, s.AlleVerbindungen(), s.KontrolleVerbindung);
             foreach (Schalter s in e.schalters) if (!s.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(s.eingang)));
             foreach (S8SchalterLWR s in e.s8SchalterLWRs) if (!s.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(s.eingang)));
-            foreach (Lichtschalter s in e.lichtschalters) if (!s.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(s.AlleVerbindungen())) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(id)));
-            foreach (Blinklichtschalter s in e.blinklichtschalters) if (!s.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(s.AlleVerbindungen())) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(id)));
-            foreach (BlinklichtschalterEinfach s in e.blinklichtschalterEinfaches) if (!s.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(s.AlleVerbindungen())) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(id)));
-            foreach (Blinklichtmodul s in e.blinklichtmoduls) if (!s.kaputt) foreach (string id in ZeichenketteKommaInListeUnwandeln(s.AlleVerbindungen())) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(s.KontrolleVerbindung(id)));
+            foreach (Lichtschalter s in e.lichtschalters) if (!s.kaputt) ElementVerbinden(netz, s.AlleVerbindungen(), s.KontrolleVerbindung);
+            foreach (Blinklichtschalter s in e.blinklichtschalters) if (!s.kaputt) ElementVerbinden(netz, s.AlleVerbindungen(), s.KontrolleVerbindung);
+            foreach (BlinklichtschalterEinfach s in e.blinklichtschalterEinfaches) if (!s.kaputt) ElementVerbinden(netz, s.AlleVerbindungen(), s.KontrolleVerbindung);
+            foreach (Blinklichtmodul s in e.blinklichtmoduls) if (!s.kaputt) ElementVerbinden(netz, s.AlleVerbindungen(), s.KontrolleVerbindung);
             foreach (Relay r in e.relays) if (!r.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(r.KontrolleVerbindungMessen(r.eingangSchalterUnten)));
             foreach (Schliesserrelay r in e.schliesserrelays) if (!r.kaputt) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(r.KontrolleVerbindungMessen(r.eingangSchalterUnten)));
             foreach (BlinkRelay r in e.blinkRelays)
@@ -650,6 +646,14 @@ public class BeleuchtungswandManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Joins each of the element's connectors to what the element links it to as it stands.
+    /// </summary>
+    private void ElementVerbinden(Netz netz, string alle, Func<string, string> kontrolle)
+    {
+        foreach (string id in ZeichenketteKommaInListeUnwandeln(alle)) netz.Verbinden(ZeichenketteKommaInListeUnwandeln(kontrolle(id)));
+    }
+
+    /// <summary>
     /// A join that is one fuse becomes its resistance (left out when burnt); any other join of the
     /// fuse box, such as its feed, joins directly.
     /// </summary>
@@ -660,7 +664,7 @@ public class BeleuchtungswandManager : MonoBehaviour
             List<string> ids = ZeichenketteKommaInListeUnwandeln(kontrolle(id));
             SicherungEinzel s = sicherungen.FirstOrDefault(x => ids.Count == 2 && ids.Contains(x.idEingang) && ids.Contains(x.idAusgang));
             if (s == null) netz.Verbinden(ids);
-            else if (!IstDurchgebrannt(s.idEingang + "-" + s.idAusgang)) netz.Widerstand(s.idEingang + "-" + s.idAusgang, s.idEingang, s.idAusgang, 0.001f);
+            else if (!IstDurchgebrannt(s.idEingang, s.idAusgang)) netz.Widerstand(s.idEingang + "-" + s.idAusgang, s.idEingang, s.idAusgang, 0.001f);
         }
     }
 

@@ -22,12 +22,10 @@ namespace Start
             var placeholder = Add<LoadObjectsIntoARObject>("ARPlaceholder").gameObject;
             placeholder.tag = "ARPlaceholder";
             var arObjects = new GameObject("AR_Objects");
-            new GameObject("Modell").transform.SetParent(arObjects.transform);
-            var target = new GameObject("targetArObject");
-            target.transform.SetParent(arObjects.transform);
+            var modell = Tree(arObjects, "Modell");
+            var target = Tree(arObjects, "targetArObject");
 
             placeholder.AddComponent<SzeneVorbereiten>().arObjects = arObjects;
-            var modell = arObjects.transform.Find("Modell").gameObject;
             modell.AddComponent<RotateGolf>();
             modell.AddComponent<ARFirstObjectInPositionFahren>();
             var bezeichnungen = Add<ParentOfObject>("Bezeichnungen");
@@ -83,11 +81,10 @@ namespace Start
             Child(indicator.transform, "Visual");
             indicator.AddComponent<PlacementIndicator>();
             var dummy = Add<VisualARObjectDummy>("VisualARObjectDummy");
-            new GameObject("Visual").transform.SetParent(dummy.transform);
+            Tree(dummy.gameObject, "Visual");
             dummy.transform.SetParent(prefabs.transform);
             Set(origin.gameObject.AddComponent<PlaceObjectOnPlane>(), "visualPlaceObject", dummy.gameObject).canvasPlatzieren =
-                new GameObject("CanvasPlatzieren").AddComponent<CanvasPlatzieren>();
-            origin.GetComponent<PlaceObjectOnPlane>().canvasPlatzieren.transform.SetParent(origin.transform);
+                Tree(origin.gameObject, "CanvasPlatzieren").AddComponent<CanvasPlatzieren>();
 
             var manager = (AR3DManager)new GameObject("AR3DManager").AddComponent(hydrogen ? typeof(Hydrogen.AR3DManagerHydrogen) : typeof(AR3DManager));
             manager.mainCameraObject = camera;
@@ -97,34 +94,27 @@ namespace Start
             manager.gameObject.AddComponent<DistanceBetweenCameraAndArObject>().objectData = new[] { new DistanceBetweenCameraAndArObjectData { gameObject = bezeichnungen.gameObject } };
         }
 
-        // Called from MainScreen(): the main canvas's joysticks.
+        // Called from MainScreen(): the main canvas's joysticks, uGUI objects that the manager places by their RectTransforms.
         static void Joysticks(Transform canvas)
         {
             foreach (var (name, type) in new[] { ("joystickGoLinks", typeof(EntlangLinieJoystick)), ("joystickGoRechts", typeof(RotationJoystick)), ("joystickGoZoom", typeof(ZoomJoystick)) })
-                Stick(canvas.Find(name).gameObject, type);
+                Stick(Child(canvas, name), type);
         }
 
         // Called from DozentLoadSzene(): the instructor's canvas shows both joysticks in one object.
         static void DozentJoysticks(MainCanvasDozentManager canvas)
         {
-            canvas.joystickGo = new GameObject("joystickGo", typeof(RectTransform));
-            canvas.joystickGo.transform.SetParent(canvas.transform);
+            canvas.joystickGo = Child(canvas.transform, "joystickGo");
             foreach (var (name, type) in new[] { ("joystickGoLinks", typeof(EntlangLinieJoystick)), ("joystickGoRechts", typeof(RotationJoystick)) })
-            {
-                var go = new GameObject(name, typeof(RectTransform));
-                go.transform.SetParent(canvas.joystickGo.transform);
-                Stick(go, type);
-            }
+                Stick(Child(canvas.joystickGo.transform, name), type);
         }
 
         // A joystick on the object, with its background and handle (120 px).
         static void Stick(GameObject go, System.Type type)
         {
-            var background = new GameObject("Background", typeof(RectTransform));
-            background.transform.SetParent(go.transform);
+            var background = Child(go.transform, "Background");
             ((RectTransform)background.transform).sizeDelta = new Vector2(120, 120);
-            var handle = new GameObject("Handle", typeof(RectTransform));
-            handle.transform.SetParent(background.transform);
+            var handle = Child(background.transform, "Handle");
             var stick = (Joystick)go.AddComponent(type);
             Set(stick, "background", background.transform);
             Set(stick, "handle", handle.transform);

@@ -43,9 +43,8 @@ namespace Start
             var s4 = Step<K1L1S4Manager>("K1L1S4", 3);
             s4.plusboxenGo = InfoBoxes(s4, 6, i => new UnityAction[] { s4.PlusboxClick1, s4.PlusboxClick2, s4.PlusboxClick3, null, null, null }[i]);
             (s4.kupferStangeGo, s4.kupferMaterialOpaq, s4.kupferMaterialTrans) = Model(s4, "S4Kupferstange");
-            s4.handButton = new GameObject("S4HandButton").AddComponent<Button>();
-            new GameObject("Text", typeof(TextMeshProUGUI)).transform.SetParent(s4.handButton.transform);
-            s4.handButton.onClick.AddListener(s4.HandEinAus);
+            s4.handButton = UiButton<Button>("S4HandButton", null, s4.HandEinAus);
+            Child(s4.handButton.transform, "Text").AddComponent<TextMeshProUGUI>();
             Tap<K1L1S4CollisonMagnet>(s4, "S4Magnet");
 
             var s5 = Step<K1L1S5Manager>("K1L1S5", 4);
@@ -92,19 +91,10 @@ namespace Start
         }
 
         // A 3D object that takes taps, under the step.
-        static T Tap<T>(Component step, string name) where T : Component
-        {
-            var tap = new GameObject(name).AddComponent<T>();
-            tap.transform.SetParent(step.transform, false);
-            return tap;
-        }
+        static T Tap<T>(Component step, string name) where T : Component => Tree(step.gameObject, name).AddComponent<T>();
 
-        static GameObject[] Children(Component parent, string name, int count) => Enumerable.Range(1, count).Select(i =>
-        {
-            var child = new GameObject(parent.name.Replace("Manager", "") + name + i);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }).ToArray();
+        static GameObject[] Children(Component parent, string name, int count) =>
+            Enumerable.Range(1, count).Select(i => Tree(parent.gameObject, parent.name.Replace("Manager", "") + name + i)).ToArray();
 
         // A model part with one material slot, and its opaque and transparent materials.
         static (GameObject, Material[], Material[]) Model(Component step, string name)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using Start;
 using TMPro;
 using UnityEngine;
@@ -12,31 +11,14 @@ namespace Tests
 {
     public class InstructorTests : AppRun
     {
-        static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
         static string Text(string name) => string.Join("\n", Host.Texts(name));
         static string Tomorrow(int days = 1) => DateTime.Today.AddDays(days).ToString("dd.MM.yyyy");
 
-        static string Post(string path, Dictionary<string, string> form)
-        {
-            using (var http = new HttpClient())
-                return http.PostAsync(ApiHost + path, new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
-        }
-
-        // A trainee without a run, made on the server (not through the app).
-        static (string name, string first) NewTrainee()
-        {
-            string id = Guid.NewGuid().ToString("N").Substring(0, 8), name = "teilnehmer" + id, first = "Tina" + id;
-            Post("/api/user/create_user_simple", new Dictionary<string, string>
-            {
-                ["username"] = name, ["password"] = "Passwort1", ["client_id"] = "1", ["section_id"] = "1", ["first_name"] = first, ["last_name"] = "Probe"
-            });
-            return (name, first);
-        }
-
-        void LogIn(string user = "ausbilder", string password = "Ausbilder1")
+        // The instructor's login from a new start of the login scene.
+        void LogIn()
         {
             Start("Login");
-            Run("type inputUsername " + user, "type inputPassword " + password, "call Login.CheckLogin", "wait 1");
+            LogIn("ausbilder", "Ausbilder1");
         }
 
         // Creates a run of the first course from the given dates and returns the code it shows.
@@ -76,6 +58,7 @@ namespace Tests
 
             var trainee = NewTrainee();
             Run("call DozentenManager.Logout", "wait 1");
+            Start("Login");
             LogIn(trainee.name, "Passwort1");
             Run("type inputCode " + code, "call Login.SetCourse", "wait 1");
             Assert.Equal("schaltungen", Scene);

@@ -1,6 +1,6 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using Start;
 using UnityEngine;
 using UnityEngine.UIElements;
@@ -10,12 +10,8 @@ namespace Tests
 {
     public class StartupServicesTests : AppRun
     {
-        static readonly HttpClient http = new HttpClient();
-
         static void ServerVersion(string os, string version) =>
-            http.PostAsync(ApiHost + "/api/test/app_version", new FormUrlEncodedContent(new[] {
-                new System.Collections.Generic.KeyValuePair<string, string>("os", os),
-                new System.Collections.Generic.KeyValuePair<string, string>("version", version) })).Result.EnsureSuccessStatusCode();
+            Post("/api/test/app_version", new Dictionary<string, string> { ["os"] = os, ["version"] = version });
 
         static bool Shows(string name) => Host.Views().Any(v => v.Q(name) is VisualElement e && Host.Shown(e));
 
@@ -54,7 +50,7 @@ namespace Tests
             var page = Host.Texts("NewsPopup");
             Assert.Contains("Ueberschrift: <line-height=50px>Neues Lernmodul Beleuchtung", page);
             Assert.DoesNotContain("FertigButton: Fertig", page);
-            Assert.NotNull(Host.Views().Select(v => v.Q("bild")).First(b => b != null).style.backgroundImage.value.texture);
+            Assert.NotNull(View<VisualElement>("bild").style.backgroundImage.value.texture);
 
             Run("click WeiterButton");
             page = Host.Texts("NewsPopup");
@@ -100,7 +96,7 @@ namespace Tests
         public void TheMainScreenShowsAQuoteFromTheServersStore()
         {
             Start("Login");
-            Run("type inputUsername schueler", "type inputPassword Schueler1", "call Login.CheckLogin", "wait 1");
+            LogIn("schueler", "Schueler1");
             var seed = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "seed.json")));
             var quotes = seed.RootElement.GetProperty("quotes").EnumerateArray()
                 .Select(q => ("textMotivationText: " + q.GetProperty("text").GetString(), "textMotivationAuthor: " + q.GetProperty("author").GetString()));

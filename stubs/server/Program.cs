@@ -18,15 +18,14 @@ static class Program
 public static partial class ApiServer
 {
     /// <summary>Starts the server on url (port 0 picks a free one, see app.Urls) and returns it running.</summary>
-    public static WebApplication Start(string url, string seedFile = null)
+    public static WebApplication Start(string url)
     {
-        seedFile = Path.GetFullPath(seedFile ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
-        var store = Store.Load(seedFile);
+        var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
         var builder = WebApplication.CreateSlimBuilder();
         builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
         var app = builder.Build();
         app.Urls.Add(url);
-        Map(app, store, Path.Combine(Path.GetDirectoryName(seedFile), "media"));
+        Map(app, store, Path.Combine(AppContext.BaseDirectory, "media"));
         app.StartAsync().GetAwaiter().GetResult();
         return app;
     }
@@ -184,11 +183,12 @@ public static partial class ApiServer
         }));
 
         // The news images and help-video thumbnails (GET of the URL the reply gave).
+        var types = new FileExtensionContentTypeProvider();
         app.MapGet("/media/{file}", (string file) =>
         {
             string path = Path.Combine(mediaDir, Path.GetFileName(file));
             if (!File.Exists(path)) return Results.NotFound();
-            return Results.File(path, new FileExtensionContentTypeProvider().TryGetContentType(path, out var type) ? type : "application/octet-stream");
+            return Results.File(path, types.TryGetContentType(path, out var type) ? type : "application/octet-stream");
         });
 
         // ExceptionManager: form type, area, condition_exception, device and scene fields; the reply is ignored.
