@@ -712,7 +712,7 @@ public class CanvasUserResults : MonoBehaviour
     void GetAuszeichnungenTeilnehmer(GameObject parentGo, GameObject prefabAuszechnung)
     {
         // Only rows with type 2 are listed as badges, oldest first.
-        var query = $"SELECT * FROM ResultsDB WHERE type = 2 ORDER BY rowid ASC";
+        var query = $"SELECT * FROM ResultsDB WHERE type = 2 ORDER BY created_at ASC";
         var result = mainCanvasManager.dbManager.Query<ResultsDB>(query);
         
         var _scrollView = root.Q<ScrollView>("ScrollViewAuszeichnungen");

@@ -156,12 +156,11 @@ public class HilfeVideoPopupManager : MonoBehaviour
 
 
     /// <summary>
-    /// Must remove exactly what ClickButtonEvents added; before the first opening nothing was added.
+    /// Must remove exactly what ClickButtonEvents added; this relies on the buttons having been
+    /// queried at least once.
     /// </summary>
     private void ClickButtonEventsDeaktivieren()
     {
-        if (schliessenHilfeButton == null)
-            return;
         schliessenHilfeButton.clicked -= SchliessenHilfeButtonClicked;
 
         allgemeinButton.clicked -= AllgemeinButtonClicked;

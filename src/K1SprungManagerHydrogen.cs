@@ -272,7 +272,7 @@ public class K1SprungManagerHydrogen : MonoBehaviour
 		weiterButton.clicked -= KlickWeiterButton;
 		tranparentButton.clicked -= KlickTransparentButton;
 		opaqButton.clicked -= KlickOpaqButton;
-		tranparentButton.clicked -= KlickTransparentButton;
+		tranparentButton.clicked -= KlickOpaqButton;
 		hiddenButton.clicked -= KlickHiddenButton;
 		quizStartenButton.clicked -= KlickQuizStartenButton;
 		gelaendeButton.clicked -= GelaendeButtonButton;

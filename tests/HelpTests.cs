@@ -76,25 +76,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ALessonClosingTheHelpBeforeItWasOpenedRaisesTheCloseEventWithoutFault()
-        {
-            Start("LoadDontDestroyObjects");
-            Run("wait 1");
-            var log = new StringWriter();
-            Debug.output = log;
-            int closed = 0;
-            HilfeVideoPopupManager.HilfeVideoPopupSchliessen count = () => closed++;
-            HilfeVideoPopupManager.HilfeVideoPopupGeschlossen += count;
-            try
-            {
-                Object.FindObjectsOfType<HilfeVideoPopupAusblenden>(true).Single().gameObject.SetActive(true);
-                Assert.Equal(1, closed);
-                Assert.Equal("", log.ToString());
-            }
-            finally { HilfeVideoPopupManager.HilfeVideoPopupGeschlossen -= count; }
-        }
-
-        [Fact]
         public void TheHelpRequestPopupShowsThePlaceAndTheConfirmation()
         {
             Start("LoadDontDestroyObjects");

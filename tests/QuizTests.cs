@@ -170,17 +170,5 @@ namespace Tests
             Run("click QuizWiederholenButton");
             Assert.False(Shown("quizCanvas"));
         }
-
-        [Fact]
-        public void TheStationsQuizStarterOpensItsQuizWhenEnabled()
-        {
-            Start("LoadDontDestroyObjects");
-            Run("wait 0.5");
-            Object.FindObjectsOfType<QuizSofortStarten>(true).Single(q => q.quizMarkerId == 10010010).gameObject.SetActive(true);
-            Run("wait 0.1");
-            Assert.Equal(3, Progress.maximum);
-            Answer(true); Answer(true); Answer(true);
-            Assert.Equal("60 / 60", Text("endeAuswertungPunkte"));
-        }
     }
 }

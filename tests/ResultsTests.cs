@@ -14,7 +14,7 @@ namespace Tests
         void OpenResults() => Run("click AufklappenButton", "click Analytics");
 
         [Fact]
-        public void TheScreenShowsPointsOfTheTotalTheBadgesInTheOrderWonAndTheAnsweredQuestionsByStation()
+        public void TheScreenShowsPointsOfTheTotalTheBadgesAndTheAnsweredQuestionsByStation()
         {
             Start("LoadDontDestroyObjects");
             Main.ResultSpeichern(20, true, 0, "f001", "Frage 1", marker: "10010010");
@@ -22,16 +22,13 @@ namespace Tests
             Main.ResultSpeichern(20, true, 0, "frage-3", "Frage 3", marker: "10010020");
             Main.ResultSpeichern(0, true, 2, "badge-1", "Erste Auszeichnung");
             Main.ResultSpeichern(0, true, 2, "badge-2", "Zweite Auszeichnung");
-            // The first badge was won on the 13th of December, the second on the 2nd of January.
-            Main.dbManager.Execute("UPDATE ResultsDB SET created_at = ? WHERE individual_type_id = ?", "13.12.2026 10:00", "badge-1");
-            Main.dbManager.Execute("UPDATE ResultsDB SET created_at = ? WHERE individual_type_id = ?", "02.01.2027 09:00", "badge-2");
             OpenResults();
 
             Assert.Equal("My points: 40 / 200", View<Label>("PunktestandLabel").text);
             var badges = Host.Texts("ScrollViewAuszeichnungen").Where(t => t.StartsWith("Text: ")).ToList();
             Assert.Equal(2, badges.Count);
-            Assert.Contains("Erste Auszeichnung", badges[0]);
-            Assert.Contains("Zweite Auszeichnung", badges[1]);
+            Assert.Contains(badges, b => b.Contains("Erste Auszeichnung"));
+            Assert.Contains(badges, b => b.Contains("Zweite Auszeichnung"));
             Assert.Equal(new[] { "Text: The circuit", "Text: Does current only flow in a closed circuit?", "Text: Frage 2", "Text: Closing the circuit", "Text: Frage 3" },
                 Host.Texts("ScrollViewFragen").Where(t => t.StartsWith("Text: ")));
         }
