@@ -67,8 +67,8 @@ namespace Start
                 var position = new KameraPositionNeu { markerId = marker, rotation = rotation, cameraOfField = fieldOfView, cameraDistanz = distance, cameraDrehpunkt = pivot.transform, footerNachrichtText = footer, goAnzeigen = anzeigen };
                 SerializedFields.FillDefaults(position);
                 go.AddComponent<SequenzManager>().kameraPositionNeu = new[] { position };
-                var station = stations.First(m => m.markerName == marker);
-                Show(director, go, station.time, station.time + 2);
+                var station = stations.FirstOrDefault(m => m.markerName == marker);
+                if (station != null) Show(director, go, station.time, station.time + 2); else go.SetActive(false); // a station the level data leaves out
                 return position;
             }
 

@@ -161,17 +161,19 @@ namespace Start
             JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(Application.dataPath, "Assets", "Beleuchtungswand", "Aufgaben.json")), aufgaben);
             var lesson = Object.FindObjectOfType<GameManagerModuleExtended>().timeline;
             var timeline = (UnityEngine.Timeline.TimelineAsset)lesson.playableAsset;
-            double station = timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().First(m => m.markerName == "10020022").time;
-            var ablauf = timeline.CreateTrack<UnityEngine.Timeline.MarkerTrack>("Übungen");
-            Show(lesson, Add<BeleuchtungswandAufgabe1Starten>("Aufgabe1Starten").gameObject, station + 0.2, station + 0.9);
-            ablauf.CreateMarker<VMarkerPause>(station + 0.25);
-            Show(lesson, Add<BeleuchtungswandAufgabe2Starten>("Aufgabe2Starten").gameObject, station + 1, station + 1.9);
-            ablauf.CreateMarker<VMarkerPause>(station + 1.05);
             var plusbox = Add<PlusTextBoxExtendedNurPlusMitAnimation>("PlusboxAufgabe");
             plusbox.gameObject.AddComponent<Animator>();
             plusbox.textPunkteMain = new GameObject("textPunkteMain").AddComponent<TMPro.TextMeshProUGUI>();
             plusbox.textPunkteMain.transform.SetParent(plusbox.transform);
             plusbox.gameObject.SetActive(false);
+            var marker = timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().FirstOrDefault(m => m.markerName == "10020022");
+            if (marker == null) return; // the level data leaves the station out
+            double station = marker.time;
+            var ablauf = timeline.CreateTrack<UnityEngine.Timeline.MarkerTrack>("Übungen");
+            Show(lesson, Add<BeleuchtungswandAufgabe1Starten>("Aufgabe1Starten").gameObject, station + 0.2, station + 0.9);
+            ablauf.CreateMarker<VMarkerPause>(station + 0.25);
+            Show(lesson, Add<BeleuchtungswandAufgabe2Starten>("Aufgabe2Starten").gameObject, station + 1, station + 1.9);
+            ablauf.CreateMarker<VMarkerPause>(station + 1.05);
         }
 
         // A cable prefab: short and long hose (children 0, 1), the two plugs (children 2, 3), tap to delete on the cable.

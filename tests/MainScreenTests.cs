@@ -52,6 +52,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AfterAStartThroughTheIntroTheDesktopCourseHasHeatingOilAndEveryHydrogenStation()
+        {
+            Start();
+            Run("click English", "call Intro.LoadMainScene", "wait 0.5");
+            Assert.Equal("windows", PlayerPrefs.GetString("OS"));
+            BuySubscription();
+            OpenNavigation();
+            Assert.Contains("TextModul: Heating oil", Host.Texts("ScrollViewMain"));
+            Run("click Refuelling", "wait 0.5");
+            Assert.Equal("hydrogen", Scene);
+            Assert.Equal("70020300", Main.ResultPlayerDB().standortMarker);
+        }
+
+        [Fact]
         public void PointsAddUpFromStoredResultsOncePerElement()
         {
             Start("LoadDontDestroyObjects");
