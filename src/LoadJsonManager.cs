@@ -109,7 +109,8 @@ public class LoadJsonManager : MonoBehaviour
         JsonLevelModule[] tmpLevelDataModule = jsonDatei.levelData.module;
 
         // Jetzt kann in Scriptable-Objekt gespeichert werden
-        if (jsonDatei.levelData.module != null)
+        // Newer level data that the login took from the server stays (NeuerAls).
+        if (jsonDatei.levelData.module != null && !NeuerAls(levelData.levelVersion, jsonDatei.levelData.levelVersion))
         {
             // Zuerst einmal leeren, dann von Anfang abspeichern
             levelData.module = null;
@@ -185,7 +186,7 @@ public class LoadJsonManager : MonoBehaviour
         JsonFrage[] tmpQuizDataFrage = jsonDatei.quizData.fragen;
 
         // Jetzt kann in Scriptable-Objekt gespeichert werden
-        if (jsonDatei.quizData.fragen != null)
+        if (jsonDatei.quizData.fragen != null && !NeuerAls(quizData.quizVersion, jsonDatei.quizData.quizVersion))
         {
             // Zuerst einmal leeren, dann von Anfang abspeichern
             quizData.fragen = null;
@@ -243,4 +244,8 @@ public class LoadJsonManager : MonoBehaviour
             }
         }
     }
+
+    // Whether the data held (e.g. from the login's server reply) has a newer version than the JSON file's.
+    static bool NeuerAls(string version, string dateiVersion) =>
+        System.Version.TryParse(version, out var v) && System.Version.TryParse(dateiVersion, out var d) && v > d;
 }

@@ -325,6 +325,7 @@ public class Login : MonoBehaviour
                             selectedModul.moduleName = moduleTemp[i].moduleName;
                            
                             selectedModul.maxPunkte = moduleTemp[i].maxPunkte;
+                            selectedModul.neu = moduleTemp[i].neu;
                             selectedModul.lernmodule = null;
                             JsonLevelLernmodule[] lernmoduleTemp = moduleTemp[i].lernmodule;
                             // The nested arrays are read through Length, so each module must carry
@@ -349,6 +350,10 @@ public class Login : MonoBehaviour
                                     selectedMarker.markerName = markerTemp[l].markerName;
                                     selectedMarker.markerNavigation = markerTemp[l].markerNavigation;
                                     selectedMarker.markerUnternavigation = markerTemp[l].markerUnternavigation;
+                                    selectedMarker.maxPunkte = markerTemp[l].maxPunkte;
+                                    selectedMarker.neu = markerTemp[l].neu;
+                                    selectedMarker.quiz = markerTemp[l].quiz;
+                                    selectedMarker.markerEingeruckt = markerTemp[l].markerEingeruckt;
                                 }
                             }
                         }
