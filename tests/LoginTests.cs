@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using System.Net.Http;
+using Start;
 using UnityEngine;
 using Xunit;
 
@@ -117,6 +120,45 @@ namespace Tests
             Assert.Equal(2, output.ToString().Split("Scene loaded: Login").Length - 1);
             Assert.Equal(("", ""), (PlayerPrefs.GetString("authToken"), Player.authToken));
             Assert.True(Login.loginContent.activeSelf);
+        }
+
+        [Fact]
+        public void NewerCourseAndQuizOnTheServerReplaceTheAppsOwnAtLoginElseItKeepsThem()
+        {
+            const string data = """
+                {"levelData": {"levelVersion": "VERSION", "module": [{"moduleId": "1", "moduleName": "Neues Modul",
+                  "lernmodule": [{"lernmoduleName": "Neue Einheit", "szeneName": "schaltungen", "marker": [{"markerId": "1.01",
+                  "markerIdent": "10010010", "markerName": "Neue Station", "markerNavigation": 1, "maxPunkte": 20, "quiz": true}]}]}]},
+                 "quizData": {"quizVersion": "VERSION", "quizId": "quiz-neu", "fragen": [{"frageText": "Neue Frage?", "frageId": "f100",
+                  "punkte": 20, "zeitLimit": 30, "fragePosition": 10010010,
+                  "antwort": [{"antwortId": "a100", "antwort": "Ja", "richtigeAntwort": true}, {"antwortId": "a101", "antwort": "Nein"}]}]}}
+                """;
+            static void Serve(string json) => http.PostAsync(ApiHost + "/api/test/app_data", new StringContent(json)).Result.EnsureSuccessStatusCode();
+            string Question() { Run("call GameManagerModuleExtended.GetQuistionsBySingleMarker 10010010", "wait 0.1"); return Host.Texts("QuestionText").Single(); }
+            string[] Navigation()
+            {
+                Run("click AufklappenButton", "click Navigation");
+                var shown = Host.Texts("ScrollViewMain").ToArray();
+                Run("click AufklappenButton");
+                return shown;
+            }
+            try
+            {
+                Serve(data.Replace("VERSION", "1.1"));
+                Start("Login");
+                LogIn("schueler", "Schueler1");
+                Assert.Equal(("1.1", "1.1"), (Assets.Shared<AppInfo>().level_version, Assets.Shared<AppInfo>().quiz_version));
+                Assert.Equal(new[] { "TextModul: Neues Modul", "Text: Neue Einheit", "Text: Neue Station", "quizText: Quiz", "Label: 0 / 20 points" },
+                    Navigation());
+                Assert.Equal("QuestionText: Neue Frage?", Question());
+
+                Serve(data.Replace("VERSION", "1.0.0")); // the app's own versions: nothing newer
+                Start("Login");
+                Run("wait 1"); // the stored session logs in again
+                Assert.Equal(("1.0.0", "TextModul: Electrical basics"), (Assets.Shared<AppInfo>().quiz_version, Navigation()[0]));
+                Assert.DoesNotContain("Neue Frage?", Question());
+            }
+            finally { Serve("""{"levelData": null, "quizData": null}"""); }
         }
     }
 }

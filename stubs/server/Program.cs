@@ -74,10 +74,10 @@ public static partial class ApiServer
                     u.zenterix_id, u.points, u.difficulty_level, u.pos_now_scene_name, u.pos_now_scene_timeline_time, u.pos_now_marker,
                     u.maxPosUserMarker, u.markerVerlauf, u.allgemeineInformationenDurchgemacht,
                     zweiteDurchgaenge = u.zweiteDurchgaenge.DeepClone(), courses,
-                    // The store holds no level or quiz data newer than the app's: the versions the app
-                    // sent come back without module or question arrays, so it keeps its own data.
-                    levelData = new { levelVersion = r.Headers["App-Level-Version"].ToString() },
-                    quizData = new { quizVersion = r.Headers["App-Quiz-Version"].ToString() }
+                    // The store's level and quiz data where newer than the versions the app sent, else those
+                    // versions alone (no module or question arrays), so the app keeps its own data.
+                    levelData = Newer(s.levelData, "levelVersion", r.Headers["App-Level-Version"]),
+                    quizData = Newer(s.quizData, "quizVersion", r.Headers["App-Quiz-Version"])
                 });
             }
         });
@@ -164,6 +164,20 @@ public static partial class ApiServer
         {
             var f = await Form(r);
             lock (s) s.versions[Get(f, "os")] = Get(f, "version");
+            return Results.Ok();
+        });
+
+        // For tests: sets the level or quiz data the store holds, raw JSON shaped as Resources/json's files,
+        // {"levelData": {levelVersion, module}} or {"quizData": {quizVersion, quizId, fragen}}; null clears it.
+        app.MapPost("/api/test/app_data", async (HttpRequest r) =>
+        {
+            var b = await Body(r);
+            if (b == null) return Results.StatusCode(400);
+            lock (s)
+            {
+                if (b.ContainsKey("levelData")) s.levelData = b["levelData"] as JsonObject;
+                if (b.ContainsKey("quizData")) s.quizData = b["quizData"] as JsonObject;
+            }
             return Results.Ok();
         });
 
@@ -268,6 +282,11 @@ public static partial class ApiServer
     {
         status = error == "" ? "valid" : "invalid", zenterix_id = c?.zenterix_id ?? "", scene = c?.scene ?? "", error
     };
+
+    // The store's data where its version (as 1.2 or 1.2.3) is newer than the one the app sent, else that version alone.
+    static JsonObject Newer(JsonObject data, string key, string sent) =>
+        data != null && Version.TryParse((string)data[key], out var held) && (!Version.TryParse(sent, out var app) || held > app)
+            ? data : new JsonObject { [key] = sent };
 
     static string Media(HttpRequest r, string file) => $"{r.Scheme}://{r.Host}/media/{file}";
 

@@ -60,6 +60,8 @@ public class Store
     public List<Course> courses = new();
     public List<Device> devices = new();
     public Dictionary<string, string> versions = new();
+    // Level and quiz data for /api/user/settings to send where newer than the app's, shaped as Resources/json's (none at first).
+    public JsonObject levelData, quizData;
     public string newsId = "";
     public List<News> news = new();
     public List<Quote> quotes = new();
