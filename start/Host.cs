@@ -84,8 +84,12 @@ namespace Start
             string typeName = words[0].Substring(0, dot), method = words[0].Substring(dot + 1);
             var target = Objects.SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == typeName)
                 ?? throw new CommandError("No " + typeName + " in the scene");
-            if (!PlayerLoop.HasMethod(target, method)) throw new CommandError(typeName + " has no " + method);
-            PlayerLoop.Call(target, method, words.Length > 1 ? new object[] { words[1] } : null);
+            // As an inspector wires it: a public method, its one argument turned into the parameter's type (int, float, bool, string).
+            var m = target.GetType().GetMethods().Where(x => x.Name == method).OrderBy(x => x.GetParameters().Length != words.Length - 1).FirstOrDefault()
+                ?? throw new CommandError(typeName + " has no " + method);
+            var args = m.GetParameters().Select((p, i) => i == 0 && words.Length > 1 ? Convert.ChangeType(words[1], p.ParameterType, CultureInfo.InvariantCulture) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+            try { m.Invoke(target, args); }
+            catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException, target); }
         }
 
         // click Name: a UI Toolkit button of a shown view (or the shown element with that text, the click going to
@@ -104,7 +108,7 @@ namespace Start
                 ?? Objects.Select(g => g.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null
                     && b.GetComponentsInChildren<TMPro.TMP_Text>().Any(t => System.Text.RegularExpressions.Regex.Replace(t.text, "<[^>]*>", "") == name))
                 ?? throw new CommandError("No button " + name);
-            button.onClick.Invoke();
+            button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null) { pointerPress = button.gameObject });
         }
 
         // type Name text: into a text field (or the choice of a dropdown) of a view or an input field of the scene.

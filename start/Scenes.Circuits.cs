@@ -67,8 +67,10 @@ namespace Start
             OwnParts(PlusBox<PlusTextBoxExtendedNurPlusMitAnimationPunkteImmerZaehlen>("S5Plus", s5.transform, "")).mehrmalsBenutzenMoeglich = true;
 
             // At the last station of the first unit (free to all) the timeline shows AboDialogbox: without a
-            // subscription its box opens the shop, with one its box leads on to level 2 (Weiter plays on).
-            var director = UnityEngine.Object.FindObjectOfType<GameManagerModuleExtended>().timeline;
+            // subscription its box opens the shop and holds the lesson (a signal takes each Weiter back to it), with
+            // one its box leads on to level 2 (Weiter plays on).
+            var manager = UnityEngine.Object.FindObjectOfType<GameManagerModuleExtended>();
+            var director = manager.timeline;
             var marker = ((TimelineAsset)director.playableAsset).GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().FirstOrDefault(m => m.markerName == "10010040");
             if (marker == null) return; // no level data loaded: the scene was started on its own
             double end = marker.time;
@@ -76,6 +78,11 @@ namespace Start
             OnClick(abo.gameObject, "dialogboxAbo/ShopOeffnenButton", abo.ShopOeffnen);
             Label(abo.gameObject, "dialogboxWeiterZuLevel2/Text", "Weiter zu Level 2");
             Show(director, abo.gameObject, end, end + 1);
+            var hold = new UnityEvent();
+            hold.AddListener(() => { if (abo.dialogboxAbo.activeSelf) { director.time = end + 0.2; manager.V_PauseTimeline(); } });
+            var signal = ScriptableObject.CreateInstance<SignalAsset>();
+            director.gameObject.AddComponent<SignalReceiver>().AddReaction(signal, hold);
+            ((TimelineAsset)director.playableAsset).CreateTrack<MarkerTrack>("Abo").CreateMarker<SignalEmitter>(end + 0.5).asset = signal;
         }
 
         // A step: its model with the animator and the object that tells the menu the step's place, and its manager.

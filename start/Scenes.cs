@@ -19,6 +19,12 @@ namespace Start
         public static void Build(string name)
         {
             var definition = Definitions.FirstOrDefault(m => m.Name == name) ?? throw new ArgumentException("No scene " + name);
+            // The lessons whose units the navigation locks without a subscription: only with one, or for the instructor's station view.
+            if (new[] { "beleuchtungswand", "fahrwerk", "heizoel", "hydrogen" }.Contains(name) && PlayerPrefs.GetInt("playerAbo") < 1 && !UnityEngine.Object.FindObjectOfType<MainCanvasDozentManager>())
+            {
+                Host.Out.WriteLine(name + " is locked without a subscription (playerAbo): the scene stays empty");
+                return;
+            }
             definition.Invoke(null, null);
             Wiring.WireScene();
         }

@@ -69,6 +69,15 @@ namespace Tests
         }
 
         [Fact]
+        public void ARunIsCreatedForTheSecondCourseOfTheFormsList()
+        {
+            LogIn();
+            Run("call DozentenManager.SwitchNavigation kurse", "wait 1", "call ZenterixManager.ZenterixNeuErstellen", "call ZenterixManager.DropdownChangePos 1",
+                "type inputZenterixErstellenDatumVon " + Tomorrow(), "type inputZenterixErstellenDatumBis " + Tomorrow(30), "call ZenterixManager.ZenterixSpeichern", "wait 1");
+            Assert.Equal("<b>Chassis</b>", Find<ZenterixManager>().textZenterixErstelltKurs.text);
+        }
+
+        [Fact]
         public void ARunIsEditedAndDeletedBeforeItsEndOnly()
         {
             LogIn();

@@ -89,6 +89,15 @@ namespace Tests
         }
 
         [Fact]
+        public void WithoutASubscriptionTheLessonStopsAtTheBoxAndWeiterDoesNotLeadPastIt()
+        {
+            ToTheEndOfTheFirstUnit();
+            Run("click WeiterButton", "wait 3", "click WeiterButton", "wait 3");
+            Assert.True(Box.dialogboxAbo.activeInHierarchy);
+            Assert.Equal("10010040", Main.ResultPlayerDB().standortMarker);
+        }
+
+        [Fact]
         public void AfterAPurchaseClosingTheShopSwitchesTheEndOfUnitBoxToTheContinueBox()
         {
             ToTheEndOfTheFirstUnit();
@@ -98,6 +107,8 @@ namespace Tests
             Assert.True(Box.dialogboxAbo.activeSelf);
             Run("click ShopSchliessenButton");
             Assert.Equal((false, true), (Box.dialogboxAbo.activeSelf, Box.dialogboxWeiterZuLevel2.activeSelf));
+            Run("click WeiterButton", "wait 3");
+            Assert.Equal("10010105", Main.ResultPlayerDB().standortMarker);
         }
 
         [Fact]

@@ -45,5 +45,16 @@ namespace Tests
             Assert.Equal("LoadDontDestroyObjects", Scene);
             Assert.Contains("Scene loaded: LoadDontDestroyObjects", output.ToString());
         }
+
+        [Fact]
+        public void TheStartArgumentOpensNoLockedLessonWithoutASubscription()
+        {
+            foreach (var lesson in new[] { "beleuchtungswand", "fahrwerk", "heizoel", "hydrogen" })
+            {
+                Start(lesson);
+                Assert.Null(Find<GameManagerModuleExtended>());
+                Assert.Contains(lesson + " is locked without a subscription (playerAbo): the scene stays empty", output.ToString());
+            }
+        }
     }
 }
