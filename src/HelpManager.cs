@@ -84,7 +84,7 @@ public class HelpManager : MonoBehaviour
         }
         else
         {
-            dozentenManager.helpRoterPunktGo.GetComponentInChildren<TextMeshProUGUI>().text = "0";
+            dozentenManager.helpRoterPunktGo.GetComponentInChildren<TextMeshProUGUI>(true).text = "0";
             // The badge is only hidden here; it is shown again by the next poll in
             // DozentenManager.
             dozentenManager.helpRoterPunktGo.SetActive(false);

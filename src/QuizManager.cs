@@ -1077,7 +1077,7 @@ public class QuizManager : MonoBehaviour
                 // clamped to 0 and AnswerTimeout checks the answer only once, because
                 // timerIsRunning is set to false.
                 timeRemaining -= Time.deltaTime;
-                DisplayTime(timeRemaining);
+                DisplayTime(Mathf.Max(timeRemaining, 0));
             }
             else
             {

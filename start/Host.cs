@@ -61,6 +61,7 @@ namespace Start
                     case "touch": TouchAt(arg); break;
                     case "scroll": Input.mouseScrollDelta = new Vector2(0, Number(arg)); PlayerLoop.Frame(); Input.mouseScrollDelta = Vector2.zero; break;
                     case "pinch": Pinch(Number(arg)); break;
+                    case "track": Track(arg); break;
                     case "drop": var d = arg.Split(" on ", 2); Drop(d[0], d.Length > 1 ? d[1] : ""); break;
                     case "wait": PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
                     case "print": Print(arg); return;
@@ -164,6 +165,15 @@ namespace Start
                 new Touch { position = centre - end, deltaPosition = -step, phase = TouchPhase.Moved });
             PlayerLoop.Frame();
             Input.SetTouches();
+        }
+
+        // track Name x y z yaw: the AR device recognises the reference object Name standing at (x, y, z), turned by yaw degrees.
+        public static void Track(string arg)
+        {
+            var w = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var manager = UnityEngine.Object.FindObjectOfType<UnityEngine.XR.ARFoundation.ARTrackedObjectManager>() ?? throw new CommandError("No ARTrackedObjectManager in the scene");
+            var n = w.Skip(w.Length - 4).Select(Number).ToArray();
+            manager.AddTrackedObject(string.Join(" ", w.Take(w.Length - 4)), new Pose(new Vector3(n[0], n[1], n[2]), Quaternion.Euler(0, n[3], 0)));
         }
 
         // drop Piece on Target: drags an object (by name, shown text or image) onto another (likewise, or a word of a shown

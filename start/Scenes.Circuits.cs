@@ -19,7 +19,7 @@ namespace Start
             menu.uIDocument = View("UIK1Sprung", "K1Sprung");
 
             var s1 = Step<K1L1S1Manager>("K1L1S1", 0);
-            s1.plusboxenGo = InfoBoxes(s1, 5);
+            s1.plusboxenGo = InfoBoxes(s1, 5, i => i == 3 ? s1.LeistungsBrechnungPlusboxAktivieren : null);
             var switch1 = Tap<K1CollisonStartSchalter>(s1, "S1Schalter");
             switch1.plusTextBoxExtendedNurPlusMitAnimation = SwitchBox(switch1, "S1SchalterPlus");
             // The lamp model's test script lies on the bulb, switched off as it logs every frame.

@@ -199,7 +199,7 @@ namespace Start
             var innen = Part(stack, "Stapelinneres");
             var inneres = HydrogenBox<FCStackInnerenKlickPlusbox>("Plusbox Stapelinneres", innen.transform, "stapelinneres", zelle.transform);
             inneres.skinnedMeshRenderer = innen.GetComponent<SkinnedMeshRenderer>();
-            (inneres.popupPlusbox1, inneres.popupPlusbox2) = (inneres.gameObject, Child(innen.transform, "PlusboxInnen2"));
+            (inneres.popupPlusbox1, inneres.popupPlusbox2) = (Child(innen.transform, "PlusboxInnen1"), Child(innen.transform, "PlusboxInnen2"));
             auto.AddComponent<FCStackInnereAnimation>().skinnedMeshRenderer = inneres.skinnedMeshRenderer;
             var zellen = HydrogenBox<FCStackBrennstoffzelle>("Plusbox Zelle", innen.transform, "zelle", zelle.transform);
             zellen.skinnedMeshRenderer = inneres.skinnedMeshRenderer;

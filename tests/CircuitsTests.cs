@@ -120,6 +120,16 @@ namespace Tests
         }
 
         [Fact]
+        public void TheFirstStepsFourthBoxShowsThePowerBoxAndItsTimelineGoesOnAfterAllFive()
+        {
+            StartSchaltungen();
+            var director = Find<GameManagerModuleExtended>().timeline;
+            double paused = director.time;
+            Run("tap S1Schalter", "wait 0.8", "click K1L1S1Box1", "click K1L1S1Box2", "click K1L1S1Box3", "click K1L1S1Box4", "click K1L1S1Box5", "wait 10.5");
+            Assert.True(director.time > paused);
+        }
+
+        [Fact]
         public void TheCircuitMenuReloadsTheSceneAtItsMarkerOnlyWithASubscription()
         {
             StartSchaltungen();

@@ -82,6 +82,26 @@ namespace Tests
         }
 
         [Fact]
+        public void TheStacksInteriorOpensFromItsPlusBox()
+        {
+            OpenStation("The fuel cell");
+            Run("click Plusbox Stapelgehaeuse", "wait 3", "click Plusbox Stapelinneres", "wait 3");
+            Assert.Equal(80f, Weight("Stapelinneres"));
+            Assert.True(Active("PlusboxInnen2"));
+        }
+
+        [Fact]
+        public void LeavingTheFuelCellStationLogsNoException()
+        {
+            OpenStation("The fuel cell");
+            var log = new System.IO.StringWriter();
+            Debug.output = log;
+            Run("click Navigation", "click The circuit", "wait 1");
+            Assert.Equal("schaltungen", Scene);
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        [Fact]
         public void TheSwitchOffStepsGoInOrderEachTapShowingTheNext()
         {
             OpenStation("High-voltage switch-off");
@@ -121,8 +141,7 @@ namespace Tests
             OpenStation("The fuel cell");
             Run("call MainCanvasManager.SwitchAr3DButton", "wait 1.5");
             Assert.False(Active("AR_Objects"));
-            Object.FindObjectOfType<UnityEngine.XR.ARFoundation.ARTrackedObjectManager>().AddTrackedObject("Mirai_Ganz", new Pose(new Vector3(1, 0, 2), Quaternion.Euler(0, 90, 0)));
-            Run("wait 0.5");
+            Run("track Mirai_Ganz 1 0 2 90", "wait 0.5");
             Assert.True(Active("AR_Objects"));
             Near(new Vector3(1, 0, 2), Find("AR_Objects").transform.position);
             Near(new Vector3(1.5f, 0, 2), Find("Auto").transform.position);

@@ -148,6 +148,19 @@ namespace Tests
         }
 
         [Fact]
+        public void AHelpRequestArrivingAfterTheEmptyTabWasOpenedShowsInItsList()
+        {
+            LogIn();
+            foreach (var h in Find<DozentenManager>().helpData.help.Where(h => h.geloest == 0).ToList()) Run("call HelpManager.HilfeErledigt " + h.help_id);
+            Run("wait 6", "call DozentenManager.SwitchNavigation dashboard", "call DozentenManager.SwitchNavigation nachrichten");
+            Assert.Contains("Keine offenen Hilfe-Anfragen.", Text("nachrichtenLayerGO"));
+            string message = "Hilfe " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Post("/api/test/help", new Dictionary<string, string> { ["zenterix_id"] = "1", ["user_id"] = "2", ["pos_marker"] = "10010015", ["nachricht"] = message });
+            Run("wait 6");
+            Assert.Contains("textHelpNachricht: " + message, Text("nachrichtenLayerGO"));
+        }
+
+        [Fact]
         public void HelpVideosListCategoriesAndVideosAndOpenOne()
         {
             LogIn();

@@ -122,7 +122,8 @@ public static partial class ApiServer
                     first_name = Get(f, "first_name"), last_name = Get(f, "last_name"),
                     company_name = Get(f, "company_name"), company_street = Get(f, "company_street"),
                     company_zip = Get(f, "company_zip"), company_city = Get(f, "company_city"),
-                    private_street = Get(f, "private_street"), private_zip = Get(f, "private_zip"), private_city = Get(f, "private_city")
+                    private_street = Get(f, "private_street"), private_zip = Get(f, "private_zip"), private_city = Get(f, "private_city"),
+                    created_at = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
                 };
                 s.users.Add(u);
                 if (c != null) s.Join(u, c);

@@ -59,8 +59,10 @@ namespace UnityEngine.SceneManagement
             var old = active;
             if (mode == LoadSceneMode.Single)
             {
-                foreach (var g in GameObject.all.ToArray())
-                    if (!g.destroyed && g.transform.parent == null && g.scene.handle != Scene.dontDestroyOnLoad.handle) g.DestroyNow();
+                // As in Unity, every object of the old scene is disabled before any is destroyed.
+                var roots = GameObject.all.Where(g => !g.destroyed && g.transform.parent == null && g.scene.handle != Scene.dontDestroyOnLoad.handle).ToArray();
+                foreach (var g in roots.SelectMany(r => r.SelfAndDescendants()).Where(g => g.activeInHierarchy).ToArray()) g.ActiveChanged(false);
+                foreach (var g in roots) g.DestroyNow();
                 if (old.IsValid()) sceneUnloaded?.Invoke(old);
             }
             var scene = new Scene(name);

@@ -2,7 +2,7 @@
 // and the AR camera. The session reports the state it is told (a test or the start may set it); checking
 // availability finds AR ready. The device sees one horizontal plane, facing up at y = 0: a raycast from the
 // screen follows the main camera's ray through that point and hits the plane when the ray goes down to it (so
-// an AR camera stands above it and looks down). Reference objects are tracked only when a test adds one.
+// an AR camera stands above it and looks down). Reference objects are tracked only when a test or the start adds one.
 using System;
 using System.Collections;
 using System.Collections.Generic;
