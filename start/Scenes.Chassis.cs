@@ -7,7 +7,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Timeline;
 using UnityEngine.UI;
 
 namespace Start
@@ -98,12 +97,7 @@ namespace Start
 
             // Just after the first station the timeline signals the manager to start the help for a learner not yet further.
             var director = Object.FindObjectOfType<GameManagerModuleExtended>().timeline;
-            var timeline = (TimelineAsset)director.playableAsset;
-            var help = new UnityEvent();
-            help.AddListener(k6.SollDieHilfeEingeblendetWerden);
-            var signal = ScriptableObject.CreateInstance<SignalAsset>();
-            director.gameObject.AddComponent<SignalReceiver>().AddReaction(signal, help);
-            timeline.CreateTrack<MarkerTrack>("Hilfe").CreateMarker<SignalEmitter>(timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().Select(m => m.time).DefaultIfEmpty().Min() + 0.05).asset = signal;
+            Signal(director, "Hilfe", Stations(director).Select(m => m.time).DefaultIfEmpty().Min() + 0.05, k6.SollDieHilfeEingeblendetWerden);
         }
 
         static RuntimeAnimatorController Controller(string name) =>

@@ -5,7 +5,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Timeline;
 using UnityEngine.UI;
 
 namespace Start
@@ -71,18 +70,14 @@ namespace Start
             // one its box leads on to level 2 (Weiter plays on).
             var manager = UnityEngine.Object.FindObjectOfType<GameManagerModuleExtended>();
             var director = manager.timeline;
-            var marker = ((TimelineAsset)director.playableAsset).GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().FirstOrDefault(m => m.markerName == "10010040");
+            var marker = Stations(director).FirstOrDefault(m => m.markerName == "10010040");
             if (marker == null) return; // no level data loaded: the scene was started on its own
             double end = marker.time;
             var abo = Add<AboDialogbox>("AboDialogbox");
             OnClick(abo.gameObject, "dialogboxAbo/ShopOeffnenButton", abo.ShopOeffnen);
             Label(abo.gameObject, "dialogboxWeiterZuLevel2/Text", "Weiter zu Level 2");
             Show(director, abo.gameObject, end, end + 1);
-            var hold = new UnityEvent();
-            hold.AddListener(() => { if (abo.dialogboxAbo.activeSelf) { director.time = end + 0.2; manager.V_PauseTimeline(); } });
-            var signal = ScriptableObject.CreateInstance<SignalAsset>();
-            director.gameObject.AddComponent<SignalReceiver>().AddReaction(signal, hold);
-            ((TimelineAsset)director.playableAsset).CreateTrack<MarkerTrack>("Abo").CreateMarker<SignalEmitter>(end + 0.5).asset = signal;
+            Signal(director, "Abo", end + 0.5, () => { if (abo.dialogboxAbo.activeSelf) { director.time = end + 0.2; manager.V_PauseTimeline(); } });
         }
 
         // A step: its model with the animator and the object that tells the menu the step's place, and its manager.

@@ -40,7 +40,7 @@ namespace Start
             // then the badge check at the station's marker and a stop to see it.
             var timeline = (TimelineAsset)manager.timeline.playableAsset;
             var flow = timeline.CreateTrack<MarkerTrack>("Ablauf");
-            var stations = timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().ToDictionary(m => m.markerName, m => m.time);
+            var stations = Stations(manager.timeline).ToDictionary(m => m.markerName, m => m.time);
             foreach (var station in lesson.marker.Where(m => m.quiz && stations.ContainsKey(m.markerIdent)))
             {
                 double time = stations[station.markerIdent];

@@ -6,7 +6,6 @@ using System.Linq;
 using HighlightPlus;
 using UnityEngine;
 using UnityEngine.Playables;
-using UnityEngine.Timeline;
 using UnityEngine.UI;
 
 namespace Start
@@ -55,8 +54,7 @@ namespace Start
             // The stations of this scene on the timeline (Lesson() put a VMarker at each); a sequence is on from its
             // station's marker to the next one.
             var director = GameObject.Find("Timeline").GetComponent<PlayableDirector>();
-            var timeline = (TimelineAsset)director.playableAsset;
-            var stations = timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().OrderBy(m => m.time).ToList();
+            var stations = Stations(director).OrderBy(m => m.time).ToList();
             var sequenzen = Child(arObjects, "Sequenzen").transform;
             var pivots = new System.Collections.Generic.List<GameObject>();
             KameraPositionNeu Sequenz(string marker, Vector3 rotation, float fieldOfView, float distance, string footer, params GameObject[] anzeigen)

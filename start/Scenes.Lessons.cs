@@ -1,8 +1,10 @@
 // The main screen that LoadDontDestroyObjects adds and keeps (local store, menu, navigation), and the lesson
 // scenes that the level data names. The lessons are plain for now: the headline, and a timeline that stops
 // at each station and stores the place; their content comes later.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 using UnityEngine.Timeline;
@@ -75,6 +77,20 @@ namespace Start
             LessonFlow(manager);
             LessonHelp();
             QuizStarters();
+        }
+
+        // The stations' markers that Lesson() put on a lesson's timeline.
+        static IEnumerable<VMarker> Stations(PlayableDirector director) =>
+            ((TimelineAsset)director.playableAsset).GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>();
+
+        // A signal on the lesson's timeline at the given time, which the director's receiver answers with the action.
+        static void Signal(PlayableDirector director, string track, double time, UnityAction action)
+        {
+            var reaction = new UnityEvent();
+            reaction.AddListener(action);
+            var signal = ScriptableObject.CreateInstance<SignalAsset>();
+            director.gameObject.AddComponent<SignalReceiver>().AddReaction(signal, reaction);
+            ((TimelineAsset)director.playableAsset).CreateTrack<MarkerTrack>(track).CreateMarker<SignalEmitter>(time).asset = signal;
         }
 
         // An inspector value of a field named by a string: a private one, or one of a type or name chosen at run time.

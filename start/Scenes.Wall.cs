@@ -166,7 +166,7 @@ namespace Start
             plusbox.textPunkteMain = new GameObject("textPunkteMain").AddComponent<TMPro.TextMeshProUGUI>();
             plusbox.textPunkteMain.transform.SetParent(plusbox.transform);
             plusbox.gameObject.SetActive(false);
-            var marker = timeline.GetOutputTracks().SelectMany(t => t.GetMarkers()).OfType<VMarker>().FirstOrDefault(m => m.markerName == "10020022");
+            var marker = Stations(lesson).FirstOrDefault(m => m.markerName == "10020022");
             if (marker == null) return; // the level data leaves the station out
             double station = marker.time;
             var ablauf = timeline.CreateTrack<UnityEngine.Timeline.MarkerTrack>("Übungen");
