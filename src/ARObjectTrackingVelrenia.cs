@@ -394,9 +394,13 @@ public class ARObjectTrackingVelrenia : MonoBehaviour
     /// </summary>
     private void ARObjecktVerzogertPositionieren(ARTrackedObject trackedObject, Vector3 positionKorrekt, float skalierungKorrekt)
     {
+        bool neuesObjekt = !objectGesetzt || aktuellesObjectTrackingName != trackedObject.referenceObject.name;
         objectGesetzt = true;
         aktuellesObjectTrackingName = trackedObject.referenceObject.name;
-        WerteAendern(trackedObject.referenceObject.name, positionKorrekt, skalierungKorrekt);
+        if (neuesObjekt)
+        {
+            WerteAendern(trackedObject.referenceObject.name, positionKorrekt, skalierungKorrekt);
+        }
         if (!arFirstChild.activeInHierarchy)
         {
             arFirstChild.SetActive(true);
