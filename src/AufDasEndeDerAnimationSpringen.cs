@@ -33,9 +33,9 @@ public class AufDasEndeDerAnimationSpringen : MonoBehaviour
 
     private void Update()
     {
-        // Repeated every frame so other scripts cannot move the layer away from the end pose; this
-        // needs the animator found in OnEnable, which is missing if no K1SprungManagerHydrogen
-        // exists.
+        // Repeated every frame so other scripts cannot move the layer away from the end pose; without
+        // a K1SprungManagerHydrogen there is no animator and nothing is held.
+        if (!animator) return;
         animator.SetLayerWeight(layerIndex, 1f); // Layer aktivieren
         float timeToEnd = animator.GetCurrentAnimatorStateInfo(layerIndex).length;
         animator.Play(animationName, layerIndex, 0.99f); // Animation an den letzten Frame setzen clipTimeInLayer
@@ -44,6 +44,7 @@ public class AufDasEndeDerAnimationSpringen : MonoBehaviour
     void OnDisable()
     {
         // Restarting from 0 lets the clip play from the beginning the next time.
+        if (!animator) return;
         animator.Play(animationName, layerIndex, 0f); // Animation an den Anfang setzen
 
 
