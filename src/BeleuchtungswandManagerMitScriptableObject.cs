@@ -102,6 +102,7 @@ public class BeleuchtungswandManagerMitScriptableObject : MonoBehaviour
         istEineVerbindungMitBatterieVorhanden = false;
 
         alleVerbindungenList.Clear();
+        verbraucherDic.Clear();
 
         //Rekursivefunktion aufrufen für die anderen Kreisläufe
         foreach (var verbSO in verbraucherSO)
@@ -122,8 +123,7 @@ public class BeleuchtungswandManagerMitScriptableObject : MonoBehaviour
             }
         }
 
-        // verbraucherDic is never cleared, so running the test again appends the same pairs a
-        // second time.
+        // verbraucherDic is cleared before the walk, so each run lists only its own pairs.
         foreach (var verbi in verbraucherDic)
         {
             Debug.Log(verbi.Key + " - Verbindung " + verbraucherDic[verbi.Key].verbindung);
@@ -192,7 +192,7 @@ public class BeleuchtungswandManagerMitScriptableObject : MonoBehaviour
                     istImateiral = false;
 
                     //Verbindung löschen
-                    steckerIdGesamt = steckerIdGesamt.Replace(verbindung + ";", "");
+                    steckerIdGesamt = (";" + steckerIdGesamt).Replace(";" + verbindung + ";", ";").Substring(1);
                     Debug.Log("Gesamt neu " + steckerIdGesamt);
 
                     //Leisten suchen nach Material
@@ -308,7 +308,7 @@ public class BeleuchtungswandManagerMitScriptableObject : MonoBehaviour
                     istImateiral = false;
 
                     //Verbindung löschen
-                    steckerIdGesamt = steckerIdGesamt.Replace(verbindung + ";", "");
+                    steckerIdGesamt = (";" + steckerIdGesamt).Replace(";" + verbindung + ";", ";").Substring(1);
                     Debug.Log("Gesamt neu " + steckerIdGesamt);
 
                     //Leisten suchen nach Material
@@ -373,15 +373,15 @@ public class BeleuchtungswandManagerMitScriptableObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Checks by substring, so an id also counts as found when it is only part of a longer id, such
-    /// as "1" inside "12".
+    /// Compares against the separate ids of the wiring string, so an id is not found when it is
+    /// only part of a longer id, such as "1" inside "12".
     /// </summary>
     bool FindeInDerZeichenketteMitKomma(string zeichenketteIds, string inZeichenketteFinden)
     {
         char[] charSeparators = new char[] { ',' };
         foreach (var eingangZusammen in zeichenketteIds.Split(charSeparators, System.StringSplitOptions.RemoveEmptyEntries))
         {
-            if (inZeichenketteFinden.Contains(eingangZusammen))
+            if (System.Array.IndexOf(inZeichenketteFinden.Split(new char[] { ';', ':', '-' }, System.StringSplitOptions.RemoveEmptyEntries), eingangZusammen) >= 0)
             {
                 return true;
             }
@@ -391,7 +391,7 @@ public class BeleuchtungswandManagerMitScriptableObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Exact comparison against each comma-separated id, unlike FindeInDerZeichenketteMitKomma.
+    /// Exact comparison against each comma-separated id.
     /// </summary>
     bool FindeVerbindungIdInZeichenkette(string zeichenketteId, string gesamteZeichenkette)
     {
