@@ -29,9 +29,8 @@ public class CanvasDozentenLeitfaden : MonoBehaviour
         panels[0].SetActive(true);
         aktuellePanelPosition = 0;
 
-        // Only the left arrow is hidden here; the right arrow keeps its previous state until the
-        // first click, even with a single panel.
-        buttonPfeilLinks.gameObject.SetActive(false);
+        // Both arrows are set for the first panel; with a single panel both stay hidden.
+        ButtonClickTranparenzSetzten();
 
     }
 
