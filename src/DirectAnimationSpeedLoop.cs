@@ -63,7 +63,7 @@ public class DirectAnimationSpeedLoop : MonoBehaviour
             clipSpeed = Mathf.Lerp(startSpeed, endSpeed, t);
 
             // Erstelle eine geschwindigkeitsangepasste Kopie des Clips
-            overrideController[targetClip.name] = CreateSpeedAdjustedClip(targetClip, clipSpeed);
+            ApplySpeedAdjustedClip(clipSpeed);
             Debug.Log("clipSpeed " + clipSpeed);
             yield return null;
         }
@@ -71,7 +71,7 @@ public class DirectAnimationSpeedLoop : MonoBehaviour
         // Finale Anpassung nach dem Übergang
         clipSpeed = endSpeed;
         // The end speed is set exactly, because the loop may stop on a slightly different value.
-        overrideController[targetClip.name] = CreateSpeedAdjustedClip(targetClip, clipSpeed);
+        ApplySpeedAdjustedClip(clipSpeed);
     }
 
     AnimationClip CreateSpeedAdjustedClip(AnimationClip clip, float speed)
@@ -81,13 +81,28 @@ public class DirectAnimationSpeedLoop : MonoBehaviour
         return newClip;
     }
 
+    private void ApplySpeedAdjustedClip(float speed)
+    {
+        AnimationClip previous = overrideController[targetClip.name];
+        overrideController[targetClip.name] = CreateSpeedAdjustedClip(targetClip, speed);
+        if (previous != null && previous != originalClip && previous != targetClip)
+        {
+            Destroy(previous);
+        }
+    }
+
     void OnDestroy()
     {
         if (overrideController != null && originalClip != null)
         {
             // When the object is destroyed, the saved original clip is put back into the override
             // slot.
+            AnimationClip current = overrideController[targetClip.name];
             overrideController[targetClip.name] = originalClip;
+            if (current != null && current != originalClip && current != targetClip)
+            {
+                Destroy(current);
+            }
         }
     }
 }
