@@ -89,9 +89,9 @@ public class DragAndDrop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
 
 	private void OnTriggerExit2D(Collider2D other)
 	{
-		// This is cleared on leaving any trigger. The slot is only released if this piece holds
+		// This is cleared only on leaving the claimed slot. The slot is only released if this piece holds
 		// it.
-		collisionObject = null;
+		if (other.transform == collisionObject) collisionObject = null;
 		DragAndDropPlaceholder placeholder = other.GetComponent<DragAndDropPlaceholder>();
 		{
 			if (placeholder != null) {
