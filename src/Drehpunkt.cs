@@ -92,10 +92,10 @@ public class Drehpunkt : MonoBehaviour
                     }
 
                 }
-                if (joystickAktiv == false)
+                if (joystickAktiv == false && !Input.GetKey(KeyCode.Mouse1) && !Input.GetKey(KeyCode.Mouse2))
                 {
                     // Hiding starts only once fewer than two Lean fingers remain and no joystick
-                    // is active.
+                    // or rotation mouse button is active.
                     if (fingers.Count < 2)
                     {
                         if (drehpunktAktiv == true)
