@@ -10,12 +10,28 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class ExceptionManager : MonoBehaviour
 {
+    private static ExceptionManager instance;
+
     private void Awake()
     {
-        // The handler is never removed, so a second instance in a later scene would subscribe
-        // again and each exception would be sent twice.
+        // Only the first instance subscribes, so each exception is sent once even when the
+        // scene holding this manager is loaded again.
+        if (instance != null && instance != this)
+        {
+            return;
+        }
+        instance = this;
         Application.logMessageReceived += HandleException;
         DontDestroyOnLoad(gameObject);
+    }
+
+    private void OnDestroy()
+    {
+        Application.logMessageReceived -= HandleException;
+        if (instance == this)
+        {
+            instance = null;
+        }
     }
 
     void HandleException(string condition, string stackTrace, LogType type)

@@ -82,6 +82,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AfterALanguageChangeAnExceptionIsReportedByTheNewManagerOnly()
+        {
+            var log = new System.IO.StringWriter();
+            Debug.output = log;
+            Start("LoadDontDestroyObjects");
+            Run("click AufklappenButton", "click Analytics", "type DropdownSprachen German (de)", "click SpracheAendernButton", "call Intro.LoadMainScene", "wait 0.5");
+            string message = "Testfehler " + Guid.NewGuid().ToString("N");
+            new GameObject("Fehler").AddComponent<Failing>().message = message;
+            Run("wait 0.1");
+            Assert.DoesNotContain("Coroutine couldn't be started", log.ToString());
+            Assert.Contains(message, http.GetStringAsync(ApiHost + "/api/errors/list").Result);
+        }
+
+        [Fact]
         public void WithoutALoginTheServersRefusalLeavesTheQuoteEmptyWithoutAnException()
         {
             var log = new System.IO.StringWriter();
