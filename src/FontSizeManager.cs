@@ -14,10 +14,14 @@ public class FontSizeManager : MonoBehaviour
 
     private   List<TMP_Text>    textMeshPro_Objects = new   List<TMP_Text>();
     private   List<Button>      buttonsList =   new List<Button>();
+    private Dictionary<TMP_Text, float> originalFontSizes = new Dictionary<TMP_Text, float>();
+    private Dictionary<Button, Vector3> originalButtonWidths = new Dictionary<Button, Vector3>();
     private float scaleFaktor = 1.5f;
 
     private void OnEnable()
     {
+        textMeshPro_Objects.Clear();
+        buttonsList.Clear();
         foreach (GameObject parentObj in parentGameObjects)
         {
             // The true argument includes inactive children, so hidden panels are scaled too.
@@ -58,7 +62,9 @@ public class FontSizeManager : MonoBehaviour
                     foreach (TMP_Text txt in textMeshPro_Objects)
                     {
                         // Example: a font size of 20 becomes 30.
-                        txt.fontSize = txt.fontSize * scaleFaktor;
+                        if (!originalFontSizes.ContainsKey(txt))
+                            originalFontSizes[txt] = txt.fontSize;
+                        txt.fontSize = originalFontSizes[txt] * scaleFaktor;
                     }
                 }
                 if (buttonsList.Count > 0)
@@ -66,14 +72,17 @@ public class FontSizeManager : MonoBehaviour
                     foreach (Button button in buttonsList)
                     {
                         LayoutElement layoutElement = button.gameObject.GetComponent<LayoutElement>();
+                        RectTransform rectTransform = button.gameObject.GetComponent<RectTransform>();
+                        if (!originalButtonWidths.ContainsKey(button))
+                            originalButtonWidths[button] = new Vector3(layoutElement != null ? layoutElement.minWidth : 0f, layoutElement != null ? layoutElement.preferredWidth : 0f, rectTransform.rect.width);
+                        Vector3 originalWidths = originalButtonWidths[button];
                         if (layoutElement != null)
                         {
-                            layoutElement.minWidth = layoutElement.minWidth * scaleFaktor;
-                            layoutElement.preferredWidth = layoutElement.preferredWidth * scaleFaktor;
+                            layoutElement.minWidth = originalWidths.x * scaleFaktor;
+                            layoutElement.preferredWidth = originalWidths.y * scaleFaktor;
                         }
-                        RectTransform rectTransform = button.gameObject.GetComponent<RectTransform>();
                         // Only the width is scaled; the height keeps its current value.
-                        rectTransform.sizeDelta = new Vector2(rectTransform.rect.width * scaleFaktor, rectTransform.rect.height);
+                        rectTransform.sizeDelta = new Vector2(originalWidths.z * scaleFaktor, rectTransform.rect.height);
                     }
                 }
             }
