@@ -225,6 +225,10 @@ public class GameManagerModuleExtended : MonoBehaviour
     {
         // Resets the root speed to 1 because pausing sets it to 0 rather than calling Pause;
         // without this, Play would stay frozen.
+        if (!activePlayableDirector.playableGraph.IsValid())
+        {
+            activePlayableDirector.RebuildGraph();
+        }
         activePlayableDirector.playableGraph.GetRootPlayable(0).SetSpeed(1d);
         activePlayableDirector.Play();
         timelineInBewegung = true;
@@ -345,8 +349,11 @@ public class GameManagerModuleExtended : MonoBehaviour
 
         // Distance from the camera to this object, written every frame into playerData for other
         // components to read.
-        float distanzZwischenKamaraUndArObjekt = Vector3.Distance(mainCamera.transform.position, transform.position);
-        playerData.distanzZwischenKamaraUndArObjekt = distanzZwischenKamaraUndArObjekt;
+        if (mainCamera != null)
+        {
+            float distanzZwischenKamaraUndArObjekt = Vector3.Distance(mainCamera.transform.position, transform.position);
+            playerData.distanzZwischenKamaraUndArObjekt = distanzZwischenKamaraUndArObjekt;
+        }
 
         // Rewind Timeline Anteil 
         if (reverseStatus == true)

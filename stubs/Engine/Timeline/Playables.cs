@@ -27,7 +27,7 @@ namespace UnityEngine.Playables
     {
         internal readonly PlayableGraph.Graph graph;
         internal Playable(PlayableGraph.Graph graph) { this.graph = graph; }
-        public void SetSpeed(double value) => graph.speed = value;
+        public void SetSpeed(double value) => (graph ?? throw new InvalidOperationException("This Playable is invalid")).speed = value;
     }
 
     public struct PlayableGraph
@@ -35,6 +35,7 @@ namespace UnityEngine.Playables
         internal sealed class Graph { public double speed = 1; }
         internal readonly Graph graph;
         internal PlayableGraph(Graph graph) { this.graph = graph; }
+        public bool IsValid() => graph != null;
         public Playable GetRootPlayable(int index) => new Playable(graph);
     }
 
@@ -42,7 +43,8 @@ namespace UnityEngine.Playables
     {
         [SerializeField] PlayableAsset m_PlayableAsset;
         [SerializeField] bool m_PlayOnAwake = true;
-        PlayableGraph.Graph graph = new PlayableGraph.Graph();
+        // Built by Play or RebuildGraph, destroyed by Stop; invalid until then.
+        PlayableGraph.Graph graph;
         bool fromStart;
 
         // The directors that play or pause (a disabled one leaves).
@@ -64,6 +66,7 @@ namespace UnityEngine.Playables
         {
             if (state == PlayState.Playing) return;
             state = PlayState.Playing;
+            graph ??= new PlayableGraph.Graph();
             fromStart = true;
             if (!running.Contains(this)) running.Add(this);
         }
@@ -72,7 +75,7 @@ namespace UnityEngine.Playables
         {
             state = PlayState.Paused;
             time = 0;
-            graph = new PlayableGraph.Graph();
+            graph = null;
         }
         // The graph is made anew (root speed 1); the time and the play state stay.
         public void RebuildGraph() { graph = new PlayableGraph.Graph(); }
