@@ -552,6 +552,7 @@ public class IH6L2Manager : MonoBehaviour
 
     private void Punkt7GesundheitsgefahrenDeaktivieren()
     {
+        Punkt8GesundheitsgefahrenDeaktivieren();
         idButtons[7] = false;
         animator.ResetTrigger("5.Gesundheitsschaedliche-Daempfe");
         animator.SetTrigger("5.Gesundheitsschaedliche-Daempfe_Zuruck");
