@@ -162,6 +162,7 @@ public class K1L1S2Manager : MonoBehaviour
         animator.SetTrigger("Schalter_aus");
         animator.SetTrigger("Eletronen_stoppen");
 
+        CancelInvoke("GluebirneAktivieren");
         Invoke("GluebirneDeaktivieren", 0.4f);
         eingeschlatet = false;
 
