@@ -23,6 +23,8 @@ public class K1L1S5Manager : MonoBehaviour
     public Light lampeLight;
     public Material lampeMaterial;
     private bool lampeEmissionAktiv;
+    private Coroutine lampeAnCoroutine;
+    private Coroutine lampeAusCoroutine;
 
     [Header("Plusboxen GO")]
     public GameObject[] plusboxenGo;
@@ -155,7 +157,8 @@ public class K1L1S5Manager : MonoBehaviour
     void LampeAn()
     {
         lampeGo.SetActive(true);
-        StartCoroutine(CoroutineLampeAn());
+        if (lampeAusCoroutine != null) { StopCoroutine(lampeAusCoroutine); lampeAusCoroutine = null; }
+        lampeAnCoroutine = StartCoroutine(CoroutineLampeAn());
     }
 
     public IEnumerator CoroutineLampeAn()
@@ -178,8 +181,8 @@ public class K1L1S5Manager : MonoBehaviour
 
     void LampeAus()
     {
-        StopAllCoroutines();
-        StartCoroutine(CoroutineLampeAus());
+        if (lampeAnCoroutine != null) { StopCoroutine(lampeAnCoroutine); lampeAnCoroutine = null; }
+        lampeAusCoroutine = StartCoroutine(CoroutineLampeAus());
     }
 
     public IEnumerator CoroutineLampeAus()
