@@ -305,6 +305,15 @@ public class K1L2ManagerOrg : MonoBehaviour
         speichernBearbeitenSchaltungButton = rootSchaltungen.Q<Button>("SpeichernBearbeitenButton");
         abbrechenBearbeitenSchaltungButton = rootSchaltungen.Q<Button>("AbbrechenBearbeitenButton");
 
+        neuSchaltungButton.clicked -= NeuSchaltungButtonClick;
+        ladenSchaltungButton.clicked -= LadenSchaltungButtonClick;
+        loeschenSchaltungButton.clicked -= LoeschenSchaltungButtonClick;
+        bearbeitenSchaltungButton.clicked -= BearbeitenSchaltungButtonClick;
+        speichernNeuSchaltungButton.clicked -= SpeichernNeuSchaltungButtonClick;
+        abbrechenNeuSchaltungButton.clicked -= AbbrechenNeuSchaltungButtonClick;
+        speichernBearbeitenSchaltungButton.clicked -= SpeichernBearbeitenSchaltungButtonClick;
+        abbrechenBearbeitenSchaltungButton.clicked -= AbbrechenBearbeitenSchaltungButtonClick;
+
         neuSchaltungButton.clicked += NeuSchaltungButtonClick;
         ladenSchaltungButton.clicked += LadenSchaltungButtonClick;
         loeschenSchaltungButton.clicked += LoeschenSchaltungButtonClick;
@@ -470,8 +479,12 @@ public class K1L2ManagerOrg : MonoBehaviour
             string query = "DELETE FROM BeleuchtungswandDB WHERE individual_type_id = ?";
             gameManagerModuleExtended.mainCanvasManager.dbManager.Execute(query, schaltungSpeicherngeklickteSchaltungId);
 
-            // After a deletion, playerData.schaltungAuswahl may still hold the deleted id. In that
-            // case ServerDatenLaden finds no row and loads no cables.
+            // If the deleted layout is the remembered one, the selection is cleared so that
+            // another existing or new layout is opened.
+            if (playerData.schaltungAuswahl == schaltungSpeicherngeklickteSchaltungId)
+            {
+                playerData.schaltungAuswahl = "";
+            }
             KontrolleSchaltplanUndEventuellUmschalten();
 
             rootSchaltungen.Q<ScrollView>("ScrollViewSpeichern").Clear();
@@ -541,6 +554,7 @@ public class K1L2ManagerOrg : MonoBehaviour
              SceneManager.GetActiveScene().name,
              DateTime.Now.ToString("dd.MM.yyyy HH:mm"),
              Convert.ToInt32(playerDbResult.standortMarker));
+            SchaltplanWechseln(0);
         }
     }
 
@@ -1275,9 +1289,9 @@ public class K1L2ManagerOrg : MonoBehaviour
     {
         AlleLichterUndSchalterAusschalten();
 
-        // This removes only the exact "id;" substring. An entry whose text also ends another entry
-        // would be matched as well, since this is a plain string replace.
-        steckerIdsZumSpeichernGesamt = steckerIdsZumSpeichernGesamt.Replace(verbindungId + ";", "");
+        // This removes only a whole "id;" entry. A leading ';' is added for matching, so an entry
+        // whose text also ends another entry is not matched.
+        steckerIdsZumSpeichernGesamt = (";" + steckerIdsZumSpeichernGesamt).Replace(";" + verbindungId + ";", ";").Substring(1);
     }
     /// <summary>
     /// Returns the first collider whose steckerId matches, or null if none matches. Every entry in
