@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UIElements;
 using UnityEngine.Events;
@@ -55,6 +56,8 @@ public class K6SideNavigationManager: MonoBehaviour
     private VisualElement veFahrdynamikPopup;
     private VisualElement veFahrverhaltenPopup;
     private VisualElement veRadstellungenPopup;
+
+    private readonly HashSet<ScrollView> beschleunigteScrollViews = new HashSet<ScrollView>();
 
     private Button augeButton;
     private Button startButton;
@@ -281,11 +284,19 @@ public class K6SideNavigationManager: MonoBehaviour
         }
     }
 
+    private void ScrollGeschwindigkeitSetzen(ScrollView scrollView)
+    {
+        if (beschleunigteScrollViews.Add(scrollView))
+        {
+            scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        }
+    }
+
     // Popup Main
     private void CreatePopupMain()
     {  
         ScrollView scrollView = root.Q<ScrollView>("ScrollViewMain");
-        scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        ScrollGeschwindigkeitSetzen(scrollView);
         // Clearing first prevents entries from piling up, because the popup is rebuilt on every
         // open.
         scrollView.Clear();
@@ -368,7 +379,7 @@ public class K6SideNavigationManager: MonoBehaviour
     private void CreatePopupFahrdynamik()
     {  
         ScrollView scrollView = root.Q<ScrollView>("ScrollViewFahrdynamik");
-        scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        ScrollGeschwindigkeitSetzen(scrollView);
         scrollView.Clear();
 
         K6ButtonNavigation[] buttonLightAssistContainer = k6L2Manager.fahrwerkDynamikNav;
@@ -431,7 +442,7 @@ public class K6SideNavigationManager: MonoBehaviour
     private void CreatePopupFahrverhalten()
     {  
         ScrollView scrollView = root.Q<ScrollView>("ScrollViewFahrverhalten");
-        scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        ScrollGeschwindigkeitSetzen(scrollView);
         scrollView.Clear();
 
         K6ButtonNavigation[] buttonAssistWikingCarContainer = k6L2Manager.fahrverhaltenNav;
@@ -495,7 +506,7 @@ public class K6SideNavigationManager: MonoBehaviour
     private void CreatePopupRadstellungen()
     {  
         ScrollView scrollView = root.Q<ScrollView>("ScrollViewRadstellungen");
-        scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        ScrollGeschwindigkeitSetzen(scrollView);
         scrollView.Clear();
 
         K6ButtonNavigation[] buttonLowGripContainer = k6L2Manager.radstellungenNav;
