@@ -241,9 +241,9 @@ public class MainCanvasManagerOriginal : MonoBehaviour
             string sql2 = "INSERT INTO ResultsDB (result_id, user_id, points, is_correct, type, type_name, individual_type_id, individual_name, individual_sonstiges1, individual_sonstiges2, individual_sonstiges3, scene, marker, time_gesamt, time_verbraucht, created_at) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
 
 
-            // standortMarker must parse as an integer, otherwise Convert.ToInt32 throws; an empty
-            // marker string fails here.
-            dbManager.Execute(sql2, VelreniaHelpers.CreateRandomString(40), playerDB.user_id, points, is_correct, type, category,  individual_type_id, individual_name, individual_sonstiges1, individual_sonstiges2, individual_sonstiges3, playerDB.standortSzene, Convert.ToInt32(playerDB.standortMarker), time_gesamt, time_verbraucht, DateTime.Now.ToString("dd.MM.yyyy HH:mm"));
+            // An empty standortMarker is stored as marker 0; any other value must parse as an
+            // integer, otherwise Convert.ToInt32 throws.
+            dbManager.Execute(sql2, VelreniaHelpers.CreateRandomString(40), playerDB.user_id, points, is_correct, type, category,  individual_type_id, individual_name, individual_sonstiges1, individual_sonstiges2, individual_sonstiges3, playerDB.standortSzene, playerDB.standortMarker == "" ? 0 : Convert.ToInt32(playerDB.standortMarker), time_gesamt, time_verbraucht, DateTime.Now.ToString("dd.MM.yyyy HH:mm"));
 
 
             ChangePoints(points);
@@ -385,6 +385,10 @@ public class MainCanvasManagerOriginal : MonoBehaviour
     {
             // LevelDaten durchsuchen
             PlayerDB playerDB = ResultPlayerDB();   // Daten holen
+        if(playerDB.standortMarker == "")
+        {
+            return "Unbekannt";
+        }
         return AktuellenStandort(playerDB.standortMarker);
     }
 
