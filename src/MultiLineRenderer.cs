@@ -43,7 +43,7 @@ public class MultiLineRenderer : MonoBehaviour
         //Linie ausblenden
         if (lineRendererAktiv == false)
         {
-            // Hiding works by setting the start width to zero instead of disabling the renderers,
+            // Hiding works by setting the start width to zero and disabling the renderers,
             // and positions stop updating while hidden.
             LinienStaerkeAnedern(0);
             return;
@@ -71,6 +71,7 @@ public class MultiLineRenderer : MonoBehaviour
         foreach (LineRenderer lineRenderer in lineRenderers)
         {
             lineRenderer.startWidth = linieStaerke;
+            lineRenderer.enabled = lineRendererAktiv;
         }
     }
 }
