@@ -62,6 +62,10 @@ public class PinVideoFunction : MonoBehaviour
 
     private void OnEnable()
     {
+        if (pinActive)
+        {
+            CanvasUnpin();
+        }
         // Stores the starting scale on every enable so unpinning restores it after pinning forced
         // scale 1.
         originalScale = rectTransformSkalierung.localScale.x;
