@@ -105,9 +105,9 @@ public class PinchAndZoom : MonoBehaviour
 
                 if (Input.touchCount == 2)
                 {
-                    // Pinch is skipped only when both joysticks are held, because then the two
-                    // touches belong to the joysticks.
-                    if (!joystickRotation || !joystickLinieEntlang)
+                    // Pinch is skipped when either joystick is held, because then at least one of
+                    // the touches belongs to a joystick.
+                    if (!joystickRotation && !joystickLinieEntlang)
                     {
                         //store both touches
                         Touch touchZero = Input.GetTouch(0);
