@@ -132,8 +132,8 @@ public class PlaceObjectOnPlane : MonoBehaviour
                     List<ARRaycastHit> arHit = new List<ARRaycastHit>();
                     aRRaycastManager.Raycast(new Vector2(Screen.width / 2, Screen.height / 2), arHit, TrackableType.AllTypes);
 
-                    // Indexes the centre hit without a count check, so a tap on a plane while the
-                    // centre hits nothing throws here.
+                    // A tap on a plane while the centre hits nothing places nothing.
+                    if (arHit.Count == 0) return;
                     this.hitPose = arHit[0].pose;
 
                     objectParent.SetActive(true);
