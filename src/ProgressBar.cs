@@ -20,8 +20,8 @@ public class ProgressBar : MonoBehaviour
     public Color color;
 
     /// <summary>
-    /// Redraws from current every frame, so a value passed to ChangeProgressBar lasts only until
-    /// the next frame unless current changes too.
+    /// Redraws from current every frame; ChangeProgressBar stores its value in current, so it
+    /// persists across frames.
     /// </summary>
     void Update()
     {
@@ -30,6 +30,7 @@ public class ProgressBar : MonoBehaviour
 
     public void ChangeProgressBar(int currentParam)
     {
+        current = currentParam;
         GetCurrentFill(currentParam);
     }
 
