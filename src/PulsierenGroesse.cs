@@ -21,6 +21,11 @@ public class PulsierenGroesse : MonoBehaviour
         originalScale = transform.localScale;
     }
 
+    private void OnDisable()
+    {
+        transform.localScale = originalScale;
+    }
+
     void Update()
     {
         // Berechnet die aktuelle Skalierung mithilfe einer Sinusfunktion
