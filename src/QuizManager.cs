@@ -461,6 +461,10 @@ public class QuizManager : MonoBehaviour
     {
         // Integer division drops the remainder. With 20 points, 2 correct picks and 1 wrong or
         // missed pick, this gives 40 / 3 = 13 points.
+        if (countCorrectAnswers + countCorrectWrong == 0)
+        {
+            return 0;
+        }
         return (pointsAll * countCorrectAnswers) / (countCorrectAnswers + countCorrectWrong);
     }
 
