@@ -37,9 +37,9 @@ public class RotateGolf : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        _dragged = false;
         if (Input.touchCount == 1 || Input.GetMouseButton(0))
         {
-            _dragged = false;
             verticalPos = verticalPosStart - eventData.delta.y;
         }
 
@@ -49,7 +49,7 @@ public class RotateGolf : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
     {
         if (!_dragged && !Mathf.Approximately(_rotationVelocity, 0.0f))
         {
-            if (Input.touchCount == 1 || Input.GetMouseButton(0))
+            if (Input.touchCount == 0 && !Input.GetMouseButton(0))
             {
                 float delta = Mathf.Min(Mathf.Sign(_rotationVelocity) * Time.deltaTime * rotationDamping, Mathf.Sign(_rotationVelocity) * _rotationVelocity);
                 _rotationVelocity -= delta;
