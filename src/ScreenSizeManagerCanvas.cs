@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public class ScreenSizeManagerCanvas : MonoBehaviour
 {
     private ScreenSizeManager screenSizeManager;
+    private float? originalScaleFactor;
     private void OnEnable()
     {
         screenSizeManager = FindAnyObjectByType<ScreenSizeManager>();
@@ -15,9 +16,9 @@ public class ScreenSizeManagerCanvas : MonoBehaviour
             CanvasScaler canvasScaler;
             if (canvasScaler = gameObject.GetComponent<CanvasScaler>())
             {
-                // Divides the current value, so every re-enable shrinks the canvas again; with a
-                // factor of 1.1 a scale of 1 becomes about 0.91, then 0.83.
-                canvasScaler.scaleFactor = canvasScaler.scaleFactor / screenSizeManager.GetGeraetDPIFaktor();
+                // Divides the value captured on the first enable, so every re-enable yields the same scale.
+                if (originalScaleFactor == null) originalScaleFactor = canvasScaler.scaleFactor;
+                canvasScaler.scaleFactor = originalScaleFactor.Value / screenSizeManager.GetGeraetDPIFaktor();
             }
         }
     }
