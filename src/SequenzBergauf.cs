@@ -24,8 +24,8 @@ public class SequenzBergauf : MonoBehaviour
     private Hydrogen.AR3DManagerHydrogen aR3DManager;
 
     /// <summary>
-    /// CancelInvoke stops a pending child activation from an earlier run, but a pending
-    /// OnEnableVerzoegert is not cancelled.
+    /// CancelInvoke stops a pending child activation from an earlier run; a pending
+    /// OnEnableVerzoegert is cancelled in OnDisable.
     /// </summary>
     private void OnEnable()
     {
@@ -58,6 +58,7 @@ public class SequenzBergauf : MonoBehaviour
     {
         kindelement.SetActive(false);
         CancelInvoke("KindelementAktivieren");
+        CancelInvoke("OnEnableVerzoegert");
         if (k1SprungManager)
         {
             k1SprungManager.animator.ResetTrigger(nameAnimation);
