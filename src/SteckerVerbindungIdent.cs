@@ -166,10 +166,10 @@ public class SteckerVerbindungIdent : MonoBehaviour
         {
             if (kabelKurzGo != null)
             {
-                // AR writes world rotation with the quaternion's raw y and z components as Euler
-                // angles, while 3D writes local rotation with y and z zeroed.
-                kabelKurzGo.transform.rotation = Quaternion.Euler(seilRotatationXAR, kabelKurzGo.transform.rotation.y, kabelKurzGo.transform.rotation.z);
-                kabelLangGo.transform.rotation = Quaternion.Euler(seilRotatationXAR, kabelLangGo.transform.rotation.y, kabelLangGo.transform.rotation.z);
+                // AR writes world rotation keeping the current Euler y and z angles, while 3D
+                // writes local rotation with y and z zeroed.
+                kabelKurzGo.transform.rotation = Quaternion.Euler(seilRotatationXAR, kabelKurzGo.transform.eulerAngles.y, kabelKurzGo.transform.eulerAngles.z);
+                kabelLangGo.transform.rotation = Quaternion.Euler(seilRotatationXAR, kabelLangGo.transform.eulerAngles.y, kabelLangGo.transform.eulerAngles.z);
             }
         }
         else
