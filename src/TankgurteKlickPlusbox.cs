@@ -18,12 +18,29 @@ public class TankgurteKlickPlusbox : MonoBehaviour
         gurteAusgefahren = false;
     }
     /// <summary>
-    /// Retracting on disable starts a coroutine on an object that is deactivating, which Unity
-    /// refuses; GurteEinfahren is still called.
+    /// Retracting on disable would start a coroutine on an object that is deactivating, which Unity
+    /// refuses; in that case the weights are set to retracted directly.
     /// </summary>
     private void OnDisable()
     {
-        GurteEinfahren();
+        if (gameObject.activeInHierarchy)
+        {
+            GurteEinfahren();
+            return;
+        }
+        if (coroutineAusfahren != null)
+        {
+            StopCoroutine(coroutineAusfahren);
+            coroutineAusfahren = null;
+        }
+        if (coroutineEinfahren != null)
+        {
+            StopCoroutine(coroutineEinfahren);
+            coroutineEinfahren = null;
+        }
+        skinnedMeshRenderer.SetBlendShapeWeight(0, 0f);
+        skinnedMeshRenderer.SetBlendShapeWeight(1, 0f);
+        gurteAusgefahren = false;
     }
 
     public void KlickPlusbotton()
