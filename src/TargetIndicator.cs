@@ -71,6 +71,15 @@ public class TargetIndicator : MonoBehaviour
                 // Berechne die Bildschirmposition des Zielobjekts erneut
                 Vector3 screenPos = mainCamera.WorldToScreenPoint(targetObject.position);
 
+                // Liegt das Ziel hinter der Kamera, ist die Projektion gespiegelt
+                if (screenPos.z < 0)
+                {
+                    screenPos.x = Screen.width - screenPos.x;
+                    screenPos.y = Screen.height - screenPos.y;
+                    screenPoint.x = Screen.width - screenPoint.x;
+                    screenPoint.y = Screen.height - screenPoint.y;
+                }
+
                 // Beschränke die Indikatorposition innerhalb der Bildschirmgrenzen
                 screenPos.x = Mathf.Clamp(screenPos.x, 120, Screen.width - 120);
                 // Keeps a 120-pixel margin from every edge; on a 1080-wide screen x stays within
