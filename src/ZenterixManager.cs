@@ -299,9 +299,9 @@ public class ZenterixManager : MonoBehaviour
     // ÜBA erstellen user Speichern
     public void ZenterixSpeichern()
     {
-        // Reads the id by dropdown position before any validation. The index must exist in
-        // dropdownZenterixId.
-        string course_id = dropdownZenterixId[dropdownPos]; //Zum speichern ziehen wir von der array aus der Klasse die Id raus.
+        // Reads the id by dropdown position before any validation. An index missing from
+        // dropdownZenterixId gives an empty id.
+        string course_id = dropdownPos < dropdownZenterixId.Count ? dropdownZenterixId[dropdownPos] : ""; //Zum speichern ziehen wir von der array aus der Klasse die Id raus.
         dozentenManager.MessagePopupAusblenden();
         //Button Speichern aktivieren
         Button speichernButtonNew = speichernButton.GetComponent<Button>();
