@@ -205,7 +205,7 @@ using UnityEngine;
                 }
                 if (idSuchen == "194")
                 {
-                    return "200,201,194";
+                    return "200,201,194,195,197";
                 }
                 if (idSuchen == "195" || idSuchen == "197")
                 {
