@@ -241,9 +241,7 @@ public class CanvasUserResults : MonoBehaviour
     private void LayoutTablet()
     {
         var _scrollView = root.Q<ScrollView>("ScrollViewContent");
-        // The scroll size is multiplied, not assigned, so every call increases it again. For
-        // example, a factor of 2 applied three times gives 8 times the starting value.
-        _scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        _scrollView.ScrollGeschwindigkeitSetzen();
         if (_scrollView != null)
         {
             _scrollView.style.flexDirection = FlexDirection.Row;
@@ -253,7 +251,7 @@ public class CanvasUserResults : MonoBehaviour
     private void LayoutMobile()
     {
         var _scrollView = root.Q<ScrollView>("ScrollViewContent");
-        _scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        _scrollView.ScrollGeschwindigkeitSetzen();
         if (_scrollView != null)
         {
             _scrollView.style.flexDirection = FlexDirection.Column;
@@ -285,9 +283,7 @@ public class CanvasUserResults : MonoBehaviour
 
         var _content = root.Q("Content");
         var _scrollViewMain = root.Q<ScrollView>("ScrollViewContent");
-        // Because this is a multiplication, the scroll speed keeps growing with every resize
-        // event.
-        _scrollViewMain.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        _scrollViewMain.ScrollGeschwindigkeitSetzen();
         var _mein_profil = root.Q("Left");
         var _fortschritt = root.Q("Middle");
         var _fragen = root.Q("Right");
@@ -552,7 +548,7 @@ public class CanvasUserResults : MonoBehaviour
         var resultsFalscheFragen = dbManager.Query<ResultsDB>(query);
         
         var _scrollViewFragen = root.Q<ScrollView>("ScrollViewFragen");
-        _scrollViewFragen.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        _scrollViewFragen.ScrollGeschwindigkeitSetzen();
         var _fragenContainer = root.Q("FragenContainer");
         _scrollViewFragen.Clear();
         _fragenContainer.Clear();
@@ -716,7 +712,7 @@ public class CanvasUserResults : MonoBehaviour
         var result = mainCanvasManager.dbManager.Query<ResultsDB>(query);
         
         var _scrollView = root.Q<ScrollView>("ScrollViewAuszeichnungen");
-        _scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        _scrollView.ScrollGeschwindigkeitSetzen();
         VisualElement _panel = root.Q("AuszeichnungenContainer");
         
         _scrollView.Clear();
@@ -801,7 +797,7 @@ public class CanvasUserResults : MonoBehaviour
         var templateMarker = Resources.Load<VisualTreeAsset>("ui-templates/NavigationMarker");
         
         var scrollView = root.Q<ScrollView>("ScrollViewFortschritt");
-        scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        scrollView.ScrollGeschwindigkeitSetzen();
         
         foreach (LevelModule levelModule in levelData.module)
         {

@@ -1081,7 +1081,7 @@ public class K1L2Manager : MonoBehaviour
         var result = gameManagerModuleExtended.mainCanvasManager.dbManager.Query<BeleuchtungswandDB>(sql);
         //load uxml template        
         VisualTreeAsset templateTree = Resources.Load<VisualTreeAsset>("ui-templates/SchaltungenTemplateButton");
-        scrollViewSpeichern.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        scrollViewSpeichern.ScrollGeschwindigkeitSetzen();
         foreach (BeleuchtungswandDB resultEinzeln in result)
         {
             VisualElement templateContainer = templateTree.Instantiate();
@@ -1149,7 +1149,7 @@ public class K1L2Manager : MonoBehaviour
         VisualTreeAsset templateTree = Resources.Load<VisualTreeAsset>("ui-templates/SchaltungenTemplateButton");
 
         scrollViewVorlagen = rootSchaltungen.Q<ScrollView>("ScrollViewVorlagen");
-        scrollViewVorlagen.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        scrollViewVorlagen.ScrollGeschwindigkeitSetzen();
         scrollViewVorlagen.Clear();
         //schleife starten und ui hinzufügen
         foreach (Vorlage resultEinzeln in vorlagen.vorlagen)
@@ -2060,7 +2060,7 @@ public class K1L2Manager : MonoBehaviour
     {
         klemmenbezeichnungenContainer.style.display = DisplayStyle.Flex;
         scrollViewKlemmen = rootKlemmenbezeichnung.Q<ScrollView>("ScrollViewKlemmen");
-        scrollViewKlemmen.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        scrollViewKlemmen.ScrollGeschwindigkeitSetzen();
         scrollViewKlemmen.Clear();
         scrollViewKlemmen.Add(klemmenLayer);
 

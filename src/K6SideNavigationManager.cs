@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UIElements;
 using UnityEngine.Events;
@@ -56,8 +55,6 @@ public class K6SideNavigationManager: MonoBehaviour
     private VisualElement veFahrdynamikPopup;
     private VisualElement veFahrverhaltenPopup;
     private VisualElement veRadstellungenPopup;
-
-    private readonly HashSet<ScrollView> beschleunigteScrollViews = new HashSet<ScrollView>();
 
     private Button augeButton;
     private Button startButton;
@@ -284,19 +281,11 @@ public class K6SideNavigationManager: MonoBehaviour
         }
     }
 
-    private void ScrollGeschwindigkeitSetzen(ScrollView scrollView)
-    {
-        if (beschleunigteScrollViews.Add(scrollView))
-        {
-            scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
-        }
-    }
-
     // Popup Main
     private void CreatePopupMain()
     {  
         ScrollView scrollView = root.Q<ScrollView>("ScrollViewMain");
-        ScrollGeschwindigkeitSetzen(scrollView);
+        scrollView.ScrollGeschwindigkeitSetzen();
         // Clearing first prevents entries from piling up, because the popup is rebuilt on every
         // open.
         scrollView.Clear();
@@ -379,7 +368,7 @@ public class K6SideNavigationManager: MonoBehaviour
     private void CreatePopupFahrdynamik()
     {  
         ScrollView scrollView = root.Q<ScrollView>("ScrollViewFahrdynamik");
-        ScrollGeschwindigkeitSetzen(scrollView);
+        scrollView.ScrollGeschwindigkeitSetzen();
         scrollView.Clear();
 
         K6ButtonNavigation[] buttonLightAssistContainer = k6L2Manager.fahrwerkDynamikNav;
@@ -442,7 +431,7 @@ public class K6SideNavigationManager: MonoBehaviour
     private void CreatePopupFahrverhalten()
     {  
         ScrollView scrollView = root.Q<ScrollView>("ScrollViewFahrverhalten");
-        ScrollGeschwindigkeitSetzen(scrollView);
+        scrollView.ScrollGeschwindigkeitSetzen();
         scrollView.Clear();
 
         K6ButtonNavigation[] buttonAssistWikingCarContainer = k6L2Manager.fahrverhaltenNav;
@@ -506,7 +495,7 @@ public class K6SideNavigationManager: MonoBehaviour
     private void CreatePopupRadstellungen()
     {  
         ScrollView scrollView = root.Q<ScrollView>("ScrollViewRadstellungen");
-        ScrollGeschwindigkeitSetzen(scrollView);
+        scrollView.ScrollGeschwindigkeitSetzen();
         scrollView.Clear();
 
         K6ButtonNavigation[] buttonLowGripContainer = k6L2Manager.radstellungenNav;

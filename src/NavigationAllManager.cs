@@ -137,8 +137,8 @@ public class NavigationAllManager : MonoBehaviour
 
         // Main ScrollView
         var scrollViewMain = root.Q<ScrollView>("ScrollViewMain");
-        // Multiplies the current step size, e.g. a step of 10 with a factor of 3 gives 30.
-        scrollViewMain.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
+        // Scales the step size once, e.g. a step of 10 with a factor of 3 gives 30.
+        scrollViewMain.ScrollGeschwindigkeitSetzen();
 
         // lade alle nötigen Daten
         MainCanvasManager mainCanvasManager = FindObjectOfType<MainCanvasManager>();

@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.UIElements;
 
 /// <summary>
 /// Helpers for random strings and for formatting dates, times, decimals and digit order to match
@@ -175,6 +176,19 @@ public static class VelreniaHelpers
         else
         {
             return input;
+        }
+    }
+
+    // ScrollViews whose wheel step is already scaled; a view that is rebuilt keeps its scaled step.
+    private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<ScrollView, object> beschleunigteScrollViews = new System.Runtime.CompilerServices.ConditionalWeakTable<ScrollView, object>();
+
+    // Scales the wheel step by the app-wide factor once per ScrollView, e.g. 18 × 200.
+    public static void ScrollGeschwindigkeitSetzen(this ScrollView scrollView)
+    {
+        if (!beschleunigteScrollViews.TryGetValue(scrollView, out _))
+        {
+            beschleunigteScrollViews.Add(scrollView, null);
+            scrollView.mouseWheelScrollSize *= ApiSettings.appScrollViewSpeed;
         }
     }
 }
