@@ -981,6 +981,8 @@ public class K1L2Manager : MonoBehaviour
     //Schaltungen speichern - UI Elements
     private void UISchaltungenSpeichernOeffnen()
     {
+        // Opened again while open: the first opening's handlers are removed before new ones are added.
+        if (uIDocumentSchaltungenSpeichern.gameObject.activeSelf) UISchaltungenSpeichernSchliessen();
         schaltungSpeicherngeklickteSchaltungId = "";
         schaltungVerlageGeklickteSchaltungId = "";
         uIDocumentSchaltungenSpeichern.gameObject.SetActive(true);

@@ -112,7 +112,7 @@ namespace Tests
             Oeffnen();
             Kabel("75-176");
             string erste = Trainer.aktuellerSchaltplanId;
-            Run("click PlusButton", "click KontrolleButton", "click NeuButton", "type InputSpeichernNeu Meine Schaltung", "click SpeichernNeuButton", "wait 1");
+            Run("click PlusButton", "click KontrolleButton", "click KontrolleButton", "click NeuButton", "type InputSpeichernNeu Meine Schaltung", "click SpeichernNeuButton", "wait 1");
             Assert.NotEqual(erste, Trainer.aktuellerSchaltplanId);
             Assert.Equal("", Trainer.steckerIdsZumSpeichernGesamt);
 
@@ -127,7 +127,7 @@ namespace Tests
             Run("click KontrolleButton");
             var liste = Host.Texts("ScrollViewSpeichern");
             Assert.Contains("NameText: Start file (empty)", liste);
-            Assert.Contains("NameText: Meine Schaltung", liste);
+            Assert.Single(liste, "NameText: Meine Schaltung");
             Run("click BearbeitenButton", "type InputSpeichernBearbeiten Blinker", "click SpeichernBearbeitenButton");
             Assert.Contains("NameText: Blinker", Host.Texts("ScrollViewSpeichern"));
 
