@@ -118,8 +118,8 @@ namespace Start
             var field = Views().Select(v => v.Q<BaseField<string>>(name)).FirstOrDefault(f => f != null);
             if (field != null) { field.value = text; return; }
             var go = Objects.FirstOrDefault(g => g.name == name) ?? throw new CommandError("No input " + name);
-            var tmp = go.GetComponent<TMPro.TMP_InputField>();
-            if (tmp != null) { tmp.text = text; return; }
+            var tmpInput = go.GetComponent<TMPro.TMP_InputField>();
+            if (tmpInput != null) { tmpInput.text = text; return; }
             var input = go.GetComponent<UnityEngine.UI.InputField>() ?? throw new CommandError("No input " + name);
             input.text = text;
         }
