@@ -63,7 +63,7 @@ public class DirectAnimationSpeedLoop : MonoBehaviour
             clipSpeed = Mathf.Lerp(startSpeed, endSpeed, t);
 
             // Erstelle eine geschwindigkeitsangepasste Kopie des Clips
-            ApplySpeedAdjustedClip(clipSpeed);
+            SetOverrideClip(CreateSpeedAdjustedClip(targetClip, clipSpeed));
             Debug.Log("clipSpeed " + clipSpeed);
             yield return null;
         }
@@ -71,7 +71,7 @@ public class DirectAnimationSpeedLoop : MonoBehaviour
         // Finale Anpassung nach dem Übergang
         clipSpeed = endSpeed;
         // The end speed is set exactly, because the loop may stop on a slightly different value.
-        ApplySpeedAdjustedClip(clipSpeed);
+        SetOverrideClip(CreateSpeedAdjustedClip(targetClip, clipSpeed));
     }
 
     AnimationClip CreateSpeedAdjustedClip(AnimationClip clip, float speed)
@@ -81,10 +81,11 @@ public class DirectAnimationSpeedLoop : MonoBehaviour
         return newClip;
     }
 
-    private void ApplySpeedAdjustedClip(float speed)
+    // Puts the clip into the override slot and destroys the speed-adjusted copy it replaces.
+    private void SetOverrideClip(AnimationClip clip)
     {
         AnimationClip previous = overrideController[targetClip.name];
-        overrideController[targetClip.name] = CreateSpeedAdjustedClip(targetClip, speed);
+        overrideController[targetClip.name] = clip;
         if (previous != null && previous != originalClip && previous != targetClip)
         {
             Destroy(previous);
@@ -97,12 +98,7 @@ public class DirectAnimationSpeedLoop : MonoBehaviour
         {
             // When the object is destroyed, the saved original clip is put back into the override
             // slot.
-            AnimationClip current = overrideController[targetClip.name];
-            overrideController[targetClip.name] = originalClip;
-            if (current != null && current != originalClip && current != targetClip)
-            {
-                Destroy(current);
-            }
+            SetOverrideClip(originalClip);
         }
     }
 }
