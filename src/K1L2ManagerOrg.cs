@@ -263,6 +263,8 @@ public class K1L2ManagerOrg : MonoBehaviour
     /// </summary>
     private void UISchaltungenSpeichernOeffnen()
     {
+        // Opened again while open: the first opening's handlers are removed before new ones are added.
+        if (uIDocumentSchaltungenSpeichern.gameObject.activeSelf) UISchaltungenSpeichernSchliessen();
         uIDocumentSchaltungenSpeichern.gameObject.SetActive(true);
         rootSchaltungen = uIDocumentSchaltungenSpeichern.rootVisualElement;
 
@@ -304,15 +306,6 @@ public class K1L2ManagerOrg : MonoBehaviour
         abbrechenNeuSchaltungButton = rootSchaltungen.Q<Button>("AbbrechenNeuButton");
         speichernBearbeitenSchaltungButton = rootSchaltungen.Q<Button>("SpeichernBearbeitenButton");
         abbrechenBearbeitenSchaltungButton = rootSchaltungen.Q<Button>("AbbrechenBearbeitenButton");
-
-        neuSchaltungButton.clicked -= NeuSchaltungButtonClick;
-        ladenSchaltungButton.clicked -= LadenSchaltungButtonClick;
-        loeschenSchaltungButton.clicked -= LoeschenSchaltungButtonClick;
-        bearbeitenSchaltungButton.clicked -= BearbeitenSchaltungButtonClick;
-        speichernNeuSchaltungButton.clicked -= SpeichernNeuSchaltungButtonClick;
-        abbrechenNeuSchaltungButton.clicked -= AbbrechenNeuSchaltungButtonClick;
-        speichernBearbeitenSchaltungButton.clicked -= SpeichernBearbeitenSchaltungButtonClick;
-        abbrechenBearbeitenSchaltungButton.clicked -= AbbrechenBearbeitenSchaltungButtonClick;
 
         neuSchaltungButton.clicked += NeuSchaltungButtonClick;
         ladenSchaltungButton.clicked += LadenSchaltungButtonClick;
