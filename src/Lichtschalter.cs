@@ -98,9 +98,9 @@ public class Lichtschalter
         // branches below are skipped via else-if.
         if (idSuchen == eingang56 || idSuchen == ausgang56a || idSuchen == ausgang56b)
         {
-            // With fernlichtAktiv, 56 feeds 56b and 56a stands alone; otherwise 56 feeds 56a and
+            // Without fernlichtAktiv, 56 feeds 56b and 56a stands alone; with it, 56 feeds 56a and
             // 56b stands alone.
-            if (fernlichtAktiv)
+            if (!fernlichtAktiv)
             {
                 if (eingang56 == idSuchen || ausgang56b == idSuchen)
                 {
@@ -188,7 +188,7 @@ public class Lichtschalter
         // the connection-check variant would isolate.
         if (idSuchen == eingang56 || idSuchen == ausgang56a || idSuchen == ausgang56b)
         {
-            if (fernlichtAktiv)
+            if (!fernlichtAktiv)
             {
                 return eingang56 + "," + ausgang56b;
             }

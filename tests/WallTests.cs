@@ -70,14 +70,15 @@ namespace Tests
         public void EachSwitchChangesWhatLightsAsItsElementSays()
         {
             Oeffnen();
-            // Light switch: 30 → 58L standing light; 56 → 56a low beam, or 56b main beam with the lever.
-            Kabel("75-193", "173-120", "125-308", "309-81", "124-123", "129-300", "130-304", "301-82", "305-84", "83-96");
+            // Light switch: 30 → 58L standing light; 56 → 56b low beam, or 56a main beam with the lever.
+            Kabel("75-193", "173-120", "125-308", "309-81", "124-123", "130-300", "129-304", "301-82", "305-84", "83-96");
             Run("tap Hauptschalter", "tap Zuendschloss", "tap LichtschalterRechts");
             Assert.Equal(new[] { "Standlicht links" }, Wand.verbraucherSOimStromkreiss.Select(e => e.nameElement));
             Run("tap LichtschalterRechts");
             Assert.True(Leuchtet("Standlicht links") && Leuchtet("Abblendlicht links") && !Leuchtet("Fernlicht links"));
             Run("tap FernlichtVor");
             Assert.True(Leuchtet("Fernlicht links") && !Leuchtet("Abblendlicht links"));
+            Assert.Equal("123,129", Wand.ElemaintMainSoRichtigeAusgabeFinden(Wand.FindeElementMainAnhandDerId(123), "123"));
             // A flash ends after a second, but not a main beam switched on meanwhile.
             Run("tap FernlichtVor", "tap FernlichtHinten", "tap FernlichtVor", "tap FernlichtVor", "wait 1.2");
             Assert.True(Leuchtet("Fernlicht links"));
