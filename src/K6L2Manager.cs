@@ -1618,13 +1618,14 @@ public class K6L2Manager : MonoBehaviour
         radversatzwinkelButton.gameObject.SetActive(true);
         SturzReset();
 
-        spurNullButton.GetComponent<Image>().color = buttonColorGrau;
+        ButtonsSpurDeaktivieren();
         vorspurButton.GetComponent<Image>().color = buttonColorBlau;
         if (!vorspurAktiv)
         {
             animator.SetTrigger("Vorspur");
         }
         vorspurAktiv = true;
+        nachspurAktiv = false;
 
     }
 
@@ -1652,13 +1653,14 @@ public class K6L2Manager : MonoBehaviour
         RadversatzwinkelReset();
         radversatzwinkelButton.gameObject.SetActive(true);
         SturzReset();
-        spurNullButton.GetComponent<Image>().color = buttonColorGrau;
+        ButtonsSpurDeaktivieren();
         nachspurButton.GetComponent<Image>().color = buttonColorBlau;
         if (!nachspurAktiv)
         {
             animator.SetTrigger("Nachspur");
         }
         nachspurAktiv = true;
+        vorspurAktiv = false;
     }
 
     private void ButtonsSpurDeaktivieren()

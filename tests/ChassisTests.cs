@@ -107,6 +107,12 @@ namespace Tests
             // The chassis menu's own button for the same entry toggles it too.
             Run("click SturzNav");
             Assert.False(K6.radstellungenNav[1].objekteDesButtons[0].activeSelf);
+
+            // Toe-in after toe-out (and back) plays each again.
+            Run("click vorspurButton", "click nachspurButton", "click vorspurButton", "wait 0.1");
+            Assert.True(K6.animator.GetCurrentAnimatorStateInfo(6).IsName("Vorspur"));
+            Run("click nachspurButton", "wait 0.1");
+            Assert.True(K6.animator.GetCurrentAnimatorStateInfo(6).IsName("Nachspur"));
         }
 
         [Fact]
