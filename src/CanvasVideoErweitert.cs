@@ -108,8 +108,8 @@ public class CanvasVideoErweitert : MonoBehaviour
         if (!erstesMalPfeilGeklickt)
         {
             erstesMalPfeilGeklickt = true;
-            // This throws if no K1SprungManagerHydrogen existed when the object was enabled.
-            k1SprungManager.NachrichtImFooterAusblenden();
+            if (k1SprungManager)
+                k1SprungManager.NachrichtImFooterAusblenden();
         }
 
         ButtonClickTranparenzSetzten();
@@ -187,7 +187,8 @@ public class CanvasVideoErweitert : MonoBehaviour
         if (tankvorgangStarten)
         {
             tankvorgangStarten.TankvorgangBeenden();
-            k1SprungManager.NachrichtImFooterAnzeigen("", 14f, true);
+            if (k1SprungManager)
+                k1SprungManager.NachrichtImFooterAnzeigen("", 14f, true);
         }
     }
 

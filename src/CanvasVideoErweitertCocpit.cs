@@ -120,7 +120,8 @@ public class CanvasVideoErweitertCocpit : MonoBehaviour
         {
             erstesMalPfeilGeklickt = true;
             // The footer is hidden only on the first right click after each enable.
-            k1SprungManager.NachrichtImFooterAusblenden();
+            if (k1SprungManager)
+                k1SprungManager.NachrichtImFooterAusblenden();
         }
 
         ButtonClickTranparenzSetzten();

@@ -185,7 +185,7 @@ public class FreischaltenSchritte : MonoBehaviour
     {
         
         //WarnhinweisAufDenPanelnAnbringen
-        if (k1SprungManager.autoTranparent == 0 || k1SprungManager.autoTranparent == 1 || (aR3DManager != null &&  aR3DManager.IstARAktiv() && !aR3DManager.arAufEbene))
+        if ((k1SprungManager && (k1SprungManager.autoTranparent == 0 || k1SprungManager.autoTranparent == 1)) || (aR3DManager != null &&  aR3DManager.IstARAktiv() && !aR3DManager.arAufEbene))
         {
             
             warnungSchild1Go.SetActive(true);
@@ -193,7 +193,10 @@ public class FreischaltenSchritte : MonoBehaviour
             // Layer 16 is set on this animator while the clip is played on the jump manager's
             // animator; both are expected to be the same layer setup.
             this.animator.SetLayerWeight(16, 1f);
-            k1SprungManager.animator.Play("Warnhinweise_setzen_start",16,0.99f);
+            if (k1SprungManager)
+            {
+                k1SprungManager.animator.Play("Warnhinweise_setzen_start",16,0.99f);
+            }
           
         }
         else
